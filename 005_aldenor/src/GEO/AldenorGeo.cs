@@ -15,6 +15,9 @@ namespace aldenor.GEO
 		 ****************************************************************************/
 		private static double m_dRho = 63.661977236758134308;
 		private static double m_dRhoDegree = 57.295779513082322865;
+		public const double rechter_gon = 100.0;
+		public const double dreiviertels_gon = 300.0;
+		public const double vollgon = 400.0;
 
 		public aldenorGeo()
 		{

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Xml.Serialization;
-using aldenor.Objects;
-using aldenor.Serialisierung;
 using aldenor.Tools;
 using aldenor.TG;
 

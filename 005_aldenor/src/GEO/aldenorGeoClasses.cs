@@ -95,6 +95,7 @@ namespace aldenor.GEO
         Airy = 2,
         Austrailian_National = 3,
         Bessell_1841 = 4,
+        DHDN_3_DEG = Bessell_1841,
         Bessel_1841_Nambia = 5,
         Clarke_1866 = 6,
         Clarke_1880 = 7,

@@ -825,6 +825,7 @@ namespace aldenor.TG
             // on: 0, before: 3, behind: 6
             None = -1,
             OnBothLines = 0,
+            eInt_Wegkomponente_kleiner_gleich_Null = OnBothLines,
             OnLine1BeforeL2 = 1,
             OnLine1BehindL2 = 2,
             BeforeLine1OnLine2 = 3,
