@@ -24,7 +24,8 @@ namespace MinoTra
         [Description("DHHN2016")]GCG2016,
         [Description("Local")]Local,
         [Description("GNSS")]GNSS,      // standard GNSS
-        [Description("Trans_Height")]Transdienst
+        [Description("Trans_Height")]Transdienst,
+        [Description("NoHeight")]NoHeight
     };
     public enum ePointAttributes { Lat, Lon, Ellipsoid_Elv, Geoid_Separation, Local_X, Local_Y, Local_Z, HRMS, VRMS, Use_Horizontal, Use_Vertical, Description };
 

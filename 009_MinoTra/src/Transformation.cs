@@ -161,6 +161,9 @@ namespace MinoTra
                             Helmert7.Global.TransformationTable7H.Helmert_RotZ,
                             Helmert7.Global.TransformationTable7H.Helmert_ScaleFactor
                         );
+                        // The grid reads the 7H table loaded above and is the one Helmert7 searches.
+                        GridAll.Global = Helmert7.Global;
+                        Helmert7.GridAll = GridAll;
                         GridAll.Init();
                         break;
                     case eLocType.transGK:

@@ -5,14 +5,14 @@ namespace MinoTra
 {
     public class clGridAll
     {
-        clGlobal Global = new clGlobal();
+        internal clGlobal Global = new clGlobal();
         /// <summary>
         /// Keyed by exact double coordinates, so a lookup only hits when x and y match a table
         /// point bit for bit. Add throws on a duplicate grid point.
         /// </summary>
-        static Dictionary<PointDouble, double> GridDict = new Dictionary<PointDouble, double>();
-        static List<double> GridXlist = new List<double>();
-        static List<double> GridYlist = new List<double>();
+        internal static Dictionary<PointDouble, double> GridDict = new Dictionary<PointDouble, double>();
+        internal static List<double> GridXlist = new List<double>();
+        internal static List<double> GridYlist = new List<double>();
         static double distX = 0, distY = 0;
         /// <summary>
         /// Static and seeded with 100000 and 0, and Init does not reset them. Bounds therefore only
@@ -21,7 +21,7 @@ namespace MinoTra
         /// </summary>
         static double minU = 100000, maxU = 0, minX = 100000, maxX = 0, minY = 100000, maxY = 0;
         
-        private clGrid Grid;
+        private clGrid Grid = new clGrid();
 
         public void Init()
         {
@@ -68,8 +68,7 @@ namespace MinoTra
             distX = Global.TransformationTable7H.DistXmean;
             distY = Global.TransformationTable7H.DistYmean;
 
-            // Grid is never assigned in the shown code, so this call needs it set elsewhere
-            // beforehand.
+            // Hands the mean spacing to the 3x3 grids.
             Grid.Initialize(distX, distY);
         }
 

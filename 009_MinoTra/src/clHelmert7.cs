@@ -15,12 +15,12 @@ namespace MinoTra {
 		private static Cell m_currentCell = null;
 		private static clGrid m_currentGrid9 = null;
 		private static bool isEdgeCell = false;
-		private clGrid Grid;
+		private clGrid Grid = new clGrid();
 		public clGlobal Global = new clGlobal();
 		CultureInfo cultInfo = CultureInfo.InvariantCulture;
 
 		static p7 params7h = new p7() { dX = 0, dY = 0, dZ = 0, m = 0, Rot_X = 0, Rot_Y = 0, Rot_Z = 0 };
-		private clGridAll GridAll = new clGridAll();
+		internal clGridAll GridAll = new clGridAll();
 
 		public void InitHelmert7P(double dx, double dy, double dz, double rotX, double roty, double rotz, double m) {
 			params7h.dX = dx; params7h.dY = dy; params7h.dZ = dz;

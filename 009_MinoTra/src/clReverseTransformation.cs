@@ -46,6 +46,9 @@ namespace MinoTra
             m_e2 = table.SquFirstNumericExcentrity;
 
             params4h = new p4 { X0 = m_X0, Y0 = m_Y0, A = m_A, O = m_O };
+            // GetWgs84KV reads the same table and fills a UTM point of its own.
+            Global.TransformationTable = table;
+            Global.KV = new KarneyVeness { UTM = new KarneyVeness.Utm(table.Zone, eHemisphere.north, 0, 0, eDatum.WGS84, 0, 1) };
         }
 
         /// <summary>

@@ -59,7 +59,7 @@ namespace MinoTra
             // Höhe = 0.0 --> keine Berechung von gLage V / SAP sonst V wird gerechnet!!!
             if (point.Z != 0)
             {
-                wgs84.Altitude -= Global.TransformationTableTD.Vtranslation;
+                wgs84.Altitude += Global.TransformationTableTD.Vtranslation;
             }
 
             return wgs84;
