@@ -2,11 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using aldenor.GEO;
-using aldenor.UTL;
 using System.IO;
 using Microsoft.Win32;
 using System.Linq;
-using aldenor.MATH;
 using aldenor.DGM.Properties;
 
 namespace aldenor.DGM

@@ -397,9 +397,9 @@ namespace aldenor.DGM
             for (var i = 0; i < m_clPunkte.Count; i++)
             {
                 Point3D wcs = KoordWcs(i);
-                // Point numbers are padded with '\0' to a fixed 10-character field. For example,
-                // "P12" is written as P12 followed by 7 zero characters.
-                csTemp10 = m_clPunkte[i].m_csPunktNr.PadRight(10, '\0').ToCharArray();
+                // Point numbers are padded with '\0' to the fixed 11-character field that
+                // LoadKomplett_V3 reads. For example, "P12" is written as P12 followed by 8 zero characters.
+                csTemp10 = m_clPunkte[i].m_csPunktNr.PadRight(11, '\0').ToCharArray();
                 bw.Write(csTemp10);
                 bw.Write(wcs.X);
                 bw.Write(wcs.Y);

@@ -3,12 +3,9 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 
 using aldenor.TG;
-using aldenor.RM;
 using aldenor.GEO;
-using aldenor.XLS;
 using aldenor.DGM.Properties;
 
-using extGL = global::aldenor.GraphL;
 using melbeVik = global::aldenor.DGM;
 
 namespace aldenor.DGM

@@ -1165,7 +1165,7 @@ namespace aldenor.DGM
                 CL_melbeVik_POLYGON clNewBrk = new CL_melbeVik_POLYGON();
                 if (clNewBrk == null)
                 {
-                    ErrorMessage(melbeVik.DGM.E_DGMLIB_ERR_ID.IDS_DGMLIB_34044, Properties.melbeVikRes.IDS_DGMLIB_34044, DGM_ErrorLevel.DGM_FATAL_ERROR); //"-1 (Speicherplatz, PolygonAufspalten) "
+                    ErrorMessage(34044, Properties.melbeVikRes.IDS_DGMLIB_34044, DGM_ErrorLevel.DGM_FATAL_ERROR); //"-1 (Speicherplatz, PolygonAufspalten) "
                     return false;
                 }
                 clPolygon.m_bGeschlossen = false;

@@ -2,18 +2,15 @@ using System;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
-using aldenor.STR;
-using aldenor.FILE;
 using aldenor.GEO;
 using aldenor.TG;
-using aldenor.XLS.GEO;
 using aldenor.DGM.Properties;
 
-using PdfSharp.Drawing;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using PdfSharpCore.Drawing;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 
 
 namespace aldenor.DGM {
@@ -350,7 +347,7 @@ namespace aldenor.DGM {
                 lPtInd = clPolygon[i];
                 lNr++;
                 POLY_2D poly2d = new POLY_2D(m_clPunkte[lPtInd].m_dKoord.X, m_clPunkte[lPtInd].m_dKoord.Y, lNr);
-                if (poly2d == null || !LLHDRpoly2D.ll_add_list_item(link_loc.LL_DEFAULT, poly2d, eTG_ObjType.TYEP_POLY_2D)) {
+                if (poly2d == null || !LLHDRpoly2D.ll_add_list_item(link_loc.TG_TAIL, poly2d, eTG_ObjType.POLYPNT_2D)) {
                     DeleteTGPoly2D(LLHDRpoly2D);
                     return null;
                 }
@@ -363,7 +360,7 @@ namespace aldenor.DGM {
                     lPtInd = clPolygon[i];
                     lNr++;
                     var poly2d = new POLY_2D(m_clPunkte[lPtInd].m_dKoord.X, m_clPunkte[lPtInd].m_dKoord.Y, lNr);
-                    if (poly2d == null || !LLHDRpoly2D.ll_add_list_item(link_loc.LL_DEFAULT, poly2d, eTG_ObjType.TYEP_POLY_2D)) {
+                    if (poly2d == null || !LLHDRpoly2D.ll_add_list_item(link_loc.TG_TAIL, poly2d, eTG_ObjType.POLYPNT_2D)) {
                         DeleteTGPoly2D(LLHDRpoly2D);
                         return null;
                     }

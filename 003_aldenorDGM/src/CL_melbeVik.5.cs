@@ -1,9 +1,7 @@
 using System;
 using aldenor.TG;
 using aldenor.GEO;
-using aldenor.DGM.Extensions;
 using aldenor.DGM.Properties;
-using aldenorGEO_XLS;
 
 namespace aldenor.DGM
 {

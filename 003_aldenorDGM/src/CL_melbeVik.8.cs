@@ -650,7 +650,7 @@ namespace aldenor.DGM
 							{
 								// With bNurBrks set, only edges marked as break lines are
 								// considered.
-								if (bNurBrks == false || m_clPunkte[j].m_clKanten[k].m_eBruchkante != TgEnumBruchkante.keine)
+								if (bNurBrks == false || m_clPunkte[j].m_clKanten[k].m_eBruchkante != E_melbeVik_Poly.KEINE_KANTE)
 								{
 									clQuerKante.p1.Set(m_clPunkte[j].m_dKoord);
 									clQuerKante.p2.Set(m_clPunkte[lKantPt2].m_dKoord);
@@ -754,7 +754,7 @@ namespace aldenor.DGM
 							/* Nur ueberpruefen, wenn die X- und Y- Begrenzungen der Dreieckskante die der Kante ueberlappen. */
 							if (d1 <= dKantX2 && d2 >= dKantX1 && k1 <= dKantY2 && k2 >= dKantY1)
 							{
-								if (bNurBrks == false || m_clPunkte[j].m_clKanten[k].m_eBruchkante != TgEnumBruchkante.keine)
+								if (bNurBrks == false || m_clPunkte[j].m_clKanten[k].m_eBruchkante != E_melbeVik_Poly.KEINE_KANTE)
 								{
 									clQuerKante.p1.Set(m_clPunkte[j].m_dKoord);
 									clQuerKante.p2.Set(m_clPunkte[lKantPt2].m_dKoord);

@@ -2,14 +2,13 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.Rendering;
 
 using aldenor;
 using aldenor.GEO;
 using aldenor.TG;
 
-using aldenorErrorCodes;
 
 namespace aldenor.DGM
 {
@@ -28,7 +27,7 @@ namespace aldenor.DGM
 
             // The trace's bounding box limits which surface edges take part; edges outside it are
             // flagged to be ignored until ClearIgnoreFlagKanten runs.
-            clSpur.Extrema(out clP1, out clP2);
+            clSpur.Extrema(out clP1, out clP2, 0);
             m_clPunkte.BoxTestKanten2D(clP1, clP2);
 
             clP1 = new Point3D(clSpur[0].m_clPoint);
@@ -100,7 +99,7 @@ namespace aldenor.DGM
             int n;
 
             if (clSpur.Count < 2) return false;
-            clSpur.Extrema(out clP3, out clP4);
+            clSpur.Extrema(out clP3, out clP4, 0);
             m_clPunkte.BoxTestKanten2D(clP3, clP4);
 
             clP1 = new Point3D(clSpur[0].m_clPoint);

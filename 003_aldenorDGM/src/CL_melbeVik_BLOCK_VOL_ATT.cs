@@ -3,12 +3,9 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using aldenor.TG;
-using aldenor.RM;
 using aldenor.GEO;
 using aldenor.DGM;
-using aldenor.XLS;
 
-using extGL = global::aldenor.GraphL;
 
 namespace aldenor.DGM
 {

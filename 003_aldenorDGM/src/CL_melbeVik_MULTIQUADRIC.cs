@@ -22,7 +22,7 @@ namespace aldenor.DGM
         /// </summary>
         private CL_melbeVik_App m_clApp;                                // Appliktion
         // Versionsbezeichnung (Versionskonstante)
-        static string csDgmMTQversion  = "CYNETO-MTQ V";
+        static string csDgmMTQversion  = "GETEC-MTQ V";
         /// <summary>
         /// Version 1 files store point numbers as 11 fixed chars padded with NUL; version 2 files
         /// use length-prefixed strings.

@@ -2,7 +2,6 @@ using System;
 
 using aldenor.GEO;
 using aldenor.Tools;
-using aldenor.XLS;
 
 namespace aldenor.DGM
 {

@@ -1,4 +1,3 @@
-using aldenor.Geo.Util;
 using System;
 using System.Drawing;
 using System.Collections.Generic;

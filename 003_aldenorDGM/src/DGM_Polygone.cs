@@ -414,12 +414,12 @@ namespace aldenor.DGM
             // The angles toward the previous and next vertex at the extreme point are compared,
             // and a smaller angle to the next vertex means counter-clockwise.
             if (CLgtcTG.PARMLT(a2, a1))
-                orientation = eTG_PolyOrder.TG_CCW;
+                orientation = eTG_PolyOrder.CCW;
             else
-                orientation = eTG_PolyOrder.TG_CW;
+                orientation = eTG_PolyOrder.CW;
 
 
-            if (orientation == eTG_PolyOrder.TG_CW)
+            if (orientation == eTG_PolyOrder.CW)
                 m_alPktIndex.Reverse();
         }
 

@@ -567,7 +567,7 @@ namespace aldenor.DGM
                         m_ePosPktNr = eDGM_PntSymAttrPosition.A1;
                         break;
                     case "A2":
-                        m_ePosPktNr = eDGM_PntSymAttrPosition.A1;
+                        m_ePosPktNr = eDGM_PntSymAttrPosition.A2;
                         break;
                     case "UR":
                         m_ePosPktNr = eDGM_PntSymAttrPosition.UR;
@@ -591,7 +591,7 @@ namespace aldenor.DGM
                         m_ePosHoehe = eDGM_PntSymAttrPosition.A1;
                         break;
                     case "A2":
-                        m_ePosHoehe = eDGM_PntSymAttrPosition.A1;
+                        m_ePosHoehe = eDGM_PntSymAttrPosition.A2;
                         break;
                     case "UR":
                         m_ePosHoehe = eDGM_PntSymAttrPosition.UR;
@@ -686,7 +686,7 @@ namespace aldenor.DGM
                  // This returns an empty container, never null, if the XML cannot be read.
                  return Deserialize( csResultFile );
              }
-             csResultFile  = System.IO.Path.Combine( csUserIniPath , aldenor.DGM.Properties.melbeVikRes.File_ALDENOR_INI);
+             csResultFile  = System.IO.Path.Combine( csUserIniPath , aldenor.DGM.Properties.melbeVikRes.File_aldenorSymSyt);
              CL_melbeVik_PointSymbolContainer cl = new CL_melbeVik_PointSymbolContainer();
              // If the text file is missing too, the result is an empty container.
              cl.LoadFromSytFile( csResultFile);

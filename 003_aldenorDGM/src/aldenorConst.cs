@@ -32,7 +32,10 @@ namespace aldenor.DGM
   {
     Using_DGM,
     Using_Grid2D,
-    Unknown
+    Unknown,
+
+    [System.Xml.Serialization.XmlIgnore] UsingDGM_V4 = Using_DGM,
+    [System.Xml.Serialization.XmlIgnore] UsingGrid = Using_Grid2D,
   }
 
   public enum TINSaveMode

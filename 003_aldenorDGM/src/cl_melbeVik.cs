@@ -279,7 +279,7 @@ namespace aldenor.DGM
 
 		public static string DgmDGXaktVersion
 		{
-			get { return Properties.melbeVikRes.DgmDGXversion_5; }
+			get { return Properties.melbeVikRes.DgmDGXversion_6; }
 		}
 
 		public CL_melbeVik_Punkte Punkte
@@ -784,7 +784,7 @@ namespace aldenor.DGM
 			get { return this.m_ErrorDatei != null; }
 		}
 		//----------------------------------------------------------
-		public void ErrorMessage(int nError, string csError, DGM_ErrorLevel nError_level, string csText)
+		public void ErrorMessage(int nError, string csError, DGM_ErrorLevel nError_level, string csText = null)
 		{
 			// With no open log the message is dropped, and the error number and level are not
 			// recorded either.

@@ -218,6 +218,17 @@ namespace aldenor.DGM
                         System.Globalization.CultureInfo.InvariantCulture,
                         out dIniValue))
                 {
+                    m_dPktMasstab = dIniValue;
+                }
+            }
+            if (CL_aldenorIO.LocateIniFile(sr, csParagraphName, csFangradius))
+            {
+                CL_aldenorIO.NextLineIniFile(sr, out csIniLine);
+                if (double.TryParse(csIniLine,
+                        System.Globalization.NumberStyles.Number,
+                        System.Globalization.CultureInfo.InvariantCulture,
+                        out dIniValue))
+                {
                     m_dPktFangRadius = dIniValue;
                 }
             }
@@ -256,12 +267,17 @@ namespace aldenor.DGM
             if (CL_aldenorIO.LocateIniFile(sr, csParagraphName, csPktSybol))
             {
                 CL_aldenorIO.NextLineIniFile(sr, out csIniLine);
-                m_csDGMMatchPS = csIniLine.Trim();
+                m_csPktSymbol = csIniLine.Trim();
+            }
+            if (CL_aldenorIO.LocateIniFile(sr, csParagraphName, csPktSybolKz))
+            {
+                CL_aldenorIO.NextLineIniFile(sr, out csIniLine);
+                m_csPktSymbolKz = csIniLine.Trim();
             }
             if (CL_aldenorIO.LocateIniFile(sr, csParagraphName, csPktSymTable))
             {
                 CL_aldenorIO.NextLineIniFile(sr, out csIniLine);
-                m_csPktSymbol = csIniLine.Trim();
+                m_csPktSymbolTable = csIniLine.Trim();
             }
             // On the paths that return early above, no reader was opened, so only this path has
             // one to close.

@@ -149,8 +149,6 @@ namespace aldenor.DGM
         public CL_melbeVik_FileFormat Clone()
         {
             // This is a shallow copy that shares m_clSymbolTable with the source.
-            // m_bTrennDeziKomma and m_csTrennColumn are not copied, so a clone keeps the
-            // constructor defaults for both.
             CL_melbeVik_FileFormat clTmpFormat = new CL_melbeVik_FileFormat
             {
                 m_szName = m_szName,
@@ -158,6 +156,8 @@ namespace aldenor.DGM
                 m_csStdKzSymbol = m_csStdKzSymbol,
                 
                 m_eTyp = m_eTyp,
+                m_bTrennDeziKomma = m_bTrennDeziKomma,
+                m_csTrennColumn = m_csTrennColumn,
                 m_bMitFormFeed = m_bMitFormFeed,
                 m_nKopfzeilen = m_nKopfzeilen,
                 m_nSpX = m_nSpX,

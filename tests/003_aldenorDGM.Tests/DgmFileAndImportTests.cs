@@ -1,0 +1,141 @@
+using System;
+using System.IO;
+using aldenor.DGM;
+using aldenor.GEO;
+using Xunit;
+
+namespace aldenorDGM.Tests
+{
+    public class DgmFileAndImportTests : IDisposable
+    {
+        private readonly string m_csDir = Path.Combine(Path.GetTempPath(), "dgm003_" + Guid.NewGuid().ToString("N"));
+
+        public DgmFileAndImportTests() { Directory.CreateDirectory(m_csDir); }
+        public void Dispose() { Directory.Delete(m_csDir, true); }
+
+        private string Datei(string csName, string csInhalt)
+        {
+            string csFile = Path.Combine(m_csDir, csName);
+            File.WriteAllText(csFile, csInhalt);
+            return csFile;
+        }
+
+        private static CL_melbeVik NeuesDgm(string csPktFile)
+        {
+            CL_melbeVik clDgm = new CL_melbeVik(new CL_melbeVik_App());
+            clDgm.FileName_Pkt = csPktFile;
+            return clDgm;
+        }
+
+        // z = 100 + 0.1 x + 0.2 y over the square (0,0)-(10,10), two triangles
+        private static double Ebene(double x, double y) => 100.0 + 0.1 * x + 0.2 * y;
+
+        private static double Hoehe(CL_melbeVik clDgm, double x, double y)
+        {
+            int nInd = -1;
+            Point3D clPkt = new Point3D(x, y, 0.0);
+            Assert.True(clDgm.InterpolPktHoehe(clPkt, ref nInd));
+            return clPkt.Z;
+        }
+
+        [Fact]
+        public void UserAsciiFormat_FromIni_ReadsSwappedColumnsAndSymbol()
+        {
+            // [DGM] / Dateiformate / count / Name SymTab Typ FF Kopf SpX SpY SpZ SpNr LenNr SpSym Zundef SpPoly MitPoly InclKoo KzNewLine
+            string csIni = Datei("aldenor.ini",
+                "[DGM]\nDateiformate\n1\nVermessung sym.syt 0 0 1 3 2 4 1 0 5 -9999 0 0 0 X\n[**ENDE**]\n");
+            CL_melbeVik_FileFormatList clList = new CL_melbeVik_FileFormatList();
+            clList.LoadFromIniFile(csIni);
+
+            Assert.Single(clList);
+            Assert.True(clList[0].ScanLine("P17;5412345.12;4512345.67;123.4;BAUM", out aldenorPointAttr clPkt, out string csSym, out _));
+            Assert.Equal("P17", clPkt.m_csPunktnr);
+            Assert.Equal(4512345.67, clPkt.m_clPoint.X, 6);
+            Assert.Equal(5412345.12, clPkt.m_clPoint.Y, 6);
+            Assert.Equal(123.4, clPkt.m_clPoint.Z, 6);
+            Assert.Equal("BAUM", csSym);
+        }
+
+        [Fact]
+        public void Dg1_SavedAndLoaded_InterpolatesHeight()
+        {
+            CL_melbeVik clDgm = NeuesDgm(Path.Combine(m_csDir, "gelaende.koo"));
+            double[,] dEcken = { { 0, 0 }, { 10, 0 }, { 10, 10 }, { 0, 10 } };
+            for (int i = 0; i < 4; i++)
+                clDgm.Punkte.AddNewPunkt(new Point3D(dEcken[i, 0], dEcken[i, 1], Ebene(dEcken[i, 0], dEcken[i, 1])), "P" + i, out _);
+            clDgm.AddDreieck(0, 1, 2);
+            clDgm.AddDreieck(0, 2, 3);
+            Assert.Equal(DGM_Result.OK, clDgm.SaveDgmToFile());
+
+            CL_melbeVik clGeladen = NeuesDgm(Path.Combine(m_csDir, "gelaende.koo"));
+            Assert.Equal(6, clGeladen.GetFileVersion(clGeladen.FileName_Dg1));
+            Assert.True(clGeladen.LoadKomplett(true));
+            Assert.Equal(Ebene(7, 2), Hoehe(clGeladen, 7, 2), 6);
+            Assert.Equal(Ebene(2, 7), Hoehe(clGeladen, 2, 7), 6);
+        }
+
+        [Fact]
+        public void RebDa45WithTriangles_LoadedAsTin()
+        {
+            // DA45: 45 | number (7) | blank | X, Y, Z (10 each, 1/1000); 58: horizon, number, three points
+            string csReb = Datei("gelaende.reb",
+                "00 Kopfzeile\n" +
+                "45      1          0         0    100000\n" +
+                "45      2      10000         0    101000\n" +
+                "45      3      10000     10000    103000\n" +
+                "45      4          0     10000    102000\n" +
+                "58 01 1 1 2 3\n58 01 2 1 3 4\n99\n");
+            CL_melbeVik clDgm = NeuesDgm(csReb);
+
+            Assert.True(clDgm.Load_REBfile(csReb, "", ""));
+            Assert.Equal(4, clDgm.Punkte.Count);
+            Assert.Equal(Ebene(7, 2), Hoehe(clDgm, 7, 2), 6);
+        }
+
+        [Fact]
+        public void LandXmlSurface_ChosenByIndex_LoadedAsTin()
+        {
+            // LandXML points are "northing easting elevation"; the second surface is loaded
+            string csXml = Datei("gelaende.xml",
+                "<LandXML><Surfaces><Surface name=\"Leer\"><Definition surfType=\"TIN\"/></Surface>" +
+                "<Surface name=\"Gelaende\"><Definition surfType=\"TIN\"><Pnts>" +
+                "<P id=\"1\">0 0 100</P><P id=\"2\">0 10 101</P><P id=\"3\">10 10 103</P><P id=\"4\">10 0 102</P>" +
+                "</Pnts><Faces><F>1 2 3</F><F>1 3 4</F><F i=\"1\">2 3 4</F></Faces></Definition></Surface></Surfaces></LandXML>");
+            CL_melbeVik clDgm = NeuesDgm(csXml);
+
+            Assert.True(clDgm.Load_LandXML(csXml, 1));
+            Assert.Equal(4, clDgm.Punkte.Count);
+            Assert.Equal(Ebene(7, 2), Hoehe(clDgm, 7, 2), 6);
+            Assert.False(clDgm.Load_LandXML(csXml, 2));
+        }
+
+        [Fact]
+        public void DynDgmGrid_SavedAsDg4x_InterpolatesWorkedHeights()
+        {
+            aldenorGridNetExtended clGrid = new aldenorGridNetExtended();
+            clGrid.Set_PointUL(0, 0, 0);
+            clGrid.Set_PointOR(15, 15, 0);
+            clGrid.Step_RX = 5;
+            clGrid.Step_HY = 5;
+            clGrid.ElementeErmitteln();
+            clGrid.Init_ValueZ();
+            clGrid.InitData();
+            Point3D clKnoten = new Point3D();
+            for (int i = 0; i < clGrid.Count_RX; i++)
+                for (int j = 0; j < clGrid.Count_HY; j++)
+                {
+                    clGrid.PunktKoordinaten(clKnoten, i, j);
+                    clGrid.ValueZ[i][j].Value = 50.0;
+                    clGrid.Data[i][j].Value = Ebene(clKnoten.X, clKnoten.Y);
+                }
+            CL_melbeVik clDgm = NeuesDgm(Path.Combine(m_csDir, "dyn.koo"));
+            Assert.True(clGrid.Serialize(clDgm.FileName_Dg4x));
+
+            Assert.True(clDgm.Load_Dg4xFile());
+            Point3D clPkt = new Point3D(7, 2, 0);
+            Assert.True(clDgm.DynDGM_InterpolPktHoehe(clPkt));
+            Assert.Equal(Ebene(7, 2), clPkt.Z, 6);
+            Assert.False(clDgm.DynDGM_InterpolPktHoehe(new Point3D(12, 2, 0)));
+        }
+    }
+}
