@@ -146,11 +146,11 @@ namespace aldenor.VDRAW
         /// the offset into the translation column A03/A13/A23. The rotation must be set first,
         /// because SetToViewAngles rebuilds the whole matrix.
         /// </summary>
-        public Matrix World2ViewMatrix
+        public VectorDraw.Geometry.Matrix World2ViewMatrix
         {
             get
             {
-                Matrix clMatrix = new Matrix();
+                VectorDraw.Geometry.Matrix clMatrix = new VectorDraw.Geometry.Matrix();
                 clMatrix.SetToViewAngles(
                     Globals.DegreesToRadians(m_dAzimouth),
                     Globals.DegreesToRadians(m_dTilt),

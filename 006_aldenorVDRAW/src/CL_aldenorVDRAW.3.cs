@@ -1,5 +1,4 @@
 using aldenor.GEO;
-using aldenor.StringBuilder;
 using aldenor.VDRAW;
 using System;
 using System.ComponentModel.Design;
@@ -24,8 +23,6 @@ using VectorDraw.Professional.vdRenderer;
 using VectorDraw.Professional.vdViewCube;
 using VectorDraw.Render;
 using VectorDraw.Serialize;
-using VectorDrawIntConsts;
-using static aldenor.StringBuilder.CL_aldenorSBuilding;
 
 namespace aldenor.VDRAW
 {
@@ -357,20 +354,20 @@ namespace aldenor.VDRAW
                 if (bOnlyTicks)
                 {
                     if ((i == 0) || (i == clGrid.Count_RX))
-                        CreateLine(clVdDocument, clAnfPkt, clEndPkt, strLayer, sColGrid, clXData); // Endlinie ganz
+                        CreateLine(clVdDocument, clAnfPkt, clEndPkt, strLayer, sColGrid, 0.0, clXData); // Endlinie ganz
                     else
                     {
                         clEndkte.Set(clAnfPkt);
                         clEndkte.Y += (clGrid.YReversed) ? -dTickLength : dTickLength; //  positiv halt, bzw. negativ bei Reverse
                                                                                        // schiebt den Nodepunkt um angegebene Länge
-                        CreateLine(clVdDocument, clAnfPkt, clEndkte, strLayer, sColGrid, clXData);
+                        CreateLine(clVdDocument, clAnfPkt, clEndkte, strLayer, sColGrid, 0.0, clXData);
                         clEndkte.Set(clEndPkt);
                         clEndkte.Y -= (clGrid.YReversed) ? -dTickLength : dTickLength; //  negativ bzw. bei Reverse
-                        CreateLine(clVdDocument, clEndPkt, clEndkte, strLayer, sColGrid, clXData);
+                        CreateLine(clVdDocument, clEndPkt, clEndkte, strLayer, sColGrid, 0.0, clXData);
                     }
                 }
                 else
-                    CreateLine(clVdDocument, clAnfPkt, clEndPkt, strLayer, sColGrid, clXData);
+                    CreateLine(clVdDocument, clAnfPkt, clEndPkt, strLayer, sColGrid, 0.0, clXData);
 
                 if (dTxtGrid > 0)
                 {   // Beschriftung
@@ -397,21 +394,21 @@ namespace aldenor.VDRAW
                 {
                     if ((i == 0) || (i == clGrid.Count_HY))
                     {
-                        CreateLine(clVdDocument, clAnfPkt, clEndPkt, strLayer, sColGrid, clXData); // Endlinie ganz
+                        CreateLine(clVdDocument, clAnfPkt, clEndPkt, strLayer, sColGrid, 0.0, clXData); // Endlinie ganz
                     }
                     else
                     {
                         clEndkte.Set(clAnfPkt);
                         clEndkte.X += dTickLength; //   positiv; schiebt den Nodepunkt um angegebene Länge
-                        CreateLine(clVdDocument, clAnfPkt, clEndkte, strLayer, sColGrid, clXData);
+                        CreateLine(clVdDocument, clAnfPkt, clEndkte, strLayer, sColGrid, 0.0, clXData);
                         clEndkte.Set(clEndPkt);
                         clEndkte.X -= dTickLength; //   negativ
-                        CreateLine(clVdDocument, clEndPkt, clEndkte, strLayer, sColGrid, clXData);
+                        CreateLine(clVdDocument, clEndPkt, clEndkte, strLayer, sColGrid, 0.0, clXData);
                     }
                 }
                 else
                 {
-                    CreateLine(clVdDocument, clAnfPkt, clEndPkt, strLayer, sColGrid, clXData);
+                    CreateLine(clVdDocument, clAnfPkt, clEndPkt, strLayer, sColGrid, 0.0, clXData);
                 }
 
                 if (dTxtGrid > 0)

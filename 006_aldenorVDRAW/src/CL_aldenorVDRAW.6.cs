@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using Type = VectorDraw.Professional.vdObjects.Type;
 using VectorDraw.Actions;
 using VectorDraw.Actions.UtilityAction;
 using VectorDraw.Actions.ActionUtilityClasses;
@@ -227,7 +226,7 @@ namespace aldenor.VDRAW {
         /// <param name="clSysColor"></param>
         /// <param name="clTransformationMatrix"></param>
         /// <param name="clXData"></param>
-        public static void CreatePointCross(vdDocument clVdDocument, Point3D Pkt, double dStep, string csLayer, Color clSysColor, Matrix clTransformationMatrix, CL_aldenorXData clXData) {
+        public static void CreatePointCross(vdDocument clVdDocument, Point3D Pkt, double dStep, string csLayer, Color clSysColor, VectorDraw.Geometry.Matrix clTransformationMatrix, CL_aldenorXData clXData) {
             if (!string.IsNullOrEmpty(csLayer)) {
                 _ = AddNewLayer(csLayer, clVdDocument);
             }

@@ -9,7 +9,6 @@ using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdObjects;
 using VectorDraw.Professional.vdPrimaries;
-using aldenor.EXCEL.XML;
 
 namespace aldenor.VDRAW
 {

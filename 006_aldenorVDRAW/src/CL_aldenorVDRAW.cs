@@ -13,7 +13,7 @@ using VectorDraw.Geometry;
 namespace aldenor.VDRAW
 {
     //443673
-    public class CL_aldenorVDRAW
+    public partial class CL_aldenorVDRAW
     {
         //193557
         public const string cVD_Solid = "Solid";
@@ -964,7 +964,7 @@ namespace aldenor.VDRAW
         public static void HighLightEntity(
                             vdDocument clVdDocument,
                             vdHandle vdHndl,
-                            bool bOn)
+                            bool bHighlight)
         {
             if (vdHndl == null)
             {
@@ -977,7 +977,7 @@ namespace aldenor.VDRAW
                 return;
             }
 
-            VdFigure.HighLight = bOn;
+            VdFigure.HighLight = bHighlight;
             // Invalidate is needed for the new highlight state to show on screen.
             VdFigure.Invalidate();
         }

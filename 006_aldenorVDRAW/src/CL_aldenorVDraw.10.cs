@@ -1,5 +1,4 @@
 using aldenor.GEO;
-using aldenor.GEO.XLS;
 using System.Collections.Generic;
 using VectorDraw.Actions;
 using VectorDraw.Geometry;
@@ -653,7 +652,7 @@ namespace aldenor.VDRAW
         public double m_dHorizDist = 2;
         public double m_dVertDist = 2;
 
-        public enum eAusduennen { None = 0, Do_2D = 1, Do_3D = 2 };
+        public enum eAusduennen { None = 0, Do_2D = 1, Do_3D = 2, Nein = None, NONE = None, Aus = None, _2D = Do_2D, Winkel = Do_2D, _3D = Do_3D, Weg = Do_3D, PTK_AUSDUENNEN_JA = Do_3D };
 
         public eAusduennen m_eAusduennen = eAusduennen.None;
 

@@ -38,7 +38,7 @@ namespace aldenor.VDRAW
     /// Originalstand VDRaw.pas 1999_04_07
     /// Seit 2024 wird der Enumerator nicht mehr verwendet.
     /// </remarks>
-    public enum aldenorVDraw_MTEXT_POS {
+    public enum aldenorVDraw_MTEXT_POS_1999 {
       /// <summary>
       /// Numbering starts at 1; zero is not a valid anchor. Values 1 to 3 form one row (left,
       /// right, centred), 4 to 6 carry the U prefix, 7 to 9 the O prefix, and 10 is MITTIG.

@@ -276,11 +276,11 @@ namespace aldenor.VDRAW
             {
                 Create_DefaultHeading();
             }
-            // Closes an open group before writing. This does not set m_bGroupingClosed, so a
-            // second call adds another "}".
+            // Closes an open group before writing, once; later Adds go before the "}".
             if (m_bUsesAcadGrouping && !m_bGroupingClosed)
             {
                 m_XData.Add(new CL_aldenorXDataItem(m_csApplicationName, "}")); //;1001
+                m_bGroupingClosed = true;
             }
 
             AppendList(VdObjekt);
@@ -304,6 +304,7 @@ namespace aldenor.VDRAW
             if (m_bUsesAcadGrouping && !m_bGroupingClosed)
             {
                 m_XData.Add(new CL_aldenorXDataItem(m_csApplicationName, "}")); //;1001
+                m_bGroupingClosed = true;
             }
 
             AppendList(VdObjekt);
@@ -342,11 +343,11 @@ namespace aldenor.VDRAW
                 }
 
                 clXData.m_csApplicationName = csApplicationName;
-                // Grouping is detected by "{" at index 1, not index 0, and only when there are
-                // more than two items.
+                // Grouping is detected by "{" at index 0, where Create_DefaultHeading writes it,
+                // and only when there are more than two items.
                 if (clXData.Count > 2)
                 {
-                    clItem = clXData[1];
+                    clItem = clXData[0];
                     if (clItem.m_Value is string && clItem.m_Value.Equals("{"))
                         clXData.m_bUsesAcadGrouping = true;
                     clItem = clXData[clXData.Count-1];

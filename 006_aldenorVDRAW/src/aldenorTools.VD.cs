@@ -783,9 +783,9 @@ namespace aldenor.VDRAW
                     ///*****************************
                     if (clParameter.m_eAusduennen != CL_aldenorPolyOffsetParameter.eAusduennen.Nein)
                     {
-                        // Any mode other than Do_2D, including Do_3D, uses the 2D angle-based
-                        // thinning. Only Do_2D uses the 3D tolerance routine.
-                        if (clParameter.m_eAusduennen != CL_aldenorPolyOffsetParameter.eAusduennen.Do_2D)
+                        // Do_2D uses the 2D angle-based thinning, any other mode the 3D tolerance
+                        // routine (as in CreatePoly3DOffset).
+                        if (clParameter.m_eAusduennen == CL_aldenorPolyOffsetParameter.eAusduennen.Do_2D)
                         {
                             clPltPoly.PunkteAusduennen_2D(clParameter.m_dMaxWkl);
                         }

@@ -7,7 +7,6 @@ using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdObjects;
 using VectorDraw.Professional.vdPrimaries;
 
-using aldenor.UserControls;
 using aldenor.GEO;
 using aldenor.Tools;
 
@@ -31,7 +30,9 @@ public enum aldenorVDraw_MTEXT_POS {
     UZENTRIERT,     ///< unterhalb zentriert auf der Zeichnugnsebene
     OLINKS,         ///< Oberhalb links auf der Zeichnugnsebene
     ORECHTS,        ///< Oberhalb rechts auf der Zeichnugnsebene
-    OZENTRIERT      ///< Oberhalb zentriert auf der Zeichnugnsebene
+    OZENTRIERT,     ///< Oberhalb zentriert auf der Zeichnugnsebene
+    M = ZENTRIERT, TopLeft = OLINKS, TopRight = ORECHTS, BottomLeft = ULINKS, BottomRight = URECHTS,
+    AttachTopLeft = OLINKS, AttachBottomRight = URECHTS
 }
 
     /// <summary>

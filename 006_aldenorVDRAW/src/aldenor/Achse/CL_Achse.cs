@@ -13,7 +13,8 @@ namespace aldenor.Achse
         /// Alignment has no Unknown member, so zero is not a named value here.
         /// </summary>
         Vertikal = 1,
-        Horizontal = 2
+        Horizontal = 2,
+        Hochwert = Vertikal
     }
 
     /// <summary>
@@ -36,7 +37,8 @@ namespace aldenor.Achse
         /// </summary>
         Unknown = 0,
         Date = 1,
-        Value = 2
+        Value = 2,
+        eLinear = Value, WERTE = Value, AT_XZ = Value
     }
 
     /// <summary>

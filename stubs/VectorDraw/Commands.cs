@@ -1,0 +1,310 @@
+// Stand-in for the VectorDraw CAD engine (not the real library): the commands of a document.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using VectorDraw.Actions;
+using VectorDraw.Geometry;
+using VectorDraw.Professional.ActionUtilities;
+using VectorDraw.Professional.vdCollections;
+using VectorDraw.Professional.vdFigures;
+using VectorDraw.Professional.vdPrimaries;
+using VectorDraw.Professional.Constants;
+using VectorDraw.Render;
+using VectorDraw.Serialize;
+
+namespace VectorDraw.Professional.vdObjects
+{
+    /// <summary>
+    /// Commands. An argument "USER" (or null where the command asks) is asked from the user, that is taken from
+    /// <see cref="vdActionUtility.Answers"/>; a cancel there makes the command return false. Angles passed as numbers are
+    /// radians, angles answered by the user degrees. Display commands only keep the view values.
+    /// </summary>
+    public class vdCommandAction
+    {
+        readonly vdDocument doc;
+        static string clipboard;
+        public vdCommandAction(vdDocument d) { doc = d; }
+        vdActionUtility U => doc.ActionUtility;
+
+        public void RegenAll() { }
+        public void Cancel() { }
+        public void Cancel1() { }
+        public void UCSWorld() { doc.ActiveLayOut.World2UserMatrix = new Matrix(); }
+        public void View3D(string view) { if (view != null && view.ToUpperInvariant() == "VTOP") doc.ActiveLayOut.World2ViewMatrix = new Matrix(); }
+        public static void View3D_Wire2d(vdDocument d) { d.RenderMode = vdRender.Mode.Wire2d; }
+        public static void View3D_Render(vdDocument d) { d.RenderMode = vdRender.Mode.Render; }
+        /// <summary>"W": window between two points, "E": extents, "S": scale the view by a factor.</summary>
+        public void Zoom(string mode, object a, object b)
+        {
+            vdLayout l = doc.ActiveLayOut;
+            switch ((mode ?? "").ToUpperInvariant())
+            {
+                case "W": if (a is gPoint p1 && b is gPoint p2) l.ZoomWindow(p1, p2); break;
+                case "E": Box e = l.GetExtents(); if (!e.IsEmpty) l.ZoomWindow(e.Min, e.Max); break;
+                case "S": if (vdActionUtility.ParseDouble(a, out double f) && f > 0) l.ViewSize /= f; break;
+            }
+        }
+        /// <summary>"BEGIN"/"END" open and close an undo group; anything else undoes the last step or group.</summary>
+        public void Undo(string command)
+        {
+            string c = (command ?? "").ToUpperInvariant();
+            if (c == "BEGIN") doc.UndoHistory.StoreUndoGroup(true);
+            else if (c == "END") doc.UndoHistory.StoreUndoGroup(false);
+            else doc.UndoHistory.Undo();
+        }
+        public void Redo() { doc.UndoHistory.Redo(); }
+
+        gPoint AskPoint(object arg) { if (arg is gPoint p) return p; return U.getUserPoint(out gPoint q) == StatusCode.Success ? q : null; }
+        double? AskNumber(object arg, bool degrees)
+        {
+            if (!(arg is string) && arg != null && vdActionUtility.ParseDouble(arg, out double v)) return v;
+            if (U.getUserDouble(out double d) != StatusCode.Success) return null;
+            return degrees ? Globals.DegreesToRadians(d) : d;
+        }
+        void AddFigure(vdFigure f, bool defaults)
+        {
+            f.SetUnRegisterDocument(doc);
+            if (defaults) f.setDocumentDefaults();
+            doc.ActiveLayOut.Entities.AddItem(f);
+        }
+        bool Transform(vdSelection sel, Matrix m)
+        {
+            if (sel == null || sel.Count == 0 || m == null) return false;
+            doc.UndoHistory.StoreUndoGroup(true);
+            foreach (vdFigure f in sel) f.Transformby(m);
+            doc.UndoHistory.StoreUndoGroup(false);
+            return true;
+        }
+        Matrix Move(object from, object to)
+        {
+            gPoint a = AskPoint(from); if (a == null) return null;
+            gPoint b = AskPoint(to); if (b == null) return null;
+            Matrix m = new Matrix(); m.TranslateMatrix(b.x - a.x, b.y - a.y, b.z - a.z); return m;
+        }
+        Matrix About(gPoint origin, Action<Matrix> op) { Matrix m = new Matrix(); m.TranslateMatrix(-origin); op(m); m.TranslateMatrix(origin); return m; }
+
+        public bool CmdMove(vdSelection sel, object from, object to) { return Transform(sel, Move(from, to)); }
+        public bool CmdRotate(vdSelection sel, object basePoint, object angle)
+        {
+            gPoint o = AskPoint(basePoint); if (o == null) return false;
+            double? a = AskNumber(angle, true); if (a == null) return false;
+            return Transform(sel, About(o, m => m.RotateZMatrix(a.Value)));
+        }
+        public bool CmdScale(vdSelection sel, object basePoint, object scale)
+        {
+            gPoint o = AskPoint(basePoint); if (o == null) return false;
+            double? s = AskNumber(scale, false); if (s == null || s.Value == 0) return false;
+            return Transform(sel, About(o, m => m.ScaleMatrix(s.Value, s.Value, s.Value)));
+        }
+        public bool CmdCopy(vdSelection sel, object from, object to)
+        {
+            Matrix m = Move(from, to);
+            if (sel == null || m == null) return false;
+            doc.UndoHistory.StoreUndoGroup(true);
+            foreach (vdFigure f in sel) { vdFigure c = (vdFigure)f.Clone(doc); c.Transformby(m); AddFigure(c, false); }
+            doc.UndoHistory.StoreUndoGroup(false);
+            return sel.Count > 0;
+        }
+        public bool CmdErase(vdSelection sel)
+        {
+            if (sel == null) return false;
+            doc.UndoHistory.StoreUndoGroup(true);
+            foreach (vdFigure f in sel) f.Deleted = true;
+            doc.UndoHistory.StoreUndoGroup(false);
+            return true;
+        }
+        /// <summary>"ALL" puts every figure of the active layout into the selection VDRAW_PREVIOUS_SELSET; other modes ask the user for a selection.</summary>
+        public bool CmdSelect(string mode)
+        {
+            vdSelection sel = doc.Selections.Add("VDRAW_PREVIOUS_SELSET");
+            sel.RemoveAll();
+            if (string.Equals(mode, "ALL", StringComparison.OrdinalIgnoreCase)) { sel.Select(RenderSelect.SelectingMode.All, null); return true; }
+            vdSelection user = U.getUserSelection();
+            if (user == null) return false;
+            sel.AddRange(user);
+            return true;
+        }
+        /// <summary>A new block from copies of the figures, with the base point as its origin.</summary>
+        public bool CmdMakeBlock(string name, gPoint basePoint, vdSelection sel)
+        {
+            if (string.IsNullOrEmpty(name) || sel == null) return false;
+            vdBlock b = doc.Blocks.FindName(name) ?? new vdBlock(doc, name);
+            Matrix m = new Matrix(); m.TranslateMatrix(-(basePoint ?? new gPoint()));
+            foreach (vdFigure f in sel) { vdFigure c = (vdFigure)f.Clone(doc); c.Transformby(m); b.Entities.AddItem(c); }
+            if (!doc.Blocks.FindItem(b)) doc.Blocks.AddItem(b);
+            return true;
+        }
+        public bool CmdClipCopy(vdSelection sel)
+        {
+            if (sel == null || sel.Count == 0) return false;
+            vdBlock b = new vdBlock(null, "CLIPBOARD");
+            foreach (vdFigure f in sel) b.Entities.items.Add(f);
+            clipboard = StubFile.Write(b, doc);
+            return true;
+        }
+        public bool CmdClipCut(vdSelection sel) { return CmdClipCopy(sel) && CmdErase(sel); }
+        public bool CmdClipPaste(object insertionPoint)
+        {
+            if (clipboard == null) return false;
+            vdBlock b = (vdBlock)StubFile.Read(clipboard, doc, true);
+            foreach (vdFigure f in b.Entities.items.ToList()) AddFigure(f, false);
+            return true;
+        }
+        public bool CmdInsert(string blockName, object insertionPoint, double xScale, double yScale, double rotation)
+        {
+            vdBlock b = doc.Blocks.FindName(blockName);
+            if (b == null) return false;
+            gPoint p = AskPoint(insertionPoint); if (p == null) return false;
+            vdInsert ins = new vdInsert(doc, b, p, rotation, xScale, yScale, 1);
+            ins.setDocumentDefaults();
+            ins.CreateDefaultAttributes();
+            AddFigure(ins, false);
+            return true;
+        }
+        /// <summary>"USER","USER": centre and radius; "2p": two ends of a diameter; "3p": three points on the circle.</summary>
+        public bool CmdCircle(object first, object second)
+        {
+            string mode = (first as string ?? "").ToUpperInvariant();
+            gPoint c; double r;
+            if (mode == "2P") { gPoint a = AskPoint(null), b = a == null ? null : AskPoint(null); if (b == null) return false; c = (a + b) / 2; r = a.Distance2D(b) / 2; }
+            else if (mode == "3P") { gPoint a = AskPoint(null), b = a == null ? null : AskPoint(null), d = b == null ? null : AskPoint(null); if (d == null || !Globals.ArcFrom3Points(a, b, d, out c, out r, out _, out _)) return false; }
+            else { c = AskPoint(first); if (c == null) return false; double? rr = AskNumber(second, false); if (rr == null) return false; r = rr.Value; }
+            AddFigure(new vdCircle(doc, c, r), true);
+            return true;
+        }
+        public bool CmdArc(string mode, object p1, object p2, object p3)
+        {
+            gPoint a = AskPoint(p1), b = a == null ? null : AskPoint(p2), d = b == null ? null : AskPoint(p3);
+            if (d == null || !Globals.ArcFrom3Points(a, b, d, out gPoint c, out double r, out double s, out double e)) return false;
+            AddFigure(new vdArc(doc, c, r, s, e), true);
+            return true;
+        }
+        /// <summary>Vertices are answered one by one; an empty or cancelled answer ends, "C" (close) ends and closes.</summary>
+        public bool CmdPolyLine(object points)
+        {
+            vdPolyline pl = new vdPolyline(doc);
+            if (points is IEnumerable<gPoint> given) pl.VertexList.AddRange(given);
+            else
+                while (true)
+                {
+                    object a = U.getUserPoint();
+                    if (a is gPoint p) { pl.AppendVertex(p); continue; }
+                    if (a is string s && s.StartsWith("C", StringComparison.OrdinalIgnoreCase)) pl.Flag = VdConstPlineFlag.PlFlagCLOSE;
+                    break;
+                }
+            if (pl.VertexList.Count < 2) return false;
+            AddFigure(pl, true);
+            return true;
+        }
+        /// <summary>Points (vdPoint) that divide the figure into n equal parts.</summary>
+        public bool CmdDivide(vdFigure figure, int n)
+        {
+            if (!(figure is vdCurve c) || n < 2) return false;
+            foreach (gPoint p in c.Divide(n)) AddFigure(new vdPoint(doc, p) { Layer = figure.Layer }, true);
+            return true;
+        }
+        /// <summary>Area and length of a curve.</summary>
+        public bool CmdArea(string mode, vdFigure figure, out double area, out double length)
+        {
+            area = length = 0;
+            if (!(figure is vdCurve c)) return false;
+            area = c.Area(); length = c.Length();
+            return true;
+        }
+        /// <summary>A parallel copy at the distance, on the side of the given point (outside for a point outside a closed figure).</summary>
+        public bool CmdOffset(vdFigure figure, double distance, object side)
+        {
+            gPoint s = AskPoint(side); if (s == null) return false;
+            vdFigure r;
+            if (figure is vdCircle ci) { bool outside = ci.Center.Distance2D(s) > ci.Radius; vdCircle n = (vdCircle)ci.Clone(doc); n.Radius += outside ? distance : -distance; r = n; }
+            else if (figure is vdArc ar) { bool outside = ar.Center.Distance2D(s) > ar.Radius; vdArc n = (vdArc)ar.Clone(doc); n.Radius += outside ? distance : -distance; r = n; }
+            else if (figure is vdPolyline || figure is vdLine || figure is vdRect)
+            {
+                vdCurve cu = (vdCurve)figure;
+                Vertexes path = cu.Path(); bool closed = cu.ClosedPath;
+                double sign;
+                if (closed)
+                {
+                    bool inside = vdSelection.InPolygon(s, PolyMath.Sample(path, true, 0));
+                    Vertexes left = PolyMath.Offset(path, true, distance);
+                    bool grows = PolyMath.Area(left) > PolyMath.Area(path);
+                    sign = grows != inside ? 1 : -1;
+                }
+                else
+                {
+                    gPoint q = cu.getClosestPointTo(s);
+                    gPoint ahead = PolyMath.PointAt(path, false, Math.Min(cu.Length(), PolyMath.DistanceAlong(path, false, q) + 1e-3));
+                    gPoint back = PolyMath.PointAt(path, false, Math.Max(0, PolyMath.DistanceAlong(path, false, q) - 1e-3));
+                    sign = (ahead.x - back.x) * (s.y - back.y) - (ahead.y - back.y) * (s.x - back.x) >= 0 ? 1 : -1;
+                }
+                vdPolyline n = figure is vdPolyline pl ? (vdPolyline)pl.Clone(doc) : cu.AsPolyline();
+                n.VertexList = PolyMath.Offset(path, closed, sign * distance);
+                if (closed) n.Flag = VdConstPlineFlag.PlFlagCLOSE;
+                if (figure is vdLine) { vdLine ln = (vdLine)figure.Clone(doc); ln.StartPoint = new gPoint(n.VertexList[0]); ln.EndPoint = new gPoint(n.VertexList[1]); r = ln; }
+                else r = n;
+            }
+            else return false;
+            AddFigure(r, false);
+            return true;
+        }
+        /// <summary>Breaks a polyline or line between two points; the second part is added as a new figure.</summary>
+        public bool CmdBreak(vdFigure figure, gPoint first, gPoint second)
+        {
+            vdPolyline pl = figure as vdPolyline;
+            if (figure is vdLine ln) pl = ln.AsPolyline();
+            if (pl == null || first == null || second == null) return false;
+            if (!pl.Break(first, second, out vdFigure rest)) return false;
+            if (figure is vdLine l2)
+            {
+                l2.StartPoint = new gPoint(pl.VertexList[0]); l2.EndPoint = new gPoint(pl.VertexList[pl.VertexList.Count - 1]);
+                if (rest is vdPolyline rp) rest = new vdLine(doc, new gPoint(rp.VertexList[0]), new gPoint(rp.VertexList[rp.VertexList.Count - 1])) { Layer = l2.Layer, PenColor = l2.PenColor, LineType = l2.LineType, LineWeight = l2.LineWeight };
+            }
+            if (rest != null) AddFigure(rest, false);
+            return true;
+        }
+        /// <summary>Inserts become their block's figures, polylines their segments; the originals are deleted.</summary>
+        public bool CmdExplode(vdSelection sel)
+        {
+            if (sel == null) return false;
+            bool any = false;
+            doc.UndoHistory.StoreUndoGroup(true);
+            foreach (vdFigure f in sel)
+            {
+                List<vdFigure> parts = f is vdInsert ins ? ins.Explode() : f is vdPolyline pl ? Enumerable.Range(0, PolyMath.Segments(pl.VertexList, pl.Flag == VdConstPlineFlag.PlFlagCLOSE).Count()).Select(i => (vdFigure)pl.GetFigureAtSegmentIndex(i)).ToList() : null;
+                if (parts == null) continue;
+                foreach (vdFigure p in parts) AddFigure(p, false);
+                f.Deleted = true; any = true;
+            }
+            doc.UndoHistory.StoreUndoGroup(false);
+            return any;
+        }
+        public bool CmdChangeOrder(vdSelection sel, bool toBack)
+        {
+            sel = sel ?? U.getUserSelection();
+            if (sel == null) return false;
+            foreach (vdFigure f in sel) doc.ActiveLayOut.Entities.ChangeOrder(f, toBack);
+            return true;
+        }
+        /// <summary>Asks a window (two corners), a base point and a target point; vertices inside the window move, figures wholly inside move entirely.</summary>
+        public bool CmdStretch(vdSelection sel, object c1, object c2, object from, object to)
+        {
+            gPoint a = AskPoint(c1), b = a == null ? null : AskPoint(c2);
+            if (b == null || sel == null) return false;
+            Matrix m = Move(from, to); if (m == null) return false;
+            Box w = new Box(a, b);
+            doc.UndoHistory.StoreUndoGroup(true);
+            foreach (vdFigure f in sel)
+            {
+                if (f.OutlinePoints().All(w.PointInBox)) f.Transformby(m);
+                else if (f is vdPolyline pl) { doc.UndoHistory.StoreObject(pl); foreach (Vertex v in pl.VertexList) if (w.PointInBox(v)) v.CopyFrom(m.Transform(v)); }
+                else if (f is vdLine l) { doc.UndoHistory.StoreObject(l); if (w.PointInBox(l.StartPoint)) l.StartPoint = m.Transform(l.StartPoint); if (w.PointInBox(l.EndPoint)) l.EndPoint = m.Transform(l.EndPoint); }
+            }
+            doc.UndoHistory.StoreUndoGroup(false);
+            return true;
+        }
+        /// <summary>Not supported by the stand-in (needs the picked side of each figure): reports and returns false.</summary>
+        public bool CmdTrim(vdSelection cuttingEdges, vdFigure figure) { doc.Prompt("TRIM: not available in the stand-in engine"); return false; }
+        /// <summary>Not supported by the stand-in: reports and returns false.</summary>
+        public bool CmdExtend(vdSelection boundaries, vdFigure figure) { doc.Prompt("EXTEND: not available in the stand-in engine"); return false; }
+    }
+}
