@@ -58,8 +58,8 @@ namespace aldenor.DGM
 
             // sichtbare Randkanten: der Punkt liegt auf der Aussenseite der Kante
             bool[] bSichtbar = new bool[n];
-            int iNaechste = -1;
-            double dNaechste = double.MaxValue;
+            int iNaechste = -1, iMinSide = -1;
+            double dNaechste = double.MaxValue, dMinSide = 0.0;
             for (e = 0; e < n; e++)
             {
                 i1 = clBorders[e].lIndP1;
@@ -67,10 +67,16 @@ namespace aldenor.DGM
                 Point3D a = m_clPunkte[i1].m_dKoord;
                 Point3D b = m_clPunkte[i2].m_dKoord;
                 double dSide = dRichtung * m_clPunkte.SIDE(i1, i2, nIndPkt);
+                if (dSide >= 0.0) continue;
+                if (!bFullRun && RandKanteVerdeckt(clBorders, n, e, nIndPkt)) continue;
+                if (dSide < dMinSide)
+                {
+                    dMinSide = dSide;
+                    iMinSide = e;
+                }
                 // fast kollineare Lage ergibt keine Kante (sonst entartetes Dreieck)
                 double dTol = 1e-12 * a.Distance2D(b) * (a.Distance2D(p) + b.Distance2D(p));
                 if (!(dSide < -dTol)) continue;
-                if (!bFullRun && RandKanteVerdeckt(clBorders, n, e, nIndPkt)) continue;
 
                 bSichtbar[e] = true;
                 double dAbst = AbstandPktStrecke(p, a, b);
@@ -79,6 +85,12 @@ namespace aldenor.DGM
                     dNaechste = dAbst;
                     iNaechste = e;
                 }
+            }
+            // nur fast kollineare Kanten: die deutlichste nehmen
+            if (iNaechste < 0 && iMinSide >= 0)
+            {
+                iNaechste = iMinSide;
+                bSichtbar[iMinSide] = true;
             }
             if (iNaechste < 0)
             {
@@ -104,11 +116,15 @@ namespace aldenor.DGM
                 e = (iAnf + k) % n;
                 i1 = clBorders[e].lIndP1;
                 i2 = clBorders[e].lIndP2;
-                if (AddDreieck(i1, i2, nIndPkt) == null)
+                // wie das Startdreieck: gegen den Uhrzeiger, Kanten in den Punkten ablegen
+                CL_melbeVik_TRIANG clTriang = new CL_melbeVik_TRIANG(i2, i1, nIndPkt);
+                clTriang.CheckCounterClock(m_clPunkte);
+                if (!m_clPunkte.SaveDreieckskanten(i1, i2, nIndPkt, clTriang))
                 {
                     ErrorMessage(34041, melbeVikRes.IDS_DGMLIB_34041, DGM_ErrorLevel.DGM_FATAL_ERROR, m_clPunkte[nIndPkt].m_csPunktNr);
                     return false;
                 }
+                m_clDreieck.Add(clTriang);
                 nStapel = FlagSetzen(clFlags, nStapel, i1, i2);
             }
 

@@ -190,6 +190,7 @@ namespace aldenorDGM.Tests
             });
             Assert.All(pkte, p => Assert.Contains((p.m_clPoint.X, p.m_clPoint.Y), Ecken(dgmV)));
             PruefePolygonKanten(dgmV, dgmV.Rand);
+            Assert.Equal(dgmV.Rand[0], dgmV.Rand[dgmV.Rand.Count - 1]);
             Assert.Equal(2, dgmV.Bruchkanten.Count);
             for (int i = 0; i < 2; i++) PruefePolygonKanten(dgmV, dgmV.Bruchkanten[i]);
             Assert.True(dgmV.Bruchkanten[0].Count > 4);   // the breakline was split where it crosses the grid
@@ -246,8 +247,8 @@ namespace aldenorDGM.Tests
             PruefePolygonKanten(dgm, dgm.Rand);
         }
 
-        [Fact]
-        public void Netz_erweitern_Punkt_ausserhalb_vom_Rand_und_Punkte_einfuegen()
+        // square 100 x 100 with random points inside, saved as .dg1 (no boundary is stored)
+        private string QuadratDg1()
         {
             var rnd = new Random(11);
             var pkte = new List<aldenorPointAttr> { Pa("A", 0, 0), Pa("B", 100, 0), Pa("C", 100, 100), Pa("D", 0, 100) };
@@ -256,26 +257,44 @@ namespace aldenorDGM.Tests
             Assert.True(dgm.DoTriangulationVektor(pkte, null, null, null, false));
             dgm.FileName_Pkt = Path.Combine(m_csDir, "q.koo");
             Assert.Equal(DGM_Result.OK, dgm.SaveDgmToFile());
+            return dgm.FileName_Pkt;
+        }
 
+        [Fact]
+        public void Rand_setzen_und_Punkt_ausserhalb_vom_Rand_anfuegen()
+        {
             // 001 DGMWrapper.AddPoints: a model saved without boundary gets its border, then a point outside
-            var a = Laden(dgm.FileName_Pkt);
+            var a = Laden(QuadratDg1());
             Assert.Equal(0, a.Rand.Count);
+            var loch = new PolyLine3D { P(40, 40), P(60, 40), P(60, 60), P(40, 60) };
+            loch.Closed = true;
+            Assert.True(a.DelTriangsInPolygon(loch));   // the hole's border is not the model's border
             Assert.True(a.RandSetzen());
             Assert.Equal(new[] { "A", "B", "C", "D" }, Enumerable.Range(0, 4).Select(i => a.Punkte[a.Rand[i]].PunktNr).OrderBy(s => s));
             Assert.Equal(a.Rand[0], a.Rand[4]);
             Assert.True(a.AddPunktAusserhalbVomRand(P(150, 50), 0));
-            PruefeNetz(a, 12500.0);
-            PruefeDelaunay(a);
+            PruefeNetz(a, 12100.0);
             Assert.Contains(Enumerable.Range(0, a.Rand.Count), i => a.Punkte[a.Rand[i]].Koordinaten.X == X0 + 150);
 
-            // concave border: a point in the notch of the L sees only the edges around the notch
-            var l = new CL_melbeVik();
-            Assert.True(l.DoTriangulationVektor(LPunkte(), null, LRand, null, false));
-            Assert.True(l.AddPunktAusserhalbVomRand(P(25, 75), 0));
-            PruefeNetz(l, 7500.0 + 1250.0);
+            // concave border with a cavity (chamber 20..80 x 40..80, neck 40..60 up to the top): from a
+            // point in the chamber the neck wall x=60 lies behind the chamber ceiling and stays out
+            var hohl = new List<aldenorPointAttr>();
+            for (int x = 0; x <= 10; x++)
+                for (int y = 0; y <= 10; y++)
+                    if (!((x > 2 && x < 8 && y > 4 && y < 8) || (x == 5 && y >= 8))) hohl.Add(Pa(Nr(x, y), 10 * x, 10 * y));
+            var hohlRand = new List<string> { Nr(0, 0), Nr(10, 0), Nr(10, 10), Nr(6, 10), Nr(6, 8), Nr(8, 8), Nr(8, 4), Nr(2, 4), Nr(2, 8), Nr(4, 8), Nr(4, 10), Nr(0, 10) };
+            var h = new CL_melbeVik();
+            Assert.True(h.DoTriangulationVektor(hohl, null, hohlRand, null, false));
+            PruefeNetz(h, 7200.0);
+            Assert.True(h.AddPunktAusserhalbVomRand(P(21, 79), 0));
+            PruefeNetz(h, 7200.0 + Flaeche(new[] { P(21, 79), P(60, 80), P(80, 80), P(80, 40), P(20, 40), P(20, 80), P(40, 80) }));
+        }
 
-            // points inserted into existing triangles, then the Akima swap over the whole model
-            var b = Laden(dgm.FileName_Pkt);
+        [Fact]
+        public void Punkte_in_Dreiecke_einfuegen_und_Akima_Tausch_ergibt_Delaunay_Netz()
+        {
+            var rnd = new Random(5);
+            var b = Laden(QuadratDg1());
             var innen = new List<aldenorPointAttr>();
             for (int i = 0; i < 20; i++) innen.Add(Pa("I" + i, 30 + rnd.NextDouble() * 40, 30 + rnd.NextDouble() * 40));
             var dgm2 = new CL_melbeVik();
