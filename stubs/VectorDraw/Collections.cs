@@ -95,16 +95,21 @@ namespace VectorDraw.Professional.vdCollections
     {
         /// <summary>Block of dimension arrows.</summary>
         public vdBlock VDDIM_DEFAULT => Add("VDDIM_DEFAULT");
-        /// <summary>Reads a drawing file (the stand-in's format) into a new block named after the file; null when it cannot be read.</summary>
-        public vdBlock AddFromFile(string fileName, bool checkExisting)
+        /// <summary>
+        /// Reads a drawing file (the stand-in's format) into the block named after the file: a new block, or the existing one refilled
+        /// when it is empty (or <paramref name="keepExisting"/> is false); an existing block with figures is kept when
+        /// <paramref name="keepExisting"/> is true. Null when the file cannot be read.
+        /// </summary>
+        public vdBlock AddFromFile(string fileName, bool keepExisting)
         {
             string name = System.IO.Path.GetFileNameWithoutExtension(fileName);
-            if (checkExisting && FindName(name) != null) return FindName(name);
+            vdBlock b = FindName(name);
+            if (keepExisting && b != null && b.Entities.GetNotDeletedItems().Length > 0) return b;
             vdDocument src = new vdDocument();
             if (!src.Open(fileName)) return null;
-            vdBlock b = new vdBlock(doc, name);
+            if (b == null) { b = new vdBlock(doc, name); AddItem(b); }
+            b.Entities.RemoveAll();
             foreach (vdFigure f in src.Model.Entities) if (!f.Deleted) b.Entities.AddItem((vdFigure)f.Clone(doc));
-            AddItem(b);
             return b;
         }
     }
@@ -206,6 +211,6 @@ namespace VectorDraw.Professional.vdCollections
         public void Invalidate() { }
         public void Update() { foreach (vdFigure f in items) f.Update(); }
         /// <summary>Display only: an empty picture of the given size.</summary>
-        public System.Drawing.Image ToImage(System.Drawing.Color background, object render, System.Drawing.Size size, object box) { System.Drawing.Bitmap b = new System.Drawing.Bitmap(Math.Max(1, size.Width), Math.Max(1, size.Height)); using (var g = System.Drawing.Graphics.FromImage(b)) g.Clear(background); return b; }
+        public System.Drawing.Bitmap ToImage(System.Drawing.Color background, object render, System.Drawing.Size size, object box) { System.Drawing.Bitmap b = new System.Drawing.Bitmap(Math.Max(1, size.Width), Math.Max(1, size.Height)); using (var g = System.Drawing.Graphics.FromImage(b)) g.Clear(background); return b; }
     }
 }

@@ -18,7 +18,7 @@ namespace VectorDraw.Professional.vdFigures
         internal static IEnumerable<(gPoint a, gPoint b, double bulge)> Segments(Vertexes v, bool closed)
         {
             for (int i = 0; i + 1 < v.Count; i++) yield return (v[i], v[i + 1], v[i].Bulge);
-            if (closed && v.Count > 2 && !v[0].AreEqual(v[v.Count - 1])) yield return (v[v.Count - 1], v[0], v[v.Count - 1].Bulge);
+            if (closed && v.Count > 1 && !v[0].AreEqual(v[v.Count - 1])) yield return (v[v.Count - 1], v[0], v[v.Count - 1].Bulge);
         }
         internal static double SegLength(gPoint a, gPoint b, double bulge)
         {

@@ -222,9 +222,10 @@ namespace VectorDraw.Geometry
         /// <summary>Reverse of <see cref="SetToViewAngles"/>: the view direction and its angles.</summary>
         public void GetWorldToViewProperties(out Vector viewDir, out double azimuth, out double tilt, out double twist)
         {
+            // M = Rz(twist) * Rx(-tilt) * Rz(-azimuth): its last row is (sin t sin a, -sin t cos a, cos t)
             tilt = Math.Acos(Math.Max(-1, Math.Min(1, A22)));
-            if (Math.Abs(Math.Sin(tilt)) > 1e-12) { azimuth = Math.Atan2(A20, A21); twist = Math.Atan2(A02, -A12); }
-            else { azimuth = 0; twist = Math.Atan2(A10, A00) * (A22 > 0 ? 1 : -1); }
+            if (Math.Abs(Math.Sin(tilt)) > 1e-12) { azimuth = Math.Atan2(A20, -A21); twist = Math.Atan2(-A02, A12); }
+            else { azimuth = 0; twist = Math.Atan2(A10, A00); }
             viewDir = new Vector(A20, A21, A22);
         }
         public gPoint Transform(double x, double y, double z)

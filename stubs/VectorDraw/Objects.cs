@@ -73,7 +73,6 @@ namespace VectorDraw.Professional.vdObjects
         public static bool operator !=(vdHandle a, vdHandle b) { return !(a == b); }
         public override bool Equals(object obj) { return obj is vdHandle h && h.Value == Value; }
         public override int GetHashCode() { return Value.GetHashCode(); }
-        public static implicit operator ulong(vdHandle h) { return h.Value; }
     }
 
     public class vdColor

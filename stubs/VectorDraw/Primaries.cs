@@ -32,8 +32,8 @@ namespace VectorDraw.Professional.vdPrimaries
         public string Label { get; set; }
         [NoSave] public bool HighLight { get; set; }
         [NoSave] public bool ShowGrips { get; set; }
-        /// <summary>True when the figure belongs to a document.</summary>
-        public bool IsDocumentRegister => doc != null && handle != null && doc.FindFromHandle(handle, null) == this;
+        /// <summary>True when the figure is in an entity list of its document.</summary>
+        public bool IsDocumentRegister => doc != null && doc.AllEntityLists().Any(l => l.items.Contains(this));
         /// <summary>Maps the figure's own coordinates (as in <see cref="vdCurve.GetSamplePoints"/>) to world coordinates.</summary>
         public virtual Matrix ECSMatrix => new Matrix();
         public virtual Box BoundingBox { get { Box b = new Box(); foreach (gPoint p in OutlinePoints()) b.AddPoint(p); return b; } }

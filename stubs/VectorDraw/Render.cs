@@ -53,8 +53,8 @@ namespace VectorDraw.Render
         readonly Stack<Matrix> matrices = new Stack<Matrix>();
         public Graphics graphics { get; set; }
         public Point UpperLeft { get; set; }
-        public int Width { get; set; } = 1;
-        public int Height { get; set; } = 1;
+        public int Width { get; set; } = 1000;
+        public int Height { get; set; } = 1000;
         public gPoint ViewCenter { get; set; } = new gPoint();
         public double ViewSize { get; set; } = 1;
         /// <summary>Drawing units per pixel.</summary>

@@ -6,6 +6,7 @@
 // Values:  ~ null | "text" (\" \\ \n escaped) | number, enum number, 1/0 for bool, ARGB number for a colour |
 //          #n  reference to the object with handle n | [ value value ... ] a list |
 //          (TypeName @n Name value ...) an object of that class with handle n and its public read/write properties |
+//          (gPoint x y z), (Vector x y z), (Vertex x y z bulge startWidth endWidth) points |
 //          %TypeCode value  a plain value kept in a slot of type object (XProperty values).
 using System;
 using System.Collections;
@@ -64,6 +65,14 @@ namespace VectorDraw.Serialize
             if (v is DateTime dt) { sb.Append(dt.Ticks); return; }
             if (t.IsPrimitive || v is decimal) { sb.Append(Convert.ToString(v, CultureInfo.InvariantCulture)); return; }
             if (v is Color c) { sb.Append(c.ToArgb()); return; }
+            if (v is VectorDraw.Geometry.gPoint g)
+            {
+                sb.Append('(').Append(t.Name);
+                double[] vals = g is VectorDraw.Geometry.Vertex vx ? new[] { g.x, g.y, g.z, vx.Bulge, vx.StartWidth, vx.EndWidth } : new[] { g.x, g.y, g.z };
+                foreach (double n in vals) sb.Append(' ').Append(n.ToString("R", CultureInfo.InvariantCulture));
+                sb.Append(')');
+                return;
+            }
             vdPrimary prim = v as vdPrimary;
             if (prim != null && !contain && prim.handle != null && (doc == null || doc.FindFromHandle(prim.handle, null) == prim)) { sb.Append('#').Append(prim.handle.Value); return; }
             if (v is IStubList sl) { WList(sb, sl.Items, sl.ItemType, sl.OwnsItems, doc, depth); return; }
@@ -176,6 +185,15 @@ namespace VectorDraw.Serialize
                 string tn = Token();
                 if (!types.TryGetValue(tn, out Type t)) throw new FormatException("unknown object type " + tn);
                 object o = existing != null && existing.GetType() == t ? existing : Activator.CreateInstance(t, true);
+                if (o is VectorDraw.Geometry.gPoint g)
+                {
+                    List<double> n = new List<double>();
+                    while (Peek() != ")") n.Add(double.Parse(Token(), CultureInfo.InvariantCulture));
+                    Token();
+                    g.SetValue(n[0], n[1], n[2]);
+                    if (o is VectorDraw.Geometry.Vertex vx && n.Count >= 6) { vx.Bulge = n[3]; vx.StartWidth = n[4]; vx.EndWidth = n[5]; }
+                    return o;
+                }
                 if (Peek().StartsWith("@"))
                 {
                     ulong h = ulong.Parse(Token().Substring(1), CultureInfo.InvariantCulture);
