@@ -123,7 +123,7 @@ public partial class PhotorealisticView : Form
 		// handlers.
 		if (percent > 0 && percent < 100)
 		{
-			progressBar.Value = percent++;
+			progressBar.Value = ++percent;
 			progressBar.Value--;
 		}
 	}
