@@ -499,10 +499,10 @@ namespace Setup.UI.ViewModel
                 AppState.Current.Installation = InstallationState.Failed;
             }
 
-            // Runs on the UI thread. Modify is shown when the product is present or a newer bundle
+            // Runs on the UI thread. Detected is shown when the product is present or a newer bundle
             // exists, otherwise License.
             _bootstrapper.Schedule(() => ActualView = DetectionState.Present == AppState.Current.Detection ||
-                                                      UpgradeDetectionState.Newer == AppState.Current.UpgradeDetection ? ViewType.Modify : ViewType.License);
+                                                      UpgradeDetectionState.Newer == AppState.Current.UpgradeDetection ? ViewType.Detected : ViewType.License);
         }
 
         private void OnPlanPackageBegin(object sender, PlanPackageBeginEventArgs e)
