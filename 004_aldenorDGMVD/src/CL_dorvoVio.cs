@@ -319,7 +319,7 @@ namespace aldenor.DGM_VD
             // nothing ends the command.
             while ((clHandle = CL_aldenorVDRAW.GetPolygon(m_clVdDocument, dorvoVioRes.IDS_DGM_32117)) != null) 
             {
-                var clPoly3D = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, clHandle);
+                var clPoly3D = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, clHandle, false);
                 // Fewer than two vertices ends the whole command, not just this pass.
                 if (clPoly3D == null || clPoly3D.Count < 2)
                 {
@@ -719,7 +719,7 @@ namespace aldenor.DGM_VD
         public void CMD_melbeVik_Import_Textfile()
         {
             // Dialog, der die verschiedenen Formate anzeigt
-            var clDlg = new FRM_melbeVik_DateiFormat(m_clDgmApp, includeHoehe: false);
+            var clDlg = new FRM_melbeVik_DateiFormat(m_clDgmApp, false);
             if (clDlg.ShowDialog() != DialogResult.OK) return;
 
             CL_melbeVik_FileFormat clInputFormat = clDlg.SelectedFormat;
@@ -740,7 +740,7 @@ namespace aldenor.DGM_VD
             // Dialog, der die verschiedenen Formate anzeigt
             var csInitPath = string.Empty;
             var csSytFile = Path.Combine(m_clDgmApp.UserIniPath, "aldenor_sym.syt");
-            var clDlg = new FRM_melbeVik_DateiFormatKompakt(m_clDgmApp, includeHoehe: false, csInitPath, csSytFile);
+            var clDlg = new FRM_melbeVik_DateiFormatKompakt(m_clDgmApp, false, csInitPath, csSytFile);
             if (clDlg.ShowDialog() != DialogResult.OK) return;
 
             CL_melbeVik_FileFormat clInputFormat = clDlg.SelectedFormat;
@@ -879,7 +879,7 @@ namespace aldenor.DGM_VD
             }
 
             // Polylinie für das Dreieck, das gelöscht werden soll
-            PolyLine3D clLinie = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, clHandle);
+            PolyLine3D clLinie = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, clHandle, false);
             if (clLinie != null && clLinie.Count >= 3) {
                 CL_aldenorVDRAW.HighLightEntity(m_clVdDocument, clHandle, true);
                 // Fewer than three points cannot form an area. An open polyline is closed before
@@ -959,7 +959,7 @@ namespace aldenor.DGM_VD
             }
 
             // Polylinie als Begrenzung der zu erhaltenden Dreiecke
-            PolyLine3D clLinie = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, clHandle);
+            PolyLine3D clLinie = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, clHandle, false);
             if (clLinie != null && clLinie.Count >= 3)
             {
                 CL_aldenorVDRAW.HighLightEntity(m_clVdDocument, clHandle, true);
@@ -1105,7 +1105,7 @@ namespace aldenor.DGM_VD
                 return;
             }
 
-            PolyLine3D clLinieLV = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, clHandle);
+            PolyLine3D clLinieLV = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, clHandle, false);
             if (clLinieLV != null && clLinieLV.Count >= 2) {
                 CL_aldenorVDRAW.HighLightEntity(m_clVdDocument, clHandle, true);
 
@@ -1312,7 +1312,7 @@ namespace aldenor.DGM_VD
 
                 // ------------------------------------------------------------
                 // Liste mit 3D-Punkten aus Polyline-Objekt
-                PolyLine3D clLinie = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, clHandle);
+                PolyLine3D clLinie = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, clHandle, false);
                 if (clLinie != null)
                 {
                     if (clLinie.Count >= 2)
@@ -1326,7 +1326,7 @@ namespace aldenor.DGM_VD
                         if (m_clParamInterpolPoly.m_eExtendPoints == eExtendProfilePoly.STEP &&
                             !clProfilePoly.Extend(m_clParamInterpolPoly.m_dStep, true))
                         {
-                            m_clVdDocument.Prompt("\r\n" + dorvoVioRes.IDS_DGM_32433);
+                            m_clVdDocument.Prompt(string.Format("\r\n" + dorvoVioRes.IDS_DGM_32433, csErrorCmdName));
                             m_clVdDocument.Prompt(null);
                         }
                         else
@@ -1454,7 +1454,7 @@ namespace aldenor.DGM_VD
             clGridNet.ElementeErmitteln();
 
             m_DlgDefineGrid = new Frm_melbeVik_DefineRaster(clDgm,
-                clGridNet, bDoDefaultGrid: true, bWithSurface: true, bWithGridFill: true);
+                clGridNet, true, true, true);
             m_DlgDefineGrid.Closed += DefineGridDialog_Closed;
             m_DlgDefineGrid.Show((IWin32Window)clParentForm);
 
@@ -1495,7 +1495,7 @@ namespace aldenor.DGM_VD
             clGridNet.ElementeErmitteln();
 
             m_DlgDefineGrid = new Frm_melbeVik_DefineRaster(clDgm,
-                clGridNet, bDoDefaultGrid: true, bWithSurface: false, bWithGridFill: true);
+                clGridNet, true, false, true);
             m_DlgDefineGrid.Closed += DefineGridDialog_Closed;
             m_DlgDefineGrid.Show((IWin32Window)clParentForm);
 
@@ -1557,7 +1557,7 @@ namespace aldenor.DGM_VD
             m_DlgGeoStat.Closed += GeoStatDialog_Closed;
             m_DlgGeoStat.Show((IWin32Window)clParentForm);
 
-            while (m_DlgDefineGrid != null)
+            while (m_DlgGeoStat != null)
                 Application.DoEvents();
         }
 
@@ -1658,10 +1658,10 @@ namespace aldenor.DGM_VD
                 double dFlaecheSohleAbtrag = 0;
                 double dFlacoSohleAbtrag = 0;
                 clDgm.Massendifferenz(
-                                ref dVolAbtrag, ref dVolAuftrag,
-                                ref dFlaeche2DUmringAbtrag, ref dFlaco2DUmringAbtrag,
-                                ref dFlaecheMantelAbtrag, ref dFlacoMantelAbtrag,
-                                ref dFlaecheSohleAbtrag, ref dFlacoSohleAbtrag);
+                                out dVolAbtrag, out dVolAuftrag,
+                                out dFlaeche2DUmringAbtrag, out dFlaco2DUmringAbtrag,
+                                out dFlaecheMantelAbtrag, out dFlacoMantelAbtrag,
+                                out dFlaecheSohleAbtrag, out dFlacoSohleAbtrag);
 
                 m_clVdDocument.Prompt(string.Format("\r\n" + dorvoVioRes.IDS_DGM_32282,
                     dVolAbtrag, dVolAuftrag));
@@ -1719,7 +1719,7 @@ namespace aldenor.DGM_VD
                     return;
 
                 // Polylinie als Begrenzung der Massenberechnung
-                clPoly3D = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, clHandle);
+                clPoly3D = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, clHandle, false);
                 if (clPoly3D == null || clPoly3D.Count < 2)
                 {
                     m_clVdDocument.Prompt("\r\n" + dorvoVioRes.IDS_DGM_32363);
@@ -2018,7 +2018,7 @@ namespace aldenor.DGM_VD
 
                         // The intersection uses the angle value dGon, not the slope ratio. When no
                         // point is found, a message is shown and the loop continues.
-                        if (clDgm.Get_IntersectionPoint(clPoint1, clPoint2, dGon, ref clPoint3))
+                        if (clDgm.Get_IntersectionPoint(clPoint1, clPoint2, dGon, out clPoint3))
                         {
                             // regelmäßig Polylinie mit den oben abgefragten Eckpunkten erzeugen
                             CL_aldenorVDRAW.CreatePolyline3D(m_clVdDocument, clPoint1, clPoint3,
@@ -2059,7 +2059,7 @@ namespace aldenor.DGM_VD
             // interessiert nur dieser Handle, 3D-Polylinie
             if (clHandle == null) return;
             CL_aldenorVDRAW.HighLightEntity(m_clVdDocument, clHandle, true);
-            PolyLine3D clLinieVek = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, clHandle);
+            PolyLine3D clLinieVek = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, clHandle, false);
 
             if (clLinieVek != null && clLinieVek.Count >= 2)
             {
@@ -2101,7 +2101,7 @@ namespace aldenor.DGM_VD
             if (clHandle == null) return;
             CL_aldenorVDRAW.HighLightEntity(m_clVdDocument, clHandle, true);
 
-            PolyLine3D clLinieVek = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, clHandle);
+            PolyLine3D clLinieVek = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, clHandle, false);
             if (clLinieVek != null && clLinieVek.Count >= 2)
             {
                 if (clLinieVek != null && clLinieVek.Count >= 2)
@@ -2151,7 +2151,7 @@ namespace aldenor.DGM_VD
             if (clHandle == null) return;
             CL_aldenorVDRAW.HighLightEntity(m_clVdDocument, clHandle, true);
 
-            PolyLine3D clLinieVek = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, clHandle);
+            PolyLine3D clLinieVek = CL_aldenorVDRAW.GetPolyVekFromEntity(m_clVdDocument, clHandle, false);
             if (clLinieVek != null && clLinieVek.Count >= 2)
             {
                 if (clLinieVek != null && clLinieVek.Count >= 2)

@@ -475,12 +475,12 @@ namespace aldenor.DGM_VD
                     {
                         if (bL1Ex)
                         {
-                            base.DropOnLayer(csLayerAA, DGM_XDKZ_MAS_FL, eAlleLoeschen);
+                            DropOnLayer(csLayerAA, DGM_XDKZ_MAS_FL, eAlleLoeschen);
                         }
 
                         if (bL2Ex)
                         {
-                            base.DropOnLayer(csLayerAT, DGM_XDKZ_MAS_TXT, eAlleLoeschen);
+                            DropOnLayer(csLayerAT, DGM_XDKZ_MAS_TXT, eAlleLoeschen);
                         }
                     }
                 }
@@ -613,7 +613,7 @@ namespace aldenor.DGM_VD
                 {
                     // If the user chose Nix, existing items stay and the new lines are added to
                     // them.
-                    if (eAlleLoeschen != DGM.eDgmDelLayerItems.Nix) base.DropOnLayer(csLayername, DGM_XDKZ_RAS, eAlleLoeschen);
+                    if (eAlleLoeschen != DGM.eDgmDelLayerItems.Nix) DropOnLayer(csLayername, DGM_XDKZ_RAS, eAlleLoeschen);
 
                     DrawContourLines(csLayername, Color.Red);
                 }

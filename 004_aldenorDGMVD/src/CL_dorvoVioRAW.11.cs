@@ -23,7 +23,6 @@ using VectorDraw.Serialize;
 using VectorDraw.FileIO;
 using VectorDraw.Generics;
 
-using aldenor.ErrorHandling;
 using aldenor.DGM.Properties;
 using aldenor.DGM_VD.Properties;
 

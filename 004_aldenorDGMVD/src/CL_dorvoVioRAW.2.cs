@@ -442,9 +442,9 @@ namespace aldenor.DGM_VD
         // Abhilfe fuer Absturz bei entferntem Punkt mit Angabe
         if (nInd1 < Punkte.Count && nInd1 >= 0 && nInd2 < Punkte.Count && nInd2 >= 0 && nInd3 < Punkte.Count && nInd3 >= 0)
         {
-          // DeltaVolumen_DG3 fills pt1..pt3 through ref. Those points are not used for drawing;
+          // The areas DeltaVolumen_DG3 gives back are not used for drawing;
           // the face corners are rebuilt below from KoordWcs and Attribut.
-          dDelta = Dreiecke[i].DeltaVolumen_DG3(Punkte, dBezugshoehe, ref pt1, ref pt2, ref pt3);
+          dDelta = Dreiecke[i].DeltaVolumen_DG3(Punkte, dBezugshoehe, out _, out _, out _);
           // Null-Flaechen nicht zeichnen
           if (dDelta != 0f)
           {

@@ -84,11 +84,11 @@ namespace aldenor.DGM_VD
               // Vertices within 0.01 of an existing point are merged, so neighbouring faces share
               // point indices. Only the first three vertices are read; a fourth corner of a 3D
               // face is never used.
-              if (Punkte.PunktExistiert(clPunkt, 0.01, ref nIndPunkt))
+              if (Punkte.PunktExistiert(clPunkt, 0.01, out nIndPunkt))
                 anPunkte[iPkt] = nIndPunkt;
               else
               {
-                Punkte.AddNewPunkt(clPunkt, null, ref nIndPunkt);
+                Punkte.AddNewPunkt(clPunkt, null, out nIndPunkt);
                 anPunkte[iPkt] = nIndPunkt;
               }
             }
@@ -157,11 +157,11 @@ namespace aldenor.DGM_VD
             for (int iPkt = 0; iPkt < 3; iPkt++)
             {
               clPunkt = new Point3D(clVd3DFace.VertexList[iPkt].x, clVd3DFace.VertexList[iPkt].y, clVd3DFace.VertexList[iPkt].z);
-              if (Punkte.PunktExistiert(clPunkt, 0.01, ref nIndPunkt))
+              if (Punkte.PunktExistiert(clPunkt, 0.01, out nIndPunkt))
                 anPunkte[iPkt] = nIndPunkt;
               else
               {
-                Punkte.AddNewPunkt(clPunkt, null, ref nIndPunkt);
+                Punkte.AddNewPunkt(clPunkt, null, out nIndPunkt);
                 anPunkte[iPkt] = nIndPunkt;
               }
             }
@@ -198,7 +198,7 @@ namespace aldenor.DGM_VD
       for (nIdxPkt = 0; nIdxPkt < VdPolyface.VertexList.Count; nIdxPkt++)
       {
         clPunkt = new Point3D(VdPolyface.VertexList[nIdxPkt].x, VdPolyface.VertexList[nIdxPkt].y, VdPolyface.VertexList[nIdxPkt].z);
-        Punkte.AddNewPunkt(clPunkt, null, ref nIndPunkt);
+        Punkte.AddNewPunkt(clPunkt, null, out nIndPunkt);
       }
       // Identical points are checked with tolerance 0.0, so only exact coordinate matches count.
       // Their number lands in m_lAnzPktIdent, which decides the cleanup after the faces are read.
@@ -225,7 +225,7 @@ namespace aldenor.DGM_VD
             string csPktNummer = "#" + (anIdxFacePunkte[j] + 1);
             // A face that points at a vertex number missing from the point list stops the whole
             // conversion with ME_PkNrUnbekannt. Triangles added before that point stay in place.
-            nIndPunkt = Punkte.IndexNrSorted(csPktNummer, ref bIdentExist);
+            nIndPunkt = Punkte.IndexNrSorted(csPktNummer, out bIdentExist);
             if (nIndPunkt < 0)
             {
               return DGM_Result.ME_PkNrUnbekannt;
@@ -488,7 +488,7 @@ namespace aldenor.DGM_VD
             if (IstDGM(VdFigure, DGM_XDKZ_RND, csDgmName))
             {
               PolyLine3D clPolyline3D = CL_aldenorVDRAW.GetPolyVekFromEntity(VdFigure, true);
-              this.ConvertToRnd(clPolyline3D, ref clRndPolygon);
+              this.ConvertToRnd(clPolyline3D, out clRndPolygon);
               CurrentLayerRnd = VdFigure.Layer.Name;
             }
 
@@ -497,14 +497,14 @@ namespace aldenor.DGM_VD
               PolyLine3D clPolyline3D = CL_aldenorVDRAW.GetPolyVekFromEntity(VdFigure, true);
               // Inner boundaries are stored as breaklines; the true flag marks them apart from
               // ordinary breaklines.
-              this.ConvertToBrk(clPolyline3D, ref clIRndPolygon, true);
+              this.ConvertToBrk(clPolyline3D, out clIRndPolygon, true);
               CurrentLayerBrk = VdFigure.Layer.Name;
             }
 
             if (IstDGM(VdFigure, DGM_XDKZ_BRK, csDgmName))
             {
               PolyLine3D clPolyline3D = CL_aldenorVDRAW.GetPolyVekFromEntity(VdFigure, true);
-              this.ConvertToBrk(clPolyline3D, ref clBrkPolygon, false);
+              this.ConvertToBrk(clPolyline3D, out clBrkPolygon, false);
               CurrentLayerBrk = VdFigure.Layer.Name;
             }
           }

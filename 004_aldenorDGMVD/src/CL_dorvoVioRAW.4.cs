@@ -77,7 +77,7 @@ namespace aldenor.DGM_VD
                 // generated point numbers and the final count therefore include those lines.
                 AktPoint++;
 
-                if (clAktFileFormat.ScanLine(strLine, ref clPoint, ref csAktPktSymbol, ref UpDown_Linie))	// Zeile erkannt?
+                if (clAktFileFormat.ScanLine(strLine, out clPoint, out csAktPktSymbol, out UpDown_Linie))	// Zeile erkannt?
                 {
                     // Winkel umrechnen in Gauss-Krüger Koordinaten
                     if (clAktFileFormat.TransformPolarKoordinaten)
@@ -130,14 +130,14 @@ namespace aldenor.DGM_VD
                                 // Negative positions put the text into the block's attributes: -1
                                 // into the first attribute, -2 into the second. Positive positions
                                 // draw it as separate text on its own layer.
-                                if (PktSymbol.PositionPointNo == -1)
+                                if ((int)PktSymbol.PositionPointNo == -1)
                                     aldenor.VDRAW.CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, csHandle, 0, clPoint.m_csPunktnr);
-                                if (PktSymbol.PositionAttribute == -1)
+                                if ((int)PktSymbol.PositionAttribute == -1)
                                     aldenor.VDRAW.CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, csHandle, 0, csAttribut);
 
-                                if (PktSymbol.PositionPointNo == -2)
+                                if ((int)PktSymbol.PositionPointNo == -2)
                                     aldenor.VDRAW.CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, csHandle, 1, clPoint.m_csPunktnr);
-                                if (PktSymbol.PositionAttribute == -2)
+                                if ((int)PktSymbol.PositionAttribute == -2)
                                     aldenor.VDRAW.CL_aldenorVDRAW.BlockRefEditAttribute(m_clVdDocument, csHandle, 1, csAttribut);
 
                                 if (PktSymbol.PositionPointNo > 0)
@@ -257,7 +257,7 @@ namespace aldenor.DGM_VD
             aldenor.GEO.PolyLine3D clPlanum = null;
             bool bReturn = false;
 
-            if (aldenor.DGM.CL_melbeVik_Boeschung.Create_BoeschungFromPoly(this, clPoly, clParamBoeschung, ref clPlanum, ref clHilfsLinien))
+            if (aldenor.DGM.CL_melbeVik_Boeschung.Create_BoeschungFromPoly(this, clPoly, clParamBoeschung, ref clPlanum, out clHilfsLinien))
             {
                 if (clParamBoeschung.m_bPlotHilfslinien)
                     for (int i = 0; i < clHilfsLinien.Count; i++)
@@ -737,7 +737,7 @@ namespace aldenor.DGM_VD
                     PktSpline.Add(new aldenor.GEO.Point3D(ContourLines[j].Pkt1));
 
                 // Draws each chained run as a plain 2D polyline, without splines or labels.
-                aldenor.VDRAW.CL_aldenorVDRAW.CreatePolyline2D(m_clVdDocument, PktSpline, 0, 0, csLayer, clColor);
+                aldenor.VDRAW.CL_aldenorVDRAW.CreatePolyline2D(m_clVdDocument, PktSpline, 0, 0, csLayer, clColor, null);
             }
             while (i < ContourLines.Count);
 

@@ -217,7 +217,7 @@ public partial class CL_dorvoVioRAW : DGM.CL_melbeVik
                                              clPointBottomLeft.Z,
                                              VectorDraw.Professional.Constants.VdConstSplineFlag.SFlagNONE,
                                              true, 0, csLayer,
-                                             Color.Black);
+                                             Color.Black, null);
 
       // The colour box starts half a text height below the frame. The first row step of 1.5 then
       // lifts it to one text height above the bottom edge.
@@ -264,19 +264,19 @@ public partial class CL_dorvoVioRAW : DGM.CL_melbeVik
                                              VectorDraw.Professional.Constants.VdConstSplineFlag.SFlagNONE,
                                              true, VectorDraw.Professional.Constants.VdConstFill.VdFillModeSolid,
                                              0, csLayer,
-                                             clColorScale[i].Color.SysColor);
+                                             clColorScale[i].Color.SysColor, null);
 
          // The sign shows whether the entry applies from its value upwards (>=) or below it (<).
          csTxt = ( true == clColorScale[ i ].IsGreaterEqualItem ) ? ">=" : "<";
          VDRAW.CL_aldenorVDRAW.CreateText( clVdDocument,pointTextRot, csTxt,
                                        VectorDraw.Professional.Constants.VdConstVerJust.VdTextVerCen,
                                        VectorDraw.Professional.Constants.VdConstHorJust.VdTextHorCenter,
-                                       dTextHeight, dRotationMathRad, csLayer, Color.Black );
+                                       dTextHeight, dRotationMathRad, csLayer, Color.Black, null );
          csTxt = string.Format( "{0:F2}", clColorScale[ i ].Value );
          VDRAW.CL_aldenorVDRAW.CreateText( clVdDocument,pointValueRot, csTxt,
                                        VectorDraw.Professional.Constants.VdConstVerJust.VdTextVerCen,
                                        VectorDraw.Professional.Constants.VdConstHorJust.VdTextHorRight,
-                                       dTextHeight, dRotationMathRad, csLayer, Color.Black );
+                                       dTextHeight, dRotationMathRad, csLayer, Color.Black, null );
          }
 
       // Überschrift
@@ -290,7 +290,7 @@ public partial class CL_dorvoVioRAW : DGM.CL_melbeVik
          VDRAW.CL_aldenorVDRAW.CreateText( clVdDocument, vekRotate[ 0 ], csHeader,
                                       VectorDraw.Professional.Constants.VdConstVerJust.VdTextVerCen,
                                       VectorDraw.Professional.Constants.VdConstHorJust.VdTextHorLeft,
-                                      dTextHeight, dRotationMathRad, csLayer, Color.Black );
+                                      dTextHeight, dRotationMathRad, csLayer, Color.Black, null );
          }
       }
    /// <summary>Zeichnet die Farbskala als Legende per Dialog.</summary>
@@ -638,7 +638,7 @@ public partial class CL_dorvoVioRAW : DGM.CL_melbeVik
                                               m_csAktDigiPktSymbol,
                                               clGeoPoint,
                                               m_dAktDigiMassstab, 0,
-                                              m_csAktDigiLayer );
+                                              m_csAktDigiLayer, null );
                m_clVdDocument.Redraw( true );
                }
             }
@@ -739,6 +739,7 @@ public partial class CL_dorvoVioRAW : DGM.CL_melbeVik
             // The polyline is rebuilt from the whole point list after each new point.
             clGeoPoint = new GEO.Point3D( gpinp.x, gpinp.y, m_dAktDigiHoehe );
             clPolygon.Add( clGeoPoint );
+            if ( null != vdPoly ) VDRAW.CL_aldenorVDRAW.DeleteEntity( m_clVdDocument, vdPoly );
             vdPoly = VDRAW.CL_aldenorVDRAW.CreatePolyline3D( m_clVdDocument, clPolygon,
                                                          m_csAktDigiLayer, iPolyColor );
             m_clVdDocument.Redraw( true );

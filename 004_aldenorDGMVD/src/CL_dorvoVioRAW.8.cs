@@ -41,9 +41,9 @@ public partial class CL_dorvoVioRAW : CL_melbeVik
 		gPoint gP = null;
 		while (true)
 		{
-			if (EditAktViewModified(ref clAktView, bZeichneAktView: false) && bAutoNeuzeich)
+			if (EditAktViewModified(ref clAktView, false) && bAutoNeuzeich)
 			{
-				GrDraw(CL_melbeVik_App.Defaults.EditColor);
+				GrDraw(CL_melbeVik_App.Defaults.EditColor, false);
 			}
 			m_clVdDocument.Prompt(DLGRESID.IDS_DGM_32419);
 			m_clVdDocument.ActionUtility.SetAcceptedStringValues(csKeywordList, string.Empty);
@@ -70,7 +70,7 @@ public partial class CL_dorvoVioRAW : CL_melbeVik
 			// the pick is skipped.
 			if (base.MitAttributen)
 			{
-				if (!InterpolPktAttribut(pP, ref nTriangle, ref dPktHoehe))
+				if (!InterpolPktAttribut(pP, ref nTriangle, out dPktHoehe))
 				{
 					dPktHoehe = 0.0;
 				}
@@ -87,7 +87,7 @@ public partial class CL_dorvoVioRAW : CL_melbeVik
 				continue;
 			}
 			// A point that already exists at exactly this position (tolerance 0) is ignored.
-			if (!Punkte.PunktExistiert(pP, 0.0, ref nPkt))
+			if (!Punkte.PunktExistiert(pP, 0.0, out nPkt))
 			{
 				nTriangle = SucheDreieckFuerPkt(pP, 0);
 				// No triangle contains the point: picks on the model border are ignored, and only
@@ -98,7 +98,7 @@ public partial class CL_dorvoVioRAW : CL_melbeVik
 					{
 						continue;
 					}
-					if (CL_aldenorVDRAW.QueryYesNo(m_clVdDocument, DLGRESID.IDS_DGM_32420) == DialogResult.Yes && AddPunktAusserhalbVomRand(pP, dPktHoehe))
+					if (CL_aldenorVDRAW.QueryYesNo(m_clVdDocument, DLGRESID.IDS_DGM_32420, true) == DialogResult.Yes && AddPunktAusserhalbVomRand(pP, dPktHoehe))
 					{
 						result = true;
 					}
@@ -109,13 +109,13 @@ public partial class CL_dorvoVioRAW : CL_melbeVik
 					int lIndPkt = Dreiecke[nTriangle].m_lIndPkt1;
 					int lIndPkt2 = Dreiecke[nTriangle].m_lIndPkt2;
 					int lIndPkt3 = Dreiecke[nTriangle].m_lIndPkt3;
-					if (EditAktViewModified(ref clAktView, bZeichneAktView: false) && bAutoNeuzeich)
+					if (EditAktViewModified(ref clAktView, false) && bAutoNeuzeich)
 					{
-						GrDraw(CL_melbeVik_App.Defaults.EditColor);
+						GrDraw(CL_melbeVik_App.Defaults.EditColor, false);
 					}
 					// Highlights the triangle that will be split so the user can confirm.
-					GrDraw_Triang(nTriangle, 1);
-					if (CL_aldenorVDRAW.QueryYesNo(m_clVdDocument, DLGRESID.IDS_DGM_32420) == DialogResult.Yes && PunktInclTriangHinzufuegen(pP, nTriangle, ref nPkt))
+					GrDraw_Triang(nTriangle, 1, false);
+					if (CL_aldenorVDRAW.QueryYesNo(m_clVdDocument, DLGRESID.IDS_DGM_32420, true) == DialogResult.Yes && PunktInclTriangHinzufuegen(pP, nTriangle, out nPkt))
 					{
 						if (base.MitAttributen)
 						{
@@ -128,7 +128,7 @@ public partial class CL_dorvoVioRAW : CL_melbeVik
 				}
 				if (bAutoNeuzeich)
 				{
-					GrDraw(CL_melbeVik_App.Defaults.EditColor);
+					GrDraw(CL_melbeVik_App.Defaults.EditColor, false);
 				}
 			}
 		}
@@ -168,15 +168,15 @@ public partial class CL_dorvoVioRAW : CL_melbeVik
 			DLGRESID.KeyWord_eXit
 		};
 		Zoom();
-		EditAktViewModified(ref clAktView, bZeichneAktView: true);
-		GrDraw(CL_melbeVik_App.Defaults.EditColor);
+		EditAktViewModified(ref clAktView, true);
+		GrDraw(CL_melbeVik_App.Defaults.EditColor, false);
 		while (cmd != eEDIT_Cmd.EXIT && cmd != eEDIT_Cmd.ABBRECHEN)
 		{
 			// With || short-circuiting, a pending redraw skips the view check for this pass;
 			// otherwise a view change redraws only while auto-redraw is on.
-			if (bRedraw || EditAktViewModified(ref clAktView, bZeichneAktView: false) && bAutoNeuzeich)
+			if (bRedraw || EditAktViewModified(ref clAktView, false) && bAutoNeuzeich)
 			{
-				GrDraw(CL_melbeVik_App.Defaults.EditColor);
+				GrDraw(CL_melbeVik_App.Defaults.EditColor, false);
 			}
 			bRedraw = false;
 			msg = DLGRESID.IDS_DGM_32406;
@@ -241,9 +241,9 @@ public partial class CL_dorvoVioRAW : CL_melbeVik
 				{
 					while (true)
 					{
-						if (EditAktViewModified(ref clAktView, bZeichneAktView: false) && bAutoNeuzeich)
+						if (EditAktViewModified(ref clAktView, false) && bAutoNeuzeich)
 						{
-							GrDraw(CL_melbeVik_App.Defaults.EditColor);
+							GrDraw(CL_melbeVik_App.Defaults.EditColor, false);
 						}
 						// Picks snap to end points so they hit existing surface points; the user's
 						// snap mode is restored before the null check, so it also comes back when
@@ -368,7 +368,7 @@ public partial class CL_dorvoVioRAW : CL_melbeVik
 			{
 				if (cmd == eEDIT_Cmd.ABBRECHEN)
 				{
-					LoadKomplett(bEditError: false);
+					LoadKomplett(false);
 				}
 				result = true;
 			}

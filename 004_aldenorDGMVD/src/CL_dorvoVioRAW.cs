@@ -20,7 +20,7 @@ namespace aldenor.DGM_VD
 
 
 /*****************************************************************************/
-public class CL_dorvoVioRAW : CL_melbeVik
+public partial class CL_dorvoVioRAW : CL_melbeVik
   {
   /**************************/
   internal vdDocument m_clVdDocument;

@@ -1,5 +1,4 @@
 using System.IO;
-using aldenor.ErrorHandling;
 using aldenor.DGM;
 using aldenor.VDRAW;
 

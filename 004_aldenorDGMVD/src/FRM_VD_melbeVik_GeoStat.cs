@@ -776,7 +776,7 @@ namespace aldenor.DGM_VD
             // The dialog is hidden only after LoadData succeeded, so the early return leaves it
             // visible.
             this.Hide();
-            if (clIso.Triangulation())
+            if (clIso.Triangulation("melbeVik_Geostatistik"))
             {
                 // hier wird der ISOLINIEN-Dialog aufgerufen
                 Frm_melbeVik_Isolinien dlgIsolinien = new Frm_melbeVik_Isolinien(clIso, E_melbeVik_DlgColor.ShowBoth);
@@ -816,7 +816,7 @@ namespace aldenor.DGM_VD
             if (!clIso.LoadData())
                 return;
             this.Hide();
-            if (clIso.Triangulation())
+            if (clIso.Triangulation("melbeVik_Geostatistik"))
             {
                 // hier wird der ISOLINIEN-Dialog aufgerufen
                 Frm_melbeVik_Isolinien dlgIsolinien = new Frm_melbeVik_Isolinien(clIso, E_melbeVik_DlgColor.ShowBoth);

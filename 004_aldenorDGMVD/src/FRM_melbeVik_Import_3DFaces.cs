@@ -7,7 +7,6 @@ using System.IO;
 using VectorDraw.Professional.vdObjects;
 
 
-using aldenor.TOOLS;
 using aldenor.DGM;
 using aldenor;
 

@@ -1,6 +1,4 @@
 using aldenor.DGM;
-using aldenor.DGM.DGM;
-using aldenor.DGM.DGMArray;
 using aldenor.DGM_VD.Properties;
 using System;
 using System.Collections.Generic;
@@ -268,7 +266,7 @@ namespace aldenor.DGM_VD
 			case eSelectDGM.FromDrawingOrDg1:
 				// A failed or cancelled load leaves the edit box text as it was, but the loaded
 				// flag drops to false, so it reflects only the last attempt.
-				if (m_clDgm1.QueryAndLoad(m_csTitelFileDialog, m_csAktEnvPath, m_csCmdName, m_bOpenErrDatei, bShowSuccess: false))
+				if (m_clDgm1.QueryAndLoad(m_csTitelFileDialog, m_csAktEnvPath, m_csCmdName, m_bOpenErrDatei, false))
 				{
 					m_bDgm1Geladen = true;
 					EDT_DGM_1.Text = m_clDgm1.FileName_Dg1;
@@ -295,7 +293,7 @@ namespace aldenor.DGM_VD
 				}
 				break;
 			case eSelectDGM.FromDrawingOrDg1:
-				if (m_clDgm2.QueryAndLoad(m_csTitelFileDialog, m_csAktEnvPath, m_csCmdName, m_bOpenErrDatei, bShowSuccess: false))
+				if (m_clDgm2.QueryAndLoad(m_csTitelFileDialog, m_csAktEnvPath, m_csCmdName, m_bOpenErrDatei, false))
 				{
 					m_bDgm2Geladen = true;
 					EDT_DGM_2.Text = m_clDgm2.FileName_Dg1;

@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using aldenor.Tools;
-using aldenor.BasicTypes;
 using aldenor.DGM;
 using aldenor.DGM_VD.Properties;
 

@@ -6,7 +6,6 @@ using VectorDraw.Professional.vdCollections;
 using VectorDraw.Professional.vdObjects;
 using VectorDraw.Professional.vdPrimaries;
 using aldenor.VDRAW;
-using aldenor.TOOLS;
 
 
 namespace aldenor.DGM_VD

@@ -5,7 +5,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
-using aldenor.ALDENOR;
 using aldenor.DGM_VD.Properties;
 using aldenor.DGM;
 
