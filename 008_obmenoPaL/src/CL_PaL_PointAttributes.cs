@@ -43,6 +43,7 @@ namespace obmeno.PaL
 		/// returns null until SetHandle is called again.
 		/// </summary>
 		[NonSerialized]
+		[System.Xml.Serialization.XmlIgnore]
 		public VectorDraw.Professional.vdObjects.vdHandle m_VdHandle;
 		public VectorDraw.Professional.vdObjects.vdHandle VdrawHandle { get { return m_VdHandle; } }
 		public void SetHandle(ulong number)

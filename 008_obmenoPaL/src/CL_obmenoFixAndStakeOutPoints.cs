@@ -207,7 +207,7 @@ namespace obmeno.PaL
                 // keeps the blank separator and the short layout.
                 foreach (eSeparatorChar enuSeparatorAct in separatorDict.Keys)
 				{
-					var splittedLine = line.Split(separatorDict[enuSeparatorAct], StringSplitOptions.RemoveEmptyEntries);
+					var splittedLine = line.Split(new[] { separatorDict[enuSeparatorAct] }, StringSplitOptions.RemoveEmptyEntries);
 					int lInWords = splittedLine.Count();
 					if (splittedLine.Length >= 4)
 					{
@@ -304,7 +304,7 @@ namespace obmeno.PaL
 
 					foreach (var PointIn in PointsIn_Short)
 					{
-						Point3D Koo = new Point3D(pX: PointIn.pX, pY: PointIn.pY, pZ: PointIn.pZ);
+						Point3D Koo = new Point3D(dX: PointIn.pX, dY: PointIn.pY, dZ: PointIn.pZ);
 						switch (ePunktTyp)
 						{
 							case eOBMENO_XDataID.ReferencePoint:
@@ -358,7 +358,7 @@ namespace obmeno.PaL
 					}
 					foreach (var PointIn in PointsIn_long)
 					{
-						Point3D Koo = new Point3D(pX: PointIn.pX, pY: PointIn.pY, pZ: PointIn.pZ);
+						Point3D Koo = new Point3D(dX: PointIn.pX, dY: PointIn.pY, dZ: PointIn.pZ);
 						
 						switch (ePunktTyp)
 						{
@@ -412,7 +412,7 @@ namespace obmeno.PaL
 
 					foreach (var PointIn in PointsIn_PaL)
 					{
-						Point3D Koo = new Point3D(pX: PointIn.pX, pY: PointIn.pY, pZ: PointIn.pZ);
+						Point3D Koo = new Point3D(dX: PointIn.pX, dY: PointIn.pY, dZ: PointIn.pZ);
 						switch (ePunktTyp)
 						{
 							case eOBMENO_XDataID.ReferencePoint:
@@ -462,7 +462,7 @@ namespace obmeno.PaL
 
 				foreach (eSeparatorChar enuSeparatorAct in separatorDict.Keys)
 				{
-					var splittedLine = line.Split(separatorDict[enuSeparatorAct], StringSplitOptions.RemoveEmptyEntries);
+					var splittedLine = line.Split(new[] { separatorDict[enuSeparatorAct] }, StringSplitOptions.RemoveEmptyEntries);
 					int lInWords = splittedLine.Count();
 
 					if (splittedLine.Length >= 4)

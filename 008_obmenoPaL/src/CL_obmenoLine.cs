@@ -412,7 +412,7 @@ namespace obmeno.PaL
                     double dArea2D = 0.0;
                     // Only the second value, the surface measured on the triangles, is returned;
                     // the 2D plan area is discarded.
-                    clTinData.Flaechen(ref dArea2D, ref dAreaSupport);
+                    clTinData.Flaechen(out dArea2D, out dAreaSupport);
                 }
             }
             catch

@@ -278,7 +278,7 @@ namespace obmeno.PaL
         }
         public CL_obmenoLine EndLine(string csApplicationName, string csTheme, eOBMENO_XDataID eXDataID)
         {
-            if (string.IsNullOrWhiteSpace(csApplicationName))
+            if (!string.IsNullOrWhiteSpace(csApplicationName))
             {
                 // Without a drawn polyline, that is fewer than two points, there is nothing to
                 // finish, and null is returned.
@@ -533,7 +533,7 @@ namespace obmeno.PaL
 
         public CL_obmenoLine EndAppendToLine(string csApplicationName, string csTheme, eOBMENO_XDataID eXDataID)
         {
-            if (string.IsNullOrWhiteSpace(csApplicationName))
+            if (!string.IsNullOrWhiteSpace(csApplicationName))
             {
                 var clXData = m_obmenoCurrentLine.Get_XData(csApplicationName, csTheme, eXDataID);
                 var clPLine = (vdPolyline)m_clVdDocument.FindFromHandle(m_vdHndlDigiPolyLine, typeof(vdPolyline));

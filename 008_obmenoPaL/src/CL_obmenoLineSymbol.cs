@@ -111,12 +111,10 @@ namespace obmeno.PaL
             this.Linetype = csLinetype.ToUpper();
             this.Layername = csLayername;
 
-            // Colorname becomes Color.Name of an ARGB colour, which is the hex value without '#'
-            // (for example "ffff0000"). When that name is read back through the string
-            // constructor, it contains no '#', so it goes to Color.FromName instead of the HTML
-            // parser.
+            // Colorname becomes the HTML form of the ARGB colour (for example "#FF0000"), which the
+            // string constructor reads back through the HTML parser.
             Color clColor = Color.FromArgb(ARGB);
-            this.Colorname = clColor.Name;
+            this.Colorname = ColorTranslator.ToHtml(clColor);
             this.aldenorColor = new aldenor.GEO.aldenorTools.CL_aldenorColor(clColor);
 
             this.MyCollection = _MyCollection;

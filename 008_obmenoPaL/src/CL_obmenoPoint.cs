@@ -93,7 +93,7 @@ namespace obmeno.PaL
 
 					if (curPtEntry.Value.KeysOfDedicatedDgms.Contains(nDgmKey))
 					{
-						obmenoDgmVD.Punkte.AddNewPunkt(curPtEntry.Value.obmenoPoint, curPtEntry.Value.Attributes.PointNo, ref ptIndex2 );
+						obmenoDgmVD.Punkte.AddNewPunkt(curPtEntry.Value.obmenoPoint, curPtEntry.Value.Attributes.PointNo, out ptIndex2 );
 					}
 				}
 

@@ -21,7 +21,6 @@ using VectorDraw.Render;
 using aldenor;
 using aldenor.DGM;
 using aldenor.DGM_VD;
-using aldenor.GeometryTools;
 using aldenor.VDRAW;
 using aldenor.GEO;
 using aldenor.GEO.aldenorTools;
@@ -449,7 +448,7 @@ namespace obmeno.PaL
             {
                 if (entry.Value.KeysOfDedicatedDgms.Contains(nDgmKey))
                 {
-                    dorvoVioRAW.Punkte.AddNewPunkt(entry.Value.obmenoPoint, entry.Value.Attributes.PointNo, ref nPktnr);
+                    dorvoVioRAW.Punkte.AddNewPunkt(entry.Value.obmenoPoint, entry.Value.Attributes.PointNo, out nPktnr);
                 }
             }
             // First identical points within the snap radius are marked, then the duplicates are
@@ -621,7 +620,7 @@ namespace obmeno.PaL
             }
             // A figure written by the same application but for another theme does not count as one
             // of these objects.
-            if (!clXdataWork.Equals(csTheme))
+            if (clXdataWork.Theme != csTheme)
             {
                 return null;
             }
@@ -651,6 +650,7 @@ namespace obmeno.PaL
                 switch (eXDataID)
                 {
                     // Linien
+                    case eOBMENO_XDataID.Line:
                     case eOBMENO_XDataID.LineMeasured:
                     case eOBMENO_XDataID.LineCalculated:
                         CL_PaL_LineAttributes clLineAttributes = new CL_PaL_LineAttributes();
@@ -670,9 +670,9 @@ namespace obmeno.PaL
                         if (i < clXdataWork.Count)
                         {
                             DateTime createDate;
-                            // The date must match "ddMMyyyy HH:mm:ss" exactly. If it does not,
+                            // The date must match "dd.MM.yyyy HH:mm:ss" exactly. If it does not,
                             // CreatedAt keeps its default and reading goes on.
-                            if (DateTime.TryParseExact((string)clXdataWork[i++].Value, "ddMMyyyy HH:mm:ss", CultureInfo.CurrentCulture, DateTimeStyles.AssumeLocal, out createDate))
+                            if (DateTime.TryParseExact((string)clXdataWork[i++].Value, "dd.MM.yyyy HH:mm:ss", CultureInfo.CurrentCulture, DateTimeStyles.AssumeLocal, out createDate))
                             {
                                 clLineAttributes.CreatedAt = createDate;
                             }
@@ -686,9 +686,6 @@ namespace obmeno.PaL
                     case eOBMENO_XDataID.ReferencePoint:
                     case eOBMENO_XDataID.StakeOutPoint:
                         CL_PaL_PointAttributes clPointAttributes = new CL_PaL_PointAttributes();
-                        // bIsLineAttributes is set to true in this point branch as well, so
-                        // callers cannot use it to tell point attributes from line attributes.
-                        bIsLineAttributes = true;
                         i = nAttributeOffset;
                         if (i < clXdataWork.Count)
                         {
@@ -701,7 +698,7 @@ namespace obmeno.PaL
                         if (i < clXdataWork.Count)
                         {
                             DateTime createDate;
-                            if (DateTime.TryParseExact((string)clXdataWork[i++].Value, "ddMMyyyy HH:mm:ss", CultureInfo.CurrentCulture, DateTimeStyles.AssumeLocal, out createDate))
+                            if (DateTime.TryParseExact((string)clXdataWork[i++].Value, "dd.MM.yyyy HH:mm:ss", CultureInfo.CurrentCulture, DateTimeStyles.AssumeLocal, out createDate))
                             {
                                 clPointAttributes.CreatedAt = createDate;
                             }
@@ -724,8 +721,7 @@ namespace obmeno.PaL
                 return null;
             }
 
-            // Any other object id, including plain Line, has no attribute class here and yields
-            // null.
+            // Any other object id has no attribute class here and yields null.
             return null;
 
 

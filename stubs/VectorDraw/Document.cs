@@ -204,7 +204,8 @@ namespace VectorDraw.Professional.vdObjects
         /// <summary>The figures picked with grips: the selection "GRIPSELECTION".</summary>
         public vdSelection GetGripSelection() { return Selections.Add("GRIPSELECTION"); }
         internal void RaiseGripSelectionModified() { GripSelectionModified?.Invoke(this, ActiveLayOut, GetGripSelection()); }
-        public void MergeSelection(vdSelection sel) { vdSelection g = GetGripSelection(); if (sel != null) foreach (vdFigure f in sel) g.AddItem(f, true); RaiseGripSelectionModified(); }
+        /// <summary>Copies the figures of a selection (of this or another document) into the model; false when there are none.</summary>
+        public bool MergeSelection(vdSelection sel) { if (sel == null || sel.Count == 0) return false; foreach (vdFigure f in sel) Model.Entities.AddItem((vdFigure)f.Clone(this)); return true; }
         public void DrawScreenTemporary(vdSelection sel) { }
         public void Redraw(bool fastDraw) { }
         public void Invalidate() { }

@@ -829,16 +829,16 @@ namespace obmeno.PaL.VDTools
 		{
 			if (clSymbolTable.Items.Count < 1)
 			{
-				return obmenoResult.SymbolTableEmpty;
+				return obmeno.PaL.obmenoResult.SymbolTableEmpty;
 			}
 			if (!System.IO.File.Exists(csFilename_KOO))
 			{
-				return obmenoResult.FileNotFound;
+				return obmeno.PaL.obmenoResult.FileNotFound;
 			}
 			System.IO.StreamReader streamReader = new System.IO.StreamReader(csFilename_KOO);
 			if (streamReader == null)
 			{
-				return obmenoResult.ErrorOpenFile;
+				return obmeno.PaL.obmenoResult.ErrorOpenFile;
 			}
 			string csPointNo = string.Empty;
 			string csKzSymbol = string.Empty;

@@ -1,0 +1,199 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Xml.Serialization;
+using aldenor.GEO;
+using obmeno.PaL;
+using obmeno.PaL.VDTools;
+using obmeno.Util;
+using VectorDraw.Geometry;
+using VectorDraw.Professional.vdFigures;
+using VectorDraw.Professional.vdObjects;
+using Xunit;
+
+namespace obmeno.PaL.Tests
+{
+    public class PaLTests : IDisposable
+    {
+        private readonly string m_csDir = Path.Combine(Path.GetTempPath(), "PaL008_" + Guid.NewGuid().ToString("N"));
+        private readonly CL_obmenoPointSymbolCollection m_Symbols = new CL_obmenoPointSymbolCollection();
+
+        public PaLTests()
+        {
+            Directory.CreateDirectory(m_csDir);
+            m_Symbols.DefineStandard(m_csDir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(m_csDir, true);
+        }
+
+        private string WriteFile(string csName, params string[] lines)
+        {
+            string csFile = Path.Combine(m_csDir, csName);
+            File.WriteAllLines(csFile, lines);
+            return csFile;
+        }
+
+        /// <summary>Symbol block file as the table names it (a Windows path: here the backslash stays in the file name).</summary>
+        private void WriteSymbolFile(string csPathRelative)
+        {
+            var clSymbolDoc = new vdDocument();
+            clSymbolDoc.Model.Entities.AddItem(new vdCircle(clSymbolDoc, new gPoint(0, 0, 0), 1.0));
+            clSymbolDoc.Model.Entities.AddItem(new vdAttrib { TagString = "PNR" });
+            Assert.True(clSymbolDoc.SaveAs(m_Symbols.FullFilename(csPathRelative)));
+        }
+
+        private CL_obmenoPointsAndLines NewSet(out CL_obmenoPointManager clManager)
+        {
+            var clPaL = new CL_obmenoPointsAndLines(Path.Combine(m_csDir, "Projekt.xml"));
+            clManager = new CL_obmenoPointManager();
+            CL_obmenoPointSymbol clSymbol = m_Symbols.GetSymbolByButton("button_pkt01");
+            clPaL.Add(clManager.GetNew_obmenoPoint(new Point3D(5432101.23456, 5801234.5678, 101.2344), clSymbol, "0.02", "GNSS", new WGS84Point()));
+            clPaL.Add(clManager.GetNew_obmenoPoint(new Point3D(5432111.0, 5801234.5, 102.0), clSymbol, "0.02", "GNSS", new WGS84Point()));
+            var clLine = new CL_obmenoLine();
+            clLine.AddPoint(clManager.GetNew_ControlPoint(new Point3D(5432100.0, 5801230.0, 100.0), clSymbol, "", "", new WGS84Point()), 0);
+            clLine.AddPoint(clManager.GetNew_ControlPoint(new Point3D(5432120.0, 5801240.0, 100.5), clSymbol, "", "", new WGS84Point()), 1);
+            clPaL.Add(clLine);
+            return clPaL;
+        }
+
+        [Fact]
+        public void DataSet_SaveWritesXmlAndCsv_BothReadBack()
+        {
+            CL_obmenoPointsAndLines clPaL = NewSet(out _);
+            clPaL.Points.GetValue(1).Attributes.SetHandle(17);   // drawn: the CAD handle is not part of the file
+            clPaL.Save();
+
+            string csCsv = Path.Combine(m_csDir, "Projekt.csv");
+            Assert.Equal(new[] { "1;5432101.235;5801234.568;101.234;OBMENO_PointsRingGreen", "2;5432111;5801234.5;102;OBMENO_PointsRingGreen" },
+                File.ReadAllLines(csCsv));
+            Assert.Equal(Path.Combine(m_csDir, "Medien"), clPaL.MediaPath);
+
+            CL_obmenoPointsAndLines clXml;
+            using (var clReader = new StreamReader(clPaL.FullFileName))
+                clXml = (CL_obmenoPointsAndLines)new XmlSerializer(typeof(CL_obmenoPointsAndLines)).Deserialize(clReader);
+            Assert.Equal(2, clXml.Points.PointEntries.Count);
+            Assert.Equal("2", clXml.Points.GetValue(2).Attributes.PointNo);
+            Assert.Equal(101.234, clXml.Points.GetValue(1).obmenoPoint.Z);
+            Assert.Null(clXml.Points.GetValue(1).Attributes.VdrawHandle);
+            Assert.Equal(eOBMENO_XDataID.Line, clXml.Lines.GetValue(1).Attributes.obmenoXDataID);
+            Assert.Equal(2, clXml.Lines.GetValue(1).Polyline.Count);
+
+            // the CSV copy comes back as points with number and layer (5 columns: "long" layout)
+            var clCsv = new CL_obmenoPointsAndLines();
+            Assert.True(clCsv.ReadCsv_Points(csCsv, eDateMode.New));
+            CL_obmenoPoint clPoint = clCsv.Points.PointEntries.Values.Last();
+            Assert.Equal("2", clPoint.Attributes.PointNo);
+            Assert.Equal("OBMENO_PointsRingGreen", clPoint.Attributes.Layername);
+            Assert.True(clPoint.obmenoPoint.IDENT_3D(new Point3D(5432111.0, 5801234.5, 102.0)));
+        }
+
+        [Fact]
+        public void DataSet_DrawsPointsAndLinesAndFindsThemByHandle()
+        {
+            WriteSymbolFile(@"SystemDrawings\PS_greenRing.vdcl");
+            CL_obmenoPointsAndLines clPaL = NewSet(out _);
+            var clDoc = new vdDocument();
+
+            var clManager = new CL_obmenoPointManager();
+            clPaL.Points.Draw(clDoc, clManager, m_Symbols, "OBMENO-PAL", "PointsAndLines");
+            clPaL.Lines.GetValue(1).Attributes.CreatedAt = new DateTime(2024, 5, 17, 8, 30, 0);
+            clPaL.Lines.Draw(clDoc, "OBMENO-PAL", "PointsAndLines");
+            clPaL.Lines.DropAllMeasuredPoints(clDoc);
+            // one block per point; the measured points of the line are gone again
+            Assert.Equal(2, clDoc.Model.Entities.OfType<vdInsert>().Count(f => !f.Deleted));
+
+            CL_obmenoPoint clPoint = clPaL.Points.GetValue(1);
+            var clInsert = (vdInsert)clPoint.Attributes.VdrawFigure(clDoc);
+            Assert.Equal("1", clInsert.Attributes[0].ValueString);
+            Assert.Equal("OBMENO_PointsRingGreen", clInsert.Layer.Name);
+            Assert.Same(clPoint, clPaL.Points.GetValue(clInsert.Handle));
+            // the drawn numbers are taken: the next new number is 3
+            Assert.Equal("3", clManager.NewPointNo);
+
+            CL_obmenoLine clLine = clPaL.Lines.GetValue(1);
+            var clPolyline = (vdPolyline)clLine.Attributes.VdrawFigure(clDoc);
+            Assert.Equal(2, clPolyline.VertexList.Count);
+            Assert.Same(clLine, clPaL.Lines.GetValue(clPolyline.Handle));
+
+            // the XData of the drawn line give its attributes back
+            CL_PaL_BaseAttributes clRead = clPaL.GetAttributes(clPolyline, "OBMENO-PAL", "PointsAndLines", out bool bIsLine);
+            Assert.True(bIsLine);
+            Assert.Equal(new DateTime(2024, 5, 17, 8, 30, 0), clRead.CreatedAt);
+        }
+
+        [Fact]
+        public void PointNumbers_AutoAndByName_SkipTakenNumbers()
+        {
+            var clManager = new CL_obmenoPointManager();
+            clManager.AddPointNo("2");
+            Assert.Equal("1", clManager.NewPointNo);
+            Assert.Equal("3", clManager.PreviewOfNextPointNo);
+            Assert.Equal("3", clManager.NewPointNo);
+
+            clManager.PunktNo_Auto = false;
+            clManager.PointName = "Mauer";
+            clManager.AddPointNo("Mauer_1");
+            Assert.Equal("Mauer_2", clManager.NewPointNo);
+            int nStart = 2;
+            Assert.False(clManager.VerifyPointNo("Mauer", ref nStart));
+            Assert.Equal(3, nStart);
+        }
+
+        [Fact]
+        public void CsvImport_DetectsSeparatorLayoutAndDecimalComma()
+        {
+            var clPaL = new CL_obmenoPointsAndLines();
+            // semicolon and decimal comma: German numbers, 4 fields = number;X;Y;Z
+            Assert.True(clPaL.ReadCsv_Points(WriteFile("de.csv", "", "P1;10,5;20,25;3,125", "P2;11;21;4"), eDateMode.New));
+            Assert.Equal(2, clPaL.Points.PointEntries.Count);
+            CL_obmenoPoint clP1 = clPaL.Points.GetValue(1);
+            Assert.Equal("P1", clP1.Attributes.PointNo);
+            Assert.True(clP1.obmenoPoint.IDENT_3D(new Point3D(10.5, 20.25, 3.125)));
+            Assert.Equal("OBMENO_ImportFromCSV", clP1.Attributes.Layername);
+
+            // tab separated, 7 fields: layer, symbol and scale of each point; appended
+            Assert.True(clPaL.ReadCsv_Points(WriteFile("all.csv", "P3\t1.5\t2.5\t3.5\tMyLayer\tSystemDrawings\\PS_gulli.vdcl\t0.75"), eDateMode.Append));
+            CL_obmenoPoint clP3 = clPaL.Points.PointEntries.Values.Last();
+            Assert.Equal(3, clPaL.Points.PointEntries.Count);
+            Assert.Equal("MyLayer", clP3.Attributes.Layername);
+            Assert.Equal(0.75, clP3.Attributes.Scale);
+        }
+
+        [Fact]
+        public void KooImport_InsertsSymbolsAndStopsAtBadLine()
+        {
+            WriteSymbolFile(@"SystemDrawings\PS_Default.vdcl");
+            WriteSymbolFile(@"SystemDrawings\PS_gulli.vdcl");
+            var clDoc = new vdDocument();
+            string csKoo = WriteFile("a.koo", "1 10.5 20.5 1.0", "2;11,5;21,5;2,0;Gully");
+            Assert.Equal(obmenoResult.Success, CL_obmenoVDRAW.LoadKooFileIntoDrawing(clDoc, csKoo, true, m_Symbols));
+            vdInsert[] clInserts = clDoc.Model.Entities.OfType<vdInsert>().ToArray();
+            Assert.Equal(2, clInserts.Length);
+            Assert.EndsWith("PS_gulli", clInserts[1].Block.Name);
+            Assert.Equal(11.5, clInserts[1].InsertionPoint.x);
+
+            Assert.Equal(obmenoResult.ErrorFileFormat, CL_obmenoVDRAW.LoadKooFileIntoDrawing(clDoc, WriteFile("b.koo", "3 1 2"), false, m_Symbols));
+            Assert.Equal(obmenoResult.FileNotFound, CL_obmenoVDRAW.LoadKooFileIntoDrawing(clDoc, csKoo + ".x", false, m_Symbols));
+        }
+
+        [Fact]
+        public void PointSymbolTable_SavedAndLoadedAsUserTable()
+        {
+            string csTable = Path.Combine(m_csDir, "Symbole.csv");
+            Assert.True(m_Symbols.SavePointTableToFile(csTable));
+            Assert.Equal("RingGreen;SystemDrawings\\PS_greenRing.vdcl;;0.25;OBMENO_PointsRingGreen", File.ReadLines(csTable).First());
+
+            var clUser = new CL_obmenoPointSymbolCollection();
+            clUser.DefineStandard(m_csDir);
+            clUser.LoadUserSymbolTableFromFile(csTable, m_csDir);
+            Assert.True(clUser.UserSymbolTableExists);
+            CL_obmenoPointSymbol clGully = clUser.UserSymbolTable.Items["button_pkt_User04"];
+            Assert.Equal("Gully", clGully.Code);
+            Assert.Equal(0.5, clGully.Scale);
+            Assert.Equal("OBMENO_PointsGully", clGully.Layername);
+        }
+    }
+}
