@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using MeldaVik.Model;
+using Settings = MeldaVik.Model.Settings;
 using System.Globalization;
 using System.Diagnostics;
 using System.IO;

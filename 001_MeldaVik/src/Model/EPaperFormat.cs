@@ -13,6 +13,7 @@ namespace MeldaVik.Model
         A1, 
         A2,
         A3,
-        A4
+        A4,
+        A5
     }
 }

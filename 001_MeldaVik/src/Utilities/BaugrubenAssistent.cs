@@ -1,9 +1,7 @@
 using aldenor.DGM;
 using aldenor.GEO;
-using aldenor.Geometry;
 using MeldaVik.Interfaces;
 using MeldaVik.Model;
-using OBMENO_Dynamic_Explorer;
 using OBMENO_LanguageManager;
 using System;
 using System.Collections.Generic;
@@ -279,7 +277,7 @@ public class BaugrubenAssistent(vdDocument vdDocument, string tempDir) : IBaugru
 
         ActualBaugrube.Geometry.UpperDGM.CreateAndSaveDGM(upperInfo, _tempDir);
 
-        VdTools.FreezeLayer(ActualBaugrube.Layers.DGMOben, _vdDocument, plot: true);
+        VdTools.FreezeLayer(ActualBaugrube.Layers.DGMOben, _vdDocument, on: true);
     }
 
     public bool CheckHumusDepth(IDGMWrapper dgmWrapper, double humusDepth)
@@ -551,7 +549,7 @@ public class BaugrubenAssistent(vdDocument vdDocument, string tempDir) : IBaugru
 
             ActualBaugrube.Geometry.TempDGM.AddPoints(tempDgmPoints);
 
-            VdTools.FreezeLayer(ActualBaugrube.Geometry.TempDGM.Info.Layers.Main, _vdDocument, plot: true);
+            VdTools.FreezeLayer(ActualBaugrube.Geometry.TempDGM.Info.Layers.Main, _vdDocument, on: true);
         }
     }
 
@@ -666,7 +664,7 @@ public class BaugrubenAssistent(vdDocument vdDocument, string tempDir) : IBaugru
         boeschungsKopfTemp.Invalidate();
         boeschungsKopfTemp.Deleted = true;
 
-        VdTools.FreezeLayer(ActualBaugrube.Layers.DGMHumus, _vdDocument, plot: true);
+        VdTools.FreezeLayer(ActualBaugrube.Layers.DGMHumus, _vdDocument, on: true);
         ActualBaugrube.Info.HumusDepth = humusDepth;
     }
 
@@ -695,7 +693,7 @@ public class BaugrubenAssistent(vdDocument vdDocument, string tempDir) : IBaugru
         ActualBaugrube.Geometry.HumusDGM.CopyVertically(ActualBaugrube.Layers.DGMHumus.Substring(5), -1 * humusDepth);
         ActualBaugrube.Geometry.HumusDGM.ExportToFile(Path.Combine(_tempDir, ActualBaugrube.Geometry.HumusDGM.Name + ".dg1"), string.Empty);
 
-        VdTools.FreezeLayer(ActualBaugrube.Layers.DGMHumus, _vdDocument, plot: true);
+        VdTools.FreezeLayer(ActualBaugrube.Layers.DGMHumus, _vdDocument, on: true);
 
         ActualBaugrube.Info.HumusDepth = humusDepth;
     }
@@ -727,7 +725,7 @@ public class BaugrubenAssistent(vdDocument vdDocument, string tempDir) : IBaugru
         info.BorderEdge = ActualBaugrube.Geometry.BoeschungsKopf;
 
         ActualBaugrube.Geometry.LowerDGM.CreateAndSaveDGM(info, _tempDir);
-        VdTools.FreezeLayer(ActualBaugrube.Layers.DGMUnten, _vdDocument, plot: true);
+        VdTools.FreezeLayer(ActualBaugrube.Layers.DGMUnten, _vdDocument, on: true);
     }
 
     public void DrawFormDGM()
@@ -753,7 +751,7 @@ public class BaugrubenAssistent(vdDocument vdDocument, string tempDir) : IBaugru
         info.BorderEdge = ActualBaugrube.Geometry.Form;
 
         ActualBaugrube.Geometry.FormDGM.CreateAndSaveDGM(info, _tempDir);
-        VdTools.FreezeLayer(ActualBaugrube.Layers.DGMForm, _vdDocument, plot: true);
+        VdTools.FreezeLayer(ActualBaugrube.Layers.DGMForm, _vdDocument, on: true);
     }
 
     public void DrawEstimatedBaugrube(double depth, SlopeAngle slopeAngle, double humusDepth)
@@ -1010,7 +1008,7 @@ public class BaugrubenAssistent(vdDocument vdDocument, string tempDir) : IBaugru
         _vdDocument.UndoHistory.StoreUndoGroup(false);
         _vdDocument.UndoHistory.Undo();
       
-        VdTools.FreezeLayer(ActualBaugrube.Layers.Bemassung, _vdDocument, plot: true);
+        VdTools.FreezeLayer(ActualBaugrube.Layers.Bemassung, _vdDocument, on: true);
 
         //create pdf
         MeasurementCertPDF metorialWorkProtocol = new("Messurkunde", ActualBaugrube, actualViewImage);

@@ -1,12 +1,8 @@
 using aldenor.DGM;
-using aldenor.DirectoryHandling;
 using aldenor.GEO;
-using aldenor.GeoXLS;
 using aldenor.TG;
 using MeldaVik.Interfaces;
 using MeldaVik.Model;
-using MeldaVik.Model.Attachment;
-using MeldaVik.Utilities.Base;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,7 +1,7 @@
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
 using MeldaVik.Model;
 using obmeno.PaL;
 using obmeno.Util;
@@ -153,7 +153,7 @@ public class ProtocolPDF
 
     public void AddPointTable(string title, List<CL_obmenoPoint> points)
     {
-        MigraDoc.DocumentObjectModel.Tables.Table table = new MigraDoc.DocumentObjectModel.Tables.Table();
+        MigraDocCore.DocumentObjectModel.Tables.Table table = new MigraDocCore.DocumentObjectModel.Tables.Table();
         table.Borders.Width = 0.5;
 
 
@@ -204,7 +204,7 @@ public class ProtocolPDF
 
     public void AddLineTable(string title, SerializableDictionary<int, CL_obmenoLine> lines)
     {
-        MigraDoc.DocumentObjectModel.Tables.Table table = new MigraDoc.DocumentObjectModel.Tables.Table();
+        MigraDocCore.DocumentObjectModel.Tables.Table table = new MigraDocCore.DocumentObjectModel.Tables.Table();
         table.Borders.Width = 0.5;
 
         table.AddColumn(Unit.FromMillimeter(10));

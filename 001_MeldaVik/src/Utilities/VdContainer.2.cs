@@ -9,9 +9,7 @@ namespace MeldaVik.Utilities
     using Microsoft.Win32;
     using obmeno.PaL;
     using MeldaVik.Interfaces;
-    using MeldaVik.Utilities.Settings.UserSettings;
     using OBMENO_Files.Model;
-    using DalteDex.Model;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -441,9 +439,9 @@ namespace MeldaVik.Utilities
                 }
                 else
                 {
-                    var polyline = VdTools.GetPolyLine3DFromEntity(entity, false);
+                    var polyLine3D = VdTools.GetPolyLine3DFromEntity(entity, false);
                     int i = 0;
-                    polyline.ForEach(p =>
+                    polyLine3D.ForEach(p =>
                     {
                         // Polyline nodes also carry the index of their source polyline (idL) and
                         // their position within it (i); idL is advanced only for polylines, so

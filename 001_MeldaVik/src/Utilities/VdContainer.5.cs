@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using aldenor;
-using aldenor.Exceptions;
 using MeldaVik.Interfaces;
 using MeldaVik.Model;
 using VectorDraw.Actions.Utility;

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using MeldaVik.Messaging;
 using MeldaVik.Model;
 using VectorDraw.Actions;
 using VectorDraw.Geometry;
@@ -387,7 +386,7 @@ public sealed partial class VdContainer  : Interfaces.IVdContainer
       {
          // The title block is inserted with its reference point at the lower right corner of the
          // frame.
-         var cmd = VdTools.InsertBlock(_vdDocument, printDef.TitleBlockFilePath, paperBox.BoundingBox.LowerRight, 1.0, 0.0, _vdDocument.ActiveLayer.Name);
+         var cmd = VdTools.InsertBlock(_vdDocument, printDef.TitleBlockFilePath, paperBox.BoundingBox.LowerRight, 1.0, 0.0, _vdDocument.ActiveLayer.Name, string.Empty);
          var block = (vdInsert)_vdDocument.FindFromHandle(cmd, typeof(vdInsert));
 
          // The clip outline follows the frame but cuts out the title block rectangle, so the model

@@ -2,12 +2,12 @@ using System;
 using System.Drawing;
 using System.Reflection;
 using MeldaVik.Model;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using Color = MigraDoc.DocumentObjectModel.Color;
-using Image = MigraDoc.DocumentObjectModel.Shapes.Image;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using Color = MigraDocCore.DocumentObjectModel.Color;
+using Image = MigraDocCore.DocumentObjectModel.Shapes.Image;
 
 namespace MeldaVik.Utilities;
 

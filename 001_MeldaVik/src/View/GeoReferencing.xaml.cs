@@ -38,6 +38,9 @@ namespace MeldaVik.View
             ElementHost.EnableModelessKeyboardInterop(this);
         
             DataContext = Ioc.Default.GetRequiredService<GeoReferencingVM>();
+            // WindowsFormsHost.Child is not bindable, and the view model asks its view to close through CloseRequested.
+            CanvasHost.Child = ((GeoReferencingVM)DataContext).FramedControl;
+            ((GeoReferencingVM)DataContext).CloseRequested += (_, _) => Close();
         }
         
         private void SrcInitialized(object sender, EventArgs e)

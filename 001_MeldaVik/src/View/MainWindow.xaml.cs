@@ -35,6 +35,16 @@ namespace MeldaVik.View
             ElementHost.EnableModelessKeyboardInterop(this);
             // Gives the window keyboard focus at start so key input reaches it straight away.
             System.Windows.Input.Keyboard.Focus(this);
+            var mainWindowVm = new MainWindowVM();
+            DataContext = mainWindowVm;
+            // Child of a WindowsFormsHost is not bindable, so the CAD control is set here.
+            CanvasHost.Child = mainWindowVm.FramedControl;
+            Loaded += (_, _) =>
+            {
+                // The screen info needs a shown window; the view model's start-up reads its scale.
+                App.Current.ActualScreen.MainWindow = this;
+                mainWindowVm.LoadedCommand.Execute(null);
+            };
         }
 
         private void SrcInitialized(object sender, EventArgs e)

@@ -4,7 +4,6 @@ using CommunityToolkit.Mvvm.Messaging;
 using MeldaVik.Model;
 using MeldaVik.View;
 using MeldaVik.ViewModel.Messages;
-using OBMENO_Settings;
 using System;
 using System.Threading.Tasks;
 

@@ -6,7 +6,6 @@ using MeldaVik.Model;
 using MeldaVik.Utilities;
 using MeldaVik.ViewModel.Messages;
 using DalteDex;
-using DalteDex.Model;
 using DalteDex.Utilities;
 using OBMENO_Files.Utilities;
 using OBMENO_LanguageManager;

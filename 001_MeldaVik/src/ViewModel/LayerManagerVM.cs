@@ -11,6 +11,7 @@ using CommunityToolkit.Mvvm.Messaging;
 using MeldaVik.Interfaces;
 using MeldaVik.Model;
 using MeldaVik.View;
+using LayerInfo = MeldaVik.Model.LayerInfo;
 using MeldaVik.ViewModel.Messages;
 using OBMENO_Files.Utilities;
 using OBMENO_LanguageManager;

@@ -1,0 +1,303 @@
+using CommunityToolkit.Mvvm.ComponentModel;
+using CommunityToolkit.Mvvm.Messaging;
+using DalteDex;
+using MeldaVik.Interfaces;
+using MeldaVik.Model;
+using MeldaVik.Utilities;
+using MeldaVik.ViewModel.Messages;
+using OBMENO_Files.Utilities;
+using OBMENO_LanguageManager;
+using OBMENO_Utilities;
+using OBMENO_Utilities.Model;
+using OBMENO_Utilities.ViewModel.Messages;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Windows;
+using System.Windows.Media;
+using VectorDraw.Professional.vdPrimaries;
+
+namespace MeldaVik.ViewModel;
+
+/// <summary>
+/// Main controller of the main window (the "DrawingModule"): owns the CAD control and the drawing services built
+/// on its document, one command per menu item and button, the info panel and the replies to the messages of the
+/// dialogs it opens.
+/// </summary>
+public partial class MainWindowVM : ObservableRecipient,
+    IRecipient<BlockChangedMessage>,
+    IRecipient<ActionCompletedMessage>,
+    IRecipient<LayerManagerCompletedMessage>,
+    IRecipient<VolumenSettingsApplyMessage>,
+    IRecipient<StringRequestedMessage>,
+    IRecipient<SaveProtocolMessage>,
+    IRecipient<ColorCompletedRequestMessage>
+{
+    /// <summary>
+    /// The services are created in Loaded, on the document of the framed control; no command may run before.
+    /// </summary>
+    private IVdContainer _vdContainer;
+    private IDGMWrapper _dgmWrapper;
+    private IPALManager _palManager;
+    private IVolumenAssistent _volumenAssistent;
+    /// <summary>
+    /// Null without a licence for the excavation pit module (<see cref="MachineSettings.CheckBaugrubeLicense"/>).
+    /// </summary>
+    private IBaugrubenAssistent _baugrubenAssistent;
+    private InfoPanelActions _infoPanelActions;
+    /// <summary>
+    /// Set by <see cref="BlockChangedMessage"/> while the geo-referencing dialog closes, read once it has closed.
+    /// </summary>
+    private vdBlock _geoRefBlock;
+
+    [ObservableProperty]
+    private string _title;
+
+    /// <summary>
+    /// Upper part of the info panel: the group/object chooser, shown only for more than one selected object.
+    /// </summary>
+    [ObservableProperty]
+    private object _selectionInfo;
+
+    /// <summary>
+    /// Lower part of the info panel: the info view model of the object, group or whole selection.
+    /// </summary>
+    [ObservableProperty]
+    private object _objectInfo;
+
+    [ObservableProperty]
+    private bool _isPanActive;
+
+    public MainWindowVM()
+    {
+        FramedControl = new();
+        ObmenoLanguage = App.Current.LanguageManager;
+        _title = InitStyle.AppName;
+        IsActive = true;
+    }
+
+    public ObmenoLanguageManager ObmenoLanguage { get; }
+
+    /// <summary>
+    /// Hosted by the main window in a WindowsFormsHost.
+    /// </summary>
+    public vdControls.vdFramedControl FramedControl { get; }
+
+    public ObservableCollection<string> FilesHistory => App.Current.Settings.FilesHistory;
+
+    public GridLength InfoPanelWidth => new(App.Current.Settings.InfoPanelWidth);
+
+    #region Start-up
+
+    /// <summary>
+    /// Runs once the main window is shown, so the screen info and the document exist.
+    /// </summary>
+    [CommunityToolkit.Mvvm.Input.RelayCommand]
+    private void Loaded()
+    {
+        var document = FramedControl.BaseControl.ActiveDocument;
+        _vdContainer = new VdContainer(document);
+        _palManager = new PALManager(document);
+        _dgmWrapper = new DGMWrapper(document, Paths.TempDirPath);
+        _volumenAssistent = new VolumenAssistent(document, Paths.TempDirPath, App.Current.Settings.Volumen);
+        // The licence query is made here once; the settings dialog shows its result.
+        App.Current.MachineSettings.GetLicenceInfo();
+        if (App.Current.MachineSettings.CheckBaugrubeLicense())
+            _baugrubenAssistent = new BaugrubenAssistent(document, Paths.TempDirPath);
+
+        SetVdVisualProperties();
+        _vdContainer.ApplyOperationalSettings();
+        if (App.Current.Settings.OsnapModes.Count > 0)
+            _vdContainer.OsnapModes = App.Current.Settings.OsnapModes;
+        _vdContainer.OsnapTracking = App.Current.Settings.OsnapTracking;
+        _vdContainer.SelectionPreview = App.Current.Settings.SelectionPreview;
+
+        _infoPanelActions = new InfoPanelActions(UpdateAll, UpdateGroup, UpdateObject);
+        _vdContainer.RegisterStandardSelection(OnSelectionChanged);
+        _vdContainer.UndoHistory.HistoryChanged += OnHistoryChanged;
+        App.Current.AutoSave.RegisterMethodToTimer(_vdContainer.AutoSave);
+
+        // A drawing passed on the command line is opened like a recent file.
+        string startPath = App.Current.StartPath;
+        if (!string.IsNullOrEmpty(startPath)
+            && InitStyle.DropDistributor.TryGetValue(Path.GetExtension(startPath).ToLower(), out DropSelection dropSelection)
+            && dropSelection == DropSelection.Document)
+            OpenFile(startPath);
+        UpdateTitle();
+    }
+
+    private void SetVdVisualProperties()
+    {
+        FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutCrossHair, false);
+        FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutLayoutBar, false);
+        FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutMenus, false);
+        FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutOsnapMode, false);
+        FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutStandardBar, false);
+        FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutToolBars, false);
+        FramedControl.SetStatusBarOption(vdControls.vdFramedControl.StatusBarOptions.All, false);
+        _vdContainer.SetColors(App.Current.GetColorFromResources("ControlLightColor"),
+            App.Current.GetColorFromResources("ForegroundColor"), App.Current.GetColorFromResources("CursorColor"), App.Current.GetColorFromResources("OsnapColor"));
+        _vdContainer.ApplyVisualSettings(true);
+        _vdContainer.ApplyScaleFactor(App.Current.ActualScreen.Scale);
+    }
+
+    #endregion Start-up
+
+    #region Title and history
+
+    private void OnHistoryChanged(object sender, EventArgs e)
+    {
+        UndoCommand.NotifyCanExecuteChanged();
+        RedoCommand.NotifyCanExecuteChanged();
+        UpdateTitle();
+    }
+
+    private void UpdateTitle()
+    {
+        Title = Tools.GetNewTitle(InitStyle.AppName, Path.GetFileName(_vdContainer.FilePath), _vdContainer.IsModified);
+    }
+
+    /// <summary>
+    /// Opens a drawing behind a progress window; a file that cannot be opened is reported and logged.
+    /// </summary>
+    private void OpenFile(string filePath)
+    {
+        ObmenoWindowManager.StartNewProgressWindow(App.Current.Settings.Theme, ObmenoLanguage.GetText(14) + " " +
+            ObmenoLanguage.GetText(70).ToLower(), 500);
+        if (_vdContainer.OpenDocument(filePath))
+        {
+            WeakReferenceMessenger.Default.Send(new CloseRequestedMessage(false));
+            App.Current.Settings.AddToFilesHistory(filePath);
+        }
+        else
+        {
+            WeakReferenceMessenger.Default.Send(new CloseRequestedMessage(true));
+            string message = ObmenoLanguage.GetText(179) + " " + Path.GetFileName(filePath);
+            ObmenoWindowManager.ShowObmenoMessageBox(message, ObmenoLanguage.GetText(70) + "...", EObmenoMessageBoxButton.OK,
+                EObmenoMessageBoxImage.Information);
+            Logger.WriteToLogFile(message);
+        }
+        ClearInfoPanel();
+        UpdateTitle();
+    }
+
+    #endregion Title and history
+
+    #region Info panel
+
+    private void OnSelectionChanged(Dictionary<Type, List<IInfoObject>> infoObjects)
+    {
+        int count = infoObjects.Sum(x => x.Value.Count);
+        if (count == 0)
+        {
+            ClearInfoPanel();
+            return;
+        }
+        // The chooser shows "all" first, so the lower part starts with the whole selection.
+        SelectionInfo = count > 1 ? new SelectionChooseVM(_vdContainer, infoObjects, _infoPanelActions) : null;
+        if (count == 1)
+            UpdateObject(infoObjects.Values.First(x => x.Count > 0)[0]);
+        else
+            UpdateAll(infoObjects);
+    }
+
+    private void UpdateAll(Dictionary<Type, List<IInfoObject>> infoObjects) => ObjectInfo = new BaseInfoVM(infoObjects, _vdContainer);
+
+    private void UpdateGroup(List<IInfoObject> infoObjects) => ObjectInfo = new BaseInfoVM(infoObjects, _vdContainer);
+
+    private void UpdateObject(IInfoObject infoObject)
+    {
+        ObjectInfo = infoObject switch
+        {
+            IPolylineInfo polylineInfo => new PolylineInfoVM(polylineInfo, _vdContainer),
+            ILineInfo lineInfo => new LineInfoVM(lineInfo, _vdContainer),
+            IEllipseInfo ellipseInfo => new EllipseInfoVM(ellipseInfo, _vdContainer),
+            _ => new BaseInfoVM(infoObject, _vdContainer)
+        };
+    }
+
+    private void ClearInfoPanel()
+    {
+        SelectionInfo = null;
+        ObjectInfo = null;
+    }
+
+    #endregion Info panel
+
+    #region Messages
+
+    /// <summary>
+    /// The geo-referencing dialog sends its finished plan block when it closes after Ok.
+    /// </summary>
+    public void Receive(BlockChangedMessage message) => _geoRefBlock = message.Value;
+
+    /// <summary>
+    /// Sent instead of a block when the geo-referencing dialog is cancelled.
+    /// </summary>
+    public void Receive(ActionCompletedMessage message)
+    {
+        if (!message.Value)
+            _geoRefBlock = null;
+    }
+
+    /// <summary>
+    /// Kept layer changes may change what the info panel shows (layers, colours by layer), so it is rebuilt.
+    /// </summary>
+    public void Receive(LayerManagerCompletedMessage message)
+    {
+        if (!message.Value)
+            return;
+        ClearInfoPanel();
+        _vdContainer.ClearGripSelection();
+        _vdContainer.Redraw(true);
+    }
+
+    /// <summary>
+    /// Changed volume settings are applied to a volume calculation that exists.
+    /// </summary>
+    public void Receive(VolumenSettingsApplyMessage message)
+    {
+        if (message.Value && _volumenAssistent.PlannedDGM != null && _volumenAssistent.ActualDGM != null)
+            _volumenAssistent.RecalculateVolumes();
+    }
+
+    /// <summary>
+    /// The protocol preview asks for the PDF that <see cref="IVolumenAssistent.CreatePDFProtocol"/> wrote.
+    /// </summary>
+    public void Receive(StringRequestedMessage message) =>
+        message.Reply(Path.Combine(Paths.TempDirPath, $"{_volumenAssistent.Name}.pdf"));
+
+    /// <summary>
+    /// After Ok in the protocol preview the protocol and the REB files are copied to a folder the user chooses.
+    /// </summary>
+    public void Receive(SaveProtocolMessage message)
+    {
+        if (!message.Value)
+            return;
+        string dir = Explorer.OpenFolderDialog(string.Empty);
+        if (string.IsNullOrEmpty(dir))
+            return;
+        _volumenAssistent.CopyPDFProtocol(dir);
+        _volumenAssistent.CopyREB22Files(dir);
+    }
+
+    /// <summary>
+    /// The colour picker's advanced colours: the system colour dialog, started with the picker's colour. Cancel
+    /// replies with the unchanged brush; the alpha value is kept.
+    /// </summary>
+    public void Receive(ColorCompletedRequestMessage message)
+    {
+        Color color = message.Brush.Color;
+        using var dialog = new System.Windows.Forms.ColorDialog
+        {
+            FullOpen = true,
+            Color = System.Drawing.Color.FromArgb(color.A, color.R, color.G, color.B)
+        };
+        message.Reply(dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK
+            ? new SolidColorBrush(Color.FromArgb(color.A, dialog.Color.R, dialog.Color.G, dialog.Color.B))
+            : message.Brush);
+    }
+
+    #endregion Messages
+}
