@@ -52,7 +52,8 @@ namespace vdControls
         public VectorDrawBaseControl BaseControl { get; } = new VectorDrawBaseControl { Dock = DockStyle.Fill };
         public LayoutStyle Style { get; private set; }
         public StatusBarOptions StatusBar { get; private set; }
-        public vdFramedControl() { Controls.Add(BaseControl); }
+        /// <summary>Second child: the panel of bars (a plain tool strip) around the drawing area.</summary>
+        public vdFramedControl() { Controls.Add(BaseControl); Panel bars = new Panel { Dock = DockStyle.Bottom, Height = 25 }; bars.Controls.Add(new ToolStrip()); Controls.Add(bars); }
         public void SetLayoutStyle(LayoutStyle style, bool on) { Style = on ? Style | style : Style & ~style; }
         public void SetStatusBarOption(StatusBarOptions option, bool on) { StatusBar = on ? StatusBar | option : StatusBar & ~option; }
     }
