@@ -507,33 +507,7 @@ namespace aldenor.DGM
                 m_bMit_Aussenrand = false;
             }
 
-            while (nZeile < liRnd.Count)
-            {
-                if (nMaxPnt != m_clPunkte.Count)
-                {
-                    if (!PktNrSortieren()) return false;
-                    nMaxPnt = m_clPunkte.Count;
-                }
-
-                CL_melbeVik_POLYGON clPolygon = LesePolygonVektor(liRnd, ref nZeile, E_melbeVik_Poly.INNENRAND, true, out nErrCode);
-                if (clPolygon == null)
-                {
-                    if (nErrCode == 1)
-                    {
-                        m_clPunkte.PurgeSortPktNr();
-                        return false;
-                    }
-                    continue;
-                }
-
-                m_clBrks.Add(clPolygon);
-                if (bMitTest && TestePolyKantenVSallRndBrk(clPolygon) == -1 && !PolygonAufspalten(clPolygon))
-                {
-                    m_clPunkte.PurgeSortPktNr();
-                    return false;
-                }
-            }
-            m_clPunkte.PurgeSortPktNr();
+            if (!LesePolygoneVektor(liRnd, nZeile, nMaxPnt, E_melbeVik_Poly.INNENRAND, true, bMitTest)) return false;
 
             m_bMit_Innenrand = false;
             for (int i = 0; i < m_clBrks.Count; i++)
@@ -555,9 +529,6 @@ namespace aldenor.DGM
         ///**************************************************************
         internal bool LadeBruchkantenVektor(List<string> liBrk, bool bMitTest)
         {
-            int nErrCode;
-            int nZeile = 0;
-
             if (liBrk == null) liBrk = new List<string>();
             if (m_clBrks == null) m_clBrks = new CL_melbeVik_POLYGONE();
 
@@ -565,7 +536,22 @@ namespace aldenor.DGM
             int nMaxPnt = m_clPunkte.Count;
             int nAnzPolygone = m_clBrks.Count;
 
-            while (nZeile < liBrk.Count)
+            if (!LesePolygoneVektor(liBrk, 0, nMaxPnt, E_melbeVik_Poly.BRUCHKANTE, false, bMitTest)) return false;
+
+            if (m_clBrks.Count <= nAnzPolygone)
+            {
+                ErrorMessage(34058, melbeVikRes.IDS_DGMLIB_34058, DGM_ErrorLevel.DGM_FATAL_ERROR, null);
+                return false;
+            }
+            m_bMit_Bruchkanten = true;
+            return true;
+        }
+
+        // Reads the remaining polygons of the list from line nZeile on and adds them to m_clBrks;
+        // false (with the number lookup released) when a polygon cannot be read or split.
+        private bool LesePolygoneVektor(List<string> liNummern, int nZeile, int nMaxPnt, E_melbeVik_Poly eTyp, bool bGeschlossen, bool bMitTest)
+        {
+            while (nZeile < liNummern.Count)
             {
                 if (nMaxPnt != m_clPunkte.Count)
                 {
@@ -573,7 +559,7 @@ namespace aldenor.DGM
                     nMaxPnt = m_clPunkte.Count;
                 }
 
-                CL_melbeVik_POLYGON clPolygon = LesePolygonVektor(liBrk, ref nZeile, E_melbeVik_Poly.BRUCHKANTE, false, out nErrCode);
+                CL_melbeVik_POLYGON clPolygon = LesePolygonVektor(liNummern, ref nZeile, eTyp, bGeschlossen, out int nErrCode);
                 if (clPolygon == null)
                 {
                     if (nErrCode == 1)
@@ -592,13 +578,6 @@ namespace aldenor.DGM
                 }
             }
             m_clPunkte.PurgeSortPktNr();
-
-            if (m_clBrks.Count <= nAnzPolygone)
-            {
-                ErrorMessage(34058, melbeVikRes.IDS_DGMLIB_34058, DGM_ErrorLevel.DGM_FATAL_ERROR, null);
-                return false;
-            }
-            m_bMit_Bruchkanten = true;
             return true;
         }
 
