@@ -20,6 +20,20 @@ namespace Support.Tests
             Assert.Equal(expected, _languageManager.GetText(70));
         }
 
+        [Theory]
+        [InlineData(Language.German, "Schließen")]
+        [InlineData(Language.English, "Close")]
+        [InlineData(Language.French, "Fermer")]
+        [InlineData(Language.Polish, "Zamknij")]
+        [InlineData(Language.Czech, "Zavřít")]
+        [InlineData(Language.Italian, "Chiudi")]
+        public void GetText_GivesTheSetupTextsInEachOfItsSixLanguages(Language language, string expected)
+        {
+            ObmenoLanguageManager.CurrentLanguage = language;
+
+            Assert.Equal(expected, _languageManager.GetText(733));
+        }
+
         [Fact]
         public void GetText_HasEveryKeyTheCallersUseInGermanAndEnglish()
         {

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Windows;
 
@@ -8,9 +9,9 @@ namespace OBMENO_LanguageManager
 {
     /// <summary>
     /// Gives the interface texts by number in the current language. The texts come from the table Texts.tsv
-    /// that is built into this assembly: one row per key, "key TAB German TAB English". The language is global
-    /// (static CurrentLanguage); languages without their own column (French, Polish, Czech, Italian) get the
-    /// English text.
+    /// that is built into this assembly: one row per key, "key TAB German TAB English", optionally followed by
+    /// "TAB French TAB Polish TAB Czech TAB Italian" (the order of Language). The language is global (static
+    /// CurrentLanguage); a language without its own column, or with an empty one, gets the English text.
     /// </summary>
     public class ObmenoLanguageManager
     {
@@ -49,7 +50,8 @@ namespace OBMENO_LanguageManager
             if (!_texts.TryGetValue(key, out string[] texts))
                 throw new KeyNotFoundException($"Text {key} is not in the text table.");
 
-            return CurrentLanguage == Language.German ? texts[0] : texts[1];
+            int column = (int)CurrentLanguage;
+            return column < texts.Length && texts[column].Length > 0 ? texts[column] : texts[1];
         }
 
         private static Dictionary<int, string[]> ReadTextTable()
@@ -67,7 +69,7 @@ namespace OBMENO_LanguageManager
                         continue;
 
                     string[] columns = line.Split('\t');
-                    texts.Add(int.Parse(columns[0]), new[] { columns[1], columns[2] });
+                    texts.Add(int.Parse(columns[0]), columns.Skip(1).ToArray());
                 }
             }
 
