@@ -6,7 +6,6 @@ using aldenor.GEO;
 using obmeno.PaL;
 using obmeno.PaL.VDTools;
 using obmeno.Util;
-using VectorDraw.Geometry;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdObjects;
 using Xunit;
@@ -20,8 +19,12 @@ namespace obmeno.PaL.Tests
 
         public PaLTests()
         {
-            Directory.CreateDirectory(m_csDir);
+            Directory.CreateDirectory(Path.Combine(m_csDir, "SystemDrawings"));
             m_Symbols.DefineStandard(m_csDir);
+            // the shipped drawings (copied beside the tests as beside the program), under the names the table
+            // gives them: a Windows path, where here the backslash stays in the file name
+            foreach (string csFile in Directory.GetFiles(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SystemDrawings")))
+                File.Copy(csFile, m_Symbols.FullFilename(@"SystemDrawings\" + Path.GetFileName(csFile)));
         }
 
         public void Dispose()
@@ -34,15 +37,6 @@ namespace obmeno.PaL.Tests
             string csFile = Path.Combine(m_csDir, csName);
             File.WriteAllLines(csFile, lines);
             return csFile;
-        }
-
-        /// <summary>Symbol block file as the table names it (a Windows path: here the backslash stays in the file name).</summary>
-        private void WriteSymbolFile(string csPathRelative)
-        {
-            var clSymbolDoc = new vdDocument();
-            clSymbolDoc.Model.Entities.AddItem(new vdCircle(clSymbolDoc, new gPoint(0, 0, 0), 1.0));
-            clSymbolDoc.Model.Entities.AddItem(new vdAttrib { TagString = "PNR" });
-            Assert.True(clSymbolDoc.SaveAs(m_Symbols.FullFilename(csPathRelative)));
         }
 
         private CL_obmenoPointsAndLines NewSet(out CL_obmenoPointManager clManager)
@@ -93,7 +87,6 @@ namespace obmeno.PaL.Tests
         [Fact]
         public void DataSet_DrawsPointsAndLinesAndFindsThemByHandle()
         {
-            WriteSymbolFile(@"SystemDrawings\PS_greenRing.vdcl");
             CL_obmenoPointsAndLines clPaL = NewSet(out _);
             var clDoc = new vdDocument();
 
@@ -107,6 +100,7 @@ namespace obmeno.PaL.Tests
 
             CL_obmenoPoint clPoint = clPaL.Points.GetValue(1);
             var clInsert = (vdInsert)clPoint.Attributes.VdrawFigure(clDoc);
+            Assert.Equal("NR", clInsert.Attributes[0].TagString);   // the tag 001 reads the number from
             Assert.Equal("1", clInsert.Attributes[0].ValueString);
             Assert.Equal("OBMENO_PointsRingGreen", clInsert.Layer.Name);
             Assert.Same(clPoint, clPaL.Points.GetValue(clInsert.Handle));
@@ -122,6 +116,18 @@ namespace obmeno.PaL.Tests
             CL_PaL_BaseAttributes clRead = clPaL.GetAttributes(clPolyline, "OBMENO-PAL", "PointsAndLines", out bool bIsLine);
             Assert.True(bIsLine);
             Assert.Equal(new DateTime(2024, 5, 17, 8, 30, 0), clRead.CreatedAt);
+        }
+
+        [Fact]
+        public void DataSet_PointWithUnknownCodeDrawnWithDefaultSymbol()
+        {
+            var clPaL = new CL_obmenoPointsAndLines();
+            clPaL.Add(new CL_obmenoPoint(new Point3D(1, 2, 3), "7", new CL_obmenoPointSymbol("Eiche", @"SystemDrawings\PS_Eiche.vdcl", 0.5, "Baeume", null)));
+            var clDoc = new vdDocument();
+            clPaL.Points.Draw(clDoc, new CL_obmenoPointManager(), m_Symbols, "OBMENO-PAL", "PointsAndLines");
+            var clInsert = (vdInsert)clPaL.Points.GetValue(1).Attributes.VdrawFigure(clDoc);
+            Assert.EndsWith("PS_Default", clInsert.Block.Name);
+            Assert.Equal("7", clInsert.Attributes[0].ValueString);
         }
 
         [Fact]
@@ -165,18 +171,29 @@ namespace obmeno.PaL.Tests
         [Fact]
         public void KooImport_InsertsSymbolsAndStopsAtBadLine()
         {
-            WriteSymbolFile(@"SystemDrawings\PS_Default.vdcl");
-            WriteSymbolFile(@"SystemDrawings\PS_gulli.vdcl");
             var clDoc = new vdDocument();
             string csKoo = WriteFile("a.koo", "1 10.5 20.5 1.0", "2;11,5;21,5;2,0;Gully");
             Assert.Equal(obmenoResult.Success, CL_obmenoVDRAW.LoadKooFileIntoDrawing(clDoc, csKoo, true, m_Symbols));
             vdInsert[] clInserts = clDoc.Model.Entities.OfType<vdInsert>().ToArray();
             Assert.Equal(2, clInserts.Length);
+            Assert.EndsWith("PS_Default", clInserts[0].Block.Name);   // no code: the default symbol
             Assert.EndsWith("PS_gulli", clInserts[1].Block.Name);
             Assert.Equal(11.5, clInserts[1].InsertionPoint.x);
 
             Assert.Equal(obmenoResult.ErrorFileFormat, CL_obmenoVDRAW.LoadKooFileIntoDrawing(clDoc, WriteFile("b.koo", "3 1 2"), false, m_Symbols));
             Assert.Equal(obmenoResult.FileNotFound, CL_obmenoVDRAW.LoadKooFileIntoDrawing(clDoc, csKoo + ".x", false, m_Symbols));
+        }
+
+        [Fact]
+        public void ReferencePoints_ReadFromCsvAndDrawnWithTheirSymbol()
+        {
+            var clFix = new CL_obmenoFixAndStakeOutPoints(m_csDir);
+            Assert.True(clFix.ReadCsv(WriteFile("fp.csv", "R1;4510.125;5800.5;101.25"), eDateMode.New, eOBMENO_XDataID.ReferencePoint));
+            var clDoc = new vdDocument();
+            clFix.Draw(clDoc, eOBMENO_XDataID.ReferencePoint, "OBMENO-PAL");
+            var clInsert = (vdInsert)clFix.FixPoints.GetValue(1).Attributes.VdrawFigure(clDoc);
+            Assert.EndsWith("PS_Festpunkt", clInsert.Block.Name);
+            Assert.Equal("R1", clInsert.Attributes[0].ValueString);
         }
 
         [Fact]
