@@ -5,7 +5,7 @@ using LINQtoCSV;
 namespace obmeno.PaL
 {
     /// <summary>
-    /// Short output record with five fields; code and description are left out, unlike
+    /// Short output record with five fields; symbol and scale are left out, unlike
     /// CL_CSV_PointSymbolOutComplett.
     /// </summary>
     public class CL_CSV_PointSymbolOut
@@ -32,8 +32,8 @@ namespace obmeno.PaL
     public class CL_CSV_PointSymbolOutComplett
     {
         /// <summary>
-        /// Keep these indexes aligned with CL_CSV_PointKooPaL so a written file can be read back as
-        /// points.
+        /// Keep these indexes aligned with CL_CSV_PointKooAll so a written file can be read back as
+        /// points with layer, symbol and scale.
         /// </summary>
         [CsvColumnAttribute(FieldIndex = 1)]
         public String id { get; set; }
@@ -51,9 +51,9 @@ namespace obmeno.PaL
         public String layer { get; set; }
 
         [CsvColumnAttribute(FieldIndex = 6)]
-        public String code { get; set; }
+        public String symbol_type { get; set; }
 
         [CsvColumnAttribute(FieldIndex = 7)]
-        public String description { get; set; }
+        public Double scale { get; set; }
     }
 }

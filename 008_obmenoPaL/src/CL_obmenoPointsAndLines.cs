@@ -1292,7 +1292,7 @@ namespace obmeno.PaL
 			CsvContext clCsvContext = new CsvContext();
             foreach (KeyValuePair<int, CL_obmenoPoint> entry in Points.PointEntries)
             {
-                // Same as WriteToCsv, plus the code and description columns.
+                // Same as WriteToCsv, plus the symbol and scale columns that ReadCsv_Points reads back.
                 clCsvPointSymbolCollectionList.Add(new CL_CSV_PointSymbolOutComplett
                 {
                     id = entry.Value.Attributes.PointNo,
@@ -1300,8 +1300,8 @@ namespace obmeno.PaL
                     pY = VermesserFormat(entry.Value.obmenoPoint.Y),
                     pZ = VermesserFormat(entry.Value.obmenoPoint.Z),
                     layer = entry.Value.Attributes.Layername,
-                    code = entry.Value.Attributes.Code,
-                    description = entry.Value.Attributes.Description,
+                    symbol_type = entry.Value.Attributes.Symbol,
+                    scale = entry.Value.Attributes.Scale,
                 }
                     );
 

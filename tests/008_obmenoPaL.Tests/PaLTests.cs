@@ -131,6 +131,25 @@ namespace obmeno.PaL.Tests
         }
 
         [Fact]
+        public void CsvExportWithAllItems_ReadsBackWithSymbolAndScale()
+        {
+            CL_obmenoPointsAndLines clPaL = NewSet(out _);
+            clPaL.Points.GetValue(1).Attributes.Code = "Eiche";
+            string csCsv = Path.Combine(m_csDir, "Alle.csv");
+            Assert.True(clPaL.WriteToCsvWithAllItems(csCsv));
+
+            var clRead = new CL_obmenoPointsAndLines();
+            Assert.True(clRead.ReadCsv_Points(csCsv, eDateMode.New));
+            CL_obmenoPoint clPoint = clRead.Points.GetValue(1);
+            Assert.Equal(0.25, clPoint.Attributes.Scale);
+            var clDoc = new vdDocument();
+            clRead.Points.Draw(clDoc, new CL_obmenoPointManager(), m_Symbols, "OBMENO-PAL", "PointsAndLines");
+            var clInsert = (vdInsert)clPoint.Attributes.VdrawFigure(clDoc);
+            Assert.EndsWith("PS_greenRing", clInsert.Block.Name);
+            Assert.Equal("OBMENO_PointsRingGreen", clInsert.Layer.Name);
+        }
+
+        [Fact]
         public void PointNumbers_AutoAndByName_SkipTakenNumbers()
         {
             var clManager = new CL_obmenoPointManager();
