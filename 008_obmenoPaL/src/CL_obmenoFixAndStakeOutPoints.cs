@@ -477,15 +477,14 @@ namespace obmeno.PaL
 
 				}
 			}
-			// The file is read again in full here; the separator detected above is not used for
-			// the replacement.
+			// The file is read again in full here.
 			Text = System.IO.File.ReadAllText(csSourceFilePath);
 
 			string replTerm = string.Empty;
 			string result = string.Empty;
-			// Any run of blanks, commas, semicolons or tabs becomes one blank. Decimal commas are
-			// replaced too, so "10,5" turns into "10 5" and splits the number.
-			string pattern = @"[ ,;\t]+";
+			// Any run of blanks, semicolons or tabs becomes one blank, commas only when the comma is
+			// the separator detected above: a decimal comma ("10,5") stays in the number.
+			string pattern = enuActSeparator == eSeparatorChar.Komma ? @"[ ,;\t]+" : @"[ ;\t]+";
 
 			replTerm = " ";
 

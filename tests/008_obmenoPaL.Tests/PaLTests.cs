@@ -204,6 +204,18 @@ namespace obmeno.PaL.Tests
         }
 
         [Fact]
+        public void CsvToKoo_KeepsDecimalCommas()
+        {
+            string csKoo = Path.Combine(m_csDir, "p.koo");
+            Assert.True(new CL_obmenoFixAndStakeOutPoints(m_csDir).ConvertCsvtoKoo(WriteFile("p.csv", "1;4510,125;5800,5;101,25;Gully"), csKoo));
+            var clDoc = new vdDocument();
+            Assert.Equal(obmenoResult.Success, CL_obmenoVDRAW.LoadKooFileIntoDrawing(clDoc, csKoo, true, m_Symbols));
+            vdInsert clInsert = clDoc.Model.Entities.OfType<vdInsert>().Single();
+            Assert.Equal(4510.125, clInsert.InsertionPoint.x);
+            Assert.EndsWith("PS_gulli", clInsert.Block.Name);
+        }
+
+        [Fact]
         public void ReferencePoints_ReadFromCsvAndDrawnWithTheirSymbol()
         {
             var clFix = new CL_obmenoFixAndStakeOutPoints(m_csDir);
