@@ -68,6 +68,18 @@ namespace MeldaVik.ViewModel
     }
 
     /// <summary>
+    /// Opens the settings of the volume calculation, which are the volume assistant's (the main window hands
+    /// App.Current.Settings.Volumen to it). Their Ok makes the main window recalculate the volumes; then the
+    /// protocol is asked for again.
+    /// </summary>
+    [RelayCommand]
+    private void VolumenSettings()
+    {
+      new View.VolumenSettings(new VolumenSettingsVM(App.Current.Settings.Volumen)).ShowDialog();
+      Loaded();
+    }
+
+    /// <summary>
     /// Oks this instance.
     /// </summary>
     [RelayCommand]
