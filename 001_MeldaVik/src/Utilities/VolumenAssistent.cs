@@ -175,7 +175,6 @@ namespace MeldaVik.Utilities
             ActualDGM?.FreezeAllLayers(true); //sonst erhält man Outside-DGM-Fehler bei der Abgrenzung
 
             RecalculateVolumes();
-            ApplyVisibility(VolumenSettings.ExEmDiff, VolumenSettings.RasterActive);
         }
 
         public void RecalculateVolumes()
@@ -235,6 +234,8 @@ namespace MeldaVik.Utilities
             Info.EmArea2 = oberflaecheAuftrag2;
             Info.Embankment = summeAuftrag;
             Info.Excavation = summeAbtrag;
+            // Shown as the settings say, also after they were changed.
+            ApplyVisibility(VolumenSettings.ExEmDiff, VolumenSettings.RasterActive);
         }
 
         /// <summary>
