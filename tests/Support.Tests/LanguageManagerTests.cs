@@ -31,7 +31,7 @@ namespace Support.Tests
                 249, 250, 251, 252, 253, 254, 255, 256, 257, 258, 259, 260, 261, 265, 267, 333, 334, 340, 341, 342,
                 348, 404, 405, 406, 407, 408, 409, 410, 411, 415, 416, 440, 441, 442, 443, 444, 445, 446,
                 463, 464, 465, 466, 477, 494, 498, 706, 707, 708, 709, 710, 711, 712, 713, 714, 715, 716, 717,
-                719, 720, 721, 722, 723, 724, 725, 729, 730, 731, 734, 735, 764,
+                719, 720, 721, 722, 723, 724, 725, 729, 730, 731, 734, 735, 764, 2502, 2503, 2504,
                 ObmenoLanguageKeys.WCOMMON_OPT_NONE, ObmenoLanguageKeys.WCOMMON_OPT_LANDSCAPE, ObmenoLanguageKeys.WCOMMON_OPT_PORTRAIT,
                 ObmenoLanguageKeys.WDLG_PRINTTO, ObmenoLanguageKeys.WACTION_EXPORT_ACTIVELAYOUT,
                 ObmenoLanguageKeys.WMESSAGE_SUCCESSFULLY_EXPORTED, ObmenoLanguageKeys.WMESSAGE_ERROR_OCCURED_DURING_PRINT,
