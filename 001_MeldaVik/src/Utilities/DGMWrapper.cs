@@ -1606,14 +1606,14 @@ namespace MeldaVik.Utilities
             // Wenn eines gefunden wird, wird diese durch den ersten ersetzt!
             MelbeVik.Punkte.CheckIdentPkt(0d);
 
-            // Each pass reads four indices and then skips one more entry with the ++i at the end
-            // of the loop. This keeps the read position aligned to the start of the next face.
+            // Each face holds five entries (AddFaceItem: four indices and the colour). Each pass
+            // reads the four indices and skips the colour with the ++i at the end of the loop.
             for (var i = 0; i < polyface.FaceList.Count;)
             {
                 triang[0] = polyface.FaceList[i++] - 1;
                 triang[1] = polyface.FaceList[i++] - 1;
                 triang[2] = polyface.FaceList[i++] - 1;
-                triang[3] = polyface.FaceList[i]   - 1;
+                triang[3] = polyface.FaceList[i++] - 1;
 
                 for (var j = 0; j < 4; ++j)
                 {
