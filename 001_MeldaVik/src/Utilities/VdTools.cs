@@ -1321,7 +1321,7 @@ public static class VdTools
     /// <param name="VdPolyline">Gültiger VDRAW vdPolyline</param>
     /// <param name="bImUhrzeigerSinn">Linie das Output-Polygon im Uhrzeigersinn orientiert?</param>
     /// <returns>Dem VDRAW-Polyline entsprechendes PolyLine3D</returns>
-    public static PolLine GetPolyLine3DFromEntity(vdPolyline VdPolyline, bool bImUhrzeigerSinn = false)   // eigentlich nur für 2D gedacht
+    public static PolLine GetPolyLine3DFromEntity(vdPolyline VdPolyline, bool bImUhrzeigerSinn = true)   // eigentlich nur für 2D gedacht
     {
         var res = new PolLine();
         try
@@ -1419,7 +1419,7 @@ public static class VdTools
     /// <param name="VdCircle">Gültiger VDRAW vdCircle</param>
     /// <param name="bImUhrzeigerSinn">Linie das Output-Polygon im Uhrzeigersinn orientiert?</param>
     /// <returns>Dem VDRAW-Kreisbogen entsprechendes PolyLine3D</returns>
-    public static PolLine GetPolyLine3DFromEntity(vdCircle VdCircle, bool bImUhrzeigerSinn = false)
+    public static PolLine GetPolyLine3DFromEntity(vdCircle VdCircle, bool bImUhrzeigerSinn = true)
     {
         var res = new PolLine();
         try
