@@ -203,11 +203,11 @@ namespace VectorDraw.Professional.vdFigures
         }
         public gPoint getClosestPointTo(gPoint p) { return PolyMath.Closest(Path(), ClosedPath, p); }
         public bool PointOnCurve(gPoint p, bool extended) { gPoint q = getClosestPointTo(p); return q != null && q.Distance2D(p) < 1e-6; }
-        /// <summary>Points dividing the figure into n parts of equal length (the ends excluded).</summary>
+        /// <summary>Points dividing the figure into n parts of equal length (the ends excluded; a closed figure's start is one of its n points).</summary>
         public gPoints Divide(int n)
         {
             gPoints r = new gPoints(); double l = Length();
-            for (int i = 1; i < n; i++) r.Add(PolyMath.PointAt(Path(), ClosedPath, l * i / n));
+            for (int i = ClosedPath ? 0 : 1; i < n; i++) r.Add(PolyMath.PointAt(Path(), ClosedPath, l * i / n));
             return r;
         }
         public vdPolyline AsPolyline()
@@ -589,7 +589,8 @@ namespace VectorDraw.Professional.vdFigures
         public vdDimstyle Style { get; set; }
         public vdTextstyle TextStyle { get; set; }
         public vdDimension() { }
-        public vdDimension(vdDocument document) { doc = document; }
+        /// <summary>With a document the text style is the document's (001 sets TextStyle.Bold on a new dimension).</summary>
+        public vdDimension(vdDocument document) { doc = document; TextStyle = document?.ActiveTextStyle; }
         public override void setDocumentDefaults() { base.setDocumentDefaults(); if (doc != null) { Style = doc.ActiveDimStyle; TextStyle = doc.ActiveTextStyle; } }
         /// <summary>The measured value: distance of the definition points, or for an angular dimension the angle at DefPoint3.</summary>
         public double Measurement => dimType == VdConstDimType.ANGULLAR ? Math.Abs(vdPolyline.Norm(DefPoint3.GetAngle(DefPoint2) - DefPoint3.GetAngle(DefPoint1))) : DefPoint1.Distance2D(DefPoint2);
