@@ -522,7 +522,7 @@ namespace VectorDraw.Professional.vdFigures
     {
         public gPoints VertexList { get; set; } = new gPoints();
         public vdIntArray FaceList { get; set; } = new vdIntArray();
-        public ElevatedGradientColors GradientColors { get; set; }
+        public ElevatedGradientColors GradientColors { get; set; } = new ElevatedGradientColors();
         public vdPolyface() { }
         public vdPolyface(vdDocument document) { doc = document; }
         public void AddFaceItem(int v1, int v2, int v3, int v4, int color) { FaceList.AddRange(new[] { v1, v2, v3, v4, color }); }
