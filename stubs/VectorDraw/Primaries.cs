@@ -113,7 +113,8 @@ namespace VectorDraw.Professional.vdPrimaries
         [NoSave] public vdRender ActiveRender => render ?? (render = new GDIPlusRender(null) { layout = this });
         [NoSave] public vdRender Render => ActiveRender;
         [NoSave] public vdRender ActiveActionRender => ActiveRender;
-        [NoSave] public vdPrint Printer { get; } = new vdPrint();
+        vdPrint printer;
+        [NoSave] public vdPrint Printer => printer ?? (printer = new vdPrint { layout = this });
         [NoSave] public vdCollection<BaseAction> OverAllActiveActions { get; } = new vdCollection<BaseAction>();
         public vdSectionClips Sections { get; } = new vdSectionClips();
         [NoSave] public bool IsModel => doc != null && doc.Model == this;

@@ -91,9 +91,10 @@ namespace VectorDraw.Render
 
     public class PrinterScale { public double Numerator { get; } public double Denominator { get; } public PrinterScale(double n, double d) { Numerator = n; Denominator = d; } }
 
-    /// <summary>Printer settings; printing does nothing and reports failure.</summary>
+    /// <summary>Printer settings of a layout; printing writes the layout's figures to the file named by <see cref="PrinterName"/>.</summary>
     public class vdPrint
     {
+        internal vdLayout layout;
         public string PrinterName { get; set; }
         public Rectangle paperSize { get; set; }
         public PrinterScale PrintScale { get; set; }
@@ -101,7 +102,14 @@ namespace VectorDraw.Render
         public int Resolution { get; set; }
         public vdRender.ColorDisplay ColorPalette { get; set; }
         public void InitializePreviewFormProperties(bool a, bool b, bool c, bool d) { }
-        public bool PrintOut() { return false; }
+        /// <summary>Writes copies of the layout's figures, as a drawing in the stand-in's own format, to the file <see cref="PrinterName"/>; false when it cannot.</summary>
+        public bool PrintOut()
+        {
+            if (layout == null || string.IsNullOrEmpty(PrinterName)) return false;
+            vdDocument page = new vdDocument();
+            foreach (vdFigure f in layout.Entities.GetNotDeletedItems()) page.Model.Entities.AddItem((vdFigure)f.Clone(page));
+            return page.SaveAs(PrinterName);
+        }
     }
 
     /// <summary>Colours by elevation for a mesh.</summary>
