@@ -132,9 +132,9 @@ namespace VectorDraw.Professional.vdObjects
             Model = new vdLayout(this, "Model");
             Register(Model);
             UndoHistory.PushEnable(false);
-            ActiveLayer = Layers.Add("0");
             ActiveLineType = LineTypes.ByLayer;
             _ = LineTypes.ByBlock; _ = LineTypes.Solid;
+            ActiveLayer = Layers.Add("0");
             ActiveTextStyle = TextStyles.Add("Standard");
             ActiveDimStyle = DimStyles.Add("Standard");
             UndoHistory.PopEnable();

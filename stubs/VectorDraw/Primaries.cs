@@ -79,7 +79,8 @@ namespace VectorDraw.Professional.vdPrimaries
         public vdLineType LineType { get; set; }
         public VdConstLineWeight LineWeight { get; set; } = VdConstLineWeight.ByDocument;
         public vdLayer() { }
-        public vdLayer(vdDocument document, string name) { doc = document; Name = name; }
+        /// <summary>A layer of the document, drawn with the document's default line type (solid).</summary>
+        public vdLayer(vdDocument document, string name) { doc = document; Name = name; LineType = document?.LineTypes.Solid; }
         public void Invalidate() { }
         /// <summary>The figures of all layouts and blocks of the document that lie on this layer.</summary>
         public vdEntities GetReferenceObjects()
