@@ -31,13 +31,16 @@ namespace VectorDraw.Professional.vdCollections
             if (item == null) return false;
             items.Add(item);
             if (owns && doc != null && item is vdPrimary p) { doc.Register(p); doc.UndoHistory.StoreAdd(this, item); }
+            Changed();
             return true;
         }
         public void Add(T item) { AddItem(item); }
         public void AddRange(IEnumerable<T> range) { foreach (T t in range.ToList()) AddItem(t); }
-        public virtual bool RemoveItem(T item) { return items.Remove(item); }
-        public void RemoveAt(int i) { items.RemoveAt(i); }
-        public void RemoveAll() { items.Clear(); }
+        public virtual bool RemoveItem(T item) { if (!items.Remove(item)) return false; Changed(); return true; }
+        public void RemoveAt(int i) { items.RemoveAt(i); Changed(); }
+        public void RemoveAll() { if (items.Count == 0) return; items.Clear(); Changed(); }
+        /// <summary>Called after the content changed.</summary>
+        internal virtual void Changed() { }
         public bool FindItem(T item) { return items.Contains(item); }
         public int IndexOf(T item) { return items.IndexOf(item); }
         /// <summary>Moves an item to the end (drawn last, on top) or to the start (drawn first).</summary>
@@ -166,6 +169,8 @@ namespace VectorDraw.Professional.vdCollections
         public vdSelection(string name) : this() { Name = name; }
         internal vdDocument Doc => doc;
         public void SetUnRegisterDocument(vdDocument d) { doc = d; }
+        /// <summary>A change of the document's grip selection is reported (<see cref="vdDocument.GripSelectionModified"/>).</summary>
+        internal override void Changed() { if (doc != null && doc.Selections.FindName("GRIPSELECTION") == this) doc.RaiseGripSelectionModified(); }
         public bool AddItem(vdFigure f, bool checkExisting) { return AddItem(f, checkExisting, AddItemCheck.Nochecking); }
         public bool AddItem(vdFigure f, bool checkExisting, AddItemCheck check)
         {
@@ -175,9 +180,9 @@ namespace VectorDraw.Professional.vdCollections
         }
         IEnumerable<vdFigure> Source() { return doc == null ? Enumerable.Empty<vdFigure>() : doc.ActiveLayOut.Entities.Where(f => !f.Deleted); }
         /// <summary>Replaces the content with every figure of the active layout that passes the filter.</summary>
-        public void FilterSelect(vdFilterObject filter) { items.Clear(); items.AddRange(Source().Where(f => filter == null || filter.Matches(f))); }
+        public void FilterSelect(vdFilterObject filter) { items.Clear(); items.AddRange(Source().Where(f => filter == null || filter.Matches(f))); Changed(); }
         /// <summary>Keeps only the figures that pass the filter.</summary>
-        public void ApplyFilter(vdFilterObject filter) { items.RemoveAll(f => !filter.Matches(f)); }
+        public void ApplyFilter(vdFilterObject filter) { if (items.RemoveAll(f => !filter.Matches(f)) > 0) Changed(); }
         /// <summary>Adds figures of the active layout: inside the polygon (Window), touching it (Crossing; for one point: within the pick box of it), the last one (Last) or all (All).</summary>
         public bool Select(RenderSelect.SelectingMode mode, gPoints pts)
         {

@@ -83,7 +83,9 @@ namespace VectorDraw.Professional.vdObjects
         [NoSave] public vdRender ActiveActionRender => ActiveLayOut.ActiveRender;
         [NoSave] public string FileName { get; set; } = "";
         [NoSave] public bool IsModified { get; set; }
-        [NoSave] public bool EnableAutoGripOn { get; set; } = true;
+        bool autoGrip = true;
+        /// <summary>Switching automatic grips off empties the grip selection.</summary>
+        [NoSave] public bool EnableAutoGripOn { get => autoGrip; set { autoGrip = value; if (!value) GetGripSelection().RemoveAll(); } }
         [NoSave] public bool LineWeightDisplay { get; set; }
         [NoSave] public VdConstGripBlock GripBlock { get; set; }
         [NoSave] public LockLayerMethodEnum LockLayerMethod { get; set; } = LockLayerMethodEnum.Default;
@@ -207,7 +209,8 @@ namespace VectorDraw.Professional.vdObjects
         /// <summary>Copies the figures of a selection (of this or another document) into the model; false when there are none.</summary>
         public bool MergeSelection(vdSelection sel) { if (sel == null || sel.Count == 0) return false; foreach (vdFigure f in sel) Model.Entities.AddItem((vdFigure)f.Clone(this)); return true; }
         public void DrawScreenTemporary(vdSelection sel) { }
-        public void Redraw(bool fastDraw) { }
+        /// <summary>Draws nothing; the figures drawn over all (<see cref="OnDrawOverAll"/>) are asked for as a redraw would.</summary>
+        public void Redraw(bool fastDraw) { bool cancel = false; OnDrawOverAll?.Invoke(this, ActiveLayOut.ActiveRender, ref cancel); }
         public void Invalidate() { }
         public void Invalidate(Box box, double width) { }
         public void Update() { }
@@ -217,7 +220,7 @@ namespace VectorDraw.Professional.vdObjects
         /// <summary>A file dialog: the answer is the next entry of the user-input queue (a file name), null when cancelled.</summary>
         public object GetOpenFileNameDlg(int flag, string filter, int filterIndex, object owner) { return ActionUtility.NextAnswer() as string; }
         internal void RaiseActionAdded(BaseAction a) { ActionAdded?.Invoke(a); }
-        internal bool RaiseDraw(vdRender r) { bool cancel = false; OnDrawOverAll?.Invoke(this, r, ref cancel); OnActionDraw?.Invoke(this, null, false, ref cancel); return cancel; }
+        internal void RaiseActionDraw(BaseAction a) { bool cancel = false; OnActionDraw?.Invoke(this, a, false, ref cancel); }
     }
 }
 
@@ -240,6 +243,19 @@ namespace VectorDraw.Professional.ActionUtilities
         /// <summary>Appends answers to the queue.</summary>
         public void Answer(params object[] answers) { foreach (object a in answers) Answers.Enqueue(a); }
         internal object NextAnswer() { return Answers.Count > 0 ? Answers.Dequeue() : null; }
+        /// <summary>
+        /// Starts a user action (<see cref="vdDocument.ActionAdded"/>) and takes its answer; a point answered to a point action is
+        /// where the cursor went, so the action is drawn there (<see cref="vdDocument.OnActionDraw"/>) before the click returns.
+        /// </summary>
+        object Ask(BaseAction action)
+        {
+            action.Render = doc.ActiveLayOut.ActiveRender;
+            doc.RaiseActionAdded(action);
+            object a = NextAnswer();
+            gPoint p = action is ActionGetPoint ? ParsePoint(a) : null;
+            if (p != null) { action.OrthoPoint = p; doc.RaiseActionDraw(action); }
+            return a;
+        }
 
         public void SetAcceptedStringValues(string[] values, string defaultValue) { keywords = values; defaultKeyword = defaultValue; }
 
@@ -268,39 +284,39 @@ namespace VectorDraw.Professional.ActionUtilities
         }
 
         /// <summary>A point (gPoint), a keyword (string) or null (cancel).</summary>
-        public object getUserPoint()
+        public object getUserPoint() { return PointOrKeyword(Ask(new ActionGetPoint())); }
+        object PointOrKeyword(object a)
         {
-            object a = NextAnswer();
             if (a == null || a is StatusCode) return null;
             return ParsePoint(a) ?? (object)Keyword(a.ToString());
         }
-        public StatusCode getUserPoint(out gPoint point)
+        public StatusCode getUserPoint(out gPoint point) { return PointStatus(Ask(new ActionGetPoint()), out point); }
+        StatusCode PointStatus(object a, out gPoint point)
         {
             point = null;
-            object a = NextAnswer();
             if (a == null) return StatusCode.Cancel;
             if (a is StatusCode st) return st;
             point = ParsePoint(a);
             return point != null ? StatusCode.Success : a is string ? StatusCode.KeyWord : StatusCode.Error;
         }
-        public object getUserRefPoint(gPoint reference) { return getUserPoint(); }
-        public StatusCode getUserRefPoint(gPoint reference, out gPoint point) { return getUserPoint(out point); }
-        public object getUserRefPointLine(gPoint reference) { return getUserPoint(); }
+        public object getUserRefPoint(gPoint reference) { return PointOrKeyword(Ask(new ActionGetRefPoint { ReferencePoint = reference })); }
+        public StatusCode getUserRefPoint(gPoint reference, out gPoint point) { return PointStatus(Ask(new ActionGetRefPoint { ReferencePoint = reference }), out point); }
+        public object getUserRefPointLine(gPoint reference) { return getUserRefPoint(reference); }
         public StatusCode getUserDouble(out double value)
         {
             value = 0;
-            object a = NextAnswer();
+            object a = Ask(new ActionGetValue());
             if (a == null) return StatusCode.Cancel;
             if (a is StatusCode st) return st;
             if (ParseDouble(a, out value)) return StatusCode.Success;
             return a is string ? StatusCode.KeyWord : StatusCode.Error;
         }
-        public string getUserString() { object a = NextAnswer(); return a == null || a is StatusCode ? null : a.ToString(); }
+        public string getUserString() { object a = Ask(new ActionGetValue()); return a == null || a is StatusCode ? null : a.ToString(); }
         /// <summary>A pick: the answer is a figure, a handle (vdHandle, number or "#number" text) or a point (the nearest visible figure within the pick size).</summary>
         public StatusCode getUserEntity(out vdFigure figure, out gPoint point, vdDocument.LockLayerMethodEnum lockMethod = vdDocument.LockLayerMethodEnum.Default)
         {
             figure = null; point = null;
-            object a = NextAnswer();
+            object a = Ask(new ActionGetEntity());
             if (a == null) return StatusCode.Cancel;
             if (a is StatusCode st) return st;
             if (a is vdFigure f) figure = f;
@@ -321,7 +337,7 @@ namespace VectorDraw.Professional.ActionUtilities
         /// <summary>A selection: the answer is a vdSelection, figures, "ALL", or a window as gPoints/Box.</summary>
         public vdSelection getUserSelection()
         {
-            object a = NextAnswer();
+            object a = Ask(new ActionGetSelection());
             if (a == null || a is StatusCode) return null;
             vdSelection sel = a as vdSelection;
             if (sel != null) return sel;
@@ -359,10 +375,10 @@ namespace VectorDraw.Professional.ActionUtilities
         /// <summary>A polygon: the answer is a gPoints, or points answered one by one up to a null or empty answer.</summary>
         public gPoints getUserPerigramViewCS(bool closed, bool showRubber)
         {
-            object a = NextAnswer();
+            object a = Ask(new ActionGetPoint());
             if (a is gPoints g) return g;
             gPoints r = new gPoints();
-            for (gPoint p = ParsePoint(a); p != null; p = ParsePoint(NextAnswer())) r.Add(p);
+            for (gPoint p = ParsePoint(a); p != null; p = ParsePoint(Ask(new ActionGetPoint()))) r.Add(p);
             if (r.Count == 0) return null;
             if (closed) r.makeClosed();
             return r;

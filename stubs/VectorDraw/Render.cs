@@ -29,7 +29,12 @@ namespace VectorDraw.Actions
         public static OsnapPoints.OsnapCrossPointsAddenum OsnapCrossPointsAddvalue { get; set; }
     }
 
-    public class ActionGetRefPoint : BaseAction { }
+    /// <summary>The user actions the stand-in starts, one per kind of input asked.</summary>
+    public class ActionGetPoint : BaseAction { }
+    public class ActionGetRefPoint : ActionGetPoint { }
+    public class ActionGetValue : BaseAction { }
+    public class ActionGetEntity : BaseAction { }
+    public class ActionGetSelection : BaseAction { }
 }
 
 namespace VectorDraw.Render
