@@ -44,13 +44,13 @@ namespace VectorDraw.Professional.vdObjects
                 case "S": if (vdActionUtility.ParseDouble(a, out double f) && f > 0) l.ViewSize /= f; break;
             }
         }
-        /// <summary>"BEGIN"/"END" open and close an undo group; anything else undoes the last step or group.</summary>
+        /// <summary>"BEGIN"/"END" open and close an undo group; an empty command undoes the last step or group; "GROUP" (said after a group was undone) undoes nothing more.</summary>
         public void Undo(string command)
         {
             string c = (command ?? "").ToUpperInvariant();
             if (c == "BEGIN") doc.UndoHistory.StoreUndoGroup(true);
             else if (c == "END") doc.UndoHistory.StoreUndoGroup(false);
-            else doc.UndoHistory.Undo();
+            else if (c == "") doc.UndoHistory.Undo();
         }
         public void Redo() { doc.UndoHistory.Redo(); }
 

@@ -69,15 +69,18 @@ namespace VectorDraw.Professional.vdPrimaries
         internal static double RotationOf(Matrix m) { Vector v = m.Transform(new Vector(1, 0, 0)); return Math.Atan2(v.y, v.x); }
     }
 
+    /// <summary>A layer; a change of a layer of the document is stored for undo.</summary>
     public class vdLayer : vdPrimary, INamedItem
     {
-        public string Name { get; set; }
-        public bool Frozen { get; set; }
-        public bool On { get; set; } = true;
-        public bool Lock { get; set; }
-        public vdColor PenColor { get; set; } = new vdColor(System.Drawing.Color.White);
-        public vdLineType LineType { get; set; }
-        public VdConstLineWeight LineWeight { get; set; } = VdConstLineWeight.ByDocument;
+        string name; bool frozen, on = true, locked; vdColor penColor = new vdColor(System.Drawing.Color.White); vdLineType lineType; VdConstLineWeight lineWeight = VdConstLineWeight.ByDocument;
+        void Set<T>(ref T field, T value) { if (Equals(field, value)) return; if (handle != null) doc?.UndoHistory.StoreObject(this); field = value; }
+        public string Name { get => name; set => Set(ref name, value); }
+        public bool Frozen { get => frozen; set => Set(ref frozen, value); }
+        public bool On { get => on; set => Set(ref on, value); }
+        public bool Lock { get => locked; set => Set(ref locked, value); }
+        public vdColor PenColor { get => penColor; set => Set(ref penColor, value); }
+        public vdLineType LineType { get => lineType; set => Set(ref lineType, value); }
+        public VdConstLineWeight LineWeight { get => lineWeight; set => Set(ref lineWeight, value); }
         public vdLayer() { }
         /// <summary>A layer of the document, drawn with the document's default line type (solid).</summary>
         public vdLayer(vdDocument document, string name) { doc = document; Name = name; LineType = document?.LineTypes.Solid; }
