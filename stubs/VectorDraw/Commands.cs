@@ -172,11 +172,12 @@ namespace VectorDraw.Professional.vdObjects
             AddFigure(new vdCircle(doc, c, r), true);
             return true;
         }
+        /// <summary>The arc from the first point to the second through the third.</summary>
         public bool CmdArc(string mode, object p1, object p2, object p3)
         {
             gPoint a = AskPoint(p1), b = a == null ? null : AskPoint(p2), d = b == null ? null : AskPoint(p3);
             if (d == null || !Globals.ArcFrom3Points(a, b, d, out gPoint c, out double r, out double s, out double e)) return false;
-            AddFigure(new vdArc(doc, c, r, s, e), true);
+            AddFigure(new vdArc(doc, c, r, s, e) { clockwise = (d.x - a.x) * (b.y - a.y) - (d.y - a.y) * (b.x - a.x) < 0 }, true);
             return true;
         }
         /// <summary>Vertices are answered one by one; an empty or cancelled answer ends, "C" (close) ends and closes.</summary>
@@ -196,11 +197,21 @@ namespace VectorDraw.Professional.vdObjects
             AddFigure(pl, true);
             return true;
         }
-        /// <summary>Points (vdPoint) that divide the figure into n equal parts.</summary>
+        /// <summary>
+        /// Replaces the curve by a polyline of n equal segments through its division points, running from the end the curve
+        /// was drawn to back to its start (the order in which VdContainer's Draw arc gives it heights).
+        /// </summary>
         public bool CmdDivide(vdFigure figure, int n)
         {
             if (!(figure is vdCurve c) || n < 2) return false;
-            foreach (gPoint p in c.Divide(n)) AddFigure(new vdPoint(doc, p) { Layer = figure.Layer }, true);
+            vdPolyline pl = c.AsPolyline();
+            pl.VertexList = new Vertexes();
+            for (int i = 0; i <= (c.ClosedPath ? n - 1 : n); i++) pl.VertexList.Add(PolyMath.PointAt(c.Path(), c.ClosedPath, c.Length() * i / n));
+            if (!(c is vdArc a && a.clockwise)) pl.Reverse();
+            doc.UndoHistory.StoreUndoGroup(true);
+            figure.Deleted = true;
+            AddFigure(pl, false);
+            doc.UndoHistory.StoreUndoGroup(false);
             return true;
         }
         /// <summary>Area and length of a curve.</summary>

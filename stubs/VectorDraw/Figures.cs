@@ -332,6 +332,8 @@ namespace VectorDraw.Professional.vdFigures
         /// <summary>Angles in radians; the arc runs counter-clockwise from start to end.</summary>
         public double StartAngle { get; set; }
         public double EndAngle { get; set; }
+        /// <summary>Drawn clockwise, from the end angle to the start angle (set by <see cref="vdCommandAction.CmdArc"/>).</summary>
+        internal bool clockwise;
         public vdArc() { }
         public vdArc(vdDocument document) { doc = document; }
         public vdArc(vdDocument document, gPoint center, double radius, double start, double end) { doc = document; Center = center; Radius = radius; StartAngle = start; EndAngle = end; }

@@ -325,7 +325,7 @@ namespace VectorDraw.Geometry
         public const double Epsilon = 1e-9;
         public static double DegreesToRadians(double d) { return d * Math.PI / 180.0; }
         public static double RadiansToDegrees(double r) { return r * 180.0 / Math.PI; }
-        /// <summary>Circle through three points (xy plane, z of the first point); false when they are collinear.</summary>
+        /// <summary>The arc from <paramref name="p1"/> to <paramref name="p2"/> through <paramref name="p3"/> (xy plane, z of the first point); false when the points are collinear.</summary>
         public static bool ArcFrom3Points(gPoint p1, gPoint p2, gPoint p3, out gPoint center, out double radius, out double startAngle, out double endAngle)
         {
             center = null; radius = startAngle = endAngle = 0;
@@ -334,10 +334,10 @@ namespace VectorDraw.Geometry
             double s1 = p1.x * p1.x + p1.y * p1.y, s2 = p2.x * p2.x + p2.y * p2.y, s3 = p3.x * p3.x + p3.y * p3.y;
             center = new gPoint((s1 * (p2.y - p3.y) + s2 * (p3.y - p1.y) + s3 * (p1.y - p2.y)) / d, (s1 * (p3.x - p2.x) + s2 * (p1.x - p3.x) + s3 * (p2.x - p1.x)) / d, p1.z);
             radius = center.Distance2D(p1);
-            // the arc runs counter-clockwise from start to end; when the points turn clockwise, p3 is its start
-            bool ccw = d > 0;
-            startAngle = center.GetAngle(ccw ? p1 : p3);
-            endAngle = center.GetAngle(ccw ? p3 : p1);
+            // the arc runs counter-clockwise from start to end; when p1, p3, p2 turn clockwise, p2 is its start
+            bool ccw = d < 0;
+            startAngle = center.GetAngle(ccw ? p1 : p2);
+            endAngle = center.GetAngle(ccw ? p2 : p1);
             return true;
         }
         /// <summary>Centre, radius, start angle and signed sweep of the arc that a bulge makes from a to b.</summary>
