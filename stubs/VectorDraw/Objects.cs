@@ -58,7 +58,8 @@ namespace VectorDraw.Professional.vdObjects
         public virtual void setDocumentDefaults() { }
         /// <summary>A copy with the same values (and a new handle) for the given document.</summary>
         public virtual vdPrimary Clone(vdDocument document) { return (vdPrimary)StubFile.CloneObject(this, document ?? doc); }
-        public override string ToString() { return GetType().Name + (handle != null ? " " + handle : ""); }
+        /// <summary>The kind of object (its class name), not its identity.</summary>
+        public override string ToString() { return GetType().Name; }
     }
 
     /// <summary>A handle: a number unique within its document, kept in the drawing file.</summary>
