@@ -313,9 +313,86 @@ namespace VectorDraw.Professional.vdObjects
             doc.UndoHistory.StoreUndoGroup(false);
             return true;
         }
-        /// <summary>Not supported by the stand-in (needs the picked side of each figure): reports and returns false.</summary>
-        public bool CmdTrim(vdSelection cuttingEdges, vdFigure figure) { doc.Prompt("TRIM: not available in the stand-in engine"); return false; }
-        /// <summary>Not supported by the stand-in: reports and returns false.</summary>
-        public bool CmdExtend(vdSelection boundaries, vdFigure figure) { doc.Prompt("EXTEND: not available in the stand-in engine"); return false; }
+        /// <summary>
+        /// The edges (asked when null: a selection), then the figure with the click that tells the part or end meant: a pick when
+        /// no figure is given, else a point on it. Only lines, arcs and polylines (open ones for extend).
+        /// </summary>
+        bool EdgesAndPick(ref vdSelection edges, ref vdFigure figure, out gPoint pick, bool closedToo)
+        {
+            pick = null;
+            edges = edges ?? U.getUserSelection();
+            if (edges == null) return false;
+            if (figure == null) { if (U.getUserEntity(out figure, out pick) != StatusCode.Success) return false; }
+            else if ((pick = AskPoint(null)) == null) return false;
+            return figure is vdLine || figure is vdArc || figure is vdPolyline pl && (closedToo || !pl.ClosedPath);
+        }
+        /// <summary>The other curves of the selection.</summary>
+        static IEnumerable<vdCurve> Edges(vdSelection edges, vdCurve c) { return edges.OfType<vdCurve>().Where(e => e != c && !e.Deleted); }
+        /// <summary>Removes the part of the figure between the cutting edges around the clicked point; a part cut out of the middle leaves two figures.</summary>
+        public bool CmdTrim(vdSelection cuttingEdges, vdFigure figure)
+        {
+            if (!EdgesAndPick(ref cuttingEdges, ref figure, out gPoint pick, true)) return false;
+            vdCurve c = (vdCurve)figure;
+            Vertexes path = c.Path(); bool closed = c.ClosedPath; double len = c.Length(), at = PolyMath.DistanceAlong(path, closed, pick);
+            List<double> cuts = Edges(cuttingEdges, c).SelectMany(e => PolyMath.Crossings(path, closed, e.Path(), e.ClosedPath)).Select(x => PolyMath.DistanceAlong(path, closed, x)).Where(d => closed || d > 1e-9 && d < len - 1e-9).Distinct().ToList();
+            double? d0 = cuts.Where(d => d < at).Cast<double?>().Max(), d1 = cuts.Where(d => d > at).Cast<double?>().Min();
+            if (closed) { if (cuts.Count < 2) return false; d0 = d0 ?? cuts.Max(); d1 = d1 ?? cuts.Min(); }
+            else if (d0 == null && d1 == null) return false;
+            double st = (c as vdArc)?.StartAngle ?? 0, r = (c as vdArc)?.Radius ?? 1;
+            List<(double u, double v)> keep = new List<(double, double)>();
+            if (closed) keep.Add((d1.Value, d0.Value));
+            else { if (d0 != null) keep.Add((0, d0.Value)); if (d1 != null) keep.Add((d1.Value, len)); }
+            doc.UndoHistory.StoreUndoGroup(true);
+            doc.UndoHistory.StoreObject(c);
+            for (int i = 0; i < keep.Count; i++)
+            {
+                vdCurve part = i == 0 ? c : (vdCurve)c.Clone(doc);
+                var (u, v) = keep[i];
+                if (part is vdLine l) { l.StartPoint = PolyMath.PointAt(path, false, u); l.EndPoint = PolyMath.PointAt(path, false, v); }
+                else if (part is vdArc a) { a.StartAngle = vdPolyline.Norm(st + u / r); a.EndAngle = vdPolyline.Norm(st + v / r); }
+                else if (part is vdPolyline pl)
+                {
+                    Vertexes vs = u < v ? PolyMath.SubPath(path, closed, u, v) : PolyMath.SubPath(path, true, u, len);
+                    if (u >= v) { Vertexes start = PolyMath.SubPath(path, true, 0, v); if (vs.Count > 0 && start.Count > 0) vs.RemoveAt(vs.Count - 1); vs.AddRange(start); }
+                    pl.VertexList = vs; pl.Flag = VdConstPlineFlag.PlFlagOPEN;
+                }
+                if (i > 0) AddFigure(part, false);
+            }
+            doc.UndoHistory.StoreUndoGroup(false);
+            return true;
+        }
+        /// <summary>Extends the end of the figure nearer the clicked point to the nearest boundary it meets (a line straight on, an arc along its circle).</summary>
+        public bool CmdExtend(vdSelection boundaries, vdFigure figure)
+        {
+            if (!EdgesAndPick(ref boundaries, ref figure, out gPoint pick, false)) return false;
+            vdCurve c = (vdCurve)figure;
+            Vertexes path = c.Path();
+            bool atEnd = PolyMath.DistanceAlong(path, false, pick) > c.Length() / 2;
+            // the end segment, running towards the end that grows
+            Vertexes vs = c is vdArc arc ? new Vertexes { new Vertex(path[0]) { Bulge = Math.Tan(vdPolyline.Norm(arc.EndAngle - arc.StartAngle) / 4) }, new Vertex(path[path.Count - 1]) } : path;
+            var s = atEnd ? (a: (gPoint)vs[vs.Count - 2], b: (gPoint)vs[vs.Count - 1], bulge: vs[vs.Count - 2].Bulge) : (a: (gPoint)vs[1], b: (gPoint)vs[0], bulge: -vs[0].Bulge);
+            gPoint best = null; double bestRel = double.MaxValue, sw = 4 * Math.Atan(s.bulge);
+            foreach (var t in Edges(boundaries, c).SelectMany(e => PolyMath.Segments(e.Path(), e.ClosedPath)))
+                foreach (gPoint x in PolyMath.CarrierCrossings(s, t).Where(x => PolyMath.OnSegment(t, x)))
+                {
+                    double rel;
+                    if (Math.Abs(s.bulge) < 1e-12) { double dx = s.b.x - s.a.x, dy = s.b.y - s.a.y; rel = ((x.x - s.a.x) * dx + (x.y - s.a.y) * dy) / (dx * dx + dy * dy) - 1; }
+                    else { Globals.BulgeArc(s.a, s.b, s.bulge, out gPoint ctr, out _, out _, out _); rel = vdPolyline.Norm((ctr.GetAngle(x) - ctr.GetAngle(s.b)) * Math.Sign(sw)); if (rel >= 2 * Math.PI - Math.Abs(sw) - 1e-9) continue; }
+                    if (rel > 1e-9 && rel < bestRel) { bestRel = rel; best = x; }
+                }
+            if (best == null) return false;
+            if (Math.Abs(s.bulge) < 1e-12) best.z = s.b.z + bestRel * (s.b.z - s.a.z); else best.z = s.b.z;
+            double bulge = Math.Tan((sw + Math.Sign(sw) * bestRel) / 4);
+            doc.UndoHistory.StoreObject(c);
+            if (c is vdLine l) { if (atEnd) l.EndPoint = best; else l.StartPoint = best; }
+            else if (c is vdArc a) { if (atEnd) a.EndAngle = a.Center.GetAngle(best); else a.StartAngle = a.Center.GetAngle(best); }
+            else if (c is vdPolyline pl)
+            {
+                Vertexes v = pl.VertexList;
+                if (atEnd) { v[v.Count - 1].CopyFrom(best); if (Math.Abs(s.bulge) > 1e-12) v[v.Count - 2].Bulge = bulge; }
+                else { v[0].CopyFrom(best); if (Math.Abs(s.bulge) > 1e-12) v[0].Bulge = -bulge; }
+            }
+            return true;
+        }
     }
 }

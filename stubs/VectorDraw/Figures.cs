@@ -149,6 +149,56 @@ namespace VectorDraw.Professional.vdFigures
             return r;
         }
         static Vertexes Single((gPoint a, gPoint b, double bulge) s) { return new Vertexes { new Vertex(s.a) { Bulge = s.bulge }, new Vertex(s.b) }; }
+        /// <summary>The points (xy) where two paths cross, arcs included.</summary>
+        internal static List<gPoint> Crossings(Vertexes p, bool pClosed, Vertexes q, bool qClosed)
+        {
+            List<gPoint> r = new List<gPoint>();
+            foreach (var s in Segments(p, pClosed)) foreach (var t in Segments(q, qClosed)) r.AddRange(CarrierCrossings(s, t).Where(x => OnSegment(s, x) && OnSegment(t, x)));
+            return r;
+        }
+        /// <summary>Where the carriers of two segments meet: the lines through them or the circles of their arcs.</summary>
+        internal static IEnumerable<gPoint> CarrierCrossings((gPoint a, gPoint b, double bulge) s, (gPoint a, gPoint b, double bulge) t)
+        {
+            bool sl = Math.Abs(s.bulge) < 1e-12, tl = Math.Abs(t.bulge) < 1e-12;
+            if (sl && tl)
+            {
+                double den = (s.b.x - s.a.x) * (t.b.y - t.a.y) - (s.b.y - s.a.y) * (t.b.x - t.a.x);
+                if (Math.Abs(den) < 1e-15) yield break;
+                double u = ((t.a.x - s.a.x) * (t.b.y - t.a.y) - (t.a.y - s.a.y) * (t.b.x - t.a.x)) / den;
+                yield return new gPoint(s.a.x + u * (s.b.x - s.a.x), s.a.y + u * (s.b.y - s.a.y), s.a.z);
+                yield break;
+            }
+            if (sl || tl)
+            {
+                var line = sl ? s : t; var arc = sl ? t : s;
+                Globals.BulgeArc(arc.a, arc.b, arc.bulge, out gPoint c, out double r, out _, out _);
+                double dx = line.b.x - line.a.x, dy = line.b.y - line.a.y, fx = line.a.x - c.x, fy = line.a.y - c.y;
+                double qa = dx * dx + dy * dy, qb = 2 * (fx * dx + fy * dy), qc = fx * fx + fy * fy - r * r, disc = qb * qb - 4 * qa * qc;
+                if (qa < 1e-24 || disc < -1e-9 * (qb * qb + 4 * Math.Abs(qa * qc))) yield break;
+                foreach (int sign in new[] { -1, 1 }) { double u = (-qb + sign * Math.Sqrt(Math.Max(0, disc))) / (2 * qa); yield return new gPoint(line.a.x + u * dx, line.a.y + u * dy, line.a.z); }
+                yield break;
+            }
+            Globals.BulgeArc(s.a, s.b, s.bulge, out gPoint c1, out double r1, out _, out _);
+            Globals.BulgeArc(t.a, t.b, t.bulge, out gPoint c2, out double r2, out _, out _);
+            double d = c1.Distance2D(c2);
+            if (d < 1e-12 || d > r1 + r2 + 1e-9 || d < Math.Abs(r1 - r2) - 1e-9) yield break;
+            double along = (r1 * r1 - r2 * r2 + d * d) / (2 * d), h = Math.Sqrt(Math.Max(0, r1 * r1 - along * along)), ux = (c2.x - c1.x) / d, uy = (c2.y - c1.y) / d;
+            foreach (int sign in new[] { -1, 1 }) yield return new gPoint(c1.x + along * ux - sign * h * uy, c1.y + along * uy + sign * h * ux, c1.z);
+        }
+        /// <summary>Whether a point on the carrier of a segment lies on the segment itself.</summary>
+        internal static bool OnSegment((gPoint a, gPoint b, double bulge) s, gPoint x)
+        {
+            if (x.Distance2D(s.a) < 1e-9 || x.Distance2D(s.b) < 1e-9) return true;
+            if (Math.Abs(s.bulge) < 1e-12)
+            {
+                double dx = s.b.x - s.a.x, dy = s.b.y - s.a.y, l = dx * dx + dy * dy;
+                double u = l < 1e-24 ? -1 : ((x.x - s.a.x) * dx + (x.y - s.a.y) * dy) / l;
+                return u >= 0 && u <= 1;
+            }
+            Globals.BulgeArc(s.a, s.b, s.bulge, out gPoint c, out _, out double st, out double sw);
+            double rel = vdPolyline.Norm((c.GetAngle(x) - st) * Math.Sign(sw));
+            return rel <= Math.Abs(sw) + 1e-12;
+        }
         /// <summary>Parallel path at distance d (positive: to the left of the direction of travel); corners are mitred, bulges kept.</summary>
         internal static Vertexes Offset(Vertexes v, bool closed, double d)
         {
