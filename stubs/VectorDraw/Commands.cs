@@ -83,23 +83,27 @@ namespace VectorDraw.Professional.vdObjects
         }
         Matrix About(gPoint origin, Action<Matrix> op) { Matrix m = new Matrix(); m.TranslateMatrix(-origin); op(m); m.TranslateMatrix(origin); return m; }
 
-        public bool CmdMove(vdSelection sel, object from, object to) { return Transform(sel, Move(from, to)); }
+        /// <summary>Move, Rotate, Scale, Copy and Explode ask the user for a selection when the caller passes none.</summary>
+        public bool CmdMove(vdSelection sel, object from, object to) { sel = sel ?? U.getUserSelection(); return sel != null && Transform(sel, Move(from, to)); }
         public bool CmdRotate(vdSelection sel, object basePoint, object angle)
         {
+            sel = sel ?? U.getUserSelection(); if (sel == null) return false;
             gPoint o = AskPoint(basePoint); if (o == null) return false;
             double? a = AskNumber(angle, true); if (a == null) return false;
             return Transform(sel, About(o, m => m.RotateZMatrix(a.Value)));
         }
         public bool CmdScale(vdSelection sel, object basePoint, object scale)
         {
+            sel = sel ?? U.getUserSelection(); if (sel == null) return false;
             gPoint o = AskPoint(basePoint); if (o == null) return false;
             double? s = AskNumber(scale, false); if (s == null || s.Value == 0) return false;
             return Transform(sel, About(o, m => m.ScaleMatrix(s.Value, s.Value, s.Value)));
         }
         public bool CmdCopy(vdSelection sel, object from, object to)
         {
+            sel = sel ?? U.getUserSelection(); if (sel == null) return false;
             Matrix m = Move(from, to);
-            if (sel == null || m == null) return false;
+            if (m == null) return false;
             doc.UndoHistory.StoreUndoGroup(true);
             foreach (vdFigure f in sel) { vdFigure c = (vdFigure)f.Clone(doc); c.Transformby(m); AddFigure(c, false); }
             doc.UndoHistory.StoreUndoGroup(false);
@@ -276,6 +280,7 @@ namespace VectorDraw.Professional.vdObjects
         /// <summary>Inserts become their block's figures, polylines their segments; the originals are deleted.</summary>
         public bool CmdExplode(vdSelection sel)
         {
+            sel = sel ?? U.getUserSelection();
             if (sel == null) return false;
             bool any = false;
             doc.UndoHistory.StoreUndoGroup(true);
