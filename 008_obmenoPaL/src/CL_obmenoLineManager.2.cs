@@ -17,8 +17,8 @@ namespace obmeno.PaL
         internal void CreateArc_3D(List<aldenor.GEO.Point3D> liPoints, ref vdFigure vdArcFigure)
         {
             aldenor.GEO.Point3D clFirst = liPoints[0], clMid = liPoints[liPoints.Count / 2], clLast = liPoints[liPoints.Count - 1];
-            if (!Globals.ArcFrom3Points(new gPoint(clFirst.X, clFirst.Y, clFirst.Z), new gPoint(clMid.X, clMid.Y, clMid.Z),
-                    new gPoint(clLast.X, clLast.Y, clLast.Z), out gPoint clCenter, out double dRadius, out double dStart, out double dEnd))
+            if (!Globals.ArcFrom3Points(new gPoint(clFirst.X, clFirst.Y, clFirst.Z), new gPoint(clLast.X, clLast.Y, clLast.Z),
+                    new gPoint(clMid.X, clMid.Y, clMid.Z), out gPoint clCenter, out double dRadius, out double dStart, out double dEnd))
             {
                 if (vdArcFigure != null)
                 {
