@@ -161,6 +161,13 @@ namespace VectorDraw.Professional.vdObjects
             AddFigure(ins, false);
             return true;
         }
+        public bool CmdLine(object start, object end)
+        {
+            gPoint a = AskPoint(start), b = a == null ? null : AskPoint(end);
+            if (b == null) return false;
+            AddFigure(new vdLine(doc, a, b), true);
+            return true;
+        }
         /// <summary>"USER","USER": centre and radius; "2p": two ends of a diameter; "3p": three points on the circle.</summary>
         public bool CmdCircle(object first, object second)
         {

@@ -43,6 +43,7 @@ namespace VectorDraw.Professional.Dialogs
 namespace vdControls
 {
     using VectorDraw.Professional.Control;
+    using VectorDraw.Professional.vdCollections;
 
     /// <summary>The framed drawing control (menus, bars, status bar around the drawing area): plain control holding a document.</summary>
     public class vdFramedControl : UserControl
@@ -52,10 +53,45 @@ namespace vdControls
         public VectorDrawBaseControl BaseControl { get; } = new VectorDrawBaseControl { Dock = DockStyle.Fill };
         public LayoutStyle Style { get; private set; }
         public StatusBarOptions StatusBar { get; private set; }
+        public vdCommandLine CommandLine { get; }
         /// <summary>Second child: the panel of bars (a plain tool strip) around the drawing area.</summary>
-        public vdFramedControl() { Controls.Add(BaseControl); Panel bars = new Panel { Dock = DockStyle.Bottom, Height = 25 }; bars.Controls.Add(new ToolStrip()); Controls.Add(bars); }
+        public vdFramedControl() { CommandLine = new vdCommandLine(BaseControl.ActiveDocument); Controls.Add(BaseControl); Panel bars = new Panel { Dock = DockStyle.Bottom, Height = 25 }; bars.Controls.Add(new ToolStrip()); Controls.Add(bars); }
         public void SetLayoutStyle(LayoutStyle style, bool on) { Style = on ? Style | style : Style & ~style; }
         public void SetStatusBarOption(StatusBarOptions option, bool on) { StatusBar = on ? StatusBar | option : StatusBar & ~option; }
+    }
+
+    /// <summary>
+    /// The command line of the framed control: runs a command on its document by the name a user types (any case).
+    /// The stand-in knows LINE, PLINE, CIRCLE, ARC, MOVE, COPY, ROTATE, SCALE, ERASE, EXPLODE, UNDO, REDO and ZOOM
+    /// (extents) and their short names; their input comes from the document's answers, the figures to change from the
+    /// grip selection or, when that is empty, from an answered selection. Another name is reported on the prompt.
+    /// </summary>
+    public class vdCommandLine : UserControl
+    {
+        readonly vdDocument doc;
+        public vdCommandLine(vdDocument document) { doc = document; }
+        vdSelection Selection() { vdSelection grips = doc.GetGripSelection(); return grips.Count > 0 ? grips : doc.ActionUtility.getUserSelection(); }
+        public bool ExecuteCommand(string command)
+        {
+            vdCommandAction c = doc.CommandAction;
+            switch ((command ?? "").Trim().ToUpperInvariant())
+            {
+                case "LINE": case "L": return c.CmdLine(null, null);
+                case "PLINE": case "PL": case "POLYLINE": return c.CmdPolyLine(null);
+                case "CIRCLE": case "C": return c.CmdCircle(null, null);
+                case "ARC": case "A": return c.CmdArc(null, null, null, null);
+                case "MOVE": case "M": return c.CmdMove(Selection(), null, null);
+                case "COPY": case "CO": return c.CmdCopy(Selection(), null, null);
+                case "ROTATE": case "RO": return c.CmdRotate(Selection(), null, null);
+                case "SCALE": case "SC": return c.CmdScale(Selection(), null, null);
+                case "ERASE": case "E": return c.CmdErase(Selection());
+                case "EXPLODE": case "X": return c.CmdExplode(Selection());
+                case "UNDO": case "U": c.Undo(null); return true;
+                case "REDO": c.Redo(); return true;
+                case "ZOOM": case "Z": c.Zoom("E", null, null); return true;
+                default: doc.Prompt("Unknown command: " + command); doc.Prompt(null); return false;
+            }
+        }
     }
 }
 
