@@ -62,15 +62,14 @@ public partial class MainWindowVM
     }
 
     /// <summary>
-    /// Loads the picked terrain model into the wrapper, unless it is the one already loaded.
+    /// Loads the picked terrain model from the drawing into a new wrapper, also the one just built: only the load
+    /// marks its drawn mesh as the one a redraw replaces.
     /// </summary>
     private bool LoadPickedDgm()
     {
         string name = PickDgmName();
         if (name == null)
             return false;
-        if (_dgmWrapper.Name == name)
-            return true;
         _dgmWrapper = new DGMWrapper(_vdContainer.Document, Paths.TempDirPath);
         return _dgmWrapper.LoadFromDrawing(name);
     }
@@ -252,8 +251,9 @@ public partial class MainWindowVM
             targetPoints.Add(targetPoint);
         }
 
-        // The fit needs three assigned pairs (see Helmert2D); with fewer the plan is taken out again.
-        if (targetPoints.Count(x => x.Handle != null) > 2)
+        // The fit needs two assigned pairs, as the dialog's Ok (origin plus two points); with fewer the plan is taken
+        // out again.
+        if (targetPoints.Count(x => x.Handle != null) > 1)
         {
             var identicalPoints = Tools.GetIdenticalPoints(refPoints, targetPoints);
             var helmert = new Helmert2D(identicalPoints.Item1, identicalPoints.Item2);
@@ -291,20 +291,27 @@ public partial class MainWindowVM
         _dgmWrapper.CreateAndSaveDGM(dgmInfo, Paths.TempDirPath);
     }
 
+    /// <summary>
+    /// TriangleIcon: pairs of neighbouring triangles are picked and swapped at once; the model is redrawn after a swap.
+    /// </summary>
     [RelayCommand]
     private void ChangeTriangles(object parameter)
     {
         Register(ChangeTrianglesCommand, parameter, HelpAction.DGMChangeTriangles);
         if (LoadPickedDgm())
-            _dgmWrapper.ChangeTriangles(true, false, false, string.Empty, string.Empty, string.Empty);
+            _dgmWrapper.ChangeTriangles(true, true, false, string.Empty, string.Empty, string.Empty);
     }
 
+    /// <summary>
+    /// DeleteTriangleIcon: triangles picked by a point or crossed by a line ("L") are deleted at once and the drawn
+    /// mesh is replaced.
+    /// </summary>
     [RelayCommand]
     private void RemoveTriangles(object parameter)
     {
         Register(RemoveTrianglesCommand, parameter, HelpAction.DGMRemoveTriangles);
         if (LoadPickedDgm())
-            _dgmWrapper.RemoveTriangles(true, false, false, EDeleteTriangles.ByPointOrLine, string.Empty, string.Empty, string.Empty);
+            _dgmWrapper.RemoveTriangles(true, true, true, EDeleteTriangles.ByPointOrLine, string.Empty, string.Empty, string.Empty);
     }
 
     /// <summary>
