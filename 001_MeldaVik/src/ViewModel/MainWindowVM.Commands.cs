@@ -1,5 +1,7 @@
 using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
+using DalteDex;
+using DalteDex.Utilities;
 using MeldaVik.Interfaces;
 using MeldaVik.Model;
 using MeldaVik.Utilities;
@@ -7,6 +9,7 @@ using MeldaVik.View;
 using MeldaVik.ViewModel.Messages;
 using obmeno.PaL;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using VectorDraw.Geometry;
 using VectorDraw.Actions;
@@ -17,8 +20,9 @@ using VectorDraw.Professional.vdPrimaries;
 namespace MeldaVik.ViewModel;
 
 /// <summary>
-/// One command per menu item and button of the main window. Menu commands take the menu item as parameter and
-/// register themselves with the <see cref="Utilities.CommandManager"/>, so the last one can be repeated.
+/// The commands of the main window's menu items and buttons. Menu commands other than the File menu's take the menu
+/// item as parameter and register themselves with the <see cref="Utilities.CommandManager"/>, so the last one can be
+/// repeated.
 /// </summary>
 public partial class MainWindowVM
 {
@@ -45,17 +49,33 @@ public partial class MainWindowVM
     }
 
     /// <summary>
-    /// A number typed on the CAD command line.
+    /// A number typed on the CAD command line after the prompt.
     /// </summary>
-    private bool GetUserDouble(out double value) =>
-        _vdContainer.Document.ActionUtility.getUserDouble(out value) == StatusCode.Success;
+    private bool GetUserDouble(string prompt, out double value)
+    {
+        _vdContainer.Document.Prompt(prompt);
+        bool typed = _vdContainer.Document.ActionUtility.getUserDouble(out value) == StatusCode.Success;
+        _vdContainer.Document.Prompt(null);
+        return typed;
+    }
+
+    /// <summary>
+    /// A text typed on the CAD command line after the prompt.
+    /// </summary>
+    private string GetUserString(string prompt)
+    {
+        _vdContainer.Document.Prompt(prompt);
+        string text = _vdContainer.Document.ActionUtility.getUserString();
+        _vdContainer.Document.Prompt(null);
+        return text;
+    }
 
     /// <summary>
     /// The user picks a figure of a terrain model; its name is the first XProperty of the DGM entities.
     /// </summary>
-    private string PickDgmName()
+    private string PickDgmName(string prompt)
     {
-        if (!_vdContainer.SelectFigure(out vdFigure figure, string.Empty))
+        if (!_vdContainer.SelectFigure(out vdFigure figure, prompt))
             return null;
         string name = figure.XProperties != null && figure.XProperties.Count > 0 ? figure.XProperties[0].PropValue as string : null;
         return _dgmWrapper.FindDGMsInDrawing().Any(x => x.Name == name) ? name : null;
@@ -67,12 +87,27 @@ public partial class MainWindowVM
     /// </summary>
     private bool LoadPickedDgm()
     {
-        string name = PickDgmName();
+        string name = PickDgmName(ObmenoLanguage.GetText(2060));
         if (name == null)
             return false;
         _dgmWrapper = new DGMWrapper(_vdContainer.Document, Paths.TempDirPath);
         return _dgmWrapper.LoadFromDrawing(name);
     }
+
+    /// <summary>
+    /// Plan formats of the file dialogs, with DWG where the converter is installed.
+    /// </summary>
+    private static string PlanFilter(string filter, string filterDwg) =>
+        App.Current.MachineSettings.DwgFormat ? filterDwg : filter;
+
+    /// <summary>
+    /// A model read from a file takes the given name, or a date name when the drawing holds a model of that name.
+    /// </summary>
+    private DgmInfo LoadedDgmInfo(string name) => new()
+    {
+        Name = _dgmWrapper.CheckIfDgmExists(name) ? string.Empty : name,
+        MeshColor = _vdContainer.ActivePenColor
+    };
 
     #endregion Helpers
 
@@ -83,6 +118,122 @@ public partial class MainWindowVM
     /// </summary>
     [RelayCommand]
     private void OpenRecent(string filePath) => OpenFile(filePath);
+
+    [RelayCommand]
+    private void NewFile()
+    {
+        _vdContainer.NewDocument();
+        ClearInfoPanel();
+        UpdateTitle();
+    }
+
+    [RelayCommand]
+    private void Open()
+    {
+        string filePath = Explorer.OpenFileDialog(ObmenoLanguage.GetText(70) + "...",
+            PlanFilter(Filters.OpenFile, Filters.OpenFileDWG));
+        if (filePath != string.Empty)
+            OpenFile(filePath);
+    }
+
+    /// <summary>
+    /// Save under a name and format the user chooses; a drawing format goes to the recent files.
+    /// </summary>
+    [RelayCommand]
+    private void Save()
+    {
+        var fileInfo = Explorer.SaveFileDialog(ObmenoLanguage.GetText(1060) + "...", Path.GetFileName(_vdContainer.FilePath),
+            PlanFilter(Filters.SaveFile, Filters.SaveFileDWG));
+        if (fileInfo.Path == string.Empty)
+            return;
+        if (RunFileJob(() => _vdContainer.SaveDocument(fileInfo), fileInfo.Path, ObmenoLanguage.GetText(14) + " " +
+            ObmenoLanguage.GetText(1060).ToLower(), ObmenoLanguage.GetText(1060), 2054) && IsDrawingFile(fileInfo.Path))
+            App.Current.Settings.AddToFilesHistory(fileInfo.Path);
+        UpdateTitle();
+    }
+
+    /// <summary>
+    /// The plan's objects are copied into this drawing as one undo step.
+    /// </summary>
+    [RelayCommand]
+    private void ImportPlan()
+    {
+        WeakReferenceMessenger.Default.Send(new HelpActionChangedMessage(HelpAction.ImportPlan));
+        string title = ObmenoLanguage.GetText(2002);
+        string filePath = Explorer.OpenFileDialog(title + "...", PlanFilter(Filters.OpenFile, Filters.OpenFileDWG));
+        if (filePath != string.Empty)
+            RunFileJob(() => _vdContainer.ImportPlan(filePath), filePath, title, title, 2055);
+    }
+
+    /// <summary>
+    /// The image is placed by its insertion point and size, picked in the drawing; no progress window covers them.
+    /// </summary>
+    [RelayCommand]
+    private void ImportImage()
+    {
+        WeakReferenceMessenger.Default.Send(new HelpActionChangedMessage(HelpAction.ImportImage));
+        string filePath = Explorer.OpenFileDialog(ObmenoLanguage.GetText(2003) + "...", Filters.ImportImage);
+        if (filePath != string.Empty)
+            _vdContainer.ImportImage(filePath, ObmenoLanguage.GetText(2104), ObmenoLanguage.GetText(2105));
+    }
+
+    /// <summary>
+    /// The model is drawn under the file's name; each further polyface layer of a DXF file becomes a model of its own
+    /// named after the file and the layer.
+    /// </summary>
+    [RelayCommand]
+    private void ImportDgm()
+    {
+        WeakReferenceMessenger.Default.Send(new HelpActionChangedMessage(HelpAction.ImportDGM));
+        string filePath = Explorer.OpenFileDialog(ObmenoLanguage.GetText(2004) + "...", Filters.ImportDGM);
+        if (filePath == string.Empty)
+            return;
+        string name = Path.GetFileNameWithoutExtension(filePath);
+        _dgmWrapper = new DGMWrapper(_vdContainer.Document, Paths.TempDirPath);
+        string title = ObmenoLanguage.GetText(2004);
+        if (!RunFileJob(() => _dgmWrapper.LoadFromFile(filePath), filePath, title, title, 2055))
+            return;
+        _dgmWrapper.CreateLoadedDgm(LoadedDgmInfo(name));
+        foreach (string polyface in _dgmWrapper.FoundPolyfaces.Skip(1).ToList())
+        {
+            _dgmWrapper = new DGMWrapper(_vdContainer.Document, Paths.TempDirPath);
+            if (_dgmWrapper.LoadPolyfaceFromDxfFile(filePath, polyface))
+                _dgmWrapper.CreateLoadedDgm(LoadedDgmInfo(name + "_" + polyface));
+        }
+    }
+
+    /// <summary>
+    /// All, the visible or the selected objects go to a new file.
+    /// </summary>
+    [RelayCommand]
+    private void ExportPlan(EExpSelection expSelection)
+    {
+        WeakReferenceMessenger.Default.Send(new HelpActionChangedMessage(HelpAction.ExportPlan));
+        string title = ObmenoLanguage.GetText(2005);
+        var fileInfo = Explorer.SaveFileDialog(title + "...", Path.GetFileName(_vdContainer.FilePath),
+            PlanFilter(Filters.SaveFile, Filters.SaveFileDWG));
+        if (fileInfo.Path != string.Empty)
+            RunFileJob(() => _vdContainer.ExportPlan(fileInfo, expSelection), fileInfo.Path, title, title, 2056);
+    }
+
+    /// <summary>
+    /// The model picked in the drawing is written in the chosen format (DG1, DXF, LandXML, REB).
+    /// </summary>
+    [RelayCommand]
+    private void ExportDgm()
+    {
+        WeakReferenceMessenger.Default.Send(new HelpActionChangedMessage(HelpAction.ExportDGM));
+        string name = PickDgmName(ObmenoLanguage.GetText(2060));
+        if (name == null)
+            return;
+        _dgmWrapper = new DGMWrapper(_vdContainer.Document, Paths.TempDirPath);
+        if (!_dgmWrapper.LoadFromDrawing(name))
+            return;
+        string title = ObmenoLanguage.GetText(2006);
+        var fileInfo = Explorer.SaveFileDialog(title + "...", name, Filters.ExportDGM);
+        if (fileInfo.Path != string.Empty)
+            RunFileJob(() => _dgmWrapper.ExportToFile(fileInfo.Path, fileInfo.Version), fileInfo.Path, title, title, 2056);
+    }
 
     #endregion File
 
@@ -98,7 +249,7 @@ public partial class MainWindowVM
         Register(InsertPointCommand, parameter, HelpAction.DrawPoint);
         CL_obmenoPointSymbol symbol = App.Current.PointSymbolCollection.GetSymbolByButton(parameter as string ?? InitStyle.DefaultPointSymbolKey);
         if (symbol != null)
-            _vdContainer.InsertPoint(symbol, string.Empty);
+            _vdContainer.InsertPoint(symbol, ObmenoLanguage.GetText(2063));
     }
 
     [RelayCommand]
@@ -116,11 +267,12 @@ public partial class MainWindowVM
     {
         Register(DrawOffsetCommand, parameter, HelpAction.DrawOffset);
         var offsetDef = new OffsetDef();
-        if (!_vdContainer.SelectFigure(out offsetDef.Figure, offsetDef.Specification, string.Empty, string.Empty))
+        if (!_vdContainer.SelectFigure(out offsetDef.Figure, offsetDef.Specification,
+            ObmenoLanguage.GetText(2064), ObmenoLanguage.GetText(2065)))
             return;
-        if (!GetUserDouble(out offsetDef.HorizontalOffset))
+        if (!GetUserDouble(ObmenoLanguage.GetText(2066), out offsetDef.HorizontalOffset))
             return;
-        if (!_vdContainer.GetUserPoint(out offsetDef.SidePoint, string.Empty))
+        if (!_vdContainer.GetUserPoint(out offsetDef.SidePoint, ObmenoLanguage.GetText(2067)))
             return;
         _vdContainer.DrawOffset(offsetDef);
     }
@@ -151,11 +303,12 @@ public partial class MainWindowVM
     private void DrawText(object parameter)
     {
         Register(DrawTextCommand, parameter, HelpAction.DrawText);
-        var textDef = new TextDef { Text = _vdContainer.Document.ActionUtility.getUserString() };
-        if (string.IsNullOrEmpty(textDef.Text) || !_vdContainer.GetUserPoint(out textDef.Position, string.Empty))
+        var textDef = new TextDef { Text = GetUserString(ObmenoLanguage.GetText(2068)) };
+        if (string.IsNullOrEmpty(textDef.Text) || !_vdContainer.GetUserPoint(out textDef.Position,
+            ObmenoLanguage.GetText(2069)))
             return;
         _vdContainer.RegisterOnTextDraw(textDef);
-        bool picked = _vdContainer.GetUserPoint(out textDef.EndPoint, string.Empty);
+        bool picked = _vdContainer.GetUserPoint(out textDef.EndPoint, ObmenoLanguage.GetText(2070));
         _vdContainer.DeregisterOnTextDraw();
         if (picked)
         {
@@ -203,10 +356,10 @@ public partial class MainWindowVM
     private void Volume(object parameter)
     {
         Register(VolumeCommand, parameter, HelpAction.OBMENO_Volume);
-        string plannedName = PickDgmName();
+        string plannedName = PickDgmName(ObmenoLanguage.GetText(2061));
         if (plannedName == null)
             return;
-        string actualName = PickDgmName();
+        string actualName = PickDgmName(ObmenoLanguage.GetText(2062));
         if (actualName == null)
             return;
         _volumenAssistent.CalculateVolumes(plannedName, actualName);
@@ -283,9 +436,11 @@ public partial class MainWindowVM
     {
         Register(BuildDgmCommand, parameter, HelpAction.DGMBuild);
         var dgmInfo = new DgmInfo { Name = string.Empty, MeshColor = _vdContainer.ActivePenColor };
-        if (!_vdContainer.SelectEntities(out dgmInfo.Selection, dgmInfo.DgmInputObjects, "USER", string.Empty, string.Empty))
+        if (!_vdContainer.SelectEntities(out dgmInfo.Selection, dgmInfo.DgmInputObjects, "USER",
+            ObmenoLanguage.GetText(2071), ObmenoLanguage.GetText(2072)))
             return;
-        if (_vdContainer.SelectFigure(out vdFigure borderEdge, dgmInfo.BorderEdgeSpec, string.Empty, string.Empty))
+        if (_vdContainer.SelectFigure(out vdFigure borderEdge, dgmInfo.BorderEdgeSpec,
+            ObmenoLanguage.GetText(2073), ObmenoLanguage.GetText(2074)))
             dgmInfo.BorderEdge = borderEdge;
         _dgmWrapper = new DGMWrapper(_vdContainer.Document, Paths.TempDirPath);
         _dgmWrapper.CreateAndSaveDGM(dgmInfo, Paths.TempDirPath);
@@ -299,7 +454,8 @@ public partial class MainWindowVM
     {
         Register(ChangeTrianglesCommand, parameter, HelpAction.DGMChangeTriangles);
         if (LoadPickedDgm())
-            _dgmWrapper.ChangeTriangles(true, true, false, string.Empty, string.Empty, string.Empty);
+            _dgmWrapper.ChangeTriangles(true, true, false,
+                ObmenoLanguage.GetText(2075), ObmenoLanguage.GetText(2076), ObmenoLanguage.GetText(2077));
     }
 
     /// <summary>
@@ -311,7 +467,8 @@ public partial class MainWindowVM
     {
         Register(RemoveTrianglesCommand, parameter, HelpAction.DGMRemoveTriangles);
         if (LoadPickedDgm())
-            _dgmWrapper.RemoveTriangles(true, true, true, EDeleteTriangles.ByPointOrLine, string.Empty, string.Empty, string.Empty);
+            _dgmWrapper.RemoveTriangles(true, true, true, EDeleteTriangles.ByPointOrLine,
+                ObmenoLanguage.GetText(2078), ObmenoLanguage.GetText(2079), ObmenoLanguage.GetText(2080));
     }
 
     /// <summary>
@@ -321,7 +478,7 @@ public partial class MainWindowVM
     private void ContourLines(object parameter)
     {
         Register(ContourLinesCommand, parameter, HelpAction.DGMContourLines);
-        if (LoadPickedDgm() && GetUserDouble(out double interval) && interval > 0)
+        if (LoadPickedDgm() && GetUserDouble(ObmenoLanguage.GetText(2081), out double interval) && interval > 0)
             _dgmWrapper.CreateContourLines(_vdContainer.ActivePenColor, interval);
     }
 
@@ -332,7 +489,7 @@ public partial class MainWindowVM
     private void OffsetDgm(object parameter)
     {
         Register(OffsetDgmCommand, parameter, HelpAction.DGMOffset);
-        if (LoadPickedDgm() && GetUserDouble(out double verticalOffset))
+        if (LoadPickedDgm() && GetUserDouble(ObmenoLanguage.GetText(2082), out double verticalOffset))
             _dgmWrapper.Offset(verticalOffset);
     }
 
@@ -343,10 +500,10 @@ public partial class MainWindowVM
     private void AddUcs(object parameter)
     {
         Register(AddUcsCommand, parameter, null);
-        string name = _vdContainer.Document.ActionUtility.getUserString();
+        string name = GetUserString(ObmenoLanguage.GetText(2083));
         if (string.IsNullOrEmpty(name)
-            || !_vdContainer.GetUserPoint(out gPoint origin, string.Empty)
-            || !_vdContainer.GetUserPoint(out gPoint second, string.Empty))
+            || !_vdContainer.GetUserPoint(out gPoint origin, ObmenoLanguage.GetText(2084))
+            || !_vdContainer.GetUserPoint(out gPoint second, ObmenoLanguage.GetText(2085)))
             return;
         _vdContainer.AddNewUCS(name, origin, second);
     }
@@ -355,7 +512,7 @@ public partial class MainWindowVM
     private void Crop(object parameter)
     {
         Register(CropCommand, parameter, HelpAction.ViewCrop);
-        gPoints points = _vdContainer.GetUserWindowPoints(string.Empty);
+        gPoints points = _vdContainer.GetUserWindowPoints(ObmenoLanguage.GetText(2086));
         if (points != null && points.Count > 0)
             _vdContainer.Crop(points);
     }
@@ -369,7 +526,7 @@ public partial class MainWindowVM
         Register(OutlierCommand, parameter, HelpAction.ViewCropAnalyse);
         _vdContainer.RegisterOnBoxes(_vdContainer.AnalyseDrawing());
         _vdContainer.ExtendedZoom();
-        gPoints points = _vdContainer.GetUserWindowPoints(string.Empty);
+        gPoints points = _vdContainer.GetUserWindowPoints(ObmenoLanguage.GetText(2086));
         _vdContainer.DeregisterOnBoxes();
         if (points != null && points.Count > 0)
             _vdContainer.Crop(points);
@@ -383,7 +540,7 @@ public partial class MainWindowVM
     private void SelectSimilar(object parameter)
     {
         Register(SelectSimilarCommand, parameter, HelpAction.ViewSelectSimilar);
-        if (_vdContainer.SelectFigure(out vdFigure figure, string.Empty))
+        if (_vdContainer.SelectFigure(out vdFigure figure, ObmenoLanguage.GetText(2087)))
             _vdContainer.SelectSimilar(new SimilarDef { Figure = figure });
     }
 
@@ -394,12 +551,13 @@ public partial class MainWindowVM
     private void CopyProperties(object parameter)
     {
         Register(CopyPropertiesCommand, parameter, HelpAction.ViewCopyProperties);
-        if (!_vdContainer.SelectFigure(out vdFigure refFigure, string.Empty))
+        if (!_vdContainer.SelectFigure(out vdFigure refFigure, ObmenoLanguage.GetText(2088)))
             return;
         var refSelection = new vdSelection();
         refSelection.AddItem(refFigure, true, vdSelection.AddItemCheck.Nochecking);
         IInfoObject refObject = Tools.MergeLists(_vdContainer.CreateInfoObjectsDictionary(refSelection).Values.ToList()).FirstOrDefault();
-        if (refObject == null || !_vdContainer.SelectEntities(out vdSelection selection, "USER", string.Empty))
+        if (refObject == null || !_vdContainer.SelectEntities(out vdSelection selection, "USER",
+            ObmenoLanguage.GetText(2089)))
             return;
         var objects = Tools.MergeLists(_vdContainer.CreateInfoObjectsDictionary(selection).Values.ToList());
         _vdContainer.CopyProperties(refObject, objects, true, true, true);
@@ -464,7 +622,7 @@ public partial class MainWindowVM
     private void Trim(object parameter)
     {
         Register(TrimCommand, parameter, HelpAction.Tools);
-        if (_vdContainer.SelectFigure(out vdFigure figure, string.Empty))
+        if (_vdContainer.SelectFigure(out vdFigure figure, ObmenoLanguage.GetText(2090)))
             _vdContainer.Trim(null, figure);
     }
 
@@ -472,7 +630,7 @@ public partial class MainWindowVM
     private void Extend(object parameter)
     {
         Register(ExtendCommand, parameter, HelpAction.Tools);
-        if (_vdContainer.SelectFigure(out vdFigure figure, string.Empty))
+        if (_vdContainer.SelectFigure(out vdFigure figure, ObmenoLanguage.GetText(2091)))
             _vdContainer.Extend(null, figure);
     }
 
@@ -480,9 +638,9 @@ public partial class MainWindowVM
     private void Break(object parameter)
     {
         Register(BreakCommand, parameter, HelpAction.Tools);
-        if (_vdContainer.SelectFigure(out vdFigure figure, string.Empty)
-            && _vdContainer.GetUserPoint(out gPoint first, string.Empty)
-            && _vdContainer.GetUserPoint(out gPoint second, string.Empty))
+        if (_vdContainer.SelectFigure(out vdFigure figure, ObmenoLanguage.GetText(2087))
+            && _vdContainer.GetUserPoint(out gPoint first, ObmenoLanguage.GetText(2092))
+            && _vdContainer.GetUserPoint(out gPoint second, ObmenoLanguage.GetText(2093)))
             _vdContainer.Break(figure, first, second);
     }
 
@@ -490,14 +648,16 @@ public partial class MainWindowVM
     private void AppendVertex(object parameter)
     {
         Register(AppendVertexCommand, parameter, HelpAction.Tools);
-        _vdContainer.AppendVertex(null, null, null, string.Empty, string.Empty, string.Empty, string.Empty);
+        _vdContainer.AppendVertex(null, null, null,
+            ObmenoLanguage.GetText(2094), ObmenoLanguage.GetText(2096), ObmenoLanguage.GetText(2097), ObmenoLanguage.GetText(2095));
     }
 
     [RelayCommand]
     private void ConnectPolylines(object parameter)
     {
         Register(ConnectPolylinesCommand, parameter, HelpAction.Tools);
-        _vdContainer.ConnectPolylines(null, null, null, null, string.Empty, string.Empty, string.Empty, string.Empty);
+        _vdContainer.ConnectPolylines(null, null, null, null,
+            ObmenoLanguage.GetText(2098), ObmenoLanguage.GetText(2099), ObmenoLanguage.GetText(2100), ObmenoLanguage.GetText(2095));
     }
 
     /// <summary>
@@ -508,14 +668,16 @@ public partial class MainWindowVM
     private void InsertVertex(object parameter)
     {
         Register(InsertVertexCommand, parameter, HelpAction.Tools);
-        _vdContainer.InsertVertex(null, string.Empty, string.Empty, string.Empty, string.Empty);
+        _vdContainer.InsertVertex(null, ObmenoLanguage.GetText(2101), ObmenoLanguage.GetText(2102),
+            ObmenoLanguage.GetText(2097), ObmenoLanguage.GetText(2095));
     }
 
     [RelayCommand]
     private void RemoveVertex(object parameter)
     {
         Register(RemoveVertexCommand, parameter, HelpAction.Tools);
-        _vdContainer.RemoveVertex(null, string.Empty, string.Empty, string.Empty);
+        _vdContainer.RemoveVertex(null, ObmenoLanguage.GetText(2101), ObmenoLanguage.GetText(2103),
+            ObmenoLanguage.GetText(2095));
     }
 
     [RelayCommand]
@@ -526,6 +688,16 @@ public partial class MainWindowVM
     }
 
     #endregion Tools
+
+    #region User commands
+
+    /// <summary>
+    /// MenuItemUserCommands: the user command's CAD command runs on the drawing as if typed on the CAD command line.
+    /// </summary>
+    [RelayCommand]
+    private void RunUserCommand(UserCommand userCommand) => FramedControl.CommandLine.ExecuteCommand(userCommand.Order);
+
+    #endregion User commands
 
     #region Buttons
 

@@ -22,7 +22,7 @@ namespace MeldaVik.ViewModel;
 
 /// <summary>
 /// Main controller of the main window (the "DrawingModule"): owns the CAD control and the drawing services built
-/// on its document, one command per menu item and button, the info panel and the replies to the messages of the
+/// on its document, the commands of its menu items and buttons, the info panel and the replies to the messages of the
 /// dialogs it opens.
 /// </summary>
 public partial class MainWindowVM : ObservableRecipient,
@@ -32,7 +32,10 @@ public partial class MainWindowVM : ObservableRecipient,
     IRecipient<VolumenSettingsApplyMessage>,
     IRecipient<StringRequestedMessage>,
     IRecipient<SaveProtocolMessage>,
-    IRecipient<ColorCompletedRequestMessage>
+    IRecipient<ColorCompletedRequestMessage>,
+    IRecipient<ThemeChangedMessage>,
+    IRecipient<UserOrdersVisibleChangedMessage>,
+    IRecipient<MenuCADChangedMessage>
 {
     /// <summary>
     /// The services are created in Loaded, on the document of the framed control; no command may run before.
@@ -69,11 +72,18 @@ public partial class MainWindowVM : ObservableRecipient,
     [ObservableProperty]
     private bool _isPanActive;
 
+    /// <summary>
+    /// The user commands' menu shows while there is at least one (the rule <see cref="SettingsVM"/> sends).
+    /// </summary>
+    [ObservableProperty]
+    private bool _userCommandsVisible;
+
     public MainWindowVM()
     {
         FramedControl = new();
         ObmenoLanguage = App.Current.LanguageManager;
         _title = InitStyle.AppName;
+        _userCommandsVisible = App.Current.Settings.UserCommands.Count > 0;
         IsActive = true;
     }
 
@@ -85,6 +95,8 @@ public partial class MainWindowVM : ObservableRecipient,
     public vdControls.vdFramedControl FramedControl { get; }
 
     public ObservableCollection<string> FilesHistory => App.Current.Settings.FilesHistory;
+
+    public ObservableCollection<UserCommand> UserCommands => App.Current.Settings.UserCommands;
 
     public GridLength InfoPanelWidth => new(App.Current.Settings.InfoPanelWidth);
 
@@ -120,9 +132,7 @@ public partial class MainWindowVM : ObservableRecipient,
 
         // A drawing passed on the command line is opened like a recent file.
         string startPath = App.Current.StartPath;
-        if (!string.IsNullOrEmpty(startPath)
-            && InitStyle.DropDistributor.TryGetValue(Path.GetExtension(startPath).ToLower(), out DropSelection dropSelection)
-            && dropSelection == DropSelection.Document)
+        if (!string.IsNullOrEmpty(startPath) && IsDrawingFile(startPath))
             OpenFile(startPath);
         UpdateTitle();
     }
@@ -131,15 +141,25 @@ public partial class MainWindowVM : ObservableRecipient,
     {
         FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutCrossHair, false);
         FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutLayoutBar, false);
-        FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutMenus, false);
+        // The CAD control's own menu only with a licence, as the settings dialog offers it.
+        FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutMenus,
+            App.Current.MachineSettings.Licensed && App.Current.Settings.MenuCAD);
         FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutOsnapMode, false);
         FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutStandardBar, false);
         FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutToolBars, false);
         FramedControl.SetStatusBarOption(vdControls.vdFramedControl.StatusBarOptions.All, false);
-        _vdContainer.SetColors(App.Current.GetColorFromResources("ControlLightColor"),
-            App.Current.GetColorFromResources("ForegroundColor"), App.Current.GetColorFromResources("CursorColor"), App.Current.GetColorFromResources("OsnapColor"));
+        SetVdColors();
         _vdContainer.ApplyVisualSettings(true);
         _vdContainer.ApplyScaleFactor(App.Current.ActualScreen.Scale);
+    }
+
+    /// <summary>
+    /// The CAD control's colours from the theme now in the application's resources.
+    /// </summary>
+    private void SetVdColors()
+    {
+        _vdContainer.SetColors(App.Current.GetColorFromResources("ControlLightColor"),
+            App.Current.GetColorFromResources("ForegroundColor"), App.Current.GetColorFromResources("CursorColor"), App.Current.GetColorFromResources("OsnapColor"));
     }
 
     #endregion Start-up
@@ -163,23 +183,37 @@ public partial class MainWindowVM : ObservableRecipient,
     /// </summary>
     private void OpenFile(string filePath)
     {
-        ObmenoWindowManager.StartNewProgressWindow(App.Current.Settings.Theme, ObmenoLanguage.GetText(14) + " " +
-            ObmenoLanguage.GetText(70).ToLower(), 500);
-        if (_vdContainer.OpenDocument(filePath))
-        {
-            WeakReferenceMessenger.Default.Send(new CloseRequestedMessage(false));
+        if (RunFileJob(() => _vdContainer.OpenDocument(filePath), filePath, ObmenoLanguage.GetText(14) + " " +
+            ObmenoLanguage.GetText(70).ToLower(), ObmenoLanguage.GetText(70), 179))
             App.Current.Settings.AddToFilesHistory(filePath);
-        }
-        else
+        ClearInfoPanel();
+        UpdateTitle();
+    }
+
+    /// <summary>
+    /// A file the program opens as its drawing (DXF, DWG, VDML, VDCL).
+    /// </summary>
+    private static bool IsDrawingFile(string filePath) =>
+        InitStyle.DropDistributor.TryGetValue(Path.GetExtension(filePath).ToLower(), out DropSelection dropSelection)
+        && dropSelection == DropSelection.Document;
+
+    /// <summary>
+    /// Runs a file job behind a progress window (closed by <see cref="CloseRequestedMessage"/>, true when the job
+    /// failed); a failed job is reported with the text under <paramref name="errorKey"/> and the file name, and logged.
+    /// </summary>
+    private bool RunFileJob(Func<bool> job, string filePath, string progressText, string caption, int errorKey)
+    {
+        ObmenoWindowManager.StartNewProgressWindow(App.Current.Settings.Theme, progressText, 500);
+        bool done = job();
+        WeakReferenceMessenger.Default.Send(new CloseRequestedMessage(!done));
+        if (!done)
         {
-            WeakReferenceMessenger.Default.Send(new CloseRequestedMessage(true));
-            string message = ObmenoLanguage.GetText(179) + " " + Path.GetFileName(filePath);
-            ObmenoWindowManager.ShowObmenoMessageBox(message, ObmenoLanguage.GetText(70) + "...", EObmenoMessageBoxButton.OK,
+            string message = ObmenoLanguage.GetText(errorKey) + " " + Path.GetFileName(filePath);
+            ObmenoWindowManager.ShowObmenoMessageBox(message, caption + "...", EObmenoMessageBoxButton.OK,
                 EObmenoMessageBoxImage.Information);
             Logger.WriteToLogFile(message);
         }
-        ClearInfoPanel();
-        UpdateTitle();
+        return done;
     }
 
     #endregion Title and history
@@ -298,6 +332,27 @@ public partial class MainWindowVM : ObservableRecipient,
             ? new SolidColorBrush(Color.FromArgb(color.A, dialog.Color.R, dialog.Color.G, dialog.Color.B))
             : message.Brush);
     }
+
+    /// <summary>
+    /// The settings dialog switched the theme: the CAD control takes its colours from the new theme as at start.
+    /// </summary>
+    public void Receive(ThemeChangedMessage message)
+    {
+        SetVdColors();
+        _vdContainer.ApplyVisualSettings(_vdContainer.LineWeightDisplay);
+        _vdContainer.Redraw(true);
+    }
+
+    /// <summary>
+    /// Says whether there is at least one user command, so whether their menu shows.
+    /// </summary>
+    public void Receive(UserOrdersVisibleChangedMessage message) => UserCommandsVisible = message.Value;
+
+    /// <summary>
+    /// Shows or hides the CAD control's own menu; the settings dialog lets it on only with a licence.
+    /// </summary>
+    public void Receive(MenuCADChangedMessage message) =>
+        FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutMenus, message.Value);
 
     #endregion Messages
 }
