@@ -46,11 +46,6 @@ public sealed partial class VdContainer : IVdContainer, IFile, IDraw, ICalculate
 
             polyline2 = (vdPolyline) entity;
             
-            // An empty prompt is written after the second pick; the same happens for the first
-            // pick only inside SelectFigure.
-            _vdDocument.Prompt(Environment.NewLine + prompt4);
-            _vdDocument.Prompt(null);
-            
             // Joining a polyline to itself is rejected, as is joining a closed polyline; both
             // checks apply only to figures picked here, not to ones passed in.
             if (ReferenceEquals(polyline2, polyline1))
