@@ -124,7 +124,7 @@ namespace VectorDraw.Professional.vdObjects
             DimStyles = Table(new vdDimstyles(), n => new vdDimstyle(this, n));
             Blocks = Table(new vdBlocks(), n => new vdBlock(this, n));
             LayOuts = Table(new vdLayouts(), n => new vdLayout(this, n));
-            Images = Table(new vdImages(), n => new vdImageDef(this, n));
+            Images = Table(new vdImages(), n => new vdImageDef(this, n) { FileName = n }); // Images.Add takes the image file's name
             Groups = Table(new vdGroups(), n => new vdGroup(this, n));
             NamedUCSs = Table(new vdNamedUCSs(), n => new vdNamedUCS(this, n));
             Views = Table(new vdViewCollection(), n => new vdView(this, n));
