@@ -123,6 +123,8 @@ public partial class MainWindowVM
     private void NewFile()
     {
         _vdContainer.NewDocument();
+        // The sets' figures went with the old drawing.
+        _palManager.Clear();
         ClearInfoPanel();
         UpdateTitle();
     }
@@ -233,6 +235,29 @@ public partial class MainWindowVM
         var fileInfo = Explorer.SaveFileDialog(title + "...", name, Filters.ExportDGM);
         if (fileInfo.Path != string.Empty)
             RunFileJob(() => _dgmWrapper.ExportToFile(fileInfo.Path, fileInfo.Version), fileInfo.Path, title, title, 2056);
+    }
+
+    /// <summary>
+    /// The layout panel in the info panel; its Add asks for the insertion point and makes the new layout the active
+    /// one (the CAD control's layout bar leads back to the model).
+    /// </summary>
+    [RelayCommand]
+    private void CreateLayout()
+    {
+        WeakReferenceMessenger.Default.Send(new HelpActionChangedMessage(HelpAction.ExportPDF));
+        ClearInfoPanel();
+        ObjectInfo = new LayoutExportVM(_vdContainer);
+    }
+
+    /// <summary>
+    /// The active layout's panel in the info panel; its button asks for the PDF file.
+    /// </summary>
+    [RelayCommand]
+    private void PrintLayout()
+    {
+        WeakReferenceMessenger.Default.Send(new HelpActionChangedMessage(HelpAction.ExportPDF));
+        ClearInfoPanel();
+        ObjectInfo = new LayoutPrintVM(_vdContainer);
     }
 
     #endregion File
@@ -366,6 +391,27 @@ public partial class MainWindowVM
         _volumenAssistent.GridZoom();
         if (_volumenAssistent.CreatePDFProtocol())
             new ProtocolPreview().ShowDialog();
+    }
+
+    /// <summary>
+    /// Excavation pit assistant. Without a licence for it no assistant was made in Loaded: the licence overview says
+    /// so and nothing else happens. With one the assistant opens in the info panel.
+    /// </summary>
+    [RelayCommand]
+    private void Excavation(object parameter)
+    {
+        Register(ExcavationCommand, parameter, HelpAction.OBMENO_Excavation);
+        if (_baugrubenAssistent == null)
+        {
+            new obmeno.LizenzServer.View.LizenzOverview_View(Tools.GetAldenorLanguage(App.Current.Settings.Language))
+            {
+                Owner = App.Current.MainWindow,
+                WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner
+            }.ShowDialog();
+            return;
+        }
+        ClearInfoPanel();
+        ObjectInfo = new BaugrubeVM(_baugrubenAssistent, _vdContainer);
     }
 
     /// <summary>

@@ -35,7 +35,8 @@ public partial class MainWindowVM : ObservableRecipient,
     IRecipient<ColorCompletedRequestMessage>,
     IRecipient<ThemeChangedMessage>,
     IRecipient<UserOrdersVisibleChangedMessage>,
-    IRecipient<MenuCADChangedMessage>
+    IRecipient<MenuCADChangedMessage>,
+    IRecipient<BaugrubeActionCompletedMessage>
 {
     /// <summary>
     /// The services are created in Loaded, on the document of the framed control; no command may run before.
@@ -71,6 +72,12 @@ public partial class MainWindowVM : ObservableRecipient,
 
     [ObservableProperty]
     private bool _isPanActive;
+
+    /// <summary>
+    /// The points-and-lines panel, made in Loaded on the PAL manager.
+    /// </summary>
+    [ObservableProperty]
+    private PALManagementVM _palManagement;
 
     /// <summary>
     /// The user commands' menu shows while there is at least one (the rule <see cref="SettingsVM"/> sends).
@@ -111,6 +118,13 @@ public partial class MainWindowVM : ObservableRecipient,
         var document = FramedControl.BaseControl.ActiveDocument;
         _vdContainer = new VdContainer(document);
         _palManager = new PALManager(document);
+        PalManagement = new PALManagementVM(_palManager, _vdContainer);
+        // A loaded revision replaces the drawing.
+        PalManagement.RevisionLoaded += (_, _) =>
+        {
+            ClearInfoPanel();
+            UpdateTitle();
+        };
         _dgmWrapper = new DGMWrapper(document, Paths.TempDirPath);
         _volumenAssistent = new VolumenAssistent(document, Paths.TempDirPath, App.Current.Settings.Volumen);
         // The licence query is made here once; the settings dialog shows its result.
@@ -127,6 +141,8 @@ public partial class MainWindowVM : ObservableRecipient,
 
         _infoPanelActions = new InfoPanelActions(UpdateAll, UpdateGroup, UpdateObject);
         _vdContainer.RegisterStandardSelection(OnSelectionChanged);
+        // The grip selection is the layout's: switching layouts (the CAD control's layout bar) leaves none shown.
+        _vdContainer.RegisterOnLayoutChanged(ClearInfoPanel);
         _vdContainer.UndoHistory.HistoryChanged += OnHistoryChanged;
         App.Current.AutoSave.RegisterMethodToTimer(_vdContainer.AutoSave);
 
@@ -140,7 +156,6 @@ public partial class MainWindowVM : ObservableRecipient,
     private void SetVdVisualProperties()
     {
         FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutCrossHair, false);
-        FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutLayoutBar, false);
         // The CAD control's own menu only with a licence, as the settings dialog offers it.
         FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutMenus,
             App.Current.MachineSettings.Licensed && App.Current.Settings.MenuCAD);
@@ -185,7 +200,11 @@ public partial class MainWindowVM : ObservableRecipient,
     {
         if (RunFileJob(() => _vdContainer.OpenDocument(filePath), filePath, ObmenoLanguage.GetText(14) + " " +
             ObmenoLanguage.GetText(70).ToLower(), ObmenoLanguage.GetText(70), 179))
+        {
             App.Current.Settings.AddToFilesHistory(filePath);
+            // The sets' figures went with the old drawing.
+            _palManager.Clear();
+        }
         ClearInfoPanel();
         UpdateTitle();
     }
@@ -222,6 +241,9 @@ public partial class MainWindowVM : ObservableRecipient,
 
     private void OnSelectionChanged(Dictionary<Type, List<IInfoObject>> infoObjects)
     {
+        // The excavation pit assistant keeps the info panel until it is closed.
+        if (ObjectInfo is BaugrubeVM)
+            return;
         int count = infoObjects.Sum(x => x.Value.Count);
         if (count == 0)
         {
@@ -242,6 +264,20 @@ public partial class MainWindowVM : ObservableRecipient,
 
     private void UpdateObject(IInfoObject infoObject)
     {
+        // A point or line of a shown points-and-lines set shows its attributes in the set.
+        string mediaPath = null;
+        obmeno.PaL.CL_obmenoPoint palPoint = _palManager.FindObmenoPoint(infoObject.Handle, ref mediaPath);
+        if (palPoint != null)
+        {
+            ObjectInfo = new PALPointInfoVM(palPoint, mediaPath);
+            return;
+        }
+        obmeno.PaL.CL_obmenoLine palLine = _palManager.FindObmenoLine(infoObject.Handle, ref mediaPath);
+        if (palLine != null)
+        {
+            ObjectInfo = new PALLineInfoVM(palLine, mediaPath);
+            return;
+        }
         ObjectInfo = infoObject switch
         {
             IPolylineInfo polylineInfo => new PolylineInfoVM(polylineInfo, _vdContainer),
@@ -288,12 +324,16 @@ public partial class MainWindowVM : ObservableRecipient,
     }
 
     /// <summary>
-    /// Changed volume settings are applied to a volume calculation that exists.
+    /// Changed volume settings are applied to a volume calculation that exists, and its protocol is written again.
     /// </summary>
     public void Receive(VolumenSettingsApplyMessage message)
     {
         if (message.Value && _volumenAssistent.PlannedDGM != null && _volumenAssistent.ActualDGM != null)
+        {
             _volumenAssistent.RecalculateVolumes();
+            // The protocol preview asks for the protocol again once the settings dialog has closed.
+            _volumenAssistent.CreatePDFProtocol();
+        }
     }
 
     /// <summary>
@@ -353,6 +393,18 @@ public partial class MainWindowVM : ObservableRecipient,
     /// </summary>
     public void Receive(MenuCADChangedMessage message) =>
         FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutMenus, message.Value);
+
+    /// <summary>
+    /// The excavation pit assistant closes. After its Messurkunde was saved (true) the next pit gets an assistant of
+    /// its own, with a new name and layers; this is reached only when the licence check made the first one.
+    /// </summary>
+    public void Receive(BaugrubeActionCompletedMessage message)
+    {
+        if (ObjectInfo is BaugrubeVM)
+            ObjectInfo = null;
+        if (message.Value && _baugrubenAssistent != null)
+            _baugrubenAssistent = new BaugrubenAssistent(_vdContainer.Document, Paths.TempDirPath);
+    }
 
     #endregion Messages
 }
