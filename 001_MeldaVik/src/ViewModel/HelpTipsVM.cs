@@ -68,13 +68,13 @@ public partial class HelpTipsVM : ObservableObject
                 else if (_count == 1)
                 {
 
-                    InfoText = ObmenoLanguage.GetText(187);
+                    InfoText = ObmenoLanguage.GetText(189);
                     ImageSource = "/Resources/bogen2.png";
                     _count++;
                 }
                 else if (_count == 2)
                 {
-                    InfoText = ObmenoLanguage.GetText(189);
+                    InfoText = ObmenoLanguage.GetText(187);
                     ImageSource = "/Resources/bogen.gif";
                     _count++;
                 }
