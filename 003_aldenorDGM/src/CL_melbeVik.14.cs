@@ -984,9 +984,9 @@ namespace aldenor.DGM
                     if (nPktInd[0] >= 0 && nPktInd[1] >= 0 && nPktInd[2] >= 0)
                     {
                         AddDreieck(nPktInd[0], nPktInd[1], nPktInd[2]);
-                        // A fourth corner adds a second triangle from corners 2, 3 and 4, so a
+                        // A fourth corner adds a second triangle from corners 1, 3 and 4, so a
                         // quadrilateral becomes two triangles.
-                        if (nPktInd[3] >= 0) { AddDreieck(nPktInd[1], nPktInd[2], nPktInd[3]); }
+                        if (nPktInd[3] >= 0) { AddDreieck(nPktInd[0], nPktInd[2], nPktInd[3]); }
                     }
                 }
             }

@@ -130,7 +130,10 @@ namespace aldenor.DGM
                     CLgtcTG.georoundoff = dRoundSave;
 
                     if (bIsInPolygon)
+                    {
                         m_clDreieck.DreieckLoeschen(clDreieck, m_clPunkte);
+                        i--;// der nächste Eintrag ist nachgerückt
+                    }
                 }
             }
 

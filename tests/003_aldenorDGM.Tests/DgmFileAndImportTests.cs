@@ -93,6 +93,20 @@ namespace aldenorDGM.Tests
         }
 
         [Fact]
+        public void RebDa58Quadrilateral_SplitAlongDiagonal13()
+        {
+            // one 4-corner record around the square: triangles 1-2-3 and 1-3-4 cover it
+            string csReb = Datei("viereck.reb",
+                "45      1          0         0    100000\n45      2      10000         0    101000\n" +
+                "45      3      10000     10000    103000\n45      4          0     10000    102000\n58 01 1 1 2 3 4\n99\n");
+            CL_melbeVik clDgm = NeuesDgm(csReb);
+
+            Assert.True(clDgm.Load_REBfile(csReb, "", ""));
+            Assert.Equal(2, clDgm.Dreiecke.Count);
+            Assert.Equal(Ebene(2, 7), Hoehe(clDgm, 2, 7), 6);
+        }
+
+        [Fact]
         public void LandXmlSurface_ChosenByIndex_LoadedAsTin()
         {
             // LandXML points are "northing easting elevation"; the second surface is loaded

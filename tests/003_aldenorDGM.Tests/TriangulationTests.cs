@@ -305,5 +305,27 @@ namespace aldenorDGM.Tests
             PruefeNetz(b, 10000.0);
             PruefeDelaunay(b);
         }
+
+        [Fact]
+        public void Loch_im_Netz_und_eingesetztes_DGM_lassen_keine_Dreiecke_uebrig()
+        {
+            // 60 x 20 on a 5 m grid; hexagonal hole of 108 m2; an 8 x 8 pad with its border cut in
+            var pkte = new List<aldenorPointAttr>();
+            for (int i = 0; i < 65; i++) pkte.Add(Pa("G" + i, 5 * (i % 13), 5 * (i / 13)));
+            var dgm = new CL_melbeVik();
+            Assert.True(dgm.DoTriangulationVektor(pkte, null, null, null, false));
+            var loch = new PolyLine3D { P(6, 2), P(12, 2), P(15, 8), P(12, 14), P(6, 14), P(3, 8) };
+            loch.Closed = true;
+            Assert.True(dgm.DelTriangsInPolygon(loch));
+            PruefeNetz(dgm, 1200.0 - 108.0);
+
+            var netz = new CL_melbeVik();
+            Assert.True(netz.DoTriangulationVektor(pkte, null, null, null, false));
+            var pad = new CL_melbeVik();
+            Assert.True(pad.DoTriangulationVektor(new List<aldenorPointAttr> { Pa("A", 41, 6), Pa("B", 49, 6), Pa("C", 49, 14), Pa("D", 41, 14), Pa("M", 45, 10) },
+                null, new List<string> { "A", "B", "C", "D" }, null, false));
+            Assert.True(netz.InsertDgm2(pad));
+            PruefeNetz(netz, 1200.0);
+        }
     }
 }
