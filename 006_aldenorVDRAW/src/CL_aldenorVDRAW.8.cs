@@ -190,10 +190,11 @@ namespace aldenor.VDRAW
           clPktKante.Add(line3D11);
         }
       }
-      // The last edge line always joins the final original point to the final offset point. This
-      // closes the list for open chains.
+      // For an open chain the last edge line joins the final original point to the final offset
+      // point; a closed chain already has its edge there from the pair of last and first segment.
       Line3D line3D12 = new Line3D(polyLinePkt2[checked (polyLinePkt1.Count - 1)], polyLinePkt1[checked (polyLinePkt1.Count - 1)]);
-      clPktKante.Add(line3D12);
+      if (!clPolyPkt.Closed)
+        clPktKante.Add(line3D12);
       LINE_2D u = new LINE_2D();
       LINE_2D v = new LINE_2D();
       Point3D Point3D_1 = new Point3D();

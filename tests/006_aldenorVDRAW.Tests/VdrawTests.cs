@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -91,6 +92,19 @@ namespace aldenor.VDRAW.Tests
             Assert.True(CL_aldenorVDRAW.Poly3D_Versetzen(clPoly, out clNew, out clKanten, clPar));
             Assert.True(clNew.First().IDENT_3D(new Point3D(0, -2, 11), 1e-9));
             Assert.True(clNew.Last().IDENT_3D(new Point3D(12, 10, 11), 1e-9));
+        }
+
+        [Fact]
+        public void Poly3D_Versetzen_ClosedSquareGivesInnerSquare()
+        {
+            var clPoly = new PolyLine3D { new Point3D(0, 0, 10), new Point3D(10, 0, 10), new Point3D(10, 10, 10), new Point3D(0, 10, 10) };
+            clPoly.Closed = true;
+            var clPar = new CL_aldenorPolyOffsetParameter { m_dHorizDist = 2, m_dVertDist = 0, m_bDoLinksVomPolygon = true };
+
+            // every vertex on the inner square 2..8, none left on the outer one
+            Assert.True(CL_aldenorVDRAW.Poly3D_Versetzen(clPoly, out PolyLine3D clNew, out List<Line3D> _, clPar));
+            Assert.True(clNew.Closed);
+            Assert.All(clNew, p => Assert.Equal(3, Math.Max(Math.Abs(p.X - 5), Math.Abs(p.Y - 5)), 9));
         }
 
         [Fact]
