@@ -296,7 +296,9 @@ namespace aldenor.DGM_VD
                 {
                     vdFigure clFigureCut;
                     gPoint clBreakPoint2 = clPolyline.getClosestPointTo(clPoint);
-                    clPolyline.Break(clBreakPoint1, clBreakPoint2, out clFigureCut);
+                    // The part after the second point comes back as a new figure (none for a closed polyline).
+                    if (clPolyline.Break(clBreakPoint1, clBreakPoint2, out clFigureCut) && clFigureCut != null)
+                        m_clVdDocument.Model.Entities.AddItem(clFigureCut);
                 }
             }
             // Grips are switched off again whether or not the break happened.
