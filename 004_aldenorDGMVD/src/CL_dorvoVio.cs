@@ -1530,10 +1530,16 @@ namespace aldenor.DGM_VD
                     }
                 }
 
+                // A scale wholly beside the model's heights (the default one) would give every cell
+                // one colour: it keeps its end colours and gets the model's range.
+                CL_melbeVik_ColorScale clScale = clDgm.Application.ColorScales.ColorScaleToUse;
+                if (clScale.Count > 0 && clDgm.Z_max > clDgm.Z_min && (clScale[0].Value >= clDgm.Z_max || clScale[clScale.Count - 1].Value <= clDgm.Z_min))
+                    clScale.Update(clDgm.Z_min, clDgm.Z_max, (clDgm.Z_max - clDgm.Z_min) / 10, clScale[0].Color.SysColor, clScale[clScale.Count - 1].Color.SysColor);
+
                 // Rastermodell farbig darstellen
                 clDgm.FillGridNet(
                     clGridNet, dGridHeights, clDgm.Punkte.m_dZ_min,
-                    clDgm.Application.ColorScales[0],
+                    clScale,
                     100, bDoNull, clDgm.LayerRas);
             }
         }

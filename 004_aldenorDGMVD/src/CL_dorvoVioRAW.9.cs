@@ -111,7 +111,7 @@ namespace aldenor.DGM_VD
 
         /// <summary>
         /// Draws one solid-filled closed polyline per grid cell, coloured by that cell's value in
-        /// vdDataMidPoint. vdDataMidPoint must cover at least Count_RX-1 by Count_HY-1 entries.
+        /// vdDataMidPoint. vdDataMidPoint must cover Count_RX by Count_HY entries.
         /// </summary>
         public void FillGridNet(GEO.aldenorGridNet clGridNet, double[,] vdDataMidPoint, double dNiveau, DGM.CL_melbeVik_ColorScale clColorScales, int nSolidFillTransparency, bool bShowBoundary, string strLayerRas, bool bDrawOrderToBack)
         {
@@ -144,9 +144,9 @@ namespace aldenor.DGM_VD
             // This total counts (Count_HY+1)*(Count_RX+1) points, which is more than the number of
             // cells the loops visit.
             nAnzahlDr = (clGridNet.Count_HY + 1) * (clGridNet.Count_RX + 1);
-            for (int Zeilen = 0; Zeilen < (clGridNet.Count_HY - 1); Zeilen++)
+            for (int Zeilen = 0; Zeilen < clGridNet.Count_HY; Zeilen++)
             {
-                for (int Spalten = 0; Spalten < (clGridNet.Count_RX - 1); Spalten++)
+                for (int Spalten = 0; Spalten < clGridNet.Count_RX; Spalten++)
                 {
                     // NaN marks a cell with no value. Such a cell gets no polyline and does not
                     // advance the progress counter.
