@@ -117,6 +117,14 @@ namespace aldenor.DGM_VD
                     clStyle.TextHeight = dTextHeight;
                 }
                 m_clApp.Contours.Step = dStep;
+                // A height is drawn only where a style's step divides it: a step that no style
+                // divides gets a style of its own, shaped like the finest one.
+                if (m_clApp.Contours.GetIndexStyle(dStep) < 0)
+                {
+                    CL_melbeVik_ContourStyle clStepStyle = m_clApp.Contours[0].Clone();
+                    clStepStyle.Step = dStep;
+                    m_clApp.Contours.Add(clStepStyle);
+                }
                 m_clApp.Contours.MinContour = dMin;
                 m_clApp.Contours.MaxContour = dMax;
             }
