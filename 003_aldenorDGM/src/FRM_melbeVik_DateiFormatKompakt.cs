@@ -520,6 +520,8 @@ namespace aldenor.DGM
 
 		private void ChkB_ColumnSeparator_CheckedChanged(object sender, EventArgs e)
 		{
+			// Ignored while controls are being filled or corrected programmatically.
+			if (m_bEventOff) return;
 			if (m_bUseDefaultFmt)
 			{
 				GetDlgItemsData();

@@ -57,6 +57,17 @@ namespace aldenorDGM.Tests
         }
 
         [Fact]
+        public void CompactFormatDialog_StandardFormat_ReadsTabSeparatedLine()
+        {
+            using (var clDlg = new FRM_melbeVik_DateiFormatKompakt(new CL_melbeVik_App(), false, "", ""))
+            {
+                Assert.True(clDlg.SelectedFormat.ScanLine("P17\t4512345.67\t5412345.12\t123.4", out aldenorPointAttr clPkt, out _, out _));
+                Assert.Equal("P17", clPkt.m_csPunktnr);
+                Assert.Equal(5412345.12, clPkt.m_clPoint.Y, 6);
+            }
+        }
+
+        [Fact]
         public void Dg1_SavedAndLoaded_InterpolatesHeight()
         {
             CL_melbeVik clDgm = NeuesDgm(Path.Combine(m_csDir, "gelaende.koo"));
