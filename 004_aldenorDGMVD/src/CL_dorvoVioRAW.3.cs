@@ -371,6 +371,7 @@ namespace aldenor.DGM_VD
           return DGM_Result.TI_UserAbort; // User-Abbruch
 
         string csVDK_SelectedLayer = clFrmImport3DFaces.SelectedLayer;
+        string csDgmName = FileName_Pkt;
 
         for (int i = 0; i < clSelection.Count; i++)
         {
@@ -382,6 +383,10 @@ namespace aldenor.DGM_VD
               return eDgmResult;
           }
         }
+        // Convert_Polyface names the model after the source layer; the imported model keeps the
+        // name chosen in the dialog and gets a layer of its own.
+        FileName_Pkt = csDgmName;
+        CurrentLayerDgm = string.Empty;
 
       }
       finally

@@ -406,6 +406,9 @@ public static bool IstDGM(vdFigure clVdFigure, int nMatchKennung, string? csBase
   // Kriterium 1
 	if (clXDataList == null)
     return false;
+  // The name and the tag number sit at positions 0 and 1; an untagged figure has neither.
+  if (clXDataList.Count <= 1)
+    return false;
 
   // Kriterium 2
   if (clXDataList[0].Name != m_csApplicationName)
