@@ -178,11 +178,17 @@ namespace VectorDraw.Professional.vdCollections
         public void FilterSelect(vdFilterObject filter) { items.Clear(); items.AddRange(Source().Where(f => filter == null || filter.Matches(f))); }
         /// <summary>Keeps only the figures that pass the filter.</summary>
         public void ApplyFilter(vdFilterObject filter) { items.RemoveAll(f => !filter.Matches(f)); }
-        /// <summary>Adds figures of the active layout: inside the polygon (Window), touching it (Crossing), the last one (Last) or all (All).</summary>
+        /// <summary>Adds figures of the active layout: inside the polygon (Window), touching it (Crossing; for one point: within the pick box of it), the last one (Last) or all (All).</summary>
         public bool Select(RenderSelect.SelectingMode mode, gPoints pts)
         {
             List<vdFigure> src = Source().ToList();
             if (mode == RenderSelect.SelectingMode.Last) { if (src.Count > 0) AddItem(src[src.Count - 1], true); return src.Count > 0; }
+            if (mode == RenderSelect.SelectingMode.Crossing && pts != null && pts.Count == 1)
+            {
+                double box = doc.GlobalRenderProperties.PickSize * doc.ActiveActionRender.PixelSize + 1e-6;
+                foreach (vdFigure f in src) if (PolyMath.DistanceTo(f, pts[0]) <= box) AddItem(f, true);
+                return true;
+            }
             foreach (vdFigure f in src)
             {
                 if (mode == RenderSelect.SelectingMode.All || pts == null) { AddItem(f, true); continue; }
