@@ -219,6 +219,7 @@ namespace aldenor.DGM_VD
                             gPoints probePoints = new gPoints();
                             probePoints.Add(gPkt);
                             vdSelection selection = new vdSelection();
+                            selection.SetUnRegisterDocument(m_clVdDocument);
                             selection.RemoveAll();
                             // A one-point crossing probe hit-tests the clicked position. Exactly
                             // one hit is required so the choice between several overlapping
@@ -290,9 +291,10 @@ namespace aldenor.DGM_VD
                     // valid end values.
                     InterpoliereUndefHoehen(Pkt3D, dMin, dMax);
 
-                    // This polyline is the final result. Clearing the handle keeps the cleanup
-                    // under Ende from deleting it. Only an unfinished preview reaches Ende with a
-                    // non-null handle.
+                    // This polyline is the final result and replaces the preview. Clearing the
+                    // handle keeps the cleanup under Ende from deleting it. Only an unfinished
+                    // preview reaches Ende with a non-null handle.
+                    if (PolylineForCalc != null) CL_aldenorVDRAW.DeleteEntity(m_clVdDocument, PolylineForCalc);
                     PolylineForCalc = CL_aldenorVDRAW.CreatePolyline3D(m_clVdDocument, Pkt3D, m_csAktDigiLayer, 0, null);
 
                     PolylineForCalc = null;
@@ -305,7 +307,7 @@ namespace aldenor.DGM_VD
                     Pkt3D = new PolyLine3D();
                     csMessagString = Properties.dorvoVioRes.IDS_DGM_32171;
 
-                    // Reached both after a finished polygon and after a cancelled height entry. OK
+                    // Reached both after a finished polygon and after a cancelled height entry. Yes
                     // starts another polygon; any other answer ends the command.
                     eDlgRes = CL_aldenorVDRAW.QueryYesNo(m_clVdDocument, Properties.dorvoVioRes.IDS_DGM_32182, true);
                 }
@@ -314,7 +316,7 @@ namespace aldenor.DGM_VD
                     eDlgRes = DialogResult.Cancel;
                 }
 
-            } while (eDlgRes == DialogResult.OK);
+            } while (eDlgRes == DialogResult.Yes);
         }
 
         /// <summary>
