@@ -316,10 +316,11 @@ namespace aldenor.DGM_VD
     /// </summary>
     public void Draw()
     {
-      // Dreiecksnetz (alte Aufgabenstellung)
+      // Dreiecksnetz (alte Aufgabenstellung): one polyface or single 3D faces, as the display
+      // dialog chose
       if (Application.m_bShowNetz)
       {
-        DrawAsPNetz();
+        if (Application.m_bShowAsPolyFace) DrawAsPNetz(); else DrawAs3DFlaeche();
       }
 
       // Bruchkanten mitzeichnen
