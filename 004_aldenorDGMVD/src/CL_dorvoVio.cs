@@ -173,12 +173,18 @@ namespace aldenor.DGM_VD
 
         /// <summary>
         /// melbeVik : Ausgabe aller Kommandos beim Aufrufen des Kommunikationspakets für Vectordraw
-        /// Nicht implementiert
+        /// (the public CMD_ methods of this class, one a line)
         /// </summary>
         public void CMD_melbeVik_Commands()
         {
             m_clVdDocument.Prompt("\r\n*** melbeVik Kommandos:");
             m_clVdDocument.Prompt(null);
+            foreach (System.Reflection.MethodInfo clCmd in GetType().GetMethods())
+                if (clCmd.Name.Contains("CMD_"))
+                {
+                    m_clVdDocument.Prompt("\r\n" + clCmd.Name);
+                    m_clVdDocument.Prompt(null);
+                }
         }
 
         /// <summary>
