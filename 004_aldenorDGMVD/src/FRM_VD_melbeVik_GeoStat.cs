@@ -842,6 +842,9 @@ namespace aldenor.DGM_VD
 
         private void BUT_Grid_Click(object sender, EventArgs e)
         {
+            // The estimates at the grid points are in the same .clc file: their contour lines are
+            // drawn as for the point cloud.
+            BUT_IsoPntSet_Click(sender, e);
         }
         #endregion
 
