@@ -7,12 +7,17 @@
 // Every line of standard input is one answer, taken in the order the command asks:
 //  - prompts of the drawing (points "x,y[,z]", numbers, keywords, "#handle" picks, empty line = default,
 //    "<esc>" = cancel, "<rightclick>" = right click);
-//  - modal dialogs, which the host fills in and closes: a file dialog gets the file name (relative to
-//    the current folder); a message box the button text ("Yes", "No", "OK"); another dialog
-//    "Control=value; ...; Button", where Control is the name of a text box, check box or combo box and
-//    Button the text or name of the button to press ("OK" also presses the dialog's accept button).
-// Lines starting with "//" are skipped. When the answers run out, prompts are cancelled and dialogs
-// closed. sample/ holds a small terrain (.koo/.brk/.rnd) and answer files for a few commands.
+//  - windows the command opens (under Mono): a file dialog gets the file name (relative to the current
+//    folder); a message box the button text ("Yes", "No", "OK"); another window the steps
+//    "Control=value; Button; ...", done in order: a text box, check box, radio button, combo box or number
+//    box is set, a button (by text or name; "OK" also presses the accept button) is pressed, on its tab
+//    page. A line without a button presses "OK". A button that opens a further window gives that window
+//    the next line. A modal dialog still open after its line is cancelled; a modeless window (the grid,
+//    geostatistics and volume windows) takes the next line, until a button closes it.
+// Lines starting with "//" are skipped. When the answers have run out, every request is cancelled (an
+// empty prompt answer, Cancel in a dialog, a modeless window closed), as a user backing out would do; a
+// command that asks the same again after such a cancel would ask forever, so the run stops there (the
+// drawing is saved and printed as it is). sample/ holds input files and answer files, one per family.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -29,7 +34,13 @@ namespace aldenor.DGM_VD.Host
     static class Program
     {
         static vdDocument s_doc;
+        static string s_csSave = "drawing.vdml";
+        /// <summary>Modal dialogs answered while they are shown.</summary>
         static readonly HashSet<Form> s_answered = new HashSet<Form>();
+        /// <summary>Windows working through their answer line.</summary>
+        static readonly HashSet<Form> s_busy = new HashSet<Form>();
+        /// <summary>Requests cancelled after the answers ran out.</summary>
+        static readonly HashSet<string> s_cancelled = new HashSet<string>();
 
         [STAThread]
         static int Main(string[] args)
@@ -39,12 +50,12 @@ namespace aldenor.DGM_VD.Host
                 Console.Error.WriteLine("usage: aldenorDGMVD.Host <CMD_name> [--open drawing] [--save drawing] [true|false] < answers");
                 return 2;
             }
-            string csCommand = args[0], csOpen = null, csSave = "drawing.vdml";
+            string csCommand = args[0], csOpen = null;
             List<object> clArgs = new List<object>();
             for (int i = 1; i < args.Length; i++)
             {
                 if (args[i] == "--open" && i + 1 < args.Length) csOpen = args[++i];
-                else if (args[i] == "--save" && i + 1 < args.Length) csSave = args[++i];
+                else if (args[i] == "--save" && i + 1 < args.Length) s_csSave = args[++i];
                 else if (bool.TryParse(args[i], out bool b)) clArgs.Add(b);
             }
 
@@ -55,8 +66,13 @@ namespace aldenor.DGM_VD.Host
                 for (string csLine; (csLine = Console.In.ReadLine()) != null;)
                     if (!csLine.StartsWith("//"))
                         s_doc.ActionUtility.Answers.Enqueue(csLine.Trim() == "<esc>" ? null : csLine.Trim() == "<rightclick>" ? VectorDraw.Actions.StatusCode.RightClick : (object)csLine.Trim());
+            s_doc.ActionUtility.WhenEmpty = () => Cancelled(s_doc.LastPrompt ?? "(no prompt)");
 
-            Application.Idle += AnswerDialogs;
+            Application.Idle += AnswerWindows;
+            // A command waiting for a modeless window runs Application.DoEvents, which raises no Idle under Mono.
+            Timer clTimer = new Timer { Interval = 50 };
+            clTimer.Tick += AnswerWindows;
+            clTimer.Start();
             CL_dorvoVio clVio = new CL_dorvoVio(s_doc, false);
             MethodInfo clCmd = typeof(CL_dorvoVio).GetMethods().FirstOrDefault(m => m.Name == csCommand);
             if (clCmd == null)
@@ -71,13 +87,31 @@ namespace aldenor.DGM_VD.Host
             try { clCmd.Invoke(clVio, aoArgs); }
             catch (TargetInvocationException e) { Console.WriteLine("command failed: " + e.InnerException); }
 
-            s_doc.SaveAs(csSave);
+            Finish();
+            return 0;
+        }
+
+        static void Finish()
+        {
+            s_doc.SaveAs(s_csSave);
             Console.WriteLine();
-            Console.WriteLine("drawing " + csSave + ":");
+            Console.WriteLine("drawing " + s_csSave + ":");
             PrintDrawing(s_doc);
             if (s_doc.ActionUtility.Answers.Count > 0)
                 Console.WriteLine(s_doc.ActionUtility.Answers.Count + " answers not used");
-            return 0;
+        }
+
+        /// <summary>
+        /// A request after the answers ran out is cancelled. The same request again would come forever:
+        /// the run stops, with the drawing as it is.
+        /// </summary>
+        static object Cancelled(string csRequest)
+        {
+            if (s_cancelled.Add(csRequest.Trim())) return null;
+            Console.WriteLine("answers ran out and \"" + csRequest.Trim() + "\" is asked again: the run stops");
+            Finish();
+            Environment.Exit(3);
+            return null;
         }
 
         /// <summary>Entity count per layer and type, and per XData tag (application, model name, kind).</summary>
@@ -94,59 +128,93 @@ namespace aldenor.DGM_VD.Host
             Console.WriteLine("  {0,5}  entities, {1} layers, {2} blocks", clFigures.Count, doc.Layers.Count, doc.Blocks.Count);
         }
 
-        /// <summary>Fills in and closes each modal dialog that comes up, with the next answer.</summary>
-        static void AnswerDialogs(object sender, EventArgs e)
+        /// <summary>Gives the newest window that waits for an answer the next answer line.</summary>
+        static void AnswerWindows(object sender, EventArgs e)
         {
-            foreach (Form clForm in Application.OpenForms.Cast<Form>().Where(f => f.Visible && f.Modal && !s_answered.Contains(f)).ToList())
+            Form clForm = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && !s_busy.Contains(f) && !s_answered.Contains(f));
+            if (clForm == null) return;
+            bool bModal = clForm.Modal;
+            if (bModal)
             {
                 s_answered.Add(clForm);
                 // A dialog that is hidden and shown again (ShowDialog on the same form) is answered again.
                 EventHandler clHidden = null;
                 clHidden = (o, a) => { if (!clForm.Visible) { s_answered.Remove(clForm); clForm.VisibleChanged -= clHidden; } };
                 clForm.VisibleChanged += clHidden;
-                Queue<object> clAnswers = s_doc.ActionUtility.Answers;
-                string csAnswer = clAnswers.Count > 0 ? clAnswers.Dequeue()?.ToString() : null;
-                Console.WriteLine("[dialog \"{0}\"] {1}", clForm.Text, csAnswer ?? "<cancel>");
-                List<Control> clControls = AllControls(clForm).ToList();
-                List<Button> clButtons = clControls.OfType<Button>().Where(b => b.Visible).ToList();
+            }
+            Queue<object> clAnswers = s_doc.ActionUtility.Answers;
+            string csAnswer = clAnswers.Count > 0 ? clAnswers.Dequeue()?.ToString() : (string)Cancelled("[" + clForm.Text + "]");
+            Console.WriteLine("[{0} \"{1}\"] {2}", bModal ? "dialog" : "window", clForm.Text, csAnswer ?? "<cancel>");
+            s_busy.Add(clForm);
+            try { Answer(clForm, bModal, csAnswer); }
+            finally { s_busy.Remove(clForm); }
+        }
 
-                if (clForm.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm")
+        static void Answer(Form clForm, bool bModal, string csAnswer)
+        {
+            List<Control> clControls = AllControls(clForm).ToList();
+            if (clForm.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm")
+            {
+                // Mono's file dialog: the editable combo box takes the name, then Open/Save.
+                List<Button> clButtons = clControls.OfType<Button>().Where(b => b.Visible).ToList();
+                if (csAnswer != null)
+                    clControls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = Path.GetFullPath(csAnswer);
+                Press(clButtons.FirstOrDefault(b => csAnswer != null ? b.Text != "Cancel" && b.Text != "Help" : b.Text == "Cancel"), clForm, bModal);
+                return;
+            }
+            if (csAnswer == null)
+            {
+                Cancel(clForm, bModal);
+                return;
+            }
+            List<string> clSteps = csAnswer.Split(';').Select(s => s.Trim()).Where(s => s.Length > 0).ToList();
+            if (clSteps.All(s => s.Contains("="))) clSteps.Add("OK");
+            foreach (string csStep in clSteps)
+            {
+                if (!clForm.Visible || clForm.IsDisposed || (bModal && clForm.DialogResult != DialogResult.None))
                 {
-                    // Mono's file dialog: the editable combo box takes the name, then Open/Save.
-                    if (csAnswer != null)
-                        clControls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = Path.GetFullPath(csAnswer);
-                    Press(clButtons.FirstOrDefault(b => csAnswer != null ? b.Text != "Cancel" && b.Text != "Help" : b.Text == "Cancel"), clForm);
-                    continue;
+                    Console.WriteLine("  window closed before " + csStep);
+                    return;
                 }
-                if (csAnswer == null)
+                if (csStep.Contains("="))
                 {
-                    clForm.DialogResult = DialogResult.Cancel;
-                    continue;
-                }
-                string[] acsParts = csAnswer.Split(';').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
-                foreach (string csSet in acsParts.Where(s => s.Contains("=")))
-                {
-                    string csName = csSet.Substring(0, csSet.IndexOf('=')).Trim(), csValue = csSet.Substring(csSet.IndexOf('=') + 1).Trim();
+                    string csName = csStep.Substring(0, csStep.IndexOf('=')).Trim(), csValue = csStep.Substring(csStep.IndexOf('=') + 1).Trim();
                     Control clCtrl = clControls.FirstOrDefault(c => c.Name == csName);
                     if (clCtrl is CheckBox clCheck) clCheck.Checked = bool.Parse(csValue);
                     else if (clCtrl is RadioButton clRadio) clRadio.Checked = bool.Parse(csValue);
+                    else if (clCtrl is NumericUpDown clNumber) clNumber.Value = decimal.Parse(csValue, CultureInfo.InvariantCulture);
                     else if (clCtrl != null) clCtrl.Text = csValue;
                     else Console.WriteLine("  no control " + csName);
+                    continue;
                 }
-                string csButton = acsParts.LastOrDefault(s => !s.Contains("=")) ?? "OK";
-                Button clButton = clButtons.FirstOrDefault(b => string.Equals(b.Text.Replace("&", ""), csButton, StringComparison.OrdinalIgnoreCase) || b.Name == csButton)
-                                  ?? (csButton.Equals("OK", StringComparison.OrdinalIgnoreCase) ? clForm.AcceptButton as Button : null);
-                Press(clButton, clForm);
+                Button clButton = clControls.OfType<Button>().FirstOrDefault(b => string.Equals(b.Text.Replace("&", ""), csStep, StringComparison.OrdinalIgnoreCase) || b.Name == csStep)
+                                  ?? (csStep.Equals("OK", StringComparison.OrdinalIgnoreCase) ? clForm.AcceptButton as Button : null);
+                if (!Press(clButton, clForm, bModal)) return;
             }
+            // A dialog that refused the input stays open: the user gives up.
+            if (bModal && clForm.Visible && clForm.DialogResult == DialogResult.None) { Console.WriteLine("  dialog stays open, cancelled"); clForm.DialogResult = DialogResult.Cancel; }
         }
 
-        static void Press(Button clButton, Form clForm)
+        /// <summary>Presses the button (its tab page brought to the front); false when there is none or it is disabled: the window is cancelled.</summary>
+        static bool Press(Button clButton, Form clForm, bool bModal)
         {
-            if (clButton == null) { Console.WriteLine("  no such button, dialog cancelled"); clForm.DialogResult = DialogResult.Cancel; return; }
+            for (Control c = clButton; c != null && c != clForm; c = c.Parent)
+                if (c is TabPage clPage && clPage.Parent is TabControl clTabs) clTabs.SelectedTab = clPage;
+            if (clButton == null || !clButton.Enabled || !clButton.Visible)
+            {
+                Console.WriteLine(clButton == null ? "  no such button, cancelled" : "  button " + clButton.Name + " is disabled, cancelled");
+                Cancel(clForm, bModal);
+                return false;
+            }
             clButton.PerformClick();
-            if (clButton.DialogResult != DialogResult.None && clForm.DialogResult == DialogResult.None) clForm.DialogResult = clButton.DialogResult;
-            // A dialog that refused the input stays open: the user gives up.
-            if (clForm.Visible && clForm.DialogResult == DialogResult.None) { Console.WriteLine("  dialog stays open, cancelled"); clForm.DialogResult = DialogResult.Cancel; }
+            if (bModal && clButton.DialogResult != DialogResult.None && clForm.DialogResult == DialogResult.None) clForm.DialogResult = clButton.DialogResult;
+            return true;
+        }
+
+        static void Cancel(Form clForm, bool bModal)
+        {
+            if (bModal) clForm.DialogResult = DialogResult.Cancel;
+            else clForm.Close();
         }
 
         static IEnumerable<Control> AllControls(Control c)

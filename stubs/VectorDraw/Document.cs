@@ -229,7 +229,7 @@ namespace VectorDraw.Professional.ActionUtilities
     /// User input. Every request takes the next answer from <see cref="Answers"/>, which the host (an example or a test, in the
     /// user's place) fills: a gPoint (a click), a string (typed text, a keyword, a number, or "x,y[,z]" for a point), a number,
     /// a figure or handle (a pick), a selection, a Box, a gPoints (a polygon), or a <see cref="StatusCode"/> (e.g. RightClick).
-    /// An empty queue or a null answer is the user's cancel.
+    /// An empty queue or a null answer is the user's cancel; a host may answer requests on an empty queue itself (<see cref="WhenEmpty"/>).
     /// </summary>
     public class vdActionUtility
     {
@@ -239,7 +239,9 @@ namespace VectorDraw.Professional.ActionUtilities
         public vdActionUtility(vdDocument d) { doc = d; }
         /// <summary>Appends answers to the queue.</summary>
         public void Answer(params object[] answers) { foreach (object a in answers) Answers.Enqueue(a); }
-        internal object NextAnswer() { return Answers.Count > 0 ? Answers.Dequeue() : null; }
+        /// <summary>Answers a request that finds the queue empty (unset: null, a cancel).</summary>
+        public Func<object> WhenEmpty { get; set; }
+        internal object NextAnswer() { return Answers.Count > 0 ? Answers.Dequeue() : WhenEmpty?.Invoke(); }
 
         public void SetAcceptedStringValues(string[] values, string defaultValue) { keywords = values; defaultKeyword = defaultValue; }
 
