@@ -9,13 +9,14 @@
 //    "<esc>" = cancel, "<rightclick>" = right click);
 //  - windows the command opens (under Mono): a file dialog gets the file name (relative to the current
 //    folder); a message box the button text ("Yes", "No", "OK"); another window the steps
-//    "Control=value; Button; ...", done in order: a text box, check box, radio button, combo box or number
-//    box is set, a button (by text or name; "OK" also presses the accept button) is pressed, on its tab
-//    page. A line without a button presses "OK". A button that opens a further window gives that window
-//    the next line. A modal dialog still open after its line is cancelled; a modeless window (the grid,
-//    geostatistics and volume windows) takes the next line, until a button closes it.
-// Lines starting with "//" are skipped. When the answers have run out, every request is cancelled (an
-// empty prompt answer, Cancel in a dialog, a modeless window closed), as a user backing out would do; a
+//    "Control=value; Button; ...", done in order: a text box, check box, radio button, combo box or
+//    number box is set (and left), a button (by text or name; "OK" also presses the accept button) is
+//    pressed, on its tab page. A line without a button presses "OK". A button that opens a further
+//    window gives that window the next line. A modal dialog still open after its line is cancelled; a
+//    modeless window (the grid, geostatistics and volume windows) takes the next line, until a button
+//    closes it.
+// Lines starting with "//" are skipped. When the answers have run out, every request is cancelled (no
+// prompt answer, Cancel in a dialog, a modeless window closed), as a user backing out would do; a
 // command that asks the same again after such a cancel would ask forever, so the run stops there (the
 // drawing is saved and printed as it is). sample/ holds input files and answer files, one per family.
 using System;
@@ -69,9 +70,14 @@ namespace aldenor.DGM_VD.Host
             s_doc.ActionUtility.WhenEmpty = () => Cancelled(s_doc.LastPrompt ?? "(no prompt)");
 
             Application.Idle += AnswerWindows;
-            // A command waiting for a modeless window runs Application.DoEvents, which raises no Idle under Mono.
+            // A command waiting for a modeless window runs Application.DoEvents, which raises no Idle under Mono:
+            // a timer posts the answering as a message (run from the tick itself, a nested dialog would get no
+            // Idle and no tick).
+            Control clPoster = new Control();
+            clPoster.CreateControl();
+            bool bPosted = false;
             Timer clTimer = new Timer { Interval = 50 };
-            clTimer.Tick += AnswerWindows;
+            clTimer.Tick += (o, a) => { if (!bPosted) { bPosted = true; clPoster.BeginInvoke((Action)(() => { bPosted = false; AnswerWindows(o, a); })); } };
             clTimer.Start();
             CL_dorvoVio clVio = new CL_dorvoVio(s_doc, false);
             MethodInfo clCmd = typeof(CL_dorvoVio).GetMethods().FirstOrDefault(m => m.Name == csCommand);
@@ -185,6 +191,8 @@ namespace aldenor.DGM_VD.Host
                     else if (clCtrl is NumericUpDown clNumber) clNumber.Value = decimal.Parse(csValue, CultureInfo.InvariantCulture);
                     else if (clCtrl != null) clCtrl.Text = csValue;
                     else Console.WriteLine("  no control " + csName);
+                    // The user leaves the box, as the window's Leave handlers expect.
+                    if (clCtrl != null) typeof(Control).GetMethod("OnLeave", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(clCtrl, new object[] { EventArgs.Empty });
                     continue;
                 }
                 Button clButton = clControls.OfType<Button>().FirstOrDefault(b => string.Equals(b.Text.Replace("&", ""), csStep, StringComparison.OrdinalIgnoreCase) || b.Name == csStep)
