@@ -173,12 +173,18 @@ namespace aldenor.DGM_VD
 
         /// <summary>
         /// melbeVik : Ausgabe aller Kommandos beim Aufrufen des Kommunikationspakets für Vectordraw
-        /// Nicht implementiert
+        /// (the public CMD_ methods of this class, one a line)
         /// </summary>
         public void CMD_melbeVik_Commands()
         {
             m_clVdDocument.Prompt("\r\n*** melbeVik Kommandos:");
             m_clVdDocument.Prompt(null);
+            foreach (System.Reflection.MethodInfo clCmd in GetType().GetMethods())
+                if (clCmd.Name.Contains("CMD_"))
+                {
+                    m_clVdDocument.Prompt("\r\n" + clCmd.Name);
+                    m_clVdDocument.Prompt(null);
+                }
         }
 
         /// <summary>
@@ -296,7 +302,9 @@ namespace aldenor.DGM_VD
                 {
                     vdFigure clFigureCut;
                     gPoint clBreakPoint2 = clPolyline.getClosestPointTo(clPoint);
-                    clPolyline.Break(clBreakPoint1, clBreakPoint2, out clFigureCut);
+                    // The part after the second point comes back as a new figure (none for a closed polyline).
+                    if (clPolyline.Break(clBreakPoint1, clBreakPoint2, out clFigureCut) && clFigureCut != null)
+                        m_clVdDocument.Model.Entities.AddItem(clFigureCut);
                 }
             }
             // Grips are switched off again whether or not the break happened.
@@ -1528,10 +1536,18 @@ namespace aldenor.DGM_VD
                     }
                 }
 
+                // A scale wholly beside the model's heights (the default one) would give every cell
+                // one colour: it gets the model's range, from its first to its last colour (an index
+                // colour as the drawing's palette shows it).
+                CL_melbeVik_ColorScale clScale = clDgm.Application.ColorScales.ColorScaleToUse;
+                Func<CL_melbeVik_Color, System.Drawing.Color> Farbe = c => c.ColorIndex >= 0 ? m_clVdDocument.Palette[c.ColorIndex].SystemColor : c.SysColor;
+                if (clScale.Count > 0 && clDgm.Z_max > clDgm.Z_min && (clScale[0].Value >= clDgm.Z_max || clScale[clScale.Count - 1].Value <= clDgm.Z_min))
+                    clScale.Update(clDgm.Z_min, clDgm.Z_max, (clDgm.Z_max - clDgm.Z_min) / 10, Farbe(clScale[0].Color), Farbe(clScale[clScale.Count - 1].Color));
+
                 // Rastermodell farbig darstellen
                 clDgm.FillGridNet(
                     clGridNet, dGridHeights, clDgm.Punkte.m_dZ_min,
-                    clDgm.Application.ColorScales[0],
+                    clScale,
                     100, bDoNull, clDgm.LayerRas);
             }
         }

@@ -190,8 +190,7 @@ namespace VectorDraw.Professional.vdCollections
             if (mode == RenderSelect.SelectingMode.Last) { if (src.Count > 0) AddItem(src[src.Count - 1], true); return src.Count > 0; }
             if (mode == RenderSelect.SelectingMode.Crossing && pts != null && pts.Count == 1)
             {
-                double box = doc.GlobalRenderProperties.PickSize * doc.ActiveActionRender.PixelSize + 1e-6;
-                foreach (vdFigure f in src) if (PolyMath.DistanceTo(f, pts[0]) <= box) AddItem(f, true);
+                foreach (vdFigure f in src) if (PolyMath.DistanceTo(f, pts[0]) <= doc.GlobalRenderProperties.PickSize * doc.ActiveActionRender.PixelSize + 1e-6) AddItem(f, true);
                 return true;
             }
             foreach (vdFigure f in src)

@@ -57,6 +57,17 @@ namespace aldenorDGM.Tests
         }
 
         [Fact]
+        public void CompactFormatDialog_StandardFormat_ReadsTabSeparatedLine()
+        {
+            using (var clDlg = new FRM_melbeVik_DateiFormatKompakt(new CL_melbeVik_App(), false, "", ""))
+            {
+                Assert.True(clDlg.SelectedFormat.ScanLine("P17\t4512345.67\t5412345.12\t123.4", out aldenorPointAttr clPkt, out _, out _));
+                Assert.Equal("P17", clPkt.m_csPunktnr);
+                Assert.Equal(5412345.12, clPkt.m_clPoint.Y, 6);
+            }
+        }
+
+        [Fact]
         public void Dg1_SavedAndLoaded_InterpolatesHeight()
         {
             CL_melbeVik clDgm = NeuesDgm(Path.Combine(m_csDir, "gelaende.koo"));
@@ -90,6 +101,36 @@ namespace aldenorDGM.Tests
             Assert.True(clDgm.Load_REBfile(csReb, "", ""));
             Assert.Equal(4, clDgm.Punkte.Count);
             Assert.Equal(Ebene(7, 2), Hoehe(clDgm, 7, 2), 6);
+        }
+
+        [Fact]
+        public void RebDa58Quadrilateral_SplitAlongDiagonal13()
+        {
+            // one 4-corner record around the square: triangles 1-2-3 and 1-3-4 cover it
+            string csReb = Datei("viereck.reb",
+                "45      1          0         0    100000\n45      2      10000         0    101000\n" +
+                "45      3      10000     10000    103000\n45      4          0     10000    102000\n58 01 1 1 2 3 4\n99\n");
+            CL_melbeVik clDgm = NeuesDgm(csReb);
+
+            Assert.True(clDgm.Load_REBfile(csReb, "", ""));
+            Assert.Equal(2, clDgm.Dreiecke.Count);
+            Assert.Equal(Ebene(2, 7), Hoehe(clDgm, 2, 7), 6);
+        }
+
+        [Fact]
+        public void TinAndUcdImport_SavedAsDg1()
+        {
+            string csTin = Datei("tin.tin", "TIN\nBEGT\nVERT 4\n0 0 100 0\n10 0 101 0\n10 10 103 0\n0 10 102 0\nTRI 2\n1 2 3\n1 3 4\nENDT\n");
+            string csUcd = Datei("ucd.ucd", "4 1 0 0 0\n1 0 0 100\n2 10 0 101\n3 10 10 103\n4 0 10 102\n1 0 quad 1 2 3 4\n");
+            Assert.Equal(DGM_Result.OK, NeuesDgm(null).eLoad_TIN_File(csTin));
+            Assert.Equal(DGM_Result.OK, NeuesDgm(null).eLoad_UCD_File(csUcd));
+
+            foreach (string csFile in new[] { csTin, csUcd })
+            {
+                CL_melbeVik clGeladen = NeuesDgm(csFile);
+                Assert.True(clGeladen.LoadKomplett(true));
+                Assert.Equal(Ebene(2, 7), Hoehe(clGeladen, 2, 7), 6);
+            }
         }
 
         [Fact]
