@@ -474,9 +474,7 @@ namespace aldenor.DGM
             while (swQgsIn.Peek() > -1) // end of file ?
             {
                 clPoint = new CL_melbeVik_Punkt();
-                // Dots are turned into commas before parsing. The I/O culture must accept a comma
-                // as decimal mark, and dots in point numbers change too.
-                tsSplit = swQgsIn.ReadLine().Replace(".", ",").Split(tcZsep, 2); // Punktnummer
+                tsSplit = swQgsIn.ReadLine().Split(tcZsep, 2); // Punktnummer
                 clPoint.m_csPunktNr = tsSplit[0].Trim();
                 tsSplit = tsSplit[1].Trim().Split(tcZsep, 2); // Fuehrende WA und TAB abschneiden, dann die Inhalte
                 clPoint.m_dKoord.X = double.Parse(tsSplit[0], m_clApp.m_IO_CultureInfo);

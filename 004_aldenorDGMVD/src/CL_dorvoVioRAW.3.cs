@@ -207,8 +207,8 @@ namespace aldenor.DGM_VD
       bool bIdentExist = false;
       for (int nFace = 0; nFace < VdPolyface.FaceList.Count; nFace++)
       {
-        // FaceList holds four entries per face, so the loop counter advances by four per pass:
-        // three increments here plus the loop's own. Indices are 1-based, so the -1 maps them to
+        // FaceList holds five entries per face (four indices and the colour), so the loop counter
+        // advances by five per pass: four increments here plus the loop's own. Indices are 1-based, so the -1 maps them to
         // 0-based, and a stored 0 becomes -1.
         anIdxFacePunkte[0] = VdPolyface.FaceList[nFace++] - 1;
         anIdxFacePunkte[1] = VdPolyface.FaceList[nFace++] - 1;

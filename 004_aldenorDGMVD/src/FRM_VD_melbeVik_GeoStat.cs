@@ -783,7 +783,7 @@ namespace aldenor.DGM_VD
                 DialogResult retVal = DialogResult.OK;
                 // The same Isolinien dialog is shown after each run. A form closed after
                 // ShowDialog is hidden, not disposed, so it can be reused. The loop ends when
-                // Dlg_DelIsoLayer returns No or the user answers Yes to the message.
+                // Dlg_DelIsoLayer returns No or the user answers No to the message.
                 while (dlgIsolinien.ShowDialog() == DialogResult.OK)
                 {
                     retVal = clIso.Dlg_DelIsoLayer();
@@ -794,7 +794,7 @@ namespace aldenor.DGM_VD
                     // hier wird die Isolinien-Berechnung aufgerufen
                     clIso.CreateContourLines();
                     retVal = MessageBox.Show(dorvoVioRes.IDS_DGM_32460, dorvoVioRes.IDS_DGM_30102, MessageBoxButtons.YesNo);
-                    if (retVal == DialogResult.Yes)
+                    if (retVal == DialogResult.No)
                     {
                         break;
                     }
@@ -831,7 +831,7 @@ namespace aldenor.DGM_VD
                     // hier wird die Isolinien-Berechnung aufgerufen
                     clIso.CreateContourLines();
                     retVal = MessageBox.Show(dorvoVioRes.IDS_DGM_32460, dorvoVioRes.IDS_DGM_30102, MessageBoxButtons.YesNo);
-                    if (retVal == DialogResult.Yes)
+                    if (retVal == DialogResult.No)
                     {
                         break;
                     }

@@ -173,6 +173,8 @@ namespace aldenor.DGM_VD.Host
                 Cancel(clForm, bModal);
                 return;
             }
+            // A dialog shown again keeps, under Mono, the result of its last showing until it closes again.
+            if (bModal) clForm.DialogResult = DialogResult.None;
             List<string> clSteps = csAnswer.Split(';').Select(s => s.Trim()).Where(s => s.Length > 0).ToList();
             if (clSteps.All(s => s.Contains("="))) clSteps.Add("OK");
             foreach (string csStep in clSteps)

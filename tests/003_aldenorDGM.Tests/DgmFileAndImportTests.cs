@@ -104,6 +104,17 @@ namespace aldenorDGM.Tests
         }
 
         [Fact]
+        public void GeoStatTargetPoints_DecimalsReadAsWritten()
+        {
+            CL_melbeVik_GeoStat clGeoStat = new CL_melbeVik_GeoStat(new CL_melbeVik_App());
+            clGeoStat.FileName_GesPkt = Datei("soll.pkt", "S1 4510.125 5800.5 101.25\n");
+
+            Assert.True(clGeoStat.GesPunkteLesen());
+            Assert.Equal(4510.125, clGeoStat.GesPunkte[0].Koordinaten.X, 6);
+            Assert.Equal(101.25, clGeoStat.GesPunkte[0].Koordinaten.Z, 6);
+        }
+
+        [Fact]
         public void RebDa58Quadrilateral_SplitAlongDiagonal13()
         {
             // one 4-corner record around the square: triangles 1-2-3 and 1-3-4 cover it
