@@ -275,7 +275,7 @@ public partial class BaugrubeVM : ObservableObject
             return null;
         var dgmWrapper = new DGMWrapper(_vdContainer.Document, Paths.TempDirPath);
         string name = figure.XProperties != null && figure.XProperties.Count > 0 ? figure.XProperties[0].PropValue as string : null;
-        if (name != null && dgmWrapper.FindDGMsInDrawing().Any(x => x.Name == name) && dgmWrapper.LoadFromDrawing(name))
+        if (name != null && dgmWrapper.CheckIfDgmExists(name) && dgmWrapper.LoadFromDrawing(name))
             return dgmWrapper;
         ShowMessage(2633);
         return null;

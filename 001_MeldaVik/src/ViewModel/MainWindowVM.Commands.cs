@@ -125,6 +125,7 @@ public partial class MainWindowVM
         _vdContainer.NewDocument();
         // The sets' figures went with the old drawing.
         _palManager.Clear();
+        RenewBaugrubenAssistent();
         ClearInfoPanel();
         UpdateTitle();
     }
@@ -411,7 +412,7 @@ public partial class MainWindowVM
             return;
         }
         ClearInfoPanel();
-        ObjectInfo = new BaugrubeVM(_baugrubenAssistent, _vdContainer);
+        ObjectInfo = _baugrubeVM ??= new BaugrubeVM(_baugrubenAssistent, _vdContainer);
     }
 
     /// <summary>

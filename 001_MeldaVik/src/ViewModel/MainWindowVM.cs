@@ -49,6 +49,10 @@ public partial class MainWindowVM : ObservableRecipient,
     /// Null without a licence for the excavation pit module (<see cref="MachineSettings.CheckBaugrubeLicense"/>).
     /// </summary>
     private IBaugrubenAssistent _baugrubenAssistent;
+    /// <summary>
+    /// The panel of the assistant, kept while the assistant lives, so it opens again with the values entered.
+    /// </summary>
+    private BaugrubeVM _baugrubeVM;
     private InfoPanelActions _infoPanelActions;
     /// <summary>
     /// Set by <see cref="BlockChangedMessage"/> while the geo-referencing dialog closes, read once it has closed.
@@ -122,6 +126,7 @@ public partial class MainWindowVM : ObservableRecipient,
         // A loaded revision replaces the drawing.
         PalManagement.RevisionLoaded += (_, _) =>
         {
+            RenewBaugrubenAssistent();
             ClearInfoPanel();
             UpdateTitle();
         };
@@ -163,18 +168,10 @@ public partial class MainWindowVM : ObservableRecipient,
         FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutStandardBar, false);
         FramedControl.SetLayoutStyle(vdControls.vdFramedControl.LayoutStyle.vdFramedControlLayoutToolBars, false);
         FramedControl.SetStatusBarOption(vdControls.vdFramedControl.StatusBarOptions.All, false);
-        SetVdColors();
-        _vdContainer.ApplyVisualSettings(true);
-        _vdContainer.ApplyScaleFactor(App.Current.ActualScreen.Scale);
-    }
-
-    /// <summary>
-    /// The CAD control's colours from the theme now in the application's resources.
-    /// </summary>
-    private void SetVdColors()
-    {
         _vdContainer.SetColors(App.Current.GetColorFromResources("ControlLightColor"),
             App.Current.GetColorFromResources("ForegroundColor"), App.Current.GetColorFromResources("CursorColor"), App.Current.GetColorFromResources("OsnapColor"));
+        _vdContainer.ApplyVisualSettings(true);
+        _vdContainer.ApplyScaleFactor(App.Current.ActualScreen.Scale);
     }
 
     #endregion Start-up
@@ -204,6 +201,7 @@ public partial class MainWindowVM : ObservableRecipient,
             App.Current.Settings.AddToFilesHistory(filePath);
             // The sets' figures went with the old drawing.
             _palManager.Clear();
+            RenewBaugrubenAssistent();
         }
         ClearInfoPanel();
         UpdateTitle();
@@ -374,14 +372,10 @@ public partial class MainWindowVM : ObservableRecipient,
     }
 
     /// <summary>
-    /// The settings dialog switched the theme: the CAD control takes its colours from the new theme as at start.
+    /// The settings dialog switched the theme and gave the CAD control the new theme's colours: the drawing is shown
+    /// in them.
     /// </summary>
-    public void Receive(ThemeChangedMessage message)
-    {
-        SetVdColors();
-        _vdContainer.ApplyVisualSettings(_vdContainer.LineWeightDisplay);
-        _vdContainer.Redraw(true);
-    }
+    public void Receive(ThemeChangedMessage message) => _vdContainer.Redraw(true);
 
     /// <summary>
     /// Says whether there is at least one user command, so whether their menu shows.
@@ -396,13 +390,24 @@ public partial class MainWindowVM : ObservableRecipient,
 
     /// <summary>
     /// The excavation pit assistant closes. After its Messurkunde was saved (true) the next pit gets an assistant of
-    /// its own, with a new name and layers; this is reached only when the licence check made the first one.
+    /// its own, with a new name and layers.
     /// </summary>
     public void Receive(BaugrubeActionCompletedMessage message)
     {
         if (ObjectInfo is BaugrubeVM)
             ObjectInfo = null;
-        if (message.Value && _baugrubenAssistent != null)
+        if (message.Value)
+            RenewBaugrubenAssistent();
+    }
+
+    /// <summary>
+    /// A finished pit or another drawing gets a new assistant and panel; reached only when the licence check in
+    /// Loaded made the first assistant.
+    /// </summary>
+    private void RenewBaugrubenAssistent()
+    {
+        _baugrubeVM = null;
+        if (_baugrubenAssistent != null)
             _baugrubenAssistent = new BaugrubenAssistent(_vdContainer.Document, Paths.TempDirPath);
     }
 

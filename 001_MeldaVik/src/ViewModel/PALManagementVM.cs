@@ -368,8 +368,8 @@ public partial class PALManagementVM : ObservableRecipient,
     #region Messages
 
     /// <summary>
-    /// Sent by the export and the points panel when they are done or cancelled (and by the geo-referencing dialog,
-    /// which leaves the panel as it is).
+    /// Sent by the export and the points panel when they are done or cancelled; the geo-referencing dialog sends it
+    /// too when cancelled, which also closes them.
     /// </summary>
     public void Receive(ActionCompletedMessage message)
     {
