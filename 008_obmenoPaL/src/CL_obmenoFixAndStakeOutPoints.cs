@@ -482,9 +482,10 @@ namespace obmeno.PaL
 
 			string replTerm = string.Empty;
 			string result = string.Empty;
-			// Any run of blanks, semicolons or tabs becomes one blank, commas only when the comma is
-			// the separator detected above: a decimal comma ("10,5") stays in the number.
-			string pattern = enuActSeparator == eSeparatorChar.Komma ? @"[ ,;\t]+" : @"[ ;\t]+";
+			// Any run of blanks, semicolons or tabs, with the commas beside them ("1, 4510.5"), becomes
+			// one blank; a lone comma only when the comma is the separator detected above: a decimal
+			// comma ("10,5") stays in the number.
+			string pattern = enuActSeparator == eSeparatorChar.Komma ? @"[ ,;\t]+" : @"[ ,;\t]*[ ;\t][ ,;\t]*";
 
 			replTerm = " ";
 

@@ -203,13 +203,15 @@ namespace obmeno.PaL.Tests
             Assert.Equal(obmenoResult.FileNotFound, CL_obmenoVDRAW.LoadKooFileIntoDrawing(clDoc, csKoo + ".x", false, m_Symbols));
         }
 
-        [Fact]
-        public void CsvToKoo_KeepsDecimalCommas()
+        [Theory]
+        [InlineData("1;4510,125;5800,5;101,25;Gully", true)]
+        [InlineData("1, 4510.125, 5800.5, 101.25, Gully", false)]
+        public void CsvToKoo_KeepsDecimalCommas_SeparatesAtCommaAndBlank(string csLine, bool bDecimalComma)
         {
             string csKoo = Path.Combine(m_csDir, "p.koo");
-            Assert.True(new CL_obmenoFixAndStakeOutPoints(m_csDir).ConvertCsvtoKoo(WriteFile("p.csv", "1;4510,125;5800,5;101,25;Gully"), csKoo));
+            Assert.True(new CL_obmenoFixAndStakeOutPoints(m_csDir).ConvertCsvtoKoo(WriteFile("p.csv", csLine), csKoo));
             var clDoc = new vdDocument();
-            Assert.Equal(obmenoResult.Success, CL_obmenoVDRAW.LoadKooFileIntoDrawing(clDoc, csKoo, true, m_Symbols));
+            Assert.Equal(obmenoResult.Success, CL_obmenoVDRAW.LoadKooFileIntoDrawing(clDoc, csKoo, bDecimalComma, m_Symbols));
             vdInsert clInsert = clDoc.Model.Entities.OfType<vdInsert>().Single();
             Assert.Equal(4510.125, clInsert.InsertionPoint.x);
             Assert.EndsWith("PS_gulli", clInsert.Block.Name);
