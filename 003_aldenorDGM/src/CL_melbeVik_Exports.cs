@@ -231,7 +231,7 @@ namespace aldenor.DGM
 
         #region Import
 
-        /// <summary>Reads a TIN file as ExportToTINfile writes it (VERT and TRI blocks of the first TIN; a vertex is named by its number) and saves the model as .dg1 beside it.</summary>
+        /// <summary>Reads a TIN file as ExportToTINfile writes it (VERT and TRI blocks of the first TIN; a vertex is named by its number).</summary>
         public DGM_Result eLoad_TIN_File(string csFileName)
         {
             if (string.IsNullOrEmpty(csFileName)) return DGM_Result.ERR_Filename_NullOrEmpty;
@@ -273,10 +273,10 @@ namespace aldenor.DGM
                     i += nTri;
                 }
             }
-            return m_clPunkte.Count > 0 ? SaveDgmToFile() : DGM_Result.EXEC;
+            return m_clPunkte.Count > 0 ? DGM_Result.OK : DGM_Result.EXEC;
         }
 
-        /// <summary>Reads an UCD file: head "nodes cells ...", nodes "id x y z", cells "id material type ids"; tri gives a triangle, quad two; other cells and data are skipped. The model is saved as .dg1 beside the file.</summary>
+        /// <summary>Reads an UCD file: head "nodes cells ...", nodes "id x y z", cells "id material type ids"; tri gives a triangle, quad two; other cells and data are skipped.</summary>
         public DGM_Result eLoad_UCD_File(string csFileName)
         {
             if (string.IsNullOrEmpty(csFileName)) return DGM_Result.ERR_Filename_NullOrEmpty;
@@ -314,7 +314,7 @@ namespace aldenor.DGM
                 if (v[2] == "quad")
                     AddDreieck(anInd[0], anInd[2], anInd[3]);
             }
-            return m_clPunkte.Count > 0 ? SaveDgmToFile() : DGM_Result.EXEC;
+            return m_clPunkte.Count > 0 ? DGM_Result.OK : DGM_Result.EXEC;
         }
 
         /// <summary>Adds a point of an imported mesh and widens the extremes (as Load_LandXML does).</summary>

@@ -548,7 +548,7 @@ namespace aldenor.DGM_VD
             var clDgmVD = new CL_dorvoVioRAW(m_clDgmApp, m_clVdDocument);
 
             // Dateiliste in Collection laden
-            if (clDgmVD.eLoad_TIN_File(csDlg.FileName) != DGM_Result.Succeeded) return;
+            if (clDgmVD.eLoad_TIN_File(csDlg.FileName) != DGM_Result.Succeeded || !SaveImportedDgm(clDgmVD, csDlg.FileName)) return;
 
             m_clVdDocument.Prompt(string.Format(dorvoVioRes.IDS_DGM_32366,
                 "\r\n", clDgmVD.Punkte.Count));
@@ -566,6 +566,29 @@ namespace aldenor.DGM_VD
                 clDgmVD.Draw();
             }
         }
+        /// <summary>
+        /// melbeVik : das importierte DGM unter einem gewählten Namen als .dg1 speichern (vorgeschlagen: der Name der Eingabedatei)
+        /// </summary>
+        private bool SaveImportedDgm(CL_dorvoVioRAW clDgmVD, string csInputFile)
+        {
+            var csDlg = new SaveFileDialog();
+            csDlg.Title = "DGM speichern unter...";
+            csDlg.CheckFileExists = false;
+            csDlg.AddExtension = true;
+            csDlg.DefaultExt = ".dg1";
+            csDlg.Filter = "DGM-Dateien (*.dg1)|*.dg1";
+            csDlg.InitialDirectory = m_clDgmApp.DefaultDataPath;
+            csDlg.FileName = Path.ChangeExtension(csInputFile, ".dg1");
+            if (csDlg.ShowDialog() != DialogResult.OK)
+            {
+                m_clVdDocument.Prompt("\r\n" + dorvoVioRes.IDS_DGM_30203);
+                m_clVdDocument.Prompt(null);
+                return false;
+            }
+            clDgmVD.FileName_Pkt = csDlg.FileName;
+            return clDgmVD.SaveDgmToFile() == DGM_Result.OK;
+        }
+
         /// <summary>
         /// melbeVik : Export für das TIN-Format
         /// </summary>
@@ -615,7 +638,7 @@ namespace aldenor.DGM_VD
             var clDgmVD = new CL_dorvoVioRAW(m_clDgmApp, m_clVdDocument);
 
             // Dateiliste in Collection laden
-            if (clDgmVD.eLoad_UCD_File(csDlg.FileName) != DGM_Result.Succeeded) return;
+            if (clDgmVD.eLoad_UCD_File(csDlg.FileName) != DGM_Result.Succeeded || !SaveImportedDgm(clDgmVD, csDlg.FileName)) return;
 
             m_clVdDocument.Prompt(string.Format(dorvoVioRes.IDS_DGM_32366,
                 "\r\n", clDgmVD.Punkte.Count));

@@ -8,7 +8,8 @@
 //  - prompts of the drawing (points "x,y[,z]", numbers, keywords, "#handle" picks, empty line = default,
 //    "<esc>" = cancel, "<rightclick>" = right click);
 //  - windows the command opens (under Mono): a file dialog gets the file name (relative to the current
-//    folder); a message box the button text ("Yes", "No", "OK"); another window the steps
+//    folder), and the next line again when it stays open (Mono asks "replace?" with OK/Cancel); a message
+//    box the button text ("Yes", "No", "OK"); another window the steps
 //    "Control=value; Button; ...", done in order: a text box, check box, radio button, combo box or
 //    number box is set (and left), a button (by text or name; "OK" also presses the accept button) is
 //    pressed, on its tab page. A line without a button presses "OK". A button that opens a further
@@ -166,6 +167,8 @@ namespace aldenor.DGM_VD.Host
                 if (csAnswer != null)
                     clControls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = Path.GetFullPath(csAnswer);
                 Press(clButtons.FirstOrDefault(b => csAnswer != null ? b.Text != "Cancel" && b.Text != "Help" : b.Text == "Cancel"), clForm, bModal);
+                // A name not taken (the question "replace it?" cancelled) leaves the dialog open: it gets the next line.
+                if (clForm.Visible && clForm.DialogResult == DialogResult.None) s_answered.Remove(clForm);
                 return;
             }
             if (csAnswer == null)

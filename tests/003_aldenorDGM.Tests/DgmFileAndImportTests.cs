@@ -129,19 +129,18 @@ namespace aldenorDGM.Tests
         }
 
         [Fact]
-        public void TinAndUcdImport_SavedAsDg1()
+        public void TinAndUcdImport_LeaveTheDg1OfTheSameNameAlone()
         {
+            // the loaders only read: a .dg1 beside the file (the model it was exported from) stays
             string csTin = Datei("tin.tin", "TIN\nBEGT\nVERT 4\n0 0 100 0\n10 0 101 0\n10 10 103 0\n0 10 102 0\nTRI 2\n1 2 3\n1 3 4\nENDT\n");
             string csUcd = Datei("ucd.ucd", "4 1 0 0 0\n1 0 0 100\n2 10 0 101\n3 10 10 103\n4 0 10 102\n1 0 quad 1 2 3 4\n");
-            Assert.Equal(DGM_Result.OK, NeuesDgm(null).eLoad_TIN_File(csTin));
-            Assert.Equal(DGM_Result.OK, NeuesDgm(null).eLoad_UCD_File(csUcd));
+            CL_melbeVik clTin = NeuesDgm(null), clUcd = NeuesDgm(null);
+            Assert.Equal(DGM_Result.OK, clTin.eLoad_TIN_File(csTin));
+            Assert.Equal(DGM_Result.OK, clUcd.eLoad_UCD_File(csUcd));
 
-            foreach (string csFile in new[] { csTin, csUcd })
-            {
-                CL_melbeVik clGeladen = NeuesDgm(csFile);
-                Assert.True(clGeladen.LoadKomplett(true));
-                Assert.Equal(Ebene(2, 7), Hoehe(clGeladen, 2, 7), 6);
-            }
+            Assert.Equal(Ebene(2, 7), Hoehe(clTin, 2, 7), 6);
+            Assert.Equal(Ebene(2, 7), Hoehe(clUcd, 2, 7), 6);
+            Assert.Empty(Directory.GetFiles(m_csDir, "*.dg1"));
         }
 
         [Fact]
