@@ -304,7 +304,7 @@ namespace aldenor.DGM_VD
                     gPoint clBreakPoint2 = clPolyline.getClosestPointTo(clPoint);
                     // The part after the second point comes back as a new figure (none for a closed polyline).
                     if (clPolyline.Break(clBreakPoint1, clBreakPoint2, out clFigureCut) && clFigureCut != null)
-                        m_clVdDocument.Model.Entities.AddItem(clFigureCut);
+                        CL_aldenorVDRAW.AddToActiveLayoutEntities(m_clVdDocument, clFigureCut);
                 }
             }
             // Grips are switched off again whether or not the break happened.
