@@ -1563,7 +1563,7 @@ namespace aldenor.DGM_VD
                 // one colour: it gets the model's range, from its first to its last colour (an index
                 // colour as the drawing's palette shows it).
                 CL_melbeVik_ColorScale clScale = clDgm.Application.ColorScales.ColorScaleToUse;
-                Func<CL_melbeVik_Color, System.Drawing.Color> Farbe = c => c.ColorIndex >= 0 ? m_clVdDocument.Palette[c.ColorIndex].SystemColor : c.SysColor;
+                Func<CL_melbeVik_Color, System.Drawing.Color> Farbe = c => c.ColorIndex >= 0 ? CL_aldenorVDRAW.ColorIndexToSysColor(m_clVdDocument, c.ColorIndex) : c.SysColor;
                 if (clScale.Count > 0 && clDgm.Z_max > clDgm.Z_min && (clScale[0].Value >= clDgm.Z_max || clScale[clScale.Count - 1].Value <= clDgm.Z_min))
                     clScale.Update(clDgm.Z_min, clDgm.Z_max, (clDgm.Z_max - clDgm.Z_min) / 10, Farbe(clScale[0].Color), Farbe(clScale[clScale.Count - 1].Color));
 
