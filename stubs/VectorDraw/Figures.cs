@@ -372,7 +372,7 @@ namespace VectorDraw.Professional.vdFigures
         internal override Vertexes Path() { return new Vertexes { new Vertex(Center.x + Radius, Center.y, Center.z, 1), new Vertex(Center.x - Radius, Center.y, Center.z, 1) }; }
         public override double Area() { return Math.PI * Radius * Radius; }
         public override double Length() { return 2 * Math.PI * Radius; }
-        public override void Transformby(Matrix m) { Radius *= ScaleOf(m); base.Transformby(m); }
+        public override void Transformby(Matrix m) { base.Transformby(m); Radius *= ScaleOf(m); }
     }
 
     public class vdArc : vdCurve
@@ -397,7 +397,7 @@ namespace VectorDraw.Professional.vdFigures
         }
         /// <summary>Area of the circular segment between the arc and its chord.</summary>
         public override double Area() { return Radius * Radius * (Sweep - Math.Sin(Sweep)) / 2; }
-        public override void Transformby(Matrix m) { double r = RotationOf(m); Radius *= ScaleOf(m); StartAngle = vdPolyline.Norm(StartAngle + r); EndAngle = vdPolyline.Norm(EndAngle + r); base.Transformby(m); }
+        public override void Transformby(Matrix m) { base.Transformby(m); double r = RotationOf(m); Radius *= ScaleOf(m); StartAngle = vdPolyline.Norm(StartAngle + r); EndAngle = vdPolyline.Norm(EndAngle + r); }
     }
 
     public class vdEllipse : vdCurve
@@ -428,7 +428,7 @@ namespace VectorDraw.Professional.vdFigures
             return v;
         }
         public override double Area() { return Full ? Math.PI * MajorLength * MinorLength / 4 : base.Area(); }
-        public override void Transformby(Matrix m) { double k = ScaleOf(m); MajorLength *= k; MinorLength *= k; MajorAngle += RotationOf(m); base.Transformby(m); }
+        public override void Transformby(Matrix m) { base.Transformby(m); double k = ScaleOf(m); MajorLength *= k; MinorLength *= k; MajorAngle += RotationOf(m); }
     }
 
     public class vdRect : vdCurve
@@ -447,7 +447,7 @@ namespace VectorDraw.Professional.vdFigures
             Func<double, double, gPoint> at = (u, w) => new gPoint(InsertionPoint.x + u * c - w * s, InsertionPoint.y + u * s + w * c, InsertionPoint.z);
             return new Vertexes { at(0, 0), at(Width, 0), at(Width, Height), at(0, Height) };
         }
-        public override void Transformby(Matrix m) { double k = ScaleOf(m); Width *= k; Height *= k; Rotation += RotationOf(m); base.Transformby(m); }
+        public override void Transformby(Matrix m) { base.Transformby(m); double k = ScaleOf(m); Width *= k; Height *= k; Rotation += RotationOf(m); }
     }
 
     public class vdPoint : vdFigure
@@ -490,7 +490,7 @@ namespace VectorDraw.Professional.vdFigures
             foreach (var (u, v) in new[] { (dx, dy), (dx + w, dy), (dx + w, dy + h), (dx, dy + h) })
                 yield return new gPoint(InsertionPoint.x + u * c - v * s, InsertionPoint.y + u * s + v * c, InsertionPoint.z);
         }
-        public override void Transformby(Matrix m) { Height *= ScaleOf(m); Rotation += RotationOf(m); base.Transformby(m); }
+        public override void Transformby(Matrix m) { base.Transformby(m); Height *= ScaleOf(m); Rotation += RotationOf(m); }
     }
 
     public class vdText : vdTextFigure
@@ -564,7 +564,7 @@ namespace VectorDraw.Professional.vdFigures
             if (pts.Count == 0) pts.Add(InsertionPoint);
             return pts;
         }
-        public override void Transformby(Matrix m) { double k = ScaleOf(m); Xscale *= k; Yscale *= k; Zscale *= k; Rotation += RotationOf(m); foreach (vdAttrib a in Attributes) a.Transformby(m); base.Transformby(m); }
+        public override void Transformby(Matrix m) { base.Transformby(m); double k = ScaleOf(m); Xscale *= k; Yscale *= k; Zscale *= k; Rotation += RotationOf(m); foreach (vdAttrib a in Attributes) a.Transformby(m); }
     }
 
     public class vdIntArray : List<int> { }
