@@ -269,20 +269,23 @@ namespace VectorDraw.Professional.vdObjects
             AddFigure(r, false);
             return true;
         }
-        /// <summary>Breaks a polyline or line between two points; the second part is added as a new figure.</summary>
+        /// <summary>Breaks a polyline or line between two points; the second part is added as a new figure. One undo step.</summary>
         public bool CmdBreak(vdFigure figure, gPoint first, gPoint second)
         {
             vdPolyline pl = figure as vdPolyline;
             if (figure is vdLine ln) pl = ln.AsPolyline();
             if (pl == null || first == null || second == null) return false;
-            if (!pl.Break(first, second, out vdFigure rest)) return false;
-            if (figure is vdLine l2)
+            doc.UndoHistory.StoreUndoGroup(true);
+            bool done = pl.Break(first, second, out vdFigure rest);
+            if (done && figure is vdLine l2)
             {
+                doc.UndoHistory.StoreObject(l2);
                 l2.StartPoint = new gPoint(pl.VertexList[0]); l2.EndPoint = new gPoint(pl.VertexList[pl.VertexList.Count - 1]);
                 if (rest is vdPolyline rp) rest = new vdLine(doc, new gPoint(rp.VertexList[0]), new gPoint(rp.VertexList[rp.VertexList.Count - 1])) { Layer = l2.Layer, PenColor = l2.PenColor, LineType = l2.LineType, LineWeight = l2.LineWeight };
             }
-            if (rest != null) AddFigure(rest, false);
-            return true;
+            if (done && rest != null) AddFigure(rest, false);
+            doc.UndoHistory.StoreUndoGroup(false);
+            return done;
         }
         /// <summary>Inserts become their block's figures, polylines their segments; the originals are deleted.</summary>
         public bool CmdExplode(vdSelection sel)
