@@ -109,8 +109,10 @@ namespace VectorDraw.Professional.vdObjects
             doc.UndoHistory.StoreUndoGroup(false);
             return sel.Count > 0;
         }
+        /// <summary>Asks the user for a selection when the caller passes none or an empty one.</summary>
         public bool CmdErase(vdSelection sel)
         {
+            if (sel == null || sel.Count == 0) sel = U.getUserSelection();
             if (sel == null) return false;
             doc.UndoHistory.StoreUndoGroup(true);
             foreach (vdFigure f in sel) f.Deleted = true;
