@@ -36,7 +36,17 @@ namespace VectorDraw.Professional.vdPrimaries
         public bool IsDocumentRegister => doc != null && doc.AllEntityLists().Any(l => l.items.Contains(this));
         /// <summary>Maps the figure's own coordinates (as in <see cref="vdCurve.GetSamplePoints"/>) to world coordinates.</summary>
         public virtual Matrix ECSMatrix => new Matrix();
-        public virtual Box BoundingBox { get { Box b = new Box(); foreach (gPoint p in OutlinePoints()) b.AddPoint(p); return b; } }
+        Box box; List<gPoint> boxOf;
+        /// <summary>The box of the outline; the figure hands out the same box (as a caller may have widened it) until its outline changes.</summary>
+        public virtual Box BoundingBox
+        {
+            get
+            {
+                List<gPoint> pts = OutlinePoints().Select(p => p == null ? null : new gPoint(p)).ToList();
+                if (box == null || !pts.SequenceEqual(boxOf)) { box = new Box(); foreach (gPoint p in pts) box.AddPoint(p); boxOf = pts; }
+                return box;
+            }
+        }
         /// <summary>Points (world) that describe the figure's outline; used for boxes, window selection and picking.</summary>
         internal virtual IEnumerable<gPoint> OutlinePoints() { return GetType().GetProperties().Where(p => p.PropertyType == typeof(gPoint) && p.CanWrite).Select(p => (gPoint)p.GetValue(this)).Where(p => p != null); }
         internal bool IsVisibleOn() { return visibility == VisibilityEnum.Visible && (Layer == null || (Layer.On && !Layer.Frozen)); }
