@@ -403,6 +403,7 @@ namespace VectorDraw.Professional.vdFigures
     public class vdEllipse : vdCurve
     {
         public gPoint Center { get; set; } = new gPoint();
+        /// <summary>Half-axes: the radii along the major and the minor axis.</summary>
         public double MajorLength { get; set; }
         public double MinorLength { get; set; }
         /// <summary>Direction of the major axis, radians.</summary>
@@ -419,7 +420,7 @@ namespace VectorDraw.Professional.vdFigures
             double sw = Full ? 2 * Math.PI : vdPolyline.Norm(EndAngle - StartAngle);
             int n = Full ? 72 : Math.Max(4, (int)(sw / (Math.PI / 36)));
             Vertexes v = new Vertexes();
-            double a = MajorLength / 2, b = MinorLength / 2, c = Math.Cos(MajorAngle), s = Math.Sin(MajorAngle);
+            double a = MajorLength, b = MinorLength, c = Math.Cos(MajorAngle), s = Math.Sin(MajorAngle);
             for (int i = 0; i <= (Full ? n - 1 : n); i++)
             {
                 double t = StartAngle + sw * i / n, x = a * Math.Cos(t), y = b * Math.Sin(t);
@@ -427,7 +428,7 @@ namespace VectorDraw.Professional.vdFigures
             }
             return v;
         }
-        public override double Area() { return Full ? Math.PI * MajorLength * MinorLength / 4 : base.Area(); }
+        public override double Area() { return Full ? Math.PI * MajorLength * MinorLength : base.Area(); }
         public override void Transformby(Matrix m) { base.Transformby(m); double k = ScaleOf(m); MajorLength *= k; MinorLength *= k; MajorAngle += RotationOf(m); }
     }
 
