@@ -1836,15 +1836,15 @@ namespace MeldaVik.Utilities
                         continue;
                     }
 
-                    // chgP2 must be the corner of the second triangle opposite the shared edge. If
-                    // the two picks do not share exactly that edge, chgP2 stays -1 and the pair is
-                    // rejected.
+                    // chgP2 must be the corner of the second triangle opposite the shared edge,
+                    // whichever of p11, p12 and p13 it is. If the two picks do not share exactly that
+                    // edge, chgP2 stays -1 and the pair is rejected.
                     if (p11 == newTriP1 || p11 == newTriP2)
                     {
                         if (p12 != newTriP1 && p12 != newTriP2)
                         {
-                            if ((p12 == newTriP1 && p13 == newTriP2) || (p12 == newTriP2 && p13 == newTriP1))
-                                chgP2 = p11;
+                            if ((p11 == newTriP1 && p13 == newTriP2) || (p11 == newTriP2 && p13 == newTriP1))
+                                chgP2 = p12;
                         }
                         else if (p13 != newTriP1 && p13 != newTriP2)
                         {
