@@ -49,7 +49,7 @@ namespace Support.Tests
                 1060, 2002, 2003, 2004, 2005, 2006, 2054, 2055, 2056, 2060, 2061, 2062, 2063, 2064, 2065, 2066, 2067,
                 2068, 2069, 2070, 2071, 2072, 2073, 2074, 2075, 2076, 2077, 2078, 2079, 2080, 2081, 2082, 2083, 2084,
                 2085, 2086, 2087, 2088, 2089, 2090, 2091, 2092, 2093, 2094, 2095, 2096, 2097, 2098, 2099, 2100, 2101,
-                2102, 2103, 2104, 2105,
+                2102, 2103, 2104, 2105, 2106, 2107, 2108, 2109, 2110,
                 ObmenoLanguageKeys.WCOMMON_OPT_NONE, ObmenoLanguageKeys.WCOMMON_OPT_LANDSCAPE, ObmenoLanguageKeys.WCOMMON_OPT_PORTRAIT,
                 ObmenoLanguageKeys.WDLG_PRINTTO, ObmenoLanguageKeys.WACTION_EXPORT_ACTIVELAYOUT,
                 ObmenoLanguageKeys.WMESSAGE_SUCCESSFULLY_EXPORTED, ObmenoLanguageKeys.WMESSAGE_ERROR_OCCURED_DURING_PRINT,

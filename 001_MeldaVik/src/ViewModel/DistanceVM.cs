@@ -1,6 +1,7 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using MeldaVik.Interfaces;
 using MeldaVik.Model;
+using OBMENO_LanguageManager;
 
 namespace MeldaVik.ViewModel;
 
@@ -32,7 +33,10 @@ public partial class DistanceVM : ObservableObject
     {
         _vdContainer = vdContainer;
         _distanceDef = new DistanceDef(UpdateDistances);
+        ObmenoLanguage = App.Current.LanguageManager;
     }
+
+    public ObmenoLanguageManager ObmenoLanguage { get; }
 
     /// <summary>
     /// Picks the start and the end point; the live preview runs only between the two picks.
@@ -40,10 +44,10 @@ public partial class DistanceVM : ObservableObject
     public bool Measure()
     {
         _distanceDef.StartPoint = null;
-        if (!_vdContainer.GetUserPoint(out _distanceDef.StartPoint, string.Empty))
+        if (!_vdContainer.GetUserPoint(out _distanceDef.StartPoint, ObmenoLanguage.GetText(2106)))
             return false;
         _vdContainer.RegisterOnDistance(_distanceDef);
-        bool picked = _vdContainer.GetUserPoint(out _distanceDef.EndPoint, string.Empty);
+        bool picked = _vdContainer.GetUserPoint(out _distanceDef.EndPoint, ObmenoLanguage.GetText(2107));
         _vdContainer.DeregisterOnDistance();
         if (!picked)
             return false;

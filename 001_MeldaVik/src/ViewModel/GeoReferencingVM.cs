@@ -156,7 +156,7 @@ namespace MeldaVik.ViewModel
             IsActionEnabled = false;
             int id = GenerateID();
             RefPoint point = new RefPoint("R" + id);
-            if (_vdContainer.GetUserPoint(out point.InsertionPoint, string.Empty))
+            if (_vdContainer.GetUserPoint(out point.InsertionPoint, ObmenoLanguage.GetText(2109)))
             {
                 point.Handle = _vdContainer.InsertReferencePoint(point.Name, point.InsertionPoint,
                     InitStyle.RefPointsLayer, _textHeight);
@@ -173,7 +173,7 @@ namespace MeldaVik.ViewModel
         private void EditPoint()
         {
             IsActionEnabled = false;
-            if (_vdContainer.GetUserPoint(out SelectedRefPoint.InsertionPoint, string.Empty))
+            if (_vdContainer.GetUserPoint(out SelectedRefPoint.InsertionPoint, ObmenoLanguage.GetText(2110)))
             {
                 // Points without a figure handle get only their coordinates refreshed; points with
                 // a figure have it redrawn at the new position.
