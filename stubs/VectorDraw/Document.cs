@@ -277,12 +277,16 @@ namespace VectorDraw.Professional.ActionUtilities
             if (a is double || a is int || a is float || a is decimal || a is long) { d = Convert.ToDouble(a, CultureInfo.InvariantCulture); return true; }
             return a is string s && double.TryParse(s.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out d);
         }
-        /// <summary>A typed string as keyword: the accepted value it names (case-insensitive, also by its start); empty text gives the default.</summary>
+        /// <summary>
+        /// A typed string as keyword: the accepted value it names (case-insensitive, also by its start); empty text gives the default.
+        /// An accepted value "Exit;X;x" is the keyword "Exit" with its short forms "X" and "x": each of them gives "Exit".
+        /// </summary>
         string Keyword(string s)
         {
             if (s.Length == 0 && defaultKeyword != null) return defaultKeyword;
             if (keywords == null || keywords.Length == 0) return s;
-            return keywords.FirstOrDefault(k => string.Equals(k, s, StringComparison.OrdinalIgnoreCase)) ?? keywords.FirstOrDefault(k => k.StartsWith(s, StringComparison.OrdinalIgnoreCase)) ?? s;
+            string k = keywords.FirstOrDefault(w => w.Split(';').Any(a => string.Equals(a, s, StringComparison.OrdinalIgnoreCase))) ?? keywords.FirstOrDefault(w => w.StartsWith(s, StringComparison.OrdinalIgnoreCase));
+            return k?.Split(';')[0] ?? s;
         }
 
         /// <summary>A point (gPoint), a keyword (string) or null (cancel).</summary>
