@@ -1560,12 +1560,10 @@ namespace aldenor.DGM_VD
                 }
 
                 // A scale wholly beside the model's heights (the default one) would give every cell
-                // one colour: it gets the model's range, from its first to its last colour (an index
-                // colour as the drawing's palette shows it).
+                // one colour: it gets the model's range, from its first to its last colour.
                 CL_melbeVik_ColorScale clScale = clDgm.Application.ColorScales.ColorScaleToUse;
-                Func<CL_melbeVik_Color, System.Drawing.Color> Farbe = c => c.ColorIndex >= 0 ? CL_aldenorVDRAW.ColorIndexToSysColor(m_clVdDocument, c.ColorIndex) : c.SysColor;
                 if (clScale.Count > 0 && clDgm.Z_max > clDgm.Z_min && (clScale[0].Value >= clDgm.Z_max || clScale[clScale.Count - 1].Value <= clDgm.Z_min))
-                    clScale.Update(clDgm.Z_min, clDgm.Z_max, (clDgm.Z_max - clDgm.Z_min) / 10, Farbe(clScale[0].Color), Farbe(clScale[clScale.Count - 1].Color));
+                    clScale.Update(clDgm.Z_min, clDgm.Z_max, (clDgm.Z_max - clDgm.Z_min) / 10, clScale[0].Color.SysColor, clScale[clScale.Count - 1].Color.SysColor);
 
                 // Rastermodell farbig darstellen
                 clDgm.FillGridNet(

@@ -82,6 +82,11 @@ public CL_dorvoVioRAW(CL_melbeVik_App clDgmApp, vdDocument clVdDocument) : base(
   m_clVdDocument = clVdDocument;
   // The start colour is derived from the default index 4 using the document's palette.
   m_clCurrentColor = CL_aldenorVDRAW.ColorIndexToSysColor(m_clVdDocument, m_nCurrentColorIndex);
+  // An index colour of the scale in use (the default scale has only such) takes its colour from
+  // the document's palette, so every use of the scale draws it as the drawing shows it.
+  foreach (CL_melbeVik_ColorScaleItem clItem in clDgmApp.ColorScales.ColorScaleToUse.Colors)
+    if (clItem.Color.ColorIndex >= 0)
+      clItem.Color.SysColor = CL_aldenorVDRAW.ColorIndexToSysColor(m_clVdDocument, clItem.Color.ColorIndex);
 
   // Das "Culture" wird beim Export nach Xml geändert
   clDgmApp.IO_Culture = "en-US";
