@@ -137,10 +137,9 @@ namespace aldenor.DGM_VD {
       // *** Den Punktsymbolnamen prüfen und speichern ***
       if (CL_aldenorVDRAW.BlockExist(EDT_Symbol.Text.Trim(), m_clVdDocument) == false) {
         string csFileName = EDT_Symbol.Text.Trim();
-        string? csDummy = Path.GetDirectoryName(csFileName);
 
         string csSymbolName = string.Empty;
-        if (CL_aldenorVDRAW.CheckFilePunktsymbol(m_clDgmApplication.ListOfSymbolSearchFolders(csFileName), csFileName, out csSymbolName) == false) {
+        if (csFileName.Length == 0 || CL_aldenorVDRAW.CheckFilePunktsymbol(m_clDgmApplication.ListOfSymbolSearchFolders(csFileName), csFileName, out csSymbolName) == false) {
           MessageBox.Show(dorvoVioRes.ERR_UnknownSymbol, dorvoVioRes.MSG_Titel_Error);
           EDT_Symbol.Focus();
           return;
