@@ -19,7 +19,9 @@
 // Lines starting with "//" are skipped. When the answers have run out, every request is cancelled (no
 // prompt answer, Cancel in a dialog, a modeless window closed), as a user backing out would do; a
 // command that asks the same again after such a cancel would ask forever, so the run stops there (the
-// drawing is saved and printed as it is). sample/ holds input files and answer files, one per family.
+// drawing is saved and printed as it is). A window's handler that throws stops the run, as a CAD host
+// shows an unhandled error: the exception is printed, exit code 4. sample/ holds input files and answer
+// files, one per family.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -154,6 +156,7 @@ namespace aldenor.DGM_VD.Host
             Console.WriteLine("[{0} \"{1}\"] {2}", bModal ? "dialog" : "window", clForm.Text, csAnswer ?? "<cancel>");
             s_busy.Add(clForm);
             try { Answer(clForm, bModal, csAnswer); }
+            catch (Exception x) { Console.WriteLine("unhandled error in [" + clForm.Text + "]: " + x); Environment.Exit(4); }
             finally { s_busy.Remove(clForm); }
         }
 
