@@ -305,8 +305,8 @@ namespace VectorDraw.Geometry
             Max = new gPoint(Math.Max(Max.x, p.x), Math.Max(Max.y, p.y), Math.Max(Max.z, p.z));
         }
         public void AddBox(Box b) { if (b != null && !b.IsEmpty) { AddPoint(b.Min); AddPoint(b.Max); } }
-        /// <summary>Grows the box by w on every side.</summary>
-        public void AddWidth(double w) { if (IsEmpty) return; Min = Min - new gPoint(w, w, w); Max = Max + new gPoint(w, w, w); }
+        /// <summary>Grows the box by w on every side in plan; its heights stay (a flat box stays flat).</summary>
+        public void AddWidth(double w) { if (IsEmpty) return; Min = Min - new gPoint(w, w, 0); Max = Max + new gPoint(w, w, 0); }
         public bool PointInBox(gPoint p) { return !IsEmpty && p.x >= Left && p.x <= Right && p.y >= Bottom && p.y <= Top; }
         public void TransformBy(Matrix mat)
         {
