@@ -23,16 +23,14 @@ namespace MeldaVik.Model
         }
 
         /// <summary>
-        /// Finds the midpoint of the chord, takes the direction from the centre through it, and
-        /// scales that by Radius to get a point out from the centre.
+        /// The point on the arc halfway between its start and end angles.
         /// </summary>
         public override gPoint AnchorPoint
         {
             get
             {
-                var point = ((gPoint)_arc.getEndPoint() + _arc.getStartPoint()) / 2.0;
-                var vec = new Vector(_arc.Center, point);
-                return _arc.Center + (gPoint)(vec * Radius);
+                var sweep = (_arc.EndAngle - _arc.StartAngle + 2 * Math.PI) % (2 * Math.PI);
+                return _arc.Center.Polar(_arc.StartAngle + sweep / 2, Radius);
             }
         }
 
