@@ -45,6 +45,7 @@ namespace MeldaVik.Model
                         _figure.PenColor.ByLayer = true;
                         break;
                     case Model.EInheritance.ByBlock:
+                        _figure.PenColor.ByLayer = false;
                         _figure.PenColor.ByBlock = true;
                         break;
                     case Model.EInheritance.Own:
