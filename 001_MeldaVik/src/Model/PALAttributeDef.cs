@@ -31,11 +31,11 @@ namespace MeldaVik.Model
         public SelectedObject SelectedObject
         {
             get => _selectedObject;
-            // Each assignment calls GenerateAttributeText, which appends to Text and does not
-            // clear it first.
+            // Each assignment clears Text and then calls GenerateAttributeText, which appends to it.
             set
             {
                 _selectedObject = value;
+                Text = null;
                 GenerateAttributeText();
             }
         }
