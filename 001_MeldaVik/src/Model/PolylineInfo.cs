@@ -63,11 +63,10 @@ public class PolylineInfo : InfoObject, IPolylineInfo, IMultiVertex
                 return (figure.getStartPoint() + figure.getEndPoint()) / 2.0;
             }
 
-            // For an arc, the chord midpoint is pushed out from the centre by the radius so the
-            // anchor sits on the arc itself.
-            var polylineArcMiddlePoint = (((vdCurve)arc).getEndPoint() + ((vdCurve)arc).getStartPoint()) / 2.0;
-            var direction = new Vector(arc.Center, polylineArcMiddlePoint);
-            return arc.Center + (gPoint)(direction * arc.Radius);
+            // For an arc, the anchor is the point on the arc halfway between its start and end
+            // angles, so it sits on the arc itself.
+            var sweep = (arc.EndAngle - arc.StartAngle + 2 * Math.PI) % (2 * Math.PI);
+            return arc.Center.Polar(arc.StartAngle + sweep / 2, arc.Radius);
         }
     }
 
