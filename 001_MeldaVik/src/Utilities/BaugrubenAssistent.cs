@@ -874,7 +874,7 @@ public class BaugrubenAssistent(vdDocument vdDocument, string tempDir) : IBaugru
                 ActualBaugrube.Geometry.HumusDGM.MelbeVik,
                 ActualBaugrube.Geometry.LowerDGM.MelbeVik);
 
-            CalculateVolumes(
+            if (!CalculateVolumes(
                 ActualBaugrube.Geometry.HumusDGM.MelbeVik,
                 ActualBaugrube.Geometry.LowerDGM.MelbeVik,
                 parameter,
@@ -883,7 +883,10 @@ public class BaugrubenAssistent(vdDocument vdDocument, string tempDir) : IBaugru
                 out summeAbtrag,
                 out grundflaecheAuftrag,
                 out grundflaecheAbtrag
-            );
+            ))
+            {
+                return false;
+            }
 
             ActualBaugrube.Volumes.Trench = summeAbtrag;
         }
@@ -892,7 +895,7 @@ public class BaugrubenAssistent(vdDocument vdDocument, string tempDir) : IBaugru
             ActualBaugrube.Geometry.UpperDGM.MelbeVik,
             ActualBaugrube.Geometry.LowerDGM.MelbeVik);
 
-        CalculateVolumes(
+        if (!CalculateVolumes(
             ActualBaugrube.Geometry.UpperDGM.MelbeVik,
             ActualBaugrube.Geometry.LowerDGM.MelbeVik,
             parameter,
@@ -901,7 +904,10 @@ public class BaugrubenAssistent(vdDocument vdDocument, string tempDir) : IBaugru
             out summeAbtrag,
             out grundflaecheAuftrag,
             out grundflaecheAbtrag
-        );
+        ))
+        {
+            return false;
+        }
 
         ActualBaugrube.Volumes.TotalArea = grundflaecheAbtrag + grundflaecheAuftrag;
 
@@ -923,7 +929,7 @@ public class BaugrubenAssistent(vdDocument vdDocument, string tempDir) : IBaugru
             ActualBaugrube.Geometry.UpperDGM.MelbeVik,
             ActualBaugrube.Geometry.FormDGM.MelbeVik);
 
-        CalculateVolumes(
+        if (!CalculateVolumes(
             ActualBaugrube.Geometry.UpperDGM.MelbeVik,
             ActualBaugrube.Geometry.FormDGM.MelbeVik,
             parameter,
@@ -932,7 +938,10 @@ public class BaugrubenAssistent(vdDocument vdDocument, string tempDir) : IBaugru
             out summeAbtrag,
             out grundflaecheAuftrag,
             out grundflaecheAbtrag
-        );
+        ))
+        {
+            return false;
+        }
 
         // Backfill is the total excavation minus the cut down to the pit floor alone (FormDGM),
         // which is the working space and slope volume that is filled again.
