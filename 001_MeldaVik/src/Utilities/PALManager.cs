@@ -549,6 +549,8 @@ namespace MeldaVik.Utilities
 
                 // Removal happens only after the scan ends, because removing entries while
                 // enumerating the same collection would invalidate the enumeration.
+                indexConflicts = indexConflicts.GroupBy(x => x.Item2).Select(g => g.First()).ToList();
+
                 foreach (var conflict in indexConflicts)
                 {
                     CL_obmenoPoint point = mergedPal.Points.PointEntries[conflict.Item2];
@@ -636,6 +638,8 @@ namespace MeldaVik.Utilities
                         indexConflicts.Add(new(refEntry.Key, nextEntry.Key));
                     }
                 }
+
+                indexConflicts = indexConflicts.GroupBy(x => x.Item2).Select(g => g.First()).ToList();
 
                 foreach(var conflict in indexConflicts)
                 {
