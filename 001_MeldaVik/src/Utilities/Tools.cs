@@ -368,7 +368,7 @@ public static class Tools
             case aldenor.Language.eAldenorLanguage.aldenorLanguage_Polish:
                 return "pl-PL";
             case aldenor.Language.eAldenorLanguage.aldenorLanguage_Czech:
-                return "cz-CZ";
+                return "cs-CZ";
             case aldenor.Language.eAldenorLanguage.aldenorLanguage_Russian:
                 return "ru-RU";
             default:
