@@ -36,6 +36,7 @@ internal class UndoHistory : IUndoHistory
         {
             if (_lastBegin == _lastEnd) return;
             _vdDocument.CommandAction.Undo("");
+            return;
         }
 
         // The depth must be captured before the BEGIN command runs, so that _lastEnd - _lastBegin
