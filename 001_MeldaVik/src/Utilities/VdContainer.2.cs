@@ -188,8 +188,8 @@ namespace MeldaVik.Utilities
             }
 
             // Orders by the number after the leading "R", so R2 comes before R10. A name whose
-            // remainder is not an integer makes Convert.ToInt32 throw.
-            return refPoints.OrderBy(x => Convert.ToInt32(x.Name.Substring(1))).ToList();
+            // remainder is not an integer sorts after all numbered names.
+            return refPoints.OrderBy(x => int.TryParse(x.Name.Substring(1), out var number) ? number : int.MaxValue).ToList();
         }
 
         /// <inheritdoc />
