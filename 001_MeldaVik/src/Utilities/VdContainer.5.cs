@@ -176,10 +176,12 @@ public sealed partial class VdContainer : IVdContainer
         gripSelection.RemoveAll();
         foreach (IInfoObject infoObject in infoObjects)
         {
-            // A handle that no longer resolves yields null, and that null is added to the
-            // selection as it is.
+            // A handle that no longer resolves yields null, and that info object is skipped.
             vdFigure figure = (vdFigure) _vdDocument.FindFromHandle(infoObject.Handle, typeof(vdFigure));
-            gripSelection.Add(figure);
+            if (figure != null)
+            {
+                gripSelection.Add(figure);
+            }
         }
         _vdDocument.GripSelectionModified += OnGripSelectionModified;
     }
