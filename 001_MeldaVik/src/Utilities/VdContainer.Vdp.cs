@@ -34,9 +34,9 @@ public sealed partial class VdContainer : IVdContainer, IFile, IDraw, ICalculate
 		var selection = new vdSelection();
 		selection.SetUnRegisterDocument(_vdDocument);
 		selection.Add(insert);
-		// Origin is built with its first argument from originY0 and its second from originX0, so
-		// the caller's X/Y pair lands swapped in the point's x/y fields.
-		var origin = new gPoint(originY0, originX0);
+		// Origin is built with its first argument from originX0 and its second from originY0, so
+		// the caller's X/Y pair lands in the point's x/y fields.
+		var origin = new gPoint(originX0, originY0);
 		// Scale runs before rotate, and both use the same origin, so the rotation pivots on that
 		// origin after the block has been resized.
 		_vdDocument.CommandAction.CmdScale(selection, origin, scale);
@@ -116,8 +116,8 @@ public sealed partial class VdContainer : IVdContainer, IFile, IDraw, ICalculate
 	/// <summary>
 	/// Horizontal offset uses CmdOffset toward SidePoint, and a vertical offset then lifts that
 	/// result in Z. With only a vertical offset, the figure is copied upward instead, so the
-	/// original always stays. With both offsets zero, nothing is created and the last existing
-	/// entity is restyled.
+	/// original always stays. With both offsets zero, nothing is created and false is
+	/// returned.
 	/// </summary>
 	public bool DrawOffset(OffsetDef offsetDef)
 	{
@@ -154,6 +154,7 @@ public sealed partial class VdContainer : IVdContainer, IFile, IDraw, ICalculate
 			if (!_vdDocument.CommandAction.CmdCopy(selection, new gPoint(), new gPoint(0, 0, offsetDef.VerticalOffset)))
 				return false;
 		}
+		else return false;
 
 		// Whatever was added last is moved onto the active layer, so the result follows the
 		// current layer, not the source figure's layer.
