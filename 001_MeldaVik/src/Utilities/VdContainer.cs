@@ -107,7 +107,7 @@ public sealed partial class VdContainer : IVdContainer, IFile, IDraw, ICalculate
     /// A count above one is required, which treats a single running action as the idle state.
     /// </summary>
     public bool IsActionActive => _vdDocument.ActionLayout.OverAllActiveActions != null &&
-                                  _vdDocument.ActiveLayOut.OverAllActiveActions.Count > 1;
+                                  _vdDocument.ActionLayout.OverAllActiveActions.Count > 1;
 
     public bool MultiSelection { get; set; }
 
