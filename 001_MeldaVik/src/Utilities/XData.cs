@@ -139,8 +139,8 @@ namespace MeldaVik.Utilities
 
             m_XData = new List<XDataItem>();
 
-            // Only this constructor writes the heading right away, so UsesAcadGrouping set later
-            // does not add a leading "{".
+            // Only this constructor writes the heading right away, so with UsesAcadGrouping set later
+            // the leading "{" is added when the list is appended.
             Create_DefaultHeading();
         }
 
@@ -314,11 +314,15 @@ namespace MeldaVik.Utilities
                 Create_DefaultHeading();
             }
 
-            // The closing "}" is appended once; m_bGroupingClosed is not set here, so a second
-            // call adds another one.
+            // A missing opening "{" is put in front and the closing "}" is appended, once.
             if(m_bUsesAcadGrouping && !m_bGroupingClosed)
             {
+                if (!(m_XData[0].m_Value is string && m_XData[0].m_Value.Equals("{")))
+                {
+                    m_XData.Insert(0, new XDataItem(m_csApplicationName, "{"));
+                }
                 m_XData.Add(new XDataItem(m_csApplicationName, "}"));
+                m_bGroupingClosed = true;
             }
 
             AppendList(VdObjekt);
@@ -340,7 +344,12 @@ namespace MeldaVik.Utilities
 
             if (m_bUsesAcadGrouping && !m_bGroupingClosed)
             {
+                if (!(m_XData[0].m_Value is string && m_XData[0].m_Value.Equals("{")))
+                {
+                    m_XData.Insert(0, new XDataItem(m_csApplicationName, "{"));
+                }
                 m_XData.Add(new XDataItem(m_csApplicationName, "}"));
+                m_bGroupingClosed = true;
             }
 
             AppendList(VdObjekt);
@@ -376,11 +385,11 @@ namespace MeldaVik.Utilities
 
                 Liste.m_csApplicationName = csApplicationName;
 
-                // The opening "{" is looked for at index 1 rather than 0, and only in lists of
+                // The opening "{" is looked for at index 0, and only in lists of
                 // more than two items.
                 if(Liste.Count > 2)
                 {
-                    XDItem = Liste[1];
+                    XDItem = Liste[0];
                     if(XDItem.m_Value is string && XDItem.m_Value.Equals("{"))
                     {
                         Liste.m_bUsesAcadGrouping = true;
