@@ -147,8 +147,7 @@ namespace MeldaVik.ViewModel
                 {
                     infoObject.SetActualLayer(_vdContainer.GetAllLayers()[value!]);
                 }
-                // After a group edit the first object stands in for the selection when the
-                // displayed colour and inheritance are read back.
+                // After a group edit the first object stands in for the selection.
                 _infoObject = _infoObjects[0];
             }
             else
@@ -156,10 +155,10 @@ namespace MeldaVik.ViewModel
                 _infoObject.SetActualLayer(_vdContainer.GetAllLayers()[value!]);
             }
             // Changing layer can change the resolved colour and inheritance, so both are read back
-            // from the object. Setting ColorInheritance runs its own handler, which opens a nested
-            // BEGIN/END pair.
-            ActualColorBrush = _infoObject.ColorBrush;
-            ColorInheritance = _infoObject.ColorInheritance;
+            // from the object, or from the whole selection for a group. Setting ColorInheritance
+            // runs its own handler, which opens a nested BEGIN/END pair.
+            ActualColorBrush = _infoObjects != null ? InitColorBrush() : _infoObject.ColorBrush;
+            ColorInheritance = _infoObjects != null ? InitColorInheritance() : _infoObject.ColorInheritance;
 
             var selectedLineTypeName = ActualLineType?.Name;
             // The layer's ByLayer line type entry is rebuilt so its preview shows the new layer's
