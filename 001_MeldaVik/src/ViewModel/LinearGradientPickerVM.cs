@@ -160,8 +160,8 @@ namespace MeldaVik.ViewModel
         private void GenerateLinearGradientBrush()
         {
             // The collection always holds at least two layers here. With 3 layers the step is
-            // 0.33, giving stops 0, 0.33 and 0.66, plus a closing stop at 1.0.
-            decimal increaseDecimal = Math.Round(decimal.One / (decimal)GradientLayersCollection.Count, 2);
+            // one third, giving stops 0, 1/3 and 2/3, plus a closing stop at 1.0.
+            decimal increaseDecimal = decimal.One / (decimal)GradientLayersCollection.Count;
             _linearGradientBrush = new LinearGradientBrush()
             {
                 StartPoint = new System.Windows.Point(0.0, 0.0),
