@@ -149,8 +149,8 @@ namespace MeldaVik.ViewModel
             FileVersion = !string.IsNullOrEmpty(_vdContainer.Version) ? _vdContainer.Version : ObmenoLanguage.GetText(404);
             ProgramVersion = App.Current.Settings.Version;
 
-            // The list is a copy; edits stay here until Save writes them back.
-            _userOrders = new ObservableCollection<UserCommand>(App.Current.Settings.UserCommands);
+            // The list is a copy of the entries too; edits stay here until Save writes them back.
+            _userOrders = new ObservableCollection<UserCommand>(App.Current.Settings.UserCommands.Select(x => new UserCommand(x.Title, x.Order)));
             // InitUserOrders also writes backing fields, so it fills the edit fields itself
             // instead of relying on OnSelectedUserOrderIndexChanged.
             InitUserOrders();
