@@ -808,9 +808,8 @@ namespace aldenor.DGM
             int i;
             if (this.m_eDefType == aldenor.DGM.E_ContourDefType.Absolut)
             {
-                // Absolute mode wants an exact Step equal to the height, and the last style is
-                // never checked.
-                for (i = 0; i < m_alStyles.Count - 1; i++)
+                // Absolute mode wants an exact Step equal to the height.
+                for (i = 0; i < m_alStyles.Count; i++)
                 {
                     if (this[i].Step == dZaktuell)
                     {
