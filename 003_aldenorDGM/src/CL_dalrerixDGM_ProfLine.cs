@@ -257,6 +257,11 @@ namespace aldenor.DGM
 			// 1. Zeile einlesen
 			//
 			csTestString = clIn.ReadLine();
+			if (csTestString == null)
+			{
+				clIn.Close();
+				return false;
+			}
 			csTestString = csTestString.Trim();
 			clPiInfo = new CL_dalrerixDGM_Punkt_ProfLine();
 			if (clPiInfo.Scan_Inputzeile(csTestString))
