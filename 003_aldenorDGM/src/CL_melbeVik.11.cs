@@ -32,6 +32,8 @@ namespace aldenor.DGM
             // An dieser Stelle wird der Vergleich mit == zu streng. Herabsetzung der Rundungsgenauigkeit.
             tg.georoundoff = 1e-13;
 
+			try
+			{
             // Anlage erster Eintrag
             if (!clDGMNew.Punkte.AddNewPunkt(new gp(m_vclDynDGM_Pkt_Li[m_nDynDGM_Start]),
 				null, out nIndLi1))
@@ -295,12 +297,13 @@ namespace aldenor.DGM
                 }
             }
 			
-			// Restores the rounding tolerance saved at entry. An early return false or an
-			// exception thrown outside the loop bypasses this, so the relaxed tolerance of 1e-13
-			// stays in effect.
-			tg.georoundoff = dTolRound;
-
 			return true;
+			}
+			finally
+			{
+			// Restores the rounding tolerance saved at entry, on every exit path.
+			tg.georoundoff = dTolRound;
+			}
 		}
 
         protected virtual bool DynDGM_InsertSequence_UsingGrid_V5(bool bDrawDGM)
