@@ -483,7 +483,8 @@ namespace aldenor.DGM
                 // Each cell keeps the list position of the last point read into it, so a later
                 // point in the same cell overwrites the earlier one. The position is Count - 1
                 // because the point has just been added.
-                iaPktIndex[ ih, iR ] = m_clPunkte.Count - 1;
+                if ( ih >= 0 && ih < iAnzZeilen && iR >= 0 && iR < jAnzSpalten )
+                    iaPktIndex[ ih, iR ] = m_clPunkte.Count - 1;
 
                 // ggf .Randkoordinaten fortschreiben
                 if ( m_clPunkte.Count == 1 )
@@ -552,9 +553,13 @@ namespace aldenor.DGM
         {
             string	csUCS_Dateiname = Path.ChangeExtension( m_csPktPathName, Properties.melbeVikRes.FileExt_ucs );
 
-            ErrorMessage( 34036, melbeVikRes.IDS_DGMLIB_34036, DGM_ErrorLevel.DGM_FATAL_ERROR, csUCS_Dateiname );
+            if ( !m_clBks.Load( csUCS_Dateiname ) )
+            {
+                ErrorMessage( 34036, melbeVikRes.IDS_DGMLIB_34036, DGM_ErrorLevel.DGM_FATAL_ERROR, csUCS_Dateiname );
+                return( false );
+            }
 
-            return( m_clBks.Load( csUCS_Dateiname ) );
+            return( true );
         }
 
         /// <summary>
@@ -669,6 +674,8 @@ namespace aldenor.DGM
             while ( clReader.Peek() > -1 )
             {
                 csZeile = clReader.ReadLine().Trim();
+                if ( csZeile.Length == 0 )
+                    continue;
 
                 // ==>> folgendes Polygon ist hier begonnen
                 if ( csZeile[ 0 ] == '*' )
@@ -840,7 +847,7 @@ namespace aldenor.DGM
             // This counts every polygon in the list, which at this point holds only inner
             // boundaries when the boundary file is read before the breaklines, as the load methods
             // do.
-            m_bMit_Innenrand = ( m_clBrks.Count > 0 );
+            m_bMit_Innenrand = ( m_clBrks != null && m_clBrks.Count > 0 );
 
             // A boundary file that yields no outer and no inner polygon is a fatal error.
             if ( !m_bMit_Aussenrand && !m_bMit_Innenrand )
@@ -1189,7 +1196,7 @@ namespace aldenor.DGM
         {
             SaveKoo();
 
-            if ( m_bMit_Aussenrand )
+            if ( m_bMit_Aussenrand || m_bMit_Innenrand )
                 CreateRndDatei( FileName_Rnd );
 
             if ( m_bMit_Bruchkanten || m_bMit_Innenrand )
