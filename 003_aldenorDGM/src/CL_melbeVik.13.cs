@@ -276,6 +276,10 @@ namespace aldenor.DGM
 
 			// Datei Polygone öffnen
 			string fileNameDg2 = Path.ChangeExtension(m_csPktPathName, melbeVikRes.FileExt_dg2);
+			if (!File.Exists(fileNameDg2))
+			{
+				return true;
+			}
 
 			var fs = new FileStream(fileNameDg2, FileMode.Open, FileAccess.Read);
 			if (fs == null)
