@@ -931,9 +931,8 @@ namespace aldenor.DGM
                     // letzte Zeile
                     for (int j = 1; j <= jAnzSpalten; j++)
                     {
-                        // Counting back from CountPoints gives the last row only when CountPoints
-                        // equals rows * columns.
-                        int iInd = (this.CountPoints - j);
+                        // Counting back from rows * columns gives the last row of the grid.
+                        int iInd = (iAnzZeilen * jAnzSpalten - j);
                         m_clRand.Add(iInd);
                     }
                     // linke Spalte
