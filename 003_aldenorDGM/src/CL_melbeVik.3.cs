@@ -215,7 +215,7 @@ namespace aldenor.DGM
 			int ind_p1, ind_p2, ind_p3;
 			
 			CL_melbeVik_TRIANG clTriang = null;
-			for (int ind = nIndexMin; ind < nIndexMax - 1; ind++)
+			for (int ind = nIndexMin; ind < nIndexMax; ind++)
 			{
 				// The range refers to positions in m_liSortList, and the result is the triangle
 				// index stored there, not the list position.
