@@ -870,6 +870,7 @@ namespace aldenor.DGM {
                     lInd3 = clBrk[j];
 
                     if ((clTriang_Nr3 = DreieckExist(lInd1, lInd2, lInd3)) != null) { //gibt es ein Dreieck aus drei Bruchkantenpunkten
+                        clTriang2 = clTriang_Nr3;
 
                         // Widens the window k..j while neighbouring breakline points still form
                         // triangles with the window ends. clTriang2 holds the outermost triangle
