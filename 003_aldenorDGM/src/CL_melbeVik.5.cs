@@ -842,9 +842,9 @@ namespace aldenor.DGM
                 bSet = RedefineDgmKanten();
                 if (!bSet)
                 {
-                    // This removes the last break polygon even though Rand was the one set here;
-                    // m_clBrks did not grow in this method.
-                    m_clBrks.RemoveAt(m_clBrks.Count - 1);
+                    // Only Rand was set here, so only the boundary is reset; m_clBrks did not
+                    // grow in this method.
+                    Rand = null;
                 }
                 else
                     return true;
