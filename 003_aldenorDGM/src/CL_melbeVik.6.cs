@@ -210,7 +210,7 @@ namespace aldenor.DGM
         // ist die Anzahl der neuen Punkte größer als die Anzahl der Punkte im DGM-Rand,
         // dann fehlen im DGM-Rand noch Punkte
         i = -1;
-        for (int j = 0; j < nAnzPktPoly; j++)
+        for (int j = 0; j < m_clRand.Count; j++)
         {
           iIndexPktDgmRand = m_clRand[j];
           if (!vPktPoly[j].IDENT_2D(m_clPunkte[iIndexPktDgmRand].Koordinaten))
@@ -647,7 +647,7 @@ namespace aldenor.DGM
                 // Only a closed-open second line whose crossing falls past its last segment,
                 // within the snap radius of its last point, counts; the first line then takes that
                 // end point.
-                if (i2 >= clDGMPolygon2.Count - 1 && !clDGMPolygon2.m_bGeschlossen
+                if (i2 >= clDGMPolygon2.Count - 2 && !clDGMPolygon2.m_bGeschlossen
                   && CLgtcTG.PARMLE(clPkt1.Distance2D(m_clPunkte[clDGMPolygon2[i2 + 1]].m_dKoord), this.m_clApp.m_dPktFangRadius))
                 {
                   bEinObjEin = true;
@@ -667,7 +667,7 @@ namespace aldenor.DGM
               case 6:  // Int7
                 // Mirror of case 2 for the first line: its end point, within the snap radius, is
                 // inserted into the second line.
-                if (i1 >= clDGMPolygon1.Count - 1 && !clDGMPolygon1.m_bGeschlossen
+                if (i1 >= clDGMPolygon1.Count - 2 && !clDGMPolygon1.m_bGeschlossen
                   && CLgtcTG.PARMLE(clPkt1.Distance2D(m_clPunkte[clDGMPolygon1[i1 + 1]].m_dKoord), this.m_clApp.m_dPktFangRadius))
                 {
                   bEinObjZwei = true;
