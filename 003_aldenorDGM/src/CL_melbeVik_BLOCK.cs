@@ -491,7 +491,7 @@ namespace aldenor.DGM
 				return;
 			}
 			// This scaling divides in place, so calling it twice scales the values twice.
-			dVolElem *= 100.0;
+			dVolElem /= 100.0;
 
 			for(iz = 0; iz < m_nAnzBlk[2]; iz++)
 			{
@@ -1033,9 +1033,9 @@ namespace aldenor.DGM
 			{
 				for(ix = ix0; ix < ix1; ix++)
 				{
-					// The loop stops before HGNDdrZuHGNDhor, so that compare case is never run
-					// here.
-					for(iVgl = eDgmBLOCK_Compare.LGNDdrZuLGNDhor; iVgl < eDgmBLOCK_Compare.HGNDdrZuHGNDhor; iVgl = (eDgmBLOCK_Compare)((int)iVgl + 1))
+					// The loop runs up to and including HGNDdrZuHGNDhor, so every compare case is
+					// run here.
+					for(iVgl = eDgmBLOCK_Compare.LGNDdrZuLGNDhor; iVgl <= eDgmBLOCK_Compare.HGNDdrZuHGNDhor; iVgl = (eDgmBLOCK_Compare)((int)iVgl + 1))
 					{
 						switch(iVgl)
 						{
