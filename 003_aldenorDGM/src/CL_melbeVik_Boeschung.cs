@@ -725,6 +725,10 @@ public class CL_melbeVik_Boeschung {
         }
         while (i5 > 0 & b);
 
+        if (clPoly.Closed) {
+            clNewPoly1.Closed = true;
+        }
+
         return true;
     }
 
