@@ -187,6 +187,8 @@ public partial class CL_melbeVik
         // Triangulation of the strip runs with a much tighter rounding tolerance of 1e-13, and the
         // previous value is put back at the end of the method.
         CLgtcTG.georoundoff = 1e-13;
+        try
+        {
         if ((clDGMNew.Punkte.AddNewPunkt(new Point3D(m_vclDynDGM_Pkt_Li[m_nDynDGM_Start]), null, out nLastLi) == false))
         {
             return false;
@@ -555,8 +557,12 @@ public partial class CL_melbeVik
             {
             }
         }
-        CLgtcTG.georoundoff = dOldRoundOff;
         return true;
+        }
+        finally
+        {
+            CLgtcTG.georoundoff = dOldRoundOff;
+        }
     }
 
     protected virtual bool DynDGM_InsertSequence_UsingDGM_V4(bool bDrawDGM)
