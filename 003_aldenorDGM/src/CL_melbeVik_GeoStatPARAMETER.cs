@@ -46,8 +46,8 @@ namespace aldenor.DGM {
   /// </summary>
   public int[] AutoKorrFunctions { get { return m_vnAcft;    } set { m_vnAcft      = value; }} 
   public double[] AutoKorrAnteile   { get { return m_vdAcfa;    } set { m_vdAcfa      = value; }} 
-  public double[] ReichweitenMin    { get { return m_vdRwMax;   } set { m_vdRwMax     = value; }} 
-  public double[] ReichweitenMax    { get { return m_vdRwMin;   } set { m_vdRwMin     = value; }} 
+  public double[] ReichweitenMin    { get { return m_vdRwMin;   } set { m_vdRwMin     = value; }} 
+  public double[] ReichweitenMax    { get { return m_vdRwMax;   } set { m_vdRwMax     = value; }} 
   public double[] Richtungen    { get { return m_vdRwRi;    } set { m_vdRwRi      = value; }} 
   public double Radius          { get { return m_dSrad;       } set { m_dSrad       = value; }}  
   } // class
