@@ -208,6 +208,11 @@ namespace aldenor.DGM {
                     }
                 }
             }
+            if (!bFirstPoint) {
+                R_min = m_dR_min ; R_max = m_dR_max ; 
+                H_min = m_dH_min ; H_max = m_dH_max ; 
+                Z_min = m_dZ_min ; Z_max = m_dZ_max ; 
+            }
         }
 
 
@@ -418,9 +423,9 @@ namespace aldenor.DGM {
             for(int ly=0; ly<m_lyh; ly++) {
                 for(int lx=0; lx<m_lxr; lx++) {
                     szZeile = InFile.ReadLine() ; 
-                    // The parse result is ignored, so a line that does not parse adds the values
-                    // left over from the previous point.
-                    Scan_Inputzeile(szZeile, out szPunktnr, Punkt) ; 
+                    // A line that does not parse ends loading with false.
+                    if (!Scan_Inputzeile(szZeile, out szPunktnr, Punkt)) { 
+                        InFile.Close() ; return(false) ; }
                     Punkte.AddNewPunkt(Punkt, szPunktnr, out lInd) ; 
                 }
             }
