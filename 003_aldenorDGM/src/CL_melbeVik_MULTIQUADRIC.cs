@@ -463,6 +463,7 @@ namespace aldenor.DGM
             // Koeffizientenfeld reservieren
             m_pdC = new Double[nAnzPkt];
             if (m_pdC == null) {return false;}
+            m_clPunkte.Clear();
 
 
             for (int i=0; i<nAnzPkt; i++) 
@@ -485,8 +486,7 @@ namespace aldenor.DGM
                 clPkt.m_bBeruecksichtigen = true;
                 clPkt.m_lID = i+1;
                 m_clPunkte.Add(clPkt);
-                // The bounding box restarts at the first record of the file, even if points were
-                // already in the list.
+                // The bounding box restarts at the first record of the file.
                 if (i == 0)
                 {
                     R_min = clPkt.m_dKoord.X;
@@ -524,6 +524,7 @@ namespace aldenor.DGM
             // Koeffizientenfeld reservieren
             m_pdC = new Double[nAnzPkt];
             if (m_pdC == null) { return false; }
+            m_clPunkte.Clear();
 
             for (int i = 0; i < nAnzPkt; i++)
             {
