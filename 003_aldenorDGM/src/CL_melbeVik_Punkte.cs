@@ -840,7 +840,7 @@ namespace aldenor.DGM
                     if (i == (clPoly.Count - 1))
                     {
                         if (clPoly.Count < 2) { return true; }
-                        break;
+                        return true;
                     }
                     lPkt2 = clPoly[i + 1];
                 }
