@@ -33,10 +33,10 @@ namespace aldenor.DGM
         /// <returns></returns>
         public CL_melbeVik_UCS Clone()
         {
-            // The flag is not copied, so the clone comes out of the constructor with
-            // m_bUcsEqualWcs true.
+            // The flag is copied together with both matrices.
             CL_melbeVik_UCS clUCS = new()
             {
+                m_bUcsEqualWcs = m_bUcsEqualWcs,
                 m_MatUcsToWcs = m_MatUcsToWcs.Copy(),
                 m_MatWcsToUcs = m_MatWcsToUcs.Copy()
             };
@@ -107,12 +107,12 @@ namespace aldenor.DGM
                 for (int j = 0; j < 4; ++j)
                 {
                     string temp = streamIn.ReadLine();
-                    // Dots become commas before parsing, so a file written with dot decimals
-                    // parses in a culture whose decimal separator is a comma.
-                    temp = temp.Replace(".", ",");
+                    // Commas become dots before parsing with the invariant culture, so a file
+                    // written with either decimal separator parses.
                     try
                     {
-                        m_MatUcsToWcs[i, j] = double.Parse(temp);
+                        temp = temp.Replace(",", ".");
+                        m_MatUcsToWcs[i, j] = double.Parse(temp, System.Globalization.CultureInfo.InvariantCulture);
                     }
                     catch
                     {
