@@ -560,8 +560,8 @@ namespace aldenor.DGM
                 return System.Drawing.Color.Red;
 
             // The position within [dMin, dMax] is a fraction from 0 to 1; for min 0, max 100,
-            // value 25 it is 0.25. If min equals max, this is 0/0 and yields NaN.
-            double dUP = (dValue - dMinValue) / (dMaxValue - dMinValue);
+            // value 25 it is 0.25. If min equals max, the fraction is taken as 0.
+            double dUP = (dMaxValue != dMinValue) ? (dValue - dMinValue) / (dMaxValue - dMinValue) : 0.0;
 
             double dR = clMinColor.R + ((clMaxColor.R - clMinColor.R) * dUP);
             double dG = clMinColor.G + ((clMaxColor.G - clMinColor.G) * dUP);
@@ -977,14 +977,13 @@ namespace aldenor.DGM
         
         public short GetColorIndex(double dValue)
         {
-            // Reads the cached field directly rather than ColorScaleToUse. Until a scale has been
-            // made active, this throws on null.
-            return m_clColorScaleToUse.GetColorIndex(dValue);
+            // Goes through ColorScaleToUse, which resolves an active scale when none is cached.
+            return ColorScaleToUse.GetColorIndex(dValue);
         }
 
         public System.Drawing.Color GetColor(double dValue)
         {
-            return m_clColorScaleToUse.GetColor(dValue);
+            return ColorScaleToUse.GetColor(dValue);
         }
 
 
