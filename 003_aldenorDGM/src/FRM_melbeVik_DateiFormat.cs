@@ -520,6 +520,8 @@ namespace aldenor.DGM
 
     private void RB_TrennDeziKomma_CheckedChanged(object sender, EventArgs e)
     {
+      // Ignored while controls are being filled or corrected programmatically.
+      if (m_bEventOff) return;
       // Live preview only applies to the default format. User formats refresh through BUT_Save.
       if (m_bUseDefaultFmt)
       {
