@@ -69,6 +69,11 @@ namespace aldenor.DGM
 						// right-aligned in 24.
 						strFMT = strFMT.Replace(":F}", ":F" + iDecimal.ToString() + "}");
 
+						if (m_csInputFile.Length == 0 || m_csOutputFile.Length == 0)
+						{
+								return;
+						}
+
 						// Eingabedatei OEFFNEN
 						StreamReader sr = new StreamReader(m_csInputFile);
 						if (sr == null)
