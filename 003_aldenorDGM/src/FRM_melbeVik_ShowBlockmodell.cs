@@ -48,14 +48,23 @@ namespace aldenor.DGM
         private void BUT_Ok_Click(object sender, EventArgs e)
         {
             int i = 0;
-            // Marks and the first two print parameters are written before the factor is checked.
-            m_clTblBlk.MarkNothing();
+            // Marks and print parameters are written only after all inputs are checked.
             if (LV_Blockmodell.SelectedIndices.Count <= 0)
             {
                 MessageBox.Show(melbeVikRes.ERR_NoBlockSelected, melbeVikRes.FrmHeader_Error);
                 return;
             }
 
+            // Parses into a local first. On failure the dialog stays open.
+            double dFaktorZ;
+            if(!double.TryParse(EDT_ScaleFactor.Text, out dFaktorZ))
+            {
+                MessageBox.Show(melbeVikRes.ERR_IllegalValue, melbeVikRes.FrmHeader_Error);
+                EDT_ScaleFactor.Focus();
+                return;
+            }
+
+            m_clTblBlk.MarkNothing();
             for (int j = 0; j < LV_Blockmodell.SelectedIndices.Count; j++)
             {
                 i = LV_Blockmodell.SelectedIndices[j];
@@ -65,14 +74,7 @@ namespace aldenor.DGM
             //Print-Parameter
             m_clPlotParam.m_bExklusiv = ChkB_ShowExclusiv.Checked;
             m_clPlotParam.m_szBlkLayer = EDT_Layer.Text.Trim();
-
-            // Parses straight into m_dFaktorZ. On failure it holds 0 and the dialog stays open.
-            if(!double.TryParse(EDT_ScaleFactor.Text, out m_clPlotParam.m_dFaktorZ))
-            {
-                MessageBox.Show(melbeVikRes.ERR_IllegalValue, melbeVikRes.FrmHeader_Error);
-                EDT_ScaleFactor.Focus();
-                return;
-            }
+            m_clPlotParam.m_dFaktorZ = dFaktorZ;
 
             // A zero or negative exaggeration falls back to 1.0, so "-2" becomes 1.0.
             if (m_clPlotParam.m_dFaktorZ <= 0.0) m_clPlotParam.m_dFaktorZ = 1.0;
