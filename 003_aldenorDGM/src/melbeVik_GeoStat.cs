@@ -53,6 +53,7 @@ namespace aldenor.DGM
         internal CL_melbeVik_GeoStatTrend m_clTrend; // ---> Berechnungsergebnisse der Trend-Anpassung 
         internal CL_melbeVik_GeoStatPARAMETER m_clParam; // ---> Berechnungsergebnisse der Korrelationsanalyse
         internal CL_melbeVik_GeoStatGDT m_clGs; // ---> Daten fuer den G-Datenabschnitt
+        private double[] m_vdTrafoPoly2 = new double[nGEOSTAT_HERMIT_MAX]; // ---> Polynom der Ruecktransformation
         #endregion
 
         #region Konstruktor
@@ -852,7 +853,7 @@ namespace aldenor.DGM
             h = Math.Sqrt(dh * dh + dr * dr);
             if (dh == 0.0)
             {
-                alpha = 2.0 * Math.PI;
+                alpha = Math.PI / 2.0;
             }
             else if (dr == 0.0)
             {
@@ -2647,7 +2648,7 @@ namespace aldenor.DGM
         internal void GEO_trafo(int Anzahl, double[] Vektor, int Dir)
         { // allg. Trafo-Proceduren
             double[] poly1 = new double[nGEOSTAT_HERMIT_MAX];
-            double[] poly2 = new double[nGEOSTAT_HERMIT_MAX];
+            double[] poly2 = m_vdTrafoPoly2;
 
             if (Dir == 0)
             { // ... transformiere den grauslichen Wertesatz
@@ -3355,8 +3356,8 @@ namespace aldenor.DGM
 
             for (long i = 0; i < lAnzPkt; i++)
             {
-                double h = h_wert[i];
-                double r = r_wert[i];
+                double h = r_wert[i];
+                double r = h_wert[i];
                 double z = z_wert[i];
                 z_wert[i] = (z - m_clTrend.m_vdA[0] - h * m_clTrend.m_vdA[1] - r * m_clTrend.m_vdA[2] - h * h * m_clTrend.m_vdA[3]
                                 - h * r * m_clTrend.m_vdA[4] - r * r * m_clTrend.m_vdA[5] - h * h * h * m_clTrend.m_vdA[6] - h * h * r * m_clTrend.m_vdA[7]
@@ -3374,8 +3375,8 @@ namespace aldenor.DGM
 
             for (long i = 0; i < lAnzPkt; i++)
             {
-                double h = h_wert[i];
-                double r = r_wert[i];
+                double h = r_wert[i];
+                double r = h_wert[i];
                 double z = z_wert[i];
                 z_wert[i] = (z + m_clTrend.m_vdA[0] + h * m_clTrend.m_vdA[1] + r * m_clTrend.m_vdA[2] + h * h * m_clTrend.m_vdA[3]
                                 + h * r * m_clTrend.m_vdA[4] + r * r * m_clTrend.m_vdA[5] + h * h * h * m_clTrend.m_vdA[6] + h * h * r * m_clTrend.m_vdA[7]
