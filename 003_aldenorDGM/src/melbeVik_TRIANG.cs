@@ -773,9 +773,9 @@ namespace aldenor.DGM
 					clTriangSortItem.dAngleMin = double.MaxValue;
 					clTriangSortItem.dAngleMax = double.MaxValue;
 
-					// Note that this return ends the whole build when it reaches the first deleted
-					// triangle; no later triangle gets a sort item.
-					return;
+					// A deleted triangle gets no sort item; the build goes on with the next
+					// triangle.
+					continue;
 				}
 
 				try
@@ -836,9 +836,9 @@ namespace aldenor.DGM
 		{
 			nIndexMin = 0;
 			// The search range starts as the whole sort list, as a half-open range [nIndexMin,
-			// nIndexMax); each step below only narrows it, and Count is taken from the triangle
-			// list, not from the sort list.
-			nIndexMax = Count;
+			// nIndexMax); each step below only narrows it, and Count is taken from the sort
+			// list, not from the triangle list.
+			nIndexMax = m_liSortList.Count;
 
 			double dAx = clPunkt.X - m_liSortList.m_clMinPoint_LowerLeft.X;
 			double dAy = clPunkt.Y - m_liSortList.m_clMinPoint_LowerLeft.Y;
@@ -876,7 +876,7 @@ namespace aldenor.DGM
 			// look for last index where maxAngle < angle
 			m_liSortList.Sort(nIndexMin, (nIndexMax - nIndexMin), new CL_melbeVik_TRIANG_MaxAngleComparer());
 
-			index = m_liSortList.FindLastIndex(nIndexMin, (nIndexMax - nIndexMin), delegate (CL_melbeVik_TRIANG_SORTITEM x)
+			index = m_liSortList.FindLastIndex(nIndexMax - 1, (nIndexMax - nIndexMin), delegate (CL_melbeVik_TRIANG_SORTITEM x)
 			{
 				return x.dAngleMax < dRiWkl;
 			});
@@ -886,9 +886,13 @@ namespace aldenor.DGM
 				nIndexMin = index;
 			}
 
-			// This sort by dAngleMin runs without a following search, so the upper bound below
-			// reuses the index from the dAngleMax search.
+			// look for first index where minAngle >= angle
 			m_liSortList.Sort(nIndexMin, (nIndexMax - nIndexMin), new CL_melbeVik_TRIANG_MinAngleComparer());
+
+			index = m_liSortList.FindIndex(nIndexMin, (nIndexMax - nIndexMin), delegate (CL_melbeVik_TRIANG_SORTITEM x)
+			{
+				return x.dAngleMin >= dRiWkl;
+			});
 
 			if (index >= 0)
 			{
