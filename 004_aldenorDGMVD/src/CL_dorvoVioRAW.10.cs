@@ -60,15 +60,15 @@ namespace aldenor.DGM_VD
             m_clVdDocument.MeterProgress.start(string.Empty, 100);
             m_clVdDocument.MeterProgress.SetProgressBarPercent(dPrzComplete);
             int nfillcount = -1;
-            // nAnz counts (HY+1)*(RX+1) grid nodes, while the loop fills at most (HY-1)*(RX-1)
-            // cells, so the bar never reaches 100 percent. With a 10 by 10 grid, at most 81 of 121
-            // is reached, about 66 percent.
+            // nAnz counts (HY+1)*(RX+1) grid nodes, while the loop fills at most HY*RX
+            // cells, so the bar never reaches 100 percent. With a 10 by 10 grid, at most 100 of 121
+            // is reached, about 82 percent.
             nAnz = (clGridNet.Count_HY + 1) * (clGridNet.Count_RX + 1);
-            // Both loops stop one cell short of Count. The data array is indexed [nRx, nHy] and
+            // Both loops visit every cell from 0 to Count-1. The data array is indexed [nRx, nHy] and
             // has to be at least that large.
-            for (int nHy = 0; nHy < clGridNet.Count_HY - 1; nHy++)
+            for (int nHy = 0; nHy < clGridNet.Count_HY; nHy++)
             {
-                for (int nRx = 0; nRx < clGridNet.Count_RX - 1; nRx++)
+                for (int nRx = 0; nRx < clGridNet.Count_RX; nRx++)
                 {
                     // Cells without a value are skipped entirely, leaving gaps in the fill.
                     if (double.IsNaN(vdDataMidPoint[nRx, nHy]))
@@ -216,8 +216,7 @@ namespace aldenor.DGM_VD
                 // ones shown first by the prompt above.
                 dSummeAuftrag = 0;
                 dSummeAbtrag = 0;
-                // Cells are visited with indices 0 to Count-1 on both axes, unlike FillGridNet,
-                // which stops one cell earlier.
+                // Cells are visited with indices 0 to Count-1 on both axes, as in FillGridNet.
                 for (int nHy = 0; nHy < clParamMassen.m_clGridNet.Count_HY; nHy++)
                 {
                     for (int nRx = 0; nRx < clParamMassen.m_clGridNet.Count_RX; nRx++)
