@@ -61,10 +61,9 @@ namespace aldenor.DGM_VD
             {
                 strLine = inputFile.ReadLine();
 
-                // With WithFormFeed, the header counter is reset on every line. So
-                // CountHeaderLines lines are skipped before each data line, not only at the start
-                // of the file.
-                if (clAktFileFormat.WithFormFeed)
+                // With WithFormFeed, a form feed starts a new page, whose CountHeaderLines header
+                // lines are skipped again.
+                if (clAktFileFormat.WithFormFeed && strLine.IndexOf('\f') >= 0)
                     nHeaderLines = 0;
 
                 if (clAktFileFormat.CountHeaderLines > 0 && nHeaderLines < clAktFileFormat.CountHeaderLines)	// Header-Lines?
@@ -377,7 +376,7 @@ namespace aldenor.DGM_VD
                 // there. ie moves on by one point, so the caller draws that segment plain.
                 if (PolyPkt[ia].Distance2D(PolyPkt[ia + 1]) / dIsoStepText > 50)
                 {
-                    ie = ia + 1;
+                    ie = (ia + 2 < nPolyPkt) ? ia + 1 : nPolyPkt;
                     return (false);
                 }
 
@@ -680,10 +679,10 @@ namespace aldenor.DGM_VD
                             else
                             {
                                 if (clContourStyle.DoSpline && clContourStyle.StepSpline == 0)
-                                    aldenor.VDRAW.CL_aldenorVDRAW.CreatePolyline2D(m_clVdDocument, PktSpline, ii, nEndeBeschriftung - ii, dIsoHoehe, (VectorDraw.Professional.Constants.VdConstSplineFlag)4/*Spline*/
+                                    aldenor.VDRAW.CL_aldenorVDRAW.CreatePolyline2D(m_clVdDocument, PktSpline, ii, Math.Min(nEndeBeschriftung + 1, nPolyPkt) - ii, dIsoHoehe, (VectorDraw.Professional.Constants.VdConstSplineFlag)4/*Spline*/
                                         , clContourStyle.LineWidth, clContourStyle.FullLayer, clContourStyle.Color.SysColor, DGM_XDKZ_ISO, m_csApplicationName, BaseName);
                                 else
-                                    aldenor.VDRAW.CL_aldenorVDRAW.CreatePolyline2D(m_clVdDocument, PktSpline, ii, nEndeBeschriftung - ii, dIsoHoehe, bBoSplineOpen ? (VectorDraw.Professional.Constants.VdConstSplineFlag)1 : (VectorDraw.Professional.Constants.VdConstSplineFlag)0
+                                    aldenor.VDRAW.CL_aldenorVDRAW.CreatePolyline2D(m_clVdDocument, PktSpline, ii, Math.Min(nEndeBeschriftung + 1, nPolyPkt) - ii, dIsoHoehe, bBoSplineOpen ? (VectorDraw.Professional.Constants.VdConstSplineFlag)1 : (VectorDraw.Professional.Constants.VdConstSplineFlag)0
                                         , clContourStyle.LineWidth, clContourStyle.FullLayer, clContourStyle.Color.SysColor, DGM_XDKZ_ISO, m_csApplicationName, BaseName);
 
                                 // Without a label, the whole rest from ii onward is drawn. The
@@ -855,7 +854,7 @@ namespace aldenor.DGM_VD
 
             // Filled areas are created from the highest height down to the lowest. Lower heights
             // are drawn later and so sit above the higher ones.
-            for (double dZaktuell = Application.Contours.MaxContour; dZaktuell >= Application.Contours.MinContour; dZaktuell -= Application.Contours.Step)
+            for (double dZaktuell = Application.Contours.MaxContour; dZaktuell >= Application.Contours.MinContour; dZaktuell = Math.Round(dZaktuell - Application.Contours.Step, 6))
             {
                 IsolinienBerechnen(dZaktuell);
 
