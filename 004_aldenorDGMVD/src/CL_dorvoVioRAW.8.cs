@@ -312,13 +312,13 @@ public partial class CL_dorvoVioRAW : CL_melbeVik
 					break;
 				}
 				case eEDIT_Cmd.TAUSCHEN:
-					bTriangModified = Edit_DreieckeTauschen(ref clAktView, bAutoNeuzeich, false, false);
+					bTriangModified |= Edit_DreieckeTauschen(ref clAktView, bAutoNeuzeich, false, false);
 					break;
 				case eEDIT_Cmd.LOESCHEN:
-					bTriangModified = Edit_DreieckeLoeschen(ref clAktView, bAutoNeuzeich, false, true, eDeleteTriangles.ByPointOrLine);
+					bTriangModified |= Edit_DreieckeLoeschen(ref clAktView, bAutoNeuzeich, false, true, eDeleteTriangles.ByPointOrLine);
 					break;
 				case eEDIT_Cmd.ADDPUNKT:
-					bTriangModified = Edit_AddPunkt(ref clAktView, bAutoNeuzeich);
+					bTriangModified |= Edit_AddPunkt(ref clAktView, bAutoNeuzeich);
 					break;
 				case eEDIT_Cmd.NEUZ:
 					bRedraw = true;
