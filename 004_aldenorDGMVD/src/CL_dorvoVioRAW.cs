@@ -802,6 +802,7 @@ public void DrawAsPNetz(System.Drawing.Color clColor, byte sAlphaBlending, strin
           double dGelVal2 = Punkte[nInd2].Koordinaten.Z - Punkte[nInd2].Attribut;
           double dGelVal3 = Punkte[nInd3].Koordinaten.Z - Punkte[nInd3].Attribut;
           double dAvrgVal = (dGelVal1 + dGelVal2 + dGelVal3) / 3.0;
+          if (Application.ColorScales == null) Application.ColorScales = new CL_melbeVik_ColorScaleContainer();
           nGradColorIndex = CL_aldenorVDRAW.SysColorToColorIndex(m_clVdDocument, Application.ColorScales.GetColor(dAvrgVal));
           }
 
