@@ -983,6 +983,9 @@ namespace aldenor.DGM_VD
             // ------------------------------------------------------      
             m_clVdDocument.MeterProgress.stop();
 
+            clPF.Layer = m_clVdDocument.Layers.FindName(csLayer);
+            CL_aldenorVDRAW.AddToActiveLayoutEntities(m_clVdDocument, clPF);
+
             m_clVdDocument.Redraw(true);
         }//DrawGridNet
     }//class
