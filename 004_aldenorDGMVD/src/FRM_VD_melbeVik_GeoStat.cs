@@ -45,6 +45,10 @@ namespace aldenor.DGM_VD
         int m_nMinAnzahl;
         double m_dKlassenBreite;
         double m_dCutOff;
+        /// <summary>
+        /// Set while loaded trend parameters are shown, so checking the order button keeps them.
+        /// </summary>
+        bool m_bTrendGeladen;
 
         private IContainer components = null;
         private TabControl TabCtrl_GeoStat;
@@ -220,8 +224,10 @@ namespace aldenor.DGM_VD
                 case 3: RB_Estimate3.Checked = true; break;
             }
             // NumericUpDown accepts only 1 to 4 here, so a CountStuctures outside that range
-            // throws. A value other than the current 1 raises NumUD_Anzahl_ValueChanged.
+            // throws. The handler is detached meanwhile, so the still-empty boxes are not read.
+            NumUD_Anzahl.ValueChanged -= new EventHandler(NumUD_Anzahl_ValueChanged);
             NumUD_Anzahl.Value = m_clGeoStat.Parameter.CountStuctures;
+            NumUD_Anzahl.ValueChanged += new EventHandler(NumUD_Anzahl_ValueChanged);
 
             m_nAktStruktur = 0;
             // No Verfahren button starts checked, so method 1 is used until one is chosen.
@@ -253,7 +259,8 @@ namespace aldenor.DGM_VD
             EDT_Alpha.Text = m_clGeoStat.Trend.Alpha.ToString("F3");
 
             // Checking a trend button other than the current one raises RB_Trend_CheckedChanged.
-            // Showing a loaded or optimised order here therefore estimates the trend again.
+            // Showing an optimised order here therefore estimates the trend again; a loaded order
+            // does not.
             switch (m_clGeoStat.Trend.Ordnung)
             {
                 case 0:
@@ -396,7 +403,9 @@ namespace aldenor.DGM_VD
             if (m_clGeoStat.Trend_Load())
             {
                 m_clGeoStat.Trend_BvMuS();
+                m_bTrendGeladen = true;
                 SetDlgItems();
+                m_bTrendGeladen = false;
             }
         }
 
@@ -478,8 +487,10 @@ namespace aldenor.DGM_VD
                 m_clGeoStat.Trend.Ordnung = 3;
                 RB_Cubic_1.Checked = true;
             }
-            // Changing the order always refits the trend, even for order 0.
-            Estimate_Trend();
+            // Changing the order refits the trend, even for order 0, except while loaded
+            // parameters are shown.
+            if (!m_bTrendGeladen)
+                Estimate_Trend();
         }
 
         #region Bereich der Modellparameter
