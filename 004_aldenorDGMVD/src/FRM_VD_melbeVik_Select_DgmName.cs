@@ -198,7 +198,7 @@ namespace aldenor.DGM_VD
 
 		private void BUT_DGM_Click(object sender, EventArgs e)
 		{
-			// Only FromDrawingOrDg1 goes on to load a dg1 file; every other mode returns here.
+			// Only the modes that offer a dg1 file go on to load one; every other mode returns here.
 			switch (m_eSelectDGM)
 			{
 			case eSelectDGM.OnlyFromDrawingWithSaveAs:
@@ -210,6 +210,8 @@ namespace aldenor.DGM_VD
 			default:
 				return;
 			case eSelectDGM.FromDrawingOrDg1:
+			case eSelectDGM.OnlyDg1:
+			case eSelectDGM.FromDrawingOrDg1OrDg3:
 				break;
 			}
 			if (m_clDgm.QueryAndLoad(m_csTitelFileDialog, m_csAktEnvPath, m_csCmdName, m_bOpenErrDatei, false))
