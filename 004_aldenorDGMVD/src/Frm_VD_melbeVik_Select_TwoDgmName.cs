@@ -393,6 +393,7 @@ namespace aldenor.DGM_VD
 			this.CB_DGMs_2.Name = "CB_DGMs_2";
 			this.CB_DGMs_2.Size = new System.Drawing.Size(314, 21);
 			this.CB_DGMs_2.TabIndex = 52;
+			this.CB_DGMs_2.SelectedIndexChanged += new System.EventHandler(CB_DGMs_2_SelectedIndexChanged);
 			this.EDT_DGM_2.Location = new System.Drawing.Point(148, 128);
 			this.EDT_DGM_2.Name = "EDT_DGM_2";
 			this.EDT_DGM_2.Size = new System.Drawing.Size(314, 20);
