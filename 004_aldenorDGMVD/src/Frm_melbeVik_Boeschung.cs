@@ -322,7 +322,8 @@ namespace aldenor.DGM_VD
 
     private void EDT_Winkel_Leave(object sender, System.EventArgs e)
     {
-      if (m_eDlgType == melbeVik_DlgParamBoeschung.eNEIGUNG)
+      if (m_eDlgType == melbeVik_DlgParamBoeschung.eNEIGUNG ||
+          m_eDlgType == melbeVik_DlgParamBoeschung.eCREATE_VERGAMT)
         return;
 
       double dVal;
