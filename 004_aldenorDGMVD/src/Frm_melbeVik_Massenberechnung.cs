@@ -54,7 +54,7 @@ namespace aldenor.DGM_VD
       // becomes 1234.57.
       EDT_RW_UL.Text  = m_clGridNet.Point_BottomLeft.X.ToString("F2");
       EDT_HW_UL.Text  = m_clGridNet.Point_BottomLeft.Y.ToString("F2");
-      EDT_Z_UL.Text   = m_clGridNet.NullValue.ToString("F2");
+      EDT_Z_UL.Text   = m_clGridNet.Point_BottomLeft.Z.ToString("F2");
       EDT_RW_OR.Text  = m_clGridNet.Point_TopRight.X.ToString("F2");
       EDT_HW_OR.Text  = m_clGridNet.Point_TopRight.Y.ToString("F2");
       EDT_StepR.Text  = m_clGridNet.Step_RX.ToString("F2");
