@@ -191,6 +191,8 @@ namespace aldenor.DGM_VD
       EDT_Y_Step.Text = m_clParameter.m_dTicks_Y.ToString(System.Globalization.CultureInfo.InvariantCulture);
       EDT_Y_Scale.Text = m_clParameter.m_dScale_Y.ToString(System.Globalization.CultureInfo.InvariantCulture);
       NUD_Y_nPnts.Value = m_clParameter.m_nStepPunktnr;
+      ChkB_ShowPktNr.Checked = m_clParameter.m_bMitPunktnr;
+      ChkB_PktNrOben.Checked = m_clParameter.m_bPunktnrOben;
 
       EDT_X_Step.Text = m_clParameter.m_dTicks_X.ToString(System.Globalization.CultureInfo.InvariantCulture);
       // If m_nStil is neither 1 nor 2, neither button is checked, and GetDlgItems then stores 2.
@@ -245,9 +247,17 @@ namespace aldenor.DGM_VD
     /// </summary>
     private void BUT_Ok_Click(object sender, System.EventArgs e)
     {
-      // Double.Parse throws FormatException on text that is not a number; the handler has no catch
-      // for it.
-      GetDlgItems();
+      // Double.Parse throws FormatException on text that is not a number; the dialog then stays
+      // open with a message.
+      try
+      {
+        GetDlgItems();
+      }
+      catch (FormatException)
+      {
+        System.Windows.Forms.MessageBox.Show(dorvoVioRes.IDS_DGMLIB_34180, dorvoVioRes.MSG_Titel_Error);
+        return;
+      }
       // OK needs either generated axes or an axis picked in this dialog session; m_bAchseGepickt
       // is reset in the constructor for this.
       if (m_clParameter.m_bCreateAxes == false && m_clParameter.m_bAchseGepickt == false)
@@ -418,8 +428,8 @@ namespace aldenor.DGM_VD
             m_clParameter.m_dTicks_X = m_clDiagramm.AxisYH.StepTextValue;
 
             // ist die X-Achse noch undefiniert? Wenn Rechtswert oder Station, dann vorbelegen
-            if (m_clDiagramm.AxisXR.AppXEDKennung == 9970 ||
-                m_clDiagramm.AxisXR.AppXEDKennung == 9972)
+            if (m_clDiagramm.AxisYH.AppXEDKennung == 9970 ||
+                m_clDiagramm.AxisYH.AppXEDKennung == 9972)
             {
               m_clDiagramm.AxisYH.MinValue = Math.Min(0, m_clSpur.GesamtLaenge());
               m_clDiagramm.AxisYH.MaxValue = Math.Max(0, m_clSpur.GesamtLaenge());
@@ -490,6 +500,14 @@ namespace aldenor.DGM_VD
       // Wired to Click rather than CheckedChanged, so setting Checked in SetDlgItems does not run
       // this; callers run SetItemModes themselves.
       m_clParameter.m_bCreateAxes = ChkB_Create.Checked;
+      SetItemModes();
+    }
+
+    /// <summary>
+    /// Change Punktnummern darstellen
+    /// </summary>
+    private void ChkB_ShowPktNr_CheckedChanged(object sender, System.EventArgs e)
+    {
       SetItemModes();
     }
 
@@ -914,6 +932,7 @@ namespace aldenor.DGM_VD
       this.ChkB_ShowPktNr.TabIndex = 4;
       this.ChkB_ShowPktNr.Text = "Punktnummern darstellen";
       this.ChkB_ShowPktNr.UseVisualStyleBackColor = true;
+      this.ChkB_ShowPktNr.CheckedChanged += new System.EventHandler(this.ChkB_ShowPktNr_CheckedChanged);
       // 
       // label8
       // 
