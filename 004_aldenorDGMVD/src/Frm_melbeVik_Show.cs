@@ -80,6 +80,7 @@ namespace aldenor.DGM_VD
           m_clApp.m_dPktMasstab.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
       Chkb_ShowNet.Checked = m_clApp.m_bShowNetz;
+      Chkb_ShowNetColored.Checked = m_clApp.m_bShowMitFarbe;
       Chkb_ShowBrk.Checked = m_clApp.m_bShowMitBrk;
       Chkb_ShowRnd.Checked = m_clApp.m_bShowMitRnd;
       Chkb_ShowPkt.Checked = m_clApp.m_bShowMitPunkten;
