@@ -234,6 +234,7 @@ public class CL_aldenorEarth {
         double  mdI          = 0.0; 
         double  mdL          = 0.0; 
         double  mdM          = 0.0;
+        double  mdG          = 0.0;
         
         uint mdN          = 0;
         uint mnMaxIteration  = (uint) 1024;
@@ -250,6 +251,7 @@ public class CL_aldenorEarth {
         // The starting value is tan(phi) ≈ z / (p·(1 - e²)), which is exact at zero height.
         mdC = mdD / mdB / mdE;                                        
         while (!mbConvergent && mdN < mnMaxIteration ) {
+            mdG = mdH;
             mdH = mdC;  
             mdI = mdE * mdC * mdC;
             // This equals e²·N·cos(phi), rewritten in terms of tan(phi) as a·e² / sqrt(1 + (1 -
@@ -261,7 +263,9 @@ public class CL_aldenorEarth {
 
             // The test is written as !(difference > 1E-21), so a NaN difference also ends the loop
             // as converged.
-            if (!(Math.Abs(mdC - mdH) > 1E-21))  mbConvergent = true; 
+            // A value that repeats the one from two steps earlier is alternating between adjacent
+            // doubles and counts as converged too.
+            if (!(Math.Abs(mdC - mdH) > 1E-21) || mdC == mdG)  mbConvergent = true; 
         } //while (!mbConvergent) {                                        
 
         if (mbConvergent) {
