@@ -568,7 +568,7 @@ namespace aldenor.GEO
                   return Math.Abs( s[nZeile1, 0]*t[nZeile2, 1] - s[nZeile1, 1]*t[nZeile2, 0]);
 
               a = s[nZeile1, 0]*t[nZeile2, 0] + s[nZeile1, 1]*t[nZeile2, 1] + s[nZeile1, 2]*t[nZeile2, 2];
-              return Math.Sqrt( 1.0 - a*a);
+              return Math.Sqrt( Math.Max( 0.0, 1.0 - a*a));
               }
 
               /// <summary>
