@@ -476,6 +476,7 @@ namespace aldenor.GEO
       }
       // Error codes from the X fit are offset by 5 and those from the Y fit by 20. A negative X
       // result becomes 5.
+      this.m_bErsterAufruf = true;
       int num4 = this.spline(length + 1, t, x, marg_cond1, marg_0_val, marg_0_val2, true, bx, cx, dx);
       if (num4 < 0)
         return 5;
@@ -997,7 +998,7 @@ namespace aldenor.GEO
       {
         x1[index + 1] = numArray[index + 1];
         x2[index + 1] = vclInPkt[index].Y;
-        p1[index + 1] = 10.0;
+        p1[index + 1] = dGewicht;
         y11[index + 1] = 0.0;
       }
       y1[1] = (x2[2] - x2[1]) / numArray[2];
