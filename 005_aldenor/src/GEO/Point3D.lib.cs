@@ -490,10 +490,13 @@ namespace aldenor.GEO
             clPL1.Sub(this); clPL2.Sub(this);
 
             Point3D clCross = clPL1.Kreuzprodukt(clPL2);
-            // This compares the squared length of the cross product, (2 * triangle area)^2, with
-            // the tolerance. It therefore grows with both the segment length and the offset.
-            // Collinear points beyond either end also pass.
-            if ((Math.Abs(clCross.X * clCross.X + clCross.Y * clCross.Y + clCross.Z * clCross.Z)) <= dTolerance)
+            // The length of the cross product is 2 * triangle area; divided by the segment length
+            // it gives the distance from the line. The projection must lie between both ends.
+            Point3D clDir = new Point3D(clPkt2);
+            clDir.Sub(clPkt1);
+            double dLen = clDir.Length3D();
+            double dProj = -clPL1.Skalarprodukt(clDir);
+            if (dLen > 0 && clCross.Length3D() <= dTolerance * dLen && dProj >= 0 && dProj <= dLen * dLen)
                 return true;
             return false;
         }
