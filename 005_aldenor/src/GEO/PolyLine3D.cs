@@ -484,17 +484,17 @@ namespace aldenor.GEO
 			LINE_2D Line2 = new LINE_2D();
 
 			for (int ii = 0; ii < this.Count - 1; ii++) {
-				// Every pass tests the same segment lIndexSeg, while the returned index and Z come
-				// from the loop counter ii.
+				// Every pass tests the same segment lIndexSeg, and the returned index and Z come
+				// from that segment.
 				Line2.p1.X = this[lIndexSeg].X;
 				Line2.p1.Y = this[lIndexSeg].Y;
 				Line2.p2.X = this[lIndexSeg + 1].X;
 				Line2.p2.Y = this[lIndexSeg + 1].Y;
 
 				if ( CLgtcTG.intersect_ls_where ( Line2 , Line , PktCut , out nType ) ) {
-					PktCut.Z = this[ii].Z;
+					PktCut.Z = this[lIndexSeg].Z;
 					if (nType == 0)
-						return ii;
+						return lIndexSeg;
 				}
 			}
 
@@ -703,8 +703,8 @@ namespace aldenor.GEO
 						this.RemoveAt(ii);
 						bNextLoop = true;
 						// After a removal, nEnd is recomputed so the loop never indexes past the
-						// shortened list. For closed lines it becomes Count-1, not Count.
-						nEnd = m_bClosed ? Count - 1 : Count - 2;
+						// shortened list. For closed lines it becomes the new Count.
+						nEnd = m_bClosed ? Count : Count - 2;
 					}
 				}
 			} while (bNextLoop);
@@ -725,7 +725,7 @@ namespace aldenor.GEO
 			for (int i = 0; i <= i2; i++) {
 				// On a closed line the last pass pairs the last point with index 0 for the closing
 				// segment.
-				nPos = (i == i2) ? 0 : i + 1;
+				nPos = (Closed && i == i2) ? 0 : i + 1;
 
 				if ( (this[nPos].Z < dNiveau && this[i].Z > dNiveau) || 
 					 (this[nPos].Z > dNiveau && this[i].Z < dNiveau) ) {
@@ -841,12 +841,12 @@ namespace aldenor.GEO
 						d2 = aldenorGeo.Richtungswinkel(clLotPkt, Punkt);
 						// The perpendicular's bearing is compared with the segment bearing plus
 						// 100 gon, which points to the right. A difference beyond 10 gon counts as
-						// left and makes the distance negative. The wrap to 400 is not undone on
-						// the other side of 0.
+						// left and makes the distance negative. The difference is taken across the
+						// 0/400 wrap.
 						d3 = d1 + 100.0;
 						while (d3 > 400.0) d3 -= 400.0;
 
-						if (Math.Abs(d2 - d3) > 10.0)
+						if (Math.Abs(d2 - d3) > 10.0 && Math.Abs(d2 - d3) < 390.0)
 							dDistOld = -dDistOld;
 
 						clLotPkt2D.Set(clLotPkt);
@@ -915,7 +915,7 @@ namespace aldenor.GEO
 						d3 = d1 + 100.0;
 						while (d3 > 400.0) d3 -= 400.0;
 
-						if (Math.Abs(d2 - d3) > 10.0)
+						if (Math.Abs(d2 - d3) > 10.0 && Math.Abs(d2 - d3) < 390.0)
 							dDistOld = -dDistOld;
 
 						clLotPkt2D.Set(clLotPkt);
