@@ -472,10 +472,8 @@ namespace aldenor.GEO
             CL_aldenorMatrix m = CL_aldenorMatrix.RotationLine_3D(clP1, clP2, dEinfallen);
             for (int i = 0; i < liPoints_plane.Count; i++)
             {
-                Point3D clPunkte = liPoints_plane[i];
-                // The rotated point is assigned only to the local variable, so the list keeps the
-                // unrotated points.
-                clPunkte = m.Multiply(clPunkte);
+                // The rotated point replaces the projected point in the list.
+                m.Transform(liPoints_plane[i]);
             }
 
             int iStat = Ausgleichung(liPoints_plane, bEllipse);
