@@ -579,6 +579,11 @@ namespace aldenor.GEO
         m_dEinfallen = 0.0;
         m_dStreichen = 100;
         m_dRichtungEinfallen = 0.0;
+
+        m_clR0.Set(0.0, 0.0, m_dC);
+        m_clU.Set(1.0, 0.0, 0.0);
+        m_clV.Set(0.0, 1.0, 0.0);
+        m_clKrProd.Set(0.0, 0.0, 1.0);
         return true;
       }
 
@@ -607,6 +612,11 @@ namespace aldenor.GEO
         m_dA = dBerechnung = dNTrans[6];
         m_dB = dBerechnung1 = dNTrans[7];
         m_dC = dBerechnung2 = dNTrans[8];
+
+        m_clR0.Set(0.0, 0.0, m_dC);
+        m_clU.Set(1.0 / Math.Sqrt(1.0 + m_dA * m_dA), 0.0, m_dA / Math.Sqrt(1.0 + m_dA * m_dA));
+        m_clV.Set(0.0, 1.0 / Math.Sqrt(1.0 + m_dB * m_dB), m_dB / Math.Sqrt(1.0 + m_dB * m_dB));
+        Kreuzprodukt(m_clU, m_clV, m_clKrProd);
 
         if (Math.Abs(dBerechnung1) < 0.000001)
         {
