@@ -806,15 +806,15 @@ namespace aldenor.GEO
             double dShortStepH = m_dStepH * m_dCosEinf;
             double dyi = (pktNewR.Y - pktOldR.Y) / dShortStepH;
 
-            // A tolerance of 0.0001 of a step is added before truncating toward zero, so a point
+            // A tolerance of 0.0001 of a step is added before rounding down, so a point
             // exactly on a cell border that rounds to 3.99999 still yields index 4. Negative
-            // offsets truncate toward zero, so points just outside the low edge give index 0; use
+            // offsets round down, so points just outside the low edge give index -1; use
             // Contains to reject them.
-            nIndX = (int)((pktNewR.X - pktOldR.X + m_dStepR * 0.0001) / m_dStepR);
+            nIndX = (int)Math.Floor((pktNewR.X - pktOldR.X + m_dStepR * 0.0001) / m_dStepR);
             // The tolerance here uses the unshortened StepH while the divisor is the shortened
             // step, so with a dip the tolerance is slightly larger than 0.0001 of a step.
-            nIndY = (int)((pktNewR.Y - pktOldR.Y + m_dStepH * 0.0001) / dShortStepH);
-            nIndZ = (int)((pktNewR.Z - pktOldR.Z + dyi * m_dStepH * m_dSinEinf + m_dStepZ * 0.0001) / m_dStepZ);
+            nIndY = (int)Math.Floor((pktNewR.Y - pktOldR.Y + m_dStepH * 0.0001) / dShortStepH);
+            nIndZ = (int)Math.Floor((pktNewR.Z - pktOldR.Z + dyi * m_dStepH * m_dSinEinf + m_dStepZ * 0.0001) / m_dStepZ);
         }
 
         /// <summary>
