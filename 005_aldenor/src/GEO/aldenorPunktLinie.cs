@@ -679,7 +679,10 @@ namespace aldenor.GEO
 
             // Slopes need m_dR, so this must follow KoordToLine.
             if (eBwgWelcheDaten == eAldenorBWG.GELAENDE_NEIGUNG)
+            {
                 GelaendeNeigung();
+                KoordToLine(bVertikal, bShowVertikalNN, 1);
+            }
 
             return true;
         }
