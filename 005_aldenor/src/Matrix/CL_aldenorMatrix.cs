@@ -165,16 +165,16 @@ namespace aldenor.Matrix
 
             // Multiply builds the product left to right. Because TransformPt applies the matrix to
             // a column vector on its right, the rightmost factor acts on the point first.
-            CL_aldenorMatrix clMatrix = clHilf1.Multiply(clHilf2).Multiply(clHilf3).Multiply(clHilf4);
+            CL_aldenorMatrix clMatrix = clHilf3.Multiply(clHilf4).Multiply(CL_aldenorMatrix.RotationY_3D(phi)).Multiply(clHilf2).Multiply(clHilf1);
 
             clHilf3 = CL_aldenorMatrix.RotationY_3D(phi);
             clHilf2 = CL_aldenorMatrix.RotationZ_3D(eta);
             clHilf1 = CL_aldenorMatrix.Translation_3D(clPoint1);
 
-            // The inverse steps with the opposite angles and the positive translation are appended
-            // after the rotation about X. Reordering any factor changes the result, because these
-            // matrices do not commute.
-            clMatrix = clMatrix.Multiply(clHilf3).Multiply(clHilf2).Multiply(clHilf1);
+            // The inverse steps with the opposite angles and the positive translation are multiplied
+            // in on the left, so they act after the rotation about X. Reordering any factor changes
+            // the result, because these matrices do not commute.
+            clMatrix = clHilf1.Multiply(clHilf2).Multiply(clMatrix);
 
             return clMatrix;
         }
@@ -231,7 +231,8 @@ namespace aldenor.Matrix
             // the rotation.
             clMatrix = clHilfMatrix.Multiply(clMatrix);
 
-            clHilfMatrix = CL_aldenorMatrix.Translation_3D(clPoint1);
+            clVektorZeroPnt.Divide(-1);
+            clHilfMatrix = CL_aldenorMatrix.Translation_3D(clVektorZeroPnt);
             // The translation is multiplied in on the right, so with column vectors it acts before
             // the rotation.
             clMatrix = clMatrix.Multiply(clHilfMatrix);
@@ -879,9 +880,9 @@ namespace aldenor.Matrix
         /// <returns></returns>
         public double Determinat22()
         {
-            // Uses only the upper-left 2x2 block. The NaN return happens only when both dimensions
-            // differ from 3.
-            if (m_nCol != 3 && m_nRow != 3)
+            // Uses only the upper-left 2x2 block. The NaN return happens only when a dimension is
+            // smaller than 2.
+            if (m_nCol < 2 || m_nRow < 2)
             {
                 return double.NaN;
             }
