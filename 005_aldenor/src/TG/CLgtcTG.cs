@@ -130,7 +130,7 @@ namespace aldenor.TG
 
         public static bool PARMLEZERO(double parm)
         {
-            if (parm <= -CLgtcTG.georoundoff)
+            if (parm <= CLgtcTG.georoundoff)
                 return true;
             return false;
         }
@@ -1415,8 +1415,8 @@ namespace aldenor.TG
             poly.ll_rearrange_list(link_dir.TG_FORWARD);
             if (gmode == 0) return 0;
             eTG_PolyOrder m_order = get_poly2d_dir(poly);
-            if ((m_order == eTG_PolyOrder.CCW && gmode == 1)
-                || (m_order == eTG_PolyOrder.CW && gmode == 2))
+            if ((m_order == eTG_PolyOrder.CW && gmode == 1)
+                || (m_order == eTG_PolyOrder.CCW && gmode == 2))
             {
                 poly.ll_set_list_currpntr(link_loc.TG_HEAD); // first move poly into linkform, then reorient and then swap first/last
                 poly.ll_rearrange_list(link_dir.TG_BACKWARD);
