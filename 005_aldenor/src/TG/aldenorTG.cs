@@ -353,12 +353,14 @@ namespace aldenor.TG
                     deleted_item = this.head.data;
                     p_dll = this.head;
 
-                    // Removing the only node empties head here, but last and current keep the old
-                    // node. Callers should reset them or check count.
+                    // Removing the only node empties head and last here, but current keeps the old
+                    // node unless ret_loc moves it.
                     this.head = head.nxt;       // No more head
 
                     if (this.head != null)
                         this.head.prev = null;
+                    else
+                        this.last = null;
 
                     break;
 
@@ -373,6 +375,8 @@ namespace aldenor.TG
 
                     if (this.last != null)
                         this.last.nxt = null;
+                    else
+                        this.head = null;
 
                     break;
 
@@ -384,13 +388,15 @@ namespace aldenor.TG
                         return null;
 
 
-                    // TG_AFTER and TG_BEFORE never touch head or last. Removing the tail or head
-                    // neighbour through them leaves last or head pointing at the removed node.
+                    // Removing the tail or head neighbour through TG_AFTER or TG_BEFORE moves last
+                    // or head to current.
                     p_dll = this.current.nxt;
                     deleted_item = p_dll.data;
 
                     if (p_dll.nxt != null)
                         p_dll.nxt.prev = this.current;
+                    else
+                        this.last = this.current;
 
                     this.current.nxt = p_dll.nxt;
                     break;
@@ -408,6 +414,8 @@ namespace aldenor.TG
 
                     if (p_dll.prev != null)
                         p_dll.prev.nxt = this.current;
+                    else
+                        this.head = this.current;
 
                     this.current.prev = p_dll.prev;
                     break;
@@ -419,8 +427,8 @@ namespace aldenor.TG
                     p_dll = this.current;
                     deleted_item = p_dll.data;
 
-                    // Deleting current unlinks it from the list but does not move current. With
-                    // ret_loc set to TG_CURRENT, current still points at the removed node.
+                    // Deleting current unlinks it from the list. With ret_loc set to TG_CURRENT,
+                    // current moves to the next node, or to the previous one at the tail.
                     if (p_dll.prev == null)  // It's at the head of the list
                     {
                         // This branch assumes current is head, and the tail branch below assumes
@@ -441,6 +449,9 @@ namespace aldenor.TG
                         this.current.prev.nxt = this.current.nxt;
                         this.current.nxt.prev = this.current.prev;
                     }
+
+                    if (ret_loc == link_loc.TG_CURRENT)
+                        this.current = p_dll.nxt != null ? p_dll.nxt : p_dll.prev;
 
                     break;
 
