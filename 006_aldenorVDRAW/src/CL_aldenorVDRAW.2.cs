@@ -56,7 +56,7 @@ namespace aldenor.VDRAW
                 // The replacement always gets rotation 0 and no tagging data, whatever the old
                 // insert had. Its scale comes from Xscale alone, so an old insert with unequal X
                 // and Y scale becomes uniformly scaled.
-                BlockInsert(clVdDocument, csNewSymbolName, New_Point3D(currInsert.InsertionPoint), dScale, 0, csLayer, (CL_aldenorXData)null);
+                if (!BlockInsert(clVdDocument, csNewSymbolName, New_Point3D(currInsert.InsertionPoint), dScale, 0, csLayer, (CL_aldenorXData)null)) { continue; }
 
                 // The old insert is only marked deleted rather than removed, so the Undo group
                 // opened above can restore it together with the new insert.
