@@ -55,9 +55,9 @@ namespace aldenor.VDRAW
 
             if (sel.Count > 0)
             {
-                // The selection's draw order is changed only when something was selected;
+                // The model's draw order is changed only when something was selected;
                 // otherwise nothing changes.
-                sel.ChangeOrder(sel[0], bToBack);
+                clVdDocument.Model.Entities.ChangeOrder(sel[0], bToBack);
             }
 
             sel.RemoveAll();
