@@ -278,6 +278,7 @@ namespace aldenor.VDRAW
             clNewPolyPkt[checked (Index2 + 1)].Set(Point3D_1);
             while (clNewPolyPkt.Count > checked (Index2 + 2))
               clNewPolyPkt.RemoveAt(checked (clNewPolyPkt.Count - 1));
+            break;
           }
           checked { ++Index2; }
         }
@@ -394,6 +395,7 @@ namespace aldenor.VDRAW
             clNewPolyPkt[checked (Index1Point2 + 1)].Set(Point3D);
             while (clNewPolyPkt.Count > checked (Index1Point2 + 2))
               clNewPolyPkt.RemoveAt(checked (clNewPolyPkt.Count - 1));
+            break;
           }
           checked { ++Index1Point2; }
         }
