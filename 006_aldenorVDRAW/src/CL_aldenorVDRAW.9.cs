@@ -508,7 +508,7 @@ namespace aldenor.VDRAW
 
                 clPkt.Set(clPolyPkt[iPt]);
                 clPkt1.Set(clPkt.X + dHDist * Math.Sin(dBeta),
-                           clPkt.Y + dHDist * Math.Cos(dBeta), dHeight);
+                           clPkt.Y + dHDist * Math.Cos(dBeta), clPkt.Z);
                 if (clEbene != null)
                 {
                     dHeight = clEbene.Height(clPkt1);
