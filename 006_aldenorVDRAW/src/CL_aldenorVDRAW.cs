@@ -505,7 +505,7 @@ namespace aldenor.VDRAW
                     {
                         nCount--;
                     }
-                    for (int i = 0; i < PolyVekGp.Count; i++)
+                    for (int i = 0; i < nCount; i++)
                     {
                         gPoint PointGp = PolyVekGp[i];
                         Point3D PolyVekPoint = new Point3D(
@@ -524,7 +524,7 @@ namespace aldenor.VDRAW
                     {
                         nCount--;
                     }
-                    for (int i = 0; i < VdPolyline.VertexList.Count; i++)
+                    for (int i = 0; i < nCount; i++)
                     {
                         Vertex Vertx = VdPolyline.VertexList[i];
                        Point3D PolyVekPoint = new Point3D(
@@ -656,7 +656,7 @@ namespace aldenor.VDRAW
                 {
                     nCount--;
                 }
-                for (int i = 0; i < PolyVekGp.Count; i++)
+                for (int i = 0; i < nCount; i++)
                 {
                     gPoint PointGp = PolyVekGp[i];
                     Point3D PolyVekPoint = new Point3D(
@@ -726,7 +726,7 @@ namespace aldenor.VDRAW
                 {
                     nCount--;
                 }
-                for (int i = 0; i < PolyVekGp.Count; i++)
+                for (int i = 0; i < nCount; i++)
                 {
                     gPoint PointGp = PolyVekGp[i];
                     Point3D PolyVekPoint = new Point3D(
@@ -780,7 +780,7 @@ namespace aldenor.VDRAW
                 {
                     nCount--;
                 }
-                for (int i = 0; i < PolyVekGp.Count; i++)
+                for (int i = 0; i < nCount; i++)
                 {
                     gPoint PointGp = PolyVekGp[i];
                     Point3D PolyVekPoint = new Point3D(
@@ -936,6 +936,10 @@ namespace aldenor.VDRAW
             vdFigure VdFigure = (vdFigure)clVdDocument.FindFromHandle(
                                                     vdHndl,
                                                     typeof(vdFigure));
+            if (VdFigure == null)
+            {   // Kein Figure
+                return;
+            }
 
             csLayer = VdFigure.Layer.Name;
             nColorIndex = VdFigure.PenColor.ColorIndex;
