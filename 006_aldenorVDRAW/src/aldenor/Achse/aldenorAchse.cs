@@ -823,6 +823,7 @@ namespace aldenor.Achse
 			AddEntityToGroup(clVdDocument, VdHandle);
 			DateTime dMinDate		= m_dtMinDate;
 			DateTime dLastDate		= dMinDate;
+			DateTime dVorherDate	= dMinDate;
 
 			clP1.Set(m_clBasePoint.X, m_clBasePoint.Y, 0.0);
 			if(m_eRichtung == eAchsRichtung.Vertikal)
@@ -868,7 +869,8 @@ namespace aldenor.Achse
 				}
 				// Fills the short marks between the previous label date and the current one. On
 				// the first pass both dates are equal, so nothing is drawn.
-				DrawDatumTickMarks(clVdDocument, dLastDate, dMinDate, dHoehe);
+				DrawDatumTickMarks(clVdDocument, dVorherDate, dMinDate, dHoehe);
+				dVorherDate = dMinDate;
 				dLastDate = dMinDate;
 				switch(m_eDoStep)
 				{
@@ -906,7 +908,7 @@ namespace aldenor.Achse
 				dMinDate = dLastDate;
 			} // while
 
-			DrawDatumTickMarks(clVdDocument, dLastDate, dMinDate, dHoehe);
+			DrawDatumTickMarks(clVdDocument, dVorherDate, m_dtMaxDate, dHoehe);
 
 			if(m_szLegende.Length > 0)
 			{
