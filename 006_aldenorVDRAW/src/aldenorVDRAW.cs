@@ -119,7 +119,7 @@ public partial class CL_aldenorVDRAW
         if (!String.IsNullOrEmpty(csStyle)) {
             // Textstil mit Kennzeichnung der Schriftart in Unicode (Prefix "\f") 
             csTextString = "{\\f" +  csStyle + ";" + csText + "}";
-            Text.Style!.Height = dCharHoehe;
+            Text.Height = dCharHoehe;
             // hier gibt es noch Eigenschaften, die genau dann wirkung zeigen, wenn der Textstil aus einer
             // sog. SHX-Schriftart (= Schriftart von AutoCAD) kommt.
             Text.Style!.WidthFactor = 1;
@@ -240,7 +240,7 @@ public partial class CL_aldenorVDRAW
             csTextString = "{\\f" +  csStyle + ";" + csText + "}";
         }
         Text.TextString = csTextString;
-        // Unlike iCreateMText, the height goes on the entity even when a style is given, so the
+        // As in iCreateMText, the height goes on the entity even when a style is given, so the
         // shared style object is left untouched.
         Text.Height = dCharHoehe;
         Text.LineSpacingFactor = dLineSpacingFactor;
