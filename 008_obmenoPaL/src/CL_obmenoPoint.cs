@@ -140,9 +140,8 @@ namespace obmeno.PaL
 
 		public void Draw(vdDocument clVdDocument, CL_obmenoPointSymbolCollection clPointSymbolCollection, string csApplicationName, string csTheme)
 		{
-			// bNew stays true on every path, so a new symbol is always drawn; for a block
-			// reference this follows the move of the existing insert, and the handle is replaced
-			// by the new one.
+			// bNew is cleared when the handle refers to a block reference, which is then moved in
+			// place; otherwise a new symbol is drawn and the handle is replaced by the new one.
 			bool bNew = true;
 			if (Attributes.m_VdHandle != null)
 			{
@@ -152,7 +151,7 @@ namespace obmeno.PaL
 					vdIns.InsertionPoint.SetValue(this.obmenoPoint.X, this.obmenoPoint.Y, this.obmenoPoint.Z);
 					vdIns.Update();
 					vdIns.Invalidate();
-					bNew = true;
+					bNew = false;
 				}
 				else
 				{
