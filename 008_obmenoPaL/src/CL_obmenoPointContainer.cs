@@ -283,13 +283,13 @@ namespace obmeno.PaL
                          string csApplicationName,
                          string csTheme)
         {
-            foreach (var Keys in m_PointsContainer.Keys)
+            foreach (var Keys in m_PointsContainer.Keys.ToList())
             {
                 var Point = GetValue(Keys);
 
                 if (Point == null)
                 {
-                    foreach (KeyValuePair<int, CL_obmenoPoint> pt in m_PointsContainer)
+                    foreach (KeyValuePair<int, CL_obmenoPoint> pt in m_PointsContainer.ToList())
                     {
                         if (pt.Value == Point)
                         {
