@@ -401,9 +401,9 @@ namespace obmeno.PaL
     public bool GetItem_Symbol(string csCode, out CL_obmenoPointSymbol clPointSymbol)
     {
       clPointSymbol = null;
-      if (UserSymbolTableExists) clPointSymbol = UserSymbolTable.GetItemOrNull(csCode);
+      if (UserSymbolTableExists) clPointSymbol = UserSymbolTable.GetItemOrNull_Symbol(csCode);
       // kein Symbol -> Standardsymboltabelle durchsuchen
-      if (clPointSymbol == null) clPointSymbol = GetItemOrNull(csCode);
+      if (clPointSymbol == null) clPointSymbol = GetItemOrNull_Symbol(csCode);
 
       if (clPointSymbol != null) return true;
 
