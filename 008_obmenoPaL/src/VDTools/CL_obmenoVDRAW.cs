@@ -272,7 +272,9 @@ namespace obmeno.PaL.VDTools
 			{
 				return false;
 			}
-			return CheckPickedItemAsValidPointOrPolyLine(clVdDocument, clVdHndlFigure, out clPickedPoint, out clPolyline, bIsPoint);
+			bool bValid = CheckPickedItemAsValidPointOrPolyLine(clVdDocument, clVdHndlFigure, out clPickedPoint, out clPolyline, bIsPoint);
+			bIsPoint = bValid && clPolyline == null;
+			return bValid;
 		}
 
 		public static bool PickPointOrPolyLine_Org(vdDocument clVdDocument, ref vdHandle clVdHndlFigure, out Point3D clPickedPoint, out PolyLine3D clPolyline, out bool bIsPoint)
@@ -751,10 +753,10 @@ namespace obmeno.PaL.VDTools
 						bool flag = CLgtcTG.intersect_ls_where(clLin, clLin2, pktX, out pntSide);
 						if (flag && pntSide == CLgtcTG.aldenorIntersectionPosition.eInt_Wegkomponente_kleiner_gleich_Null)
 						{
-							result = true;
 							double num12 = pktX.Distance2D(clReferencePkt);
 							if (num12 < num && num12 <= dMaxDistance)
 							{
+								result = true;
 								num = num12;
 								clIntersection.Set(pktX);
 								// The height is interpolated from the original, unlengthened
