@@ -107,7 +107,10 @@ namespace obmeno.PaL
 							// already cleared.
 							string schluessel = line_attributes[0].Trim().Trim('"');
 							string code = line_attributes[0].Trim().Trim('"');
-							m_Items.Add(schluessel, new CL_obmenoCode(code));
+							if (schluessel.Length > 0)
+							{
+								m_Items.Add(schluessel, new CL_obmenoCode(code));
+							}
 						}
 					}
 				}
