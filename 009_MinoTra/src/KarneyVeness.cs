@@ -200,7 +200,7 @@ namespace MinoTra {
 				for (int j = 1; j <= 6; j++) {
 					kPart2 = kPart2 + 2 * j * β[j] * Math.Sin(2 * j * eta) * Math.Sinh(2 * j * xi);
 				}
-				double υ = ATanh(Math.Tan(xip) * Math.Tanh(etap));
+				double υ = Math.Atan(Math.Tan(xip) * Math.Tanh(etap));
 
 				double gamma = Math.Atan2(kPart2, kPart1);
 
