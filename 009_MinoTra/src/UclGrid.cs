@@ -15,9 +15,8 @@ namespace MinoTra
         internal static List<double> GridYlist = new List<double>();
         static double distX = 0, distY = 0;
         /// <summary>
-        /// Static and seeded with 100000 and 0, and Init does not reset them. Bounds therefore only
-        /// widen across repeated Init calls, and coordinates above 100000 or below 0 never move the
-        /// initial seeds.
+        /// Static and seeded with 100000 and 0. Init resets them before collecting the bounds of
+        /// the current table.
         /// </summary>
         static double minU = 100000, maxU = 0, minX = 100000, maxX = 0, minY = 100000, maxY = 0;
         
@@ -29,6 +28,9 @@ namespace MinoTra
             GridDict.Clear();
             GridXlist.Clear();
             GridYlist.Clear();
+            minU = double.MaxValue; maxU = double.MinValue;
+            minX = double.MaxValue; maxX = double.MinValue;
+            minY = double.MaxValue; maxY = double.MinValue;
 
             if (Global.TransformationTable7H == null)
             {
@@ -250,7 +252,7 @@ namespace MinoTra
                 index = gridPoints.BinarySearch(p2, new GridPointComparer());
                 if (index <= -1)
                 {
-                    p1.y -= distY;
+                    p2.y -= distY;
                 }
                 else
                 {
