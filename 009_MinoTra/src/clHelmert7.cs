@@ -81,6 +81,7 @@ namespace MinoTra {
 							// 999999 marks a missing undulation. Z then becomes altitude minus
 							// 999999, so callers must test for it.
 							grid = 999999;
+							m_currentCell = null;
 						} else {
 							// new grid 
 							m_currentGrid9 = new clGrid(m_currentCell);
@@ -124,12 +125,12 @@ namespace MinoTra {
 
 		/// <summary>
 		/// Only lines starting with a number that has a decimal point are read, parsed with the
-		/// invariant culture. Any trailing text is captured too and makes Double.Parse throw.
+		/// invariant culture. Any trailing text after the number is ignored.
 		/// </summary>
 		public bool SetParametersFromFile(string path) {
 			StreamReader sreader = new StreamReader(path);
 			string sline;
-			Regex r = new Regex("^[\\s]*(?<x>[+-]*[\\d]+\\.[\\d]+.*)", RegexOptions.None);
+			Regex r = new Regex("^[\\s]*(?<x>[+-]*[\\d]+\\.[\\d]+([eE][+-]?[\\d]+)?).*", RegexOptions.None);
 			List<double> paramsD = new List<double>();
 			while ((sline = sreader.ReadLine()) != null) {
 				Match m = r.Match(sline);
