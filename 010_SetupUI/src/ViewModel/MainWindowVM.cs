@@ -52,7 +52,7 @@ namespace Setup.UI.ViewModel
             // ObmenoLanguage must be set before Version, which reads text through it.
             ObmenoLanguage = _bootstrapper.ObmenoLanguage;
 
-            Name = _bootstrapper.Engine.GetVariableVersion("WixBundleName");
+            Name = _bootstrapper.Engine.GetVariableString("WixBundleName");
             Version = $"{ObmenoLanguage.GetText(348)} {_bootstrapper.Engine.GetVariableVersion("WixBundleVersion")}";
 
             // Commands exist before the handlers are registered, so engine callbacks never find
