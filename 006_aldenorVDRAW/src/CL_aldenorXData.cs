@@ -100,7 +100,7 @@ namespace aldenor.VDRAW
             m_bGroupingClosed = false;
             m_XData = new List<CL_aldenorXDataItem>();
             // Only this constructor writes the heading. Grouping is still false at this point, so
-            // no "{" is added.
+            // no "{" is added here; with grouping set later it is added when the list is appended.
             Create_DefaultHeading();
         }
 
@@ -276,9 +276,14 @@ namespace aldenor.VDRAW
             {
                 Create_DefaultHeading();
             }
-            // Closes an open group before writing, once; later Adds go before the "}".
+            // Closes an open group before writing, once, with a missing "{" put in front; later Adds
+            // go before the "}".
             if (m_bUsesAcadGrouping && !m_bGroupingClosed)
             {
+                if (!(m_XData[0].m_Value is string && m_XData[0].m_Value.Equals("{")))
+                {
+                    m_XData.Insert(0, new CL_aldenorXDataItem(m_csApplicationName, "{"));
+                }
                 m_XData.Add(new CL_aldenorXDataItem(m_csApplicationName, "}")); //;1001
                 m_bGroupingClosed = true;
             }
@@ -303,6 +308,10 @@ namespace aldenor.VDRAW
             }
             if (m_bUsesAcadGrouping && !m_bGroupingClosed)
             {
+                if (!(m_XData[0].m_Value is string && m_XData[0].m_Value.Equals("{")))
+                {
+                    m_XData.Insert(0, new CL_aldenorXDataItem(m_csApplicationName, "{"));
+                }
                 m_XData.Add(new CL_aldenorXDataItem(m_csApplicationName, "}")); //;1001
                 m_bGroupingClosed = true;
             }
