@@ -153,6 +153,7 @@ public sealed partial class VdContainer : IVdContainer, IFile, IDraw, ICalculate
                     _vdDocument.ActivePenColor.ByLayer = true;
                     break;
                 case EInheritance.ByBlock:
+                    _vdDocument.ActivePenColor.ByLayer = false;
                     _vdDocument.ActivePenColor.ByBlock = true;
                     break;
                 case EInheritance.Own:
