@@ -1,3 +1,4 @@
+using MeldaVik.Model;
 using MeldaVik.Tests.Helpers;
 using VectorDraw.Geometry;
 using VectorDraw.Professional.vdFigures;
@@ -50,6 +51,15 @@ namespace MeldaVik.Tests
             Vd.UndoHistory.Undo(string.Empty);
             var whole = Assert.Single(Figures.OfType<vdLine>().Skip(2));
             Assert.Equal(20.0, whole.Length(), 6);
+        }
+
+        [Fact]
+        public void An_offset_of_zero_makes_nothing_and_leaves_the_figures_alone()
+        {
+            // OffsetIcon: a line on layer "Bestand" picked, 0 m typed, a side picked; the active layer is "0"
+            var line = Vd.DrawPolyline(new gPoints { new(0, 0), new(10, 0) }, "Bestand", false, false);
+            Assert.False(Vd.DrawOffset(new OffsetDef { Figure = line, HorizontalOffset = 0, SidePoint = new gPoint(5, 5) }));
+            Assert.Equal("Bestand", Assert.Single(Figures).Layer.Name);
         }
     }
 }
