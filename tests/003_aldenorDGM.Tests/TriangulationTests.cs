@@ -327,5 +327,39 @@ namespace aldenorDGM.Tests
             Assert.True(netz.InsertDgm2(pad));
             PruefeNetz(netz, 1200.0);
         }
+
+        [Fact]
+        public void Absolute_Hoehenlinien_bekommen_auch_den_obersten_Stil()
+        {
+            var c = new CL_melbeVik_Contours { ContourDefinitionType = E_ContourDefType.Absolut };
+            foreach (double h in new[] { 100.0, 105.0, 110.0 }) c.Add(new CL_melbeVik_ContourStyle { Step = h });
+            Assert.Equal(110.0, c.GetStyle(110.0).Step);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void Bruchkante_die_knapp_vor_einer_anderen_endet_setzt_ihren_Endpunkt_in_diese(bool bKurzeZuerst)
+        {
+            // the vertical line C-E stops 3 mm short of the line A-B (y = 41.4286 at x = 25), within the snap radius
+            var pkte = new List<aldenorPointAttr> { Pa("A", 15, 40), Pa("B", 85, 50), Pa("C", 25, 15), Pa("E", 25, 41.4256) };
+            for (int x = 0; x <= 10; x++)
+                for (int y = 0; y <= 10; y++) pkte.Add(Pa(Nr(x, y), 10 * x, 10 * y));
+            var brk = bKurzeZuerst ? new List<string> { "C", "E", "*", "A", "B" } : new List<string> { "A", "B", "*", "C", "E" };
+            var dgm = new CL_melbeVik();
+            Assert.True(dgm.DoTriangulationVektor(pkte, brk, null, null, false));
+            var ab = Enumerable.Range(0, dgm.Bruchkanten.Count).Select(i => dgm.Bruchkanten[i]).Single(b => Enumerable.Range(0, b.Count).Any(i => dgm.Punkte[b[i]].PunktNr == "A"));
+            Assert.Contains(Enumerable.Range(0, ab.Count), i => dgm.Punkte[ab[i]].PunktNr == "E");
+        }
+
+        [Fact]
+        public void Raster_mit_angefangener_letzter_Zeile_bekommt_den_Rand_des_vollen_Rasters()
+        {
+            // 3 rows of 4 points, then 2 points of an unfinished fourth row
+            var dgm = new CL_melbeVik();
+            for (int i = 0; i < 14; i++) dgm.Punkte.AddNewPunkt(P(10 * (i % 4), 10 * (i / 4)), "R" + i, out _);
+            Assert.True(dgm.DoTriangulationRaster());
+            Assert.Equal(new[] { 0, 1, 2, 3, 7, 11, 10, 9, 8, 4, 0 }, Enumerable.Range(0, dgm.Rand.Count).Select(i => dgm.Rand[i]));
+        }
     }
 }
