@@ -188,5 +188,40 @@ namespace aldenorDGM.Tests
             Assert.Equal(Ebene(7, 2), clPkt.Z, 6);
             Assert.False(clDgm.DynDGM_InterpolPktHoehe(new Point3D(12, 2, 0)));
         }
+
+        [Fact]
+        public void KooWithBreaklineFileEndingInBlankLine_Triangulates()
+        {
+            string csKoo = Datei("leer.koo", "P0 0 0 100\nP1 10 0 101\nP2 10 10 103\nP3 0 10 102\nP4 5 5 101.5\n");
+            Datei("leer.brk", "P0\nP4\nP2\n\n");
+            CL_melbeVik clDgm = NeuesDgm(csKoo);
+            clDgm.ExistRndBrkFiles();
+
+            Assert.True(clDgm.LoadAndPrepareData());
+            Assert.True(clDgm.DoTriangulation(false));
+            Assert.Equal(Ebene(7, 2), Hoehe(clDgm, 7, 2), 6);
+        }
+
+        [Fact]
+        public void OldDg0Dg1ModelWithoutDg2_Loads()
+        {
+            // format 0: points in .dg0 (count, then 11-char number and X, Y, Z), triangles in .dg1 (count, then 4 ints)
+            using (var w = new BinaryWriter(File.Create(Path.Combine(m_csDir, "alt.dg0"))))
+            {
+                w.Write(4);
+                double[,] dEcken = { { 0, 0 }, { 10, 0 }, { 10, 10 }, { 0, 10 } };
+                for (int i = 0; i < 4; i++)
+                {
+                    w.Write(("P" + i).PadRight(11, '\0').ToCharArray());
+                    w.Write(dEcken[i, 0]); w.Write(dEcken[i, 1]); w.Write(Ebene(dEcken[i, 0], dEcken[i, 1]));
+                }
+            }
+            using (var w = new BinaryWriter(File.Create(Path.Combine(m_csDir, "alt.dg1"))))
+                foreach (int n in new[] { 2, 0, 1, 2, 0, 0, 2, 3, 0 }) w.Write(n);
+            CL_melbeVik clDgm = NeuesDgm(null);
+
+            Assert.True(clDgm.LoadKomplett(Path.Combine(m_csDir, "alt.koo"), false));
+            Assert.Equal(Ebene(2, 7), Hoehe(clDgm, 2, 7), 6);
+        }
     }
 }
