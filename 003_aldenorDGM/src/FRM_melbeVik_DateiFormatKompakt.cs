@@ -509,6 +509,8 @@ namespace aldenor.DGM
 
 		private void RB_TrennDeziKomma_CheckedChanged(object sender, EventArgs e)
 		{
+			// Ignored while controls are being filled or corrected programmatically.
+			if (m_bEventOff) return;
 			// Only in standard mode do separator changes re-parse the preview at once; a user
 			// format needs Save.
 			if (m_bUseDefaultFmt)
