@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using aldenor.DGM;
 using aldenor.GEO;
 using Xunit;
@@ -222,6 +223,55 @@ namespace aldenorDGM.Tests
 
             Assert.True(clDgm.LoadKomplett(Path.Combine(m_csDir, "alt.koo"), false));
             Assert.Equal(Ebene(2, 7), Hoehe(clDgm, 2, 7), 6);
+        }
+
+        // --- geostatistics, coordinate system, benches ---
+
+        // 25 support points 10 m apart, z = 100 + x with a small wobble; one target point
+        [Theory]
+        [InlineData(1, 0, 500, 15, 15)]   // simulation (20 or more points): heights transformed back
+        [InlineData(3, 1, 500, 80, 3)]    // kriging with a tilted trend plane, target beyond the points
+        [InlineData(3, 0, 100, 15, 2)]    // kriging with ranges 500 (max) and 100 (min)
+        public void GeoStat_Target_FollowsTheSupportPoints(int nVerf, int nTrend, double dRwMin, double x, double dTol)
+        {
+            CL_melbeVik_GeoStat clGeoStat = new CL_melbeVik_GeoStat(new CL_melbeVik_App());
+            clGeoStat.FileName_Pkt = Datei("geg.koo", string.Concat(Enumerable.Range(0, 25).Select(n => FormattableString.Invariant(
+                $"{n + 1} {10 * (n % 5)} {1000 + 10 * (n / 5)} {100 + 10 * (n % 5) + ((n * 7) % 5 - 2) * 0.1}\n"))));
+            clGeoStat.FileName_GesPkt = Datei("soll.pkt", FormattableString.Invariant($"S1 {x} 1020 0\n"));
+            Assert.True(clGeoStat.PunkteLesen() && clGeoStat.GesPunkteLesen());
+            clGeoStat.Parameter.Verfahren = nVerf;
+            clGeoStat.Parameter.ReichweitenMin[0] = dRwMin;
+            clGeoStat.Trend.Ordnung = nTrend;
+            Assert.True(nTrend == 0 || clGeoStat.Trend_Sch());
+
+            Assert.True(clGeoStat.Calculate(false));
+            Assert.InRange(clGeoStat.GesPunkte[0].Koordinaten.Z, 100 + x - dTol, 100 + x + dTol);
+        }
+
+        [Fact]
+        public void Ucs_LoadedWithDotDecimals_ShiftsLikeItsClone()
+        {
+            CL_melbeVik_UCS clUcs = new CL_melbeVik_UCS();
+            Assert.True(clUcs.Load(Datei("g.ucs", "1\n0\n0\n1000.5\n0\n1\n0\n2000.25\n0\n0\n1\n0.5\n0\n0\n0\n1\n")));
+            foreach (CL_melbeVik_UCS clBks in new[] { clUcs, clUcs.Clone() })
+            {
+                Point3D clWcs = new Point3D();
+                clBks.PktUcsToWcs(clWcs, new Point3D(1, 2, 3));
+                Assert.Equal((1001.5, 2002.25, 3.5), (clWcs.X, clWcs.Y, clWcs.Z));
+            }
+            Assert.False(new CL_melbeVik_UCS().Load(Datei("kurz.ucs", "1\n0\n")));
+        }
+
+        [Fact]
+        public void Berme_OfClosedRing_IsClosedRing()
+        {
+            PolyLine3D clRing = new PolyLine3D { new Point3D(0, 0, 100), new Point3D(20, 0, 100), new Point3D(20, 20, 100), new Point3D(0, 20, 100) };
+            clRing.Closed = true;
+            PolyLine3D clBerme = null, clHilfe = null;
+            Assert.True(CL_melbeVik_Boeschung.Create_Berme(clRing, new CL_melbeVik_BoeschParameter { m_dNiveau = 100, m_dBreite = 2, m_dStep = 0 }, ref clBerme, ref clHilfe));
+
+            Assert.True(clBerme.Closed);
+            Assert.Equal(new[] { (2.0, 2.0), (18.0, 2.0), (18.0, 18.0), (2.0, 18.0) }, clBerme.Select(p => (Math.Round(p.X, 6), Math.Round(p.Y, 6))));
         }
     }
 }
