@@ -25,8 +25,7 @@ namespace aldenor.DGM_VD
     {
         /// <summary>
         /// Returns one value per grid cell: the mean height of the cell's four corner points. The
-        /// array is Count_RX by Count_HY, but only the first Count_RX-1 columns and Count_HY-1 rows
-        /// are written. The last column and row keep the default 0.
+        /// array is Count_RX by Count_HY.
         /// </summary>
         public double[,] GetMidPointDataArray(GEO.aldenorGridNet clGridNet)
         {
@@ -36,9 +35,9 @@ namespace aldenor.DGM_VD
             // sample to the next.
             int instHintFlaeche = -1; 
             double rPoint0, rPoint1, rPoint2, rPoint3;
-            for (int Zeilen = 0; Zeilen < (clGridNet.Count_HY - 1); Zeilen++)
+            for (int Zeilen = 0; Zeilen < clGridNet.Count_HY; Zeilen++)
             {
-                for (int Spalten = 0; Spalten < (clGridNet.Count_RX - 1); Spalten++)
+                for (int Spalten = 0; Spalten < clGridNet.Count_RX; Spalten++)
                 {
                     double nTemp = 0;
 
