@@ -117,6 +117,7 @@ namespace aldenor.DGM_VD
           if (Application.m_bShowMitFarbe)
           {
             double dZ = (pt1.Z + pt2.Z + pt3.Z) / 3.0f;
+            if (Application.ColorScales == null) Application.ColorScales = new CL_melbeVik_ColorScaleContainer();
             Color sysColor = Application.ColorScales.GetColor(dZ);
             vdColor = new vdColor(sysColor);
           }
