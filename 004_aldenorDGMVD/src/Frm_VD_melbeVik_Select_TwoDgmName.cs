@@ -254,7 +254,8 @@ namespace aldenor.DGM_VD
 
 		private void BUT_DGM_1_Click(object sender, EventArgs e)
 		{
-			// Only these two modes react to the button; every other mode ignores the click.
+			// Only save-as and the modes that offer a dg1 file react to the button; every other mode
+			// ignores the click.
 			switch (m_eSelectDGM)
 			{
 			case eSelectDGM.OnlyFromDrawingWithSaveAs:
@@ -264,6 +265,8 @@ namespace aldenor.DGM_VD
 				}
 				break;
 			case eSelectDGM.FromDrawingOrDg1:
+			case eSelectDGM.OnlyDg1:
+			case eSelectDGM.FromDrawingOrDg1OrDg3:
 				// A failed or cancelled load leaves the edit box text as it was, but the loaded
 				// flag drops to false, so it reflects only the last attempt.
 				if (m_clDgm1.QueryAndLoad(m_csTitelFileDialog, m_csAktEnvPath, m_csCmdName, m_bOpenErrDatei, false))
@@ -293,6 +296,8 @@ namespace aldenor.DGM_VD
 				}
 				break;
 			case eSelectDGM.FromDrawingOrDg1:
+			case eSelectDGM.OnlyDg1:
+			case eSelectDGM.FromDrawingOrDg1OrDg3:
 				if (m_clDgm2.QueryAndLoad(m_csTitelFileDialog, m_csAktEnvPath, m_csCmdName, m_bOpenErrDatei, false))
 				{
 					m_bDgm2Geladen = true;
