@@ -645,7 +645,7 @@ namespace aldenor.DGM_VD
             double dZaktuell;
             bool bOK;
 
-            for (dZaktuell = Application.Contours.MinContour; dZaktuell <= Application.Contours.MaxContour; dZaktuell += Application.Contours.Step)
+            for (dZaktuell = Application.Contours.MinContour; dZaktuell <= Application.Contours.MaxContour; dZaktuell = Math.Round(dZaktuell + Application.Contours.Step, 6))
             {
                 IsolinienBerechnen(dZaktuell);
 
