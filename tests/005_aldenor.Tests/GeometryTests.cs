@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -112,6 +113,139 @@ namespace aldenor.Tests
             Assert.Equal(0, nResult);
             Assert.Equal(1.0, x[0], 9);
             Assert.Equal(3.0, x[1], 9);
+        }
+
+        [Fact]
+        public void PolylineLevelPointsSideAndThinning()
+        {
+            // The last segment of an open line rises through 15 m: the point is inserted there.
+            var clPoly = new PolyLine3D { new Point3D(0, 0, 10), new Point3D(10, 0, 10), new Point3D(20, 0, 20) };
+            clPoly.InsertPointsOfNiveau(15.0);
+            Assert.Equal(4, clPoly.Count);
+            Assert.Equal(15.0, clPoly[2].X, 9);
+
+            // Segment bearing 300 gon: a point north of it lies on its right, the distance is positive.
+            var clWest = new PolyLine3D { new Point3D(10, 0, 0), new Point3D(0, 0, 0) };
+            Point3D clLot = null;
+            Assert.Equal(3.0, clWest.Distance2D(new Point3D(5, 3, 0), ref clLot, out int _), 9);
+            Assert.Equal(3.0, clWest.Distance2D_EX(new Point3D(5, 3, 0), ref clLot, out int _, out bool _), 9);
+
+            // (5,0) is collinear and goes; the reflex corner (5,5) stays.
+            var clRing = new PolyLine3D { new Point3D(0, 0, 0), new Point3D(5, 0, 0), new Point3D(10, 0, 0),
+                new Point3D(10, 10, 0), new Point3D(5, 5, 0), new Point3D(0, 10, 0) };
+            clRing.Closed = true;
+            clRing.PunkteAusduennen_3D(0.001);
+            Assert.Equal(5, clRing.Count);
+            Assert.Contains(clRing, p => p.X == 5 && p.Y == 5);
+        }
+
+        [Fact]
+        public void PointOnSegmentWithinMetricTolerance()
+        {
+            // 2 cm off a 100 m segment with 5 cm tolerance is on it; a collinear point beyond the end is not.
+            Assert.True(new Point3D(50, 0.02, 0).PunktOnLine(new Point3D(0, 0, 0), new Point3D(100, 0, 0), 0.05));
+            Assert.False(new Point3D(120, 0, 0).PunktOnLine(new Point3D(0, 0, 0), new Point3D(100, 0, 0), 0.05));
+        }
+
+        [Fact]
+        public void Poly2DIsOrderedClockwise()
+        {
+            // Element 0 is not read; the closed square is given counter-clockwise.
+            link_list_hdr clPoly = CLgtcTG.CreatePoly2D(new List<Point3D>(Square()) { new Point3D(0, 0, 0) });
+            var liPts = new List<POLY_2D>();
+            clPoly.ll_set_list_currpntr(link_loc.TG_HEAD);
+            for (int i = 0; i < clPoly.ll_get_list_count(); i++, clPoly.ll_set_list_currpntr(link_loc.TG_AFTER))
+                liPts.Add((POLY_2D)clPoly.ll_get_list_data());
+            double dArea2 = 0.0;
+            for (int i = 0; i < liPts.Count; i++)
+                dArea2 += liPts[i].X * liPts[(i + 1) % liPts.Count].Y - liPts[(i + 1) % liPts.Count].X * liPts[i].Y;
+            Assert.Equal(-200.0, dArea2, 9);
+        }
+
+        [Fact]
+        public void IdenticalCirclesHaveNoIntersection()
+        {
+            var clCircle = new CIRCLE_2D { rad = 5.0 };
+            clCircle.cp.Set(3.0, 4.0, 0.0);
+            Assert.Equal(0, CLgtcTG.intcircles(clCircle, clCircle, new Point3D(), new Point3D(), out int nCount));
+            Assert.Equal(0, nCount);
+        }
+
+        [Fact]
+        public void SplineRefitAndTensionWeight()
+        {
+            Point3D[] vclA = { new Point3D(0, 0, 0), new Point3D(3, 4, 0), new Point3D(7, 5, 0), new Point3D(10, 9, 0) };
+            Point3D[] vclB = { new Point3D(0, 0, 0), new Point3D(4, 3, 0), new Point3D(5, 7, 0), new Point3D(9, 10, 0), new Point3D(12, 8, 0) };
+
+            // A second fit on the same instance equals a fit on a new one.
+            var clSpline = new CL_aldenorGeo_Spline();
+            Assert.True(clSpline.CubicSpline(vclA, 4, out Point3D[] _, out int _, false, 1.0));
+            Assert.True(clSpline.CubicSpline(vclB, 5, out Point3D[] vclAgain, out int nAgain, false, 1.0));
+            new CL_aldenorGeo_Spline().CubicSpline(vclB, 5, out Point3D[] vclFresh, out int nFresh, false, 1.0);
+            Assert.Equal(nFresh, nAgain);
+            Assert.Equal(vclFresh[3].X, vclAgain[3].X, 9);
+
+            // With weight 2, swapping X and Y of the input swaps them in the curve.
+            new CL_aldenorGeo_Spline().CubicSpline2(vclA, 4, out Point3D[] vclXY, out int nXY, false, 1.0, 2.0);
+            Point3D[] vclSwap = Array.ConvertAll(vclA, p => new Point3D(p.Y, p.X, 0));
+            new CL_aldenorGeo_Spline().CubicSpline2(vclSwap, 4, out Point3D[] vclYX, out int _, false, 1.0, 2.0);
+            for (int i = 0; i < nXY; i++)
+                Assert.Equal(vclXY[i].X, vclYX[i].Y, 9);
+        }
+
+        [Fact]
+        public void CartesianToLatitudeConverges()
+        {
+            // The iterated tangent of this point alternates between two neighbouring doubles.
+            var clEarth = new CL_aldenorEarth();
+            clEarth.SetEllipsoid(eEARTH_ELLIPSOIDS.WGS_84, 0.0);
+            var clPolar = new CL_aldenorPolarPoint();
+            clEarth.ConvertCartesian2Polar(new Point3D(5793000, 0, 2659000), clPolar);
+            Assert.Equal(24.8014620, clPolar.m_dUpDownAngleInDegrees, 6);
+            Assert.Equal(-301.756, clPolar.m_dDistanceFromSurfaceInMeters, 3);
+        }
+
+        [Fact]
+        public void CircleFitOnAnInclinedPlane()
+        {
+            // Radius 5 around (100, 200) in the plane Z = X / 2 + 10.
+            var liPoints = new List<Point3D>();
+            for (int i = 0; i < 12; i++)
+            {
+                double dU = 5 * Math.Cos(i * Math.PI / 6) / Math.Sqrt(1.25);
+                liPoints.Add(new Point3D(100 + dU, 200 + 5 * Math.Sin(i * Math.PI / 6), 60 + dU / 2));
+            }
+            var clCircle = new aldenorEllipse();
+            Assert.Equal(0, clCircle.Ausgleichung_3D(liPoints, false));
+            Assert.Equal(5.0, clCircle.m_dA, 6);
+        }
+
+        [Fact]
+        public void RotationAboutALineAndDeterminant22()
+        {
+            // A quarter turn about the horizontal line (10,20,5)-(13,24,5) takes the point 3 m above its start to the right of it.
+            var clPoint = new Point3D();
+            foreach (var clMatrix in new[] { CL_aldenorMatrix.RotationLine_3D(new Point3D(10, 20, 5), new Point3D(13, 24, 5), Math.PI / 2),
+                CL_aldenorMatrix.RotationLine_3D_2(new Point3D(10, 20, 5), new Point3D(13, 24, 5), Math.PI / 2) })
+            {
+                clMatrix.TransformPt(new Point3D(10, 20, 8), clPoint);
+                Assert.Equal(12.4, clPoint.X, 9);
+                Assert.Equal(18.2, clPoint.Y, 9);
+                Assert.Equal(5.0, clPoint.Z, 9);
+            }
+            var clM22 = new CL_aldenorMatrix(2, 2) { [0, 0] = 2, [0, 1] = 1, [1, 0] = 1, [1, 1] = 3 };
+            Assert.Equal(5.0, clM22.Determinat22(), 9);
+        }
+
+        [Fact]
+        public void TerrainSlopeLineShowsSlopes()
+        {
+            var clLine = new aldenorPunktLinie();
+            using (var clReader = new StreamReader(new MemoryStream(System.Text.Encoding.ASCII.GetBytes("1 0 0 100 0\n2 10 0 101 0\n3 20 0 101 0\n"))))
+                Assert.True(clLine.CreateFromFile(clReader, eAldenorBWG.GELAENDE_NEIGUNG, false, false));
+            // 1 m rise over 10 m is 10 %, then flat.
+            Assert.Equal(10.0, clLine[0].m_dH, 9);
+            Assert.Equal(0.0, clLine[1].m_dH, 9);
         }
     }
 }
