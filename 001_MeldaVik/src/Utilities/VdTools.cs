@@ -980,11 +980,9 @@ public static class VdTools
 
         if (!string.IsNullOrEmpty(style))
         {
-            // A style is applied as an inline font code wrapping the text. The height then goes
-            // into the text style, shared by every text using that style, instead of into this
-            // text.
+            // A style is applied as an inline font code wrapping the text.
             textString = "{\\f" + style + ";" + text + "}";
-            mText.Style.Height = textHeight;
+            mText.Height = textHeight;
             mText.Style.WidthFactor = 1;
         }
         else
