@@ -45,6 +45,21 @@ namespace aldenor.VDRAW.Tests
         }
 
         [Fact]
+        public void GetPolyVekFromEntity_ClosedOutlinesKeepNoDuplicateEndPoint()
+        {
+            var doc = new vdDocument();
+            var clSquare = new PolyLine3D { new Point3D(0, 0, 1), new Point3D(10, 0, 1), new Point3D(10, 10, 1), new Point3D(0, 10, 1), new Point3D(0, 0, 1) };
+            PolyLine3D clPoly = CL_aldenorVDRAW.GetPolyVekFromEntity(doc, CL_aldenorVDRAW.CreatePolyline3D(doc, clSquare, "L1", 3, null), false);
+            Assert.Equal(4, clPoly.Count);
+            Assert.True(clPoly.Closed);
+
+            var clCircle = new vdCircle(doc, new gPoint(0, 0, 0), 10.0);
+            doc.Model.Entities.AddItem(clCircle);
+            PolyLine3D clRing = CL_aldenorVDRAW.GetPolyVekFromEntity(doc, clCircle.Handle, false);
+            Assert.False(clRing.First().IDENT_3D(clRing.Last()));
+        }
+
+        [Fact]
         public void BlockInsert_FromSymbolFileWithAttribute()
         {
             var clSrc = new vdDocument();
@@ -73,6 +88,18 @@ namespace aldenor.VDRAW.Tests
         }
 
         [Fact]
+        public void ReplaceBlocksymbol_UnknownNewSymbolKeepsTheOldInserts()
+        {
+            var doc = new vdDocument();
+            doc.Blocks.Add("Alt").Entities.AddItem(new vdCircle(doc, new gPoint(0, 0, 0), 1.0));
+            Assert.True(CL_aldenorVDRAW.BlockInsert(doc, "Alt", new Point3D(1, 2, 0), 1.0, 0.0, "SYM", (CL_aldenorXData)null));
+            Assert.True(CL_aldenorVDRAW.BlockInsert(doc, "Alt", new Point3D(3, 4, 0), 1.0, 0.0, "SYM", (CL_aldenorXData)null));
+
+            CL_aldenorVDRAW.ReplaceBlocksymbol(doc, "Alt", "Neu", true, 1.0, true, "");
+            Assert.Equal(2, doc.Model.Entities.OfType<vdInsert>().Count(f => !f.Deleted));
+        }
+
+        [Fact]
         public void Poly3D_Versetzen_LeftAndUp()
         {
             var clPoly = new PolyLine3D();
@@ -92,6 +119,20 @@ namespace aldenor.VDRAW.Tests
             Assert.True(CL_aldenorVDRAW.Poly3D_Versetzen(clPoly, out clNew, out clKanten, clPar));
             Assert.True(clNew.First().IDENT_3D(new Point3D(0, -2, 11), 1e-9));
             Assert.True(clNew.Last().IDENT_3D(new Point3D(12, 10, 11), 1e-9));
+        }
+
+        [Fact]
+        public void Poly3D_Versetzen_InsideBendCuttingEarlierSegment()
+        {
+            // the offset of the last segment crosses the first one, not the last one tested
+            var clPoly = new PolyLine3D { new Point3D(0, 0, 10), new Point3D(10, 0, 10), new Point3D(10, 10, 10), new Point3D(5, 1, 10), new Point3D(0, 10, 10) };
+            var clPar = new CL_aldenorPolyOffsetParameter { m_dHorizDist = 2, m_dVertDist = 0, m_bDoLinksVomPolygon = true };
+
+            Assert.True(CL_aldenorVDRAW.Poly3D_Versetzen(clPoly, out PolyLine3D clNew, out List<Line3D> _, clPar));
+            Assert.Equal(3, clNew.Count);
+            Assert.True(clNew.First().IDENT_3D(new Point3D(0, 2, 10), 1e-9));
+            double dN = 2 / Math.Sqrt(106);
+            Assert.True(clNew.Last().IDENT_3D(new Point3D(-9 * dN, 10 - 5 * dN, 10), 1e-9));
         }
 
         [Fact]
