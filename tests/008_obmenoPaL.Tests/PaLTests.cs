@@ -119,6 +119,29 @@ namespace obmeno.PaL.Tests
         }
 
         [Fact]
+        public void DataSet_DrawSkipsAndDropsAnEmptyEntry()
+        {
+            CL_obmenoPointsAndLines clPaL = NewSet(out _);
+            clPaL.Points.SetValue(9, null);
+            var clDoc = new vdDocument();
+            clPaL.Points.Draw(clDoc, new CL_obmenoPointManager(), m_Symbols, "OBMENO-PAL", "PointsAndLines");
+            Assert.Equal(2, clDoc.Model.Entities.OfType<vdInsert>().Count());
+            Assert.Equal(2, clPaL.Points.PointEntries.Count);
+        }
+
+        [Fact]
+        public void Dgm_DrawnAgainMovesItsSymbol()
+        {
+            var clDgm = new CL_obmenoDgm("Gelaende") { obmenoPoint = new Point3D(10, 20, 100) };
+            clDgm.Attributes.Code = "DGM";
+            var clDoc = new vdDocument();
+            clDgm.Draw(clDoc, m_Symbols, "OBMENO-PAL", "PointsAndLines");
+            clDgm.obmenoPoint = new Point3D(15, 25, 101);
+            clDgm.Draw(clDoc, m_Symbols, "OBMENO-PAL", "PointsAndLines");
+            Assert.Equal(15.0, clDoc.Model.Entities.OfType<vdInsert>().Single(f => !f.Deleted).InsertionPoint.x);
+        }
+
+        [Fact]
         public void DataSet_PointWithUnknownCodeDrawnWithDefaultSymbol()
         {
             var clPaL = new CL_obmenoPointsAndLines();
