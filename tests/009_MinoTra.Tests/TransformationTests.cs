@@ -127,6 +127,37 @@ public class TransformationTests : IDisposable
         Assert.Equal(0, t.LocalToWGS84(inner).Latitude);
     }
 
+    // 7x7 grid, 0.1° apart from 49.8/lon0, undulation 40 + longitude; one grid point may be left out.
+    Transformation Helmert7Grid(double lon0, double skipLat = 0, double skipLon = 0)
+    {
+        var table = new OBMENO_7H_xml(0, 0, 0, 0, 0, 0, 0) { DistXmean = 0.1, DistYmean = 0.1 };
+        table.GridPoints = (from i in Enumerable.Range(0, 7) from j in Enumerable.Range(0, 7)
+                            let la = Math.Round(50.4 - i * 0.1, 1) let lo = Math.Round(lon0 + j * 0.1, 1)
+                            where la != skipLat || lo != skipLon
+                            select new Point3DUndul { x = la, y = lo, u = 40 + lo }).ToList();
+        string path = Path.Combine(dir, "g.loc");
+        LocSerialize7H.SerializeToXML(table, path);
+        return new Transformation(path);
+    }
+
+    static sWGS84 At(double lat, double lon) => new sWGS84 { Latitude = lat, Longitude = lon, Altitude = 200 };
+
+    [Fact]
+    public void Helmert7GridWestOfGreenwich_EdgeCellInterpolated()
+    {
+        var t = Helmert7Grid(-3.8);
+        Near(200 - (40 - 3.23), t.WGS84ToLocal(At(50.13, -3.23), eAngleFormat.decimalDegree).Z, 1e-6);
+    }
+
+    [Fact]
+    public void Helmert7CellWithIncompleteNeighbourhood_EveryPointGetsTheMarker()
+    {
+        var t = Helmert7Grid(9.2, 50.3, 9.8);
+        Near(200 - (40 + 9.47), t.WGS84ToLocal(At(50.13, 9.47), eAngleFormat.decimalDegree).Z, 1e-6);
+        Assert.Equal(200 - 999999, t.WGS84ToLocal(At(50.13, 9.67), eAngleFormat.decimalDegree).Z);
+        Assert.Equal(200 - 999999, t.WGS84ToLocal(At(50.14, 9.66), eAngleFormat.decimalDegree).Z);
+    }
+
     [Theory]
     [InlineData(eHeightMode.Local, 40, "Local", 110, 150)]
     [InlineData(eHeightMode.GNSS, 0, "GNSS", 150, 110)]
