@@ -50,7 +50,7 @@ public class PolylineInfo : InfoObject, IPolylineInfo, IMultiVertex
         {
             // Picks the middle segment: an open polyline with 5 vertices has 4 segments, so
             // (5-1)/2 = 2; a closed one counts the closing segment too, giving 5/2 = 2.
-            var segmentIndex = Convert.ToInt32((_polyline.VertexList.Count - (Closed ? 0 : 1)) / 2);
+            var segmentIndex = (_polyline.VertexList.Count - (Closed ? 0 : 1)) / 2;
             var figure = _polyline.GetFigureAtSegmentIndex(segmentIndex);
 
             if (figure == null)
@@ -79,13 +79,13 @@ public class PolylineInfo : InfoObject, IPolylineInfo, IMultiVertex
             var defHeight = _polyline.VertexList[0];
             foreach (var v in _polyline.VertexList)
             {
-                if (Math.Abs(((gPoint)defHeight).z - ((gPoint)v).z) > 0.001)
+                if (Math.Abs(defHeight.z - v.z) > 0.001)
                 {
                     return null;
                 }
             }
 
-            return ((gPoint)defHeight).z;
+            return defHeight.z;
         }
         set
         {

@@ -159,7 +159,7 @@ namespace MeldaVik.Utilities
                 {
                     // Any index error is rethrown as a plain Exception that carries the index and
                     // the count.
-                    return (XDataItem)m_XData[nIndex];
+                    return m_XData[nIndex];
                 }
                 catch
                 {
@@ -292,7 +292,7 @@ namespace MeldaVik.Utilities
                 {
                     XPropertyItem = new vdXProperty();
 
-                    Item = (XDataItem)this.m_XData[i];
+                    Item = this.m_XData[i];
                     XPropertyItem.Name = Item.m_csApplicationName;
                     XPropertyItem.PropValue = Item.m_Value;
 
