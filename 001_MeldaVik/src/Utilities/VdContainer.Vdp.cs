@@ -25,7 +25,7 @@ public sealed partial class VdContainer : IVdContainer, IFile, IDraw, ICalculate
 
 		// The new insert is taken as the last entity of the active layout; if that entity is not a
 		// vdInsert, the caller gets null.
-		return _vdDocument.ActionLayout.Entities.Last as vdInsert ?? null!;
+		return _vdDocument.ActionLayout.Entities.Last as vdInsert;
 	}
 
 	public void TransformBlock(vdInsert insert, double scale, double rotation,
@@ -138,7 +138,7 @@ public sealed partial class VdContainer : IVdContainer, IFile, IDraw, ICalculate
 				selection.AddItem(firstStep, true, vdSelection.AddItemCheck.Nochecking);
 				// Moving from the origin to (0, 0, VerticalOffset) translates only along Z; for
 				// example, an offset of 2.5 raises every vertex by 2.5.
-				if (!_vdDocument.CommandAction.CmdMove(selection!, new gPoint(), new gPoint(0, 0, offsetDef.VerticalOffset)))
+				if (!_vdDocument.CommandAction.CmdMove(selection, new gPoint(), new gPoint(0, 0, offsetDef.VerticalOffset)))
 				{
 					// When the lift fails, the half-built offset is removed, but only if it is not
 					// the source figure itself.
@@ -150,7 +150,7 @@ public sealed partial class VdContainer : IVdContainer, IFile, IDraw, ICalculate
 		else if (offsetDef.VerticalOffset != 0)
 		{
 			var selection = new vdSelection();
-			selection!.AddItem(offsetDef.Figure, true, vdSelection.AddItemCheck.Nochecking);
+			selection.AddItem(offsetDef.Figure, true, vdSelection.AddItemCheck.Nochecking);
 			if (!_vdDocument.CommandAction.CmdCopy(selection, new gPoint(), new gPoint(0, 0, offsetDef.VerticalOffset)))
 				return false;
 		}
