@@ -403,11 +403,11 @@ namespace MeldaVik.Utilities
                         continue;
                     }
 
-                    // --> check rebuilded time range
+                    // --> check last changed time range
 
-                    TimeSpan rebuildedBetween = refPoint.Attributes.LastChangedAt - nextPoint.Attributes.LastChangedAt;
+                    TimeSpan lastChangedBetween = refPoint.Attributes.LastChangedAt - nextPoint.Attributes.LastChangedAt;
 
-                    if (rebuildedBetween.Duration().TotalMinutes > minutes)
+                    if (lastChangedBetween.Duration().TotalMinutes > minutes)
                     {
                         continue;
                     }
@@ -525,11 +525,11 @@ namespace MeldaVik.Utilities
                             continue;
                         }
 
-                        // --> check rebuilded time range
+                        // --> check last changed time range
 
-                        bool rebuildedCond = refPoint.Attributes.LastChangedAt.Equals(nextPoint.Attributes.LastChangedAt);
+                        bool lastChangedCond = refPoint.Attributes.LastChangedAt.Equals(nextPoint.Attributes.LastChangedAt);
 
-                        if (!rebuildedCond)
+                        if (!lastChangedCond)
                         {
                             continue;
                         }
@@ -617,11 +617,11 @@ namespace MeldaVik.Utilities
                             continue;
                         }
 
-                        // --> check rebuilded time range
+                        // --> check last changed time range
 
-                        bool rebuildedCond = refLine.Attributes.LastChangedAt.Equals(nextLine.Attributes.LastChangedAt);
+                        bool lastChangedCond = refLine.Attributes.LastChangedAt.Equals(nextLine.Attributes.LastChangedAt);
 
-                        if (!rebuildedCond)
+                        if (!lastChangedCond)
                         {
                             continue;
                         }
