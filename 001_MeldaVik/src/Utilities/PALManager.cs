@@ -667,18 +667,18 @@ namespace MeldaVik.Utilities
         {
             int conflictCount = 0;
 
-            foreach (var refEntry in conflicts)
+            foreach (var conflict in conflicts)
             {
                 // --> check skip flag
 
-                if (refEntry.SkipConflict)
+                if (conflict.SkipConflict)
                 {
                     continue;
                 }
 
                 // --> remove first or second object
 
-                _pointsAndLines[palName].ObmenoPointsAndLines.Points.Remove(refEntry.SecondPointToRemove ? refEntry.SecondPoint : refEntry.FirstPoint, 
+                _pointsAndLines[palName].ObmenoPointsAndLines.Points.Remove(conflict.SecondPointToRemove ? conflict.SecondPoint : conflict.FirstPoint, 
                     _vdDocument);
 
                 conflictCount++;
