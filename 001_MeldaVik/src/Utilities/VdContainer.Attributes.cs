@@ -48,22 +48,22 @@ namespace MeldaVik.Utilities
                     // Summary row for the group: the first column is empty and the third column
                     // holds the object count.
                     stringBuilder.AppendLine(value + "CAD-Punkte" + value + value + item.Value.Count + value + value + value + value + value);
-                    foreach (var index in item.Value)
+                    foreach (var infoObject in item.Value)
                     {
-                        DrawAttribute(layer, index.AnchorPoint, index.AnchorPoint + offset, Tools.GenerateDescription(attributes, i, "CAD-Punkt", index.Layer, 1, null, null), textHeight);
-                        stringBuilder.AppendLine(i + value + "CAD-Punkt" + value + index.Layer + value + "1" + value + value + value + Tools.GenerateColorName(index.ColorBrush) + value + index.LineType.Name + value + i + "/" + "1" + " St");
+                        DrawAttribute(layer, infoObject.AnchorPoint, infoObject.AnchorPoint + offset, Tools.GenerateDescription(attributes, i, "CAD-Punkt", infoObject.Layer, 1, null, null), textHeight);
+                        stringBuilder.AppendLine(i + value + "CAD-Punkt" + value + infoObject.Layer + value + "1" + value + value + value + Tools.GenerateColorName(infoObject.ColorBrush) + value + infoObject.LineType.Name + value + i + "/" + "1" + " St");
                         i++;
                     }
                 }
                 else if (item.Key == typeof(BlockInfo))
                 {
                     stringBuilder.AppendLine(value + "Blöcke" + value + value + item.Value.Count + value + value + value + value + value);
-                    foreach (var index in item.Value)
+                    foreach (var infoObject in item.Value)
                     {
-                        DrawAttribute(layer, index.AnchorPoint, index.AnchorPoint + offset, Tools.GenerateDescription(attributes, i, "Block", index.Layer, 1, null, null), textHeight);
+                        DrawAttribute(layer, infoObject.AnchorPoint, infoObject.AnchorPoint + offset, Tools.GenerateDescription(attributes, i, "Block", infoObject.Layer, 1, null, null), textHeight);
                         // Block rows end after the line type column with an empty label, unlike
                         // the other object types.
-                        stringBuilder.AppendLine(i + value + "Block" + value + index.Layer + value + "1" + value + value + value + Tools.GenerateColorName(index.ColorBrush) + value + index.LineType.Name + value);
+                        stringBuilder.AppendLine(i + value + "Block" + value + infoObject.Layer + value + "1" + value + value + value + Tools.GenerateColorName(infoObject.ColorBrush) + value + infoObject.LineType.Name + value);
                         i++;
                     }
                 }
@@ -72,22 +72,22 @@ namespace MeldaVik.Utilities
                     // Polylines without an area count as 0 in the area sum. Example: areas 2.5,
                     // null and 1.25 give a sum of 3.75.
                     stringBuilder.AppendLine(value + "Linienzüge" + value + value + item.Value.Count + value + Math.Round(item.Value.Sum(x => ((IPolylineInfo)x).Length), 3) + value + Math.Round(item.Value.Sum(x => ((IPolylineInfo)x).Area ?? default), 3) + value + value + value);
-                    foreach (var index in item.Value)
+                    foreach (var infoObject in item.Value)
                     {
-                        DrawAttribute(layer, index.AnchorPoint, index.AnchorPoint + offset, Tools.GenerateDescription(attributes, i, "Linienzug", ((IPolylineInfo)index).Layer, 1, ((IPolylineInfo)index).Length, ((IPolylineInfo)index).Area), textHeight);
+                        DrawAttribute(layer, infoObject.AnchorPoint, infoObject.AnchorPoint + offset, Tools.GenerateDescription(attributes, i, "Linienzug", ((IPolylineInfo)infoObject).Layer, 1, ((IPolylineInfo)infoObject).Length, ((IPolylineInfo)infoObject).Area), textHeight);
                         // The label column shows the area part only when Area is non-null, so open
                         // polylines get "i/length m" without "/area m²".
-                        stringBuilder.AppendLine(i + value + "Linienzug" + value + ((IPolylineInfo)index).Layer + value + "1" + value + Math.Round(((IPolylineInfo)index).Length, 3) + value + Math.Round(((IPolylineInfo)index).Area ?? default, 3) + value + Tools.GenerateColorName(((IPolylineInfo)index).ColorBrush) + value + ((IPolylineInfo)index).LineType.Name + value + i + "/" + Math.Round(((IPolylineInfo)index).Length, 3) + "m" + (((IPolylineInfo)index).Area != null ? "/" + Math.Round(((IPolylineInfo)index).Area.Value, 3) + "m²" : string.Empty));
+                        stringBuilder.AppendLine(i + value + "Linienzug" + value + ((IPolylineInfo)infoObject).Layer + value + "1" + value + Math.Round(((IPolylineInfo)infoObject).Length, 3) + value + Math.Round(((IPolylineInfo)infoObject).Area ?? default, 3) + value + Tools.GenerateColorName(((IPolylineInfo)infoObject).ColorBrush) + value + ((IPolylineInfo)infoObject).LineType.Name + value + i + "/" + Math.Round(((IPolylineInfo)infoObject).Length, 3) + "m" + (((IPolylineInfo)infoObject).Area != null ? "/" + Math.Round(((IPolylineInfo)infoObject).Area.Value, 3) + "m²" : string.Empty));
                         i++;
                     }
                 }
                 else if (item.Key == typeof(LineInfo))
                 {
                     stringBuilder.AppendLine(value + "Linien" + value + value + item.Value.Count + value + Math.Round(item.Value.Sum(x => ((ILineInfo)x).Length), 3) + value + value + value + value);
-                    foreach (var index in item.Value)
+                    foreach (var infoObject in item.Value)
                     {
-                        DrawAttribute(layer, index.AnchorPoint, index.AnchorPoint + offset, Tools.GenerateDescription(attributes, i, "Linie", ((ILineInfo)index).Layer, 1, ((ILineInfo)index).Length, null), textHeight);
-                        stringBuilder.AppendLine(i + value + "Linie" + value + ((ILineInfo)index).Layer + value + "1" + value + Math.Round(((ILineInfo)index).Length, 3) + value + value + Tools.GenerateColorName(((ILineInfo)index).ColorBrush) + value + ((ILineInfo)index).LineType.Name + value + i + "/" + Math.Round(((ILineInfo)index).Length, 3) + "m");
+                        DrawAttribute(layer, infoObject.AnchorPoint, infoObject.AnchorPoint + offset, Tools.GenerateDescription(attributes, i, "Linie", ((ILineInfo)infoObject).Layer, 1, ((ILineInfo)infoObject).Length, null), textHeight);
+                        stringBuilder.AppendLine(i + value + "Linie" + value + ((ILineInfo)infoObject).Layer + value + "1" + value + Math.Round(((ILineInfo)infoObject).Length, 3) + value + value + Tools.GenerateColorName(((ILineInfo)infoObject).ColorBrush) + value + ((ILineInfo)infoObject).LineType.Name + value + i + "/" + Math.Round(((ILineInfo)infoObject).Length, 3) + "m");
                         i++;
                     }
                 }
@@ -96,30 +96,30 @@ namespace MeldaVik.Utilities
                     // Arcs and circles share ICurveInfo, whose Area is not nullable, so no null
                     // handling is needed here.
                     stringBuilder.AppendLine(value + "Bögen" + value + value + item.Value.Count + value + Math.Round(item.Value.Sum(x => ((ICurveInfo)x).Length), 3) + value + Math.Round(item.Value.Sum(x => ((ICurveInfo)x).Area), 3) + value + value + value);
-                    foreach (var index in item.Value)
+                    foreach (var infoObject in item.Value)
                     {
-                        DrawAttribute(layer, index.AnchorPoint, index.AnchorPoint + offset, Tools.GenerateDescription(attributes, i, "Bogen", ((ICurveInfo)index).Layer, 1, ((ICurveInfo)index).Length, ((ICurveInfo)index).Area), textHeight);
-                        stringBuilder.AppendLine(i + value + "Bogen" + value + ((ICurveInfo)index).Layer + value + "1" + value + Math.Round(((ICurveInfo)index).Length, 3) + value + Math.Round(((ICurveInfo)index).Area, 3) + value + Tools.GenerateColorName(((ICurveInfo)index).ColorBrush) + value + ((ICurveInfo)index).LineType.Name + value + i + "/" + Math.Round(((ICurveInfo)index).Length, 3) + "m/" + Math.Round(((ICurveInfo)index).Area, 3) + "m²");
+                        DrawAttribute(layer, infoObject.AnchorPoint, infoObject.AnchorPoint + offset, Tools.GenerateDescription(attributes, i, "Bogen", ((ICurveInfo)infoObject).Layer, 1, ((ICurveInfo)infoObject).Length, ((ICurveInfo)infoObject).Area), textHeight);
+                        stringBuilder.AppendLine(i + value + "Bogen" + value + ((ICurveInfo)infoObject).Layer + value + "1" + value + Math.Round(((ICurveInfo)infoObject).Length, 3) + value + Math.Round(((ICurveInfo)infoObject).Area, 3) + value + Tools.GenerateColorName(((ICurveInfo)infoObject).ColorBrush) + value + ((ICurveInfo)infoObject).LineType.Name + value + i + "/" + Math.Round(((ICurveInfo)infoObject).Length, 3) + "m/" + Math.Round(((ICurveInfo)infoObject).Area, 3) + "m²");
                         i++;
                     }
                 }
                 else if (item.Key == typeof(CircleInfo))
                 {
                     stringBuilder.AppendLine(value + "Kreise" + value + value + item.Value.Count + value + Math.Round(item.Value.Sum(x => ((ICurveInfo)x).Length), 3) + value + Math.Round(item.Value.Sum(x => ((ICurveInfo)x).Area), 3) + value + value + value);
-                    foreach (var index in item.Value)
+                    foreach (var infoObject in item.Value)
                     {
-                        DrawAttribute(layer, index.AnchorPoint, index.AnchorPoint + offset, Tools.GenerateDescription(attributes, i, "Kreis", ((ICurveInfo)index).Layer, 1, ((ICurveInfo)index).Length, ((ICurveInfo)index).Area), textHeight);
-                        stringBuilder.AppendLine(i + value + "Kreis" + value + ((ICurveInfo)index).Layer + value + "1" + value + Math.Round(((ICurveInfo)index).Length, 3) + value + Math.Round(((ICurveInfo)index).Area, 3) + value + Tools.GenerateColorName(((ICurveInfo)index).ColorBrush) + value + ((ICurveInfo)index).LineType.Name + value + i + "/" + Math.Round(((ICurveInfo)index).Length, 3) + "m/" + Math.Round(((ICurveInfo)index).Area, 3) + "m²");
+                        DrawAttribute(layer, infoObject.AnchorPoint, infoObject.AnchorPoint + offset, Tools.GenerateDescription(attributes, i, "Kreis", ((ICurveInfo)infoObject).Layer, 1, ((ICurveInfo)infoObject).Length, ((ICurveInfo)infoObject).Area), textHeight);
+                        stringBuilder.AppendLine(i + value + "Kreis" + value + ((ICurveInfo)infoObject).Layer + value + "1" + value + Math.Round(((ICurveInfo)infoObject).Length, 3) + value + Math.Round(((ICurveInfo)infoObject).Area, 3) + value + Tools.GenerateColorName(((ICurveInfo)infoObject).ColorBrush) + value + ((ICurveInfo)infoObject).LineType.Name + value + i + "/" + Math.Round(((ICurveInfo)infoObject).Length, 3) + "m/" + Math.Round(((ICurveInfo)infoObject).Area, 3) + "m²");
                         i++;
                     }
                 }
                 else if (item.Key == typeof(EllipseInfo))
                 {
                     stringBuilder.AppendLine(value + "Ellipsen" + value + value + item.Value.Count + value + Math.Round(item.Value.Sum(x => ((IEllipseInfo)x).Length), 3) + value + Math.Round(item.Value.Sum(x => ((IEllipseInfo)x).Area), 3) + value + value + value);
-                    foreach (var index in item.Value)
+                    foreach (var infoObject in item.Value)
                     {
-                        DrawAttribute(layer, index.AnchorPoint, index.AnchorPoint + offset, Tools.GenerateDescription(attributes, i, "Ellipse", ((IEllipseInfo)index).Layer, 1, ((IEllipseInfo)index).Length, ((IEllipseInfo)index).Area), textHeight);
-                        stringBuilder.AppendLine(i + value + "Ellipse" + value + ((IEllipseInfo)index).Layer + value + "1" + value + Math.Round(((IEllipseInfo)index).Length, 3) + value + Math.Round(((IEllipseInfo)index).Area, 3) + value + Tools.GenerateColorName(((IEllipseInfo)index).ColorBrush) + value + ((IEllipseInfo)index).LineType.Name + value + i + "/" + Math.Round(((IEllipseInfo)index).Length, 3) + "m/" + Math.Round(((IEllipseInfo)index).Area, 3) + "m²");
+                        DrawAttribute(layer, infoObject.AnchorPoint, infoObject.AnchorPoint + offset, Tools.GenerateDescription(attributes, i, "Ellipse", ((IEllipseInfo)infoObject).Layer, 1, ((IEllipseInfo)infoObject).Length, ((IEllipseInfo)infoObject).Area), textHeight);
+                        stringBuilder.AppendLine(i + value + "Ellipse" + value + ((IEllipseInfo)infoObject).Layer + value + "1" + value + Math.Round(((IEllipseInfo)infoObject).Length, 3) + value + Math.Round(((IEllipseInfo)infoObject).Area, 3) + value + Tools.GenerateColorName(((IEllipseInfo)infoObject).ColorBrush) + value + ((IEllipseInfo)infoObject).LineType.Name + value + i + "/" + Math.Round(((IEllipseInfo)infoObject).Length, 3) + "m/" + Math.Round(((IEllipseInfo)infoObject).Area, 3) + "m²");
                         i++;
                     }
                 }
