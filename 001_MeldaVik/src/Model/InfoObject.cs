@@ -34,21 +34,21 @@ namespace MeldaVik.Model
         /// Setting ByLayer or ByBlock turns on only that flag. Reading checks ByLayer first, so
         /// ByLayer wins when both flags are set.
         /// </summary>
-        public Model.EInheritance ColorInheritance
+        public EInheritance ColorInheritance
         {
             get => GetColorOption();
             set
             {
                 switch (value)
                 {
-                    case Model.EInheritance.ByLayer:
+                    case EInheritance.ByLayer:
                         _figure.PenColor.ByLayer = true;
                         break;
-                    case Model.EInheritance.ByBlock:
+                    case EInheritance.ByBlock:
                         _figure.PenColor.ByLayer = false;
                         _figure.PenColor.ByBlock = true;
                         break;
-                    case Model.EInheritance.Own:
+                    case EInheritance.Own:
                         _figure.PenColor.ByLayer = false;
                         _figure.PenColor.ByBlock = false;
                         break;
@@ -63,9 +63,9 @@ namespace MeldaVik.Model
             // colour.
             get => ColorInheritance switch
             {
-                Model.EInheritance.ByLayer => Tools.ConvertToSolidColorBrush(_figure.Layer.PenColor.SystemColor, _figure.Layer.PenColor.AlphaBlending),
-                Model.EInheritance.ByBlock => Tools.ConvertToSolidColorBrush(_figure.PenColor.SystemColor, _figure.PenColor.AlphaBlending),
-                Model.EInheritance.Own => Tools.ConvertToSolidColorBrush(_figure.PenColor.SystemColor, _figure.PenColor.AlphaBlending),
+                EInheritance.ByLayer => Tools.ConvertToSolidColorBrush(_figure.Layer.PenColor.SystemColor, _figure.Layer.PenColor.AlphaBlending),
+                EInheritance.ByBlock => Tools.ConvertToSolidColorBrush(_figure.PenColor.SystemColor, _figure.PenColor.AlphaBlending),
+                EInheritance.Own => Tools.ConvertToSolidColorBrush(_figure.PenColor.SystemColor, _figure.PenColor.AlphaBlending),
                 _ => throw new NotImplementedException(),
             };
             // Writes a new pen colour onto the figure, carrying over the alpha value.
@@ -174,14 +174,14 @@ namespace MeldaVik.Model
         /// <summary>
         /// Own is reported only when neither inheritance flag is set.
         /// </summary>
-        private Model.EInheritance GetColorOption()
+        private EInheritance GetColorOption()
         {
             if (_figure.PenColor.ByLayer)
-                return Model.EInheritance.ByLayer;
+                return EInheritance.ByLayer;
             if (_figure.PenColor.ByBlock)
-                return Model.EInheritance.ByBlock;
+                return EInheritance.ByBlock;
 
-            return Model.EInheritance.Own;
+            return EInheritance.Own;
         }
 
         #endregion Private Methods
