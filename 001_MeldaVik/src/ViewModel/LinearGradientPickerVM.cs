@@ -101,7 +101,7 @@ namespace MeldaVik.ViewModel
             }
 
             // Integer division truncates toward zero, so every channel stays between the two end
-            // colours and byte.Parse cannot overflow. For example, 255 down to 0 over 10 layers
+            // colours and the byte cast cannot wrap. For example, 255 down to 0 over 10 layers
             // gives a step of -28 and ends at 3, not 0.
             int diffA = (_upperBorderColorBrush.Color.A - _lowerBorderColorBrush.Color.A) / (numberOfLayers - 1);
             int diffR = (_upperBorderColorBrush.Color.R - _lowerBorderColorBrush.Color.R) / (numberOfLayers - 1);
@@ -112,10 +112,10 @@ namespace MeldaVik.ViewModel
             {
                 double lowerBorder = height + _layerHeight * n;
                 double upperBorder = height + _layerHeight * (n + 1);
-                byte a = byte.Parse((_lowerBorderColorBrush.Color.A + (diffA * n)).ToString());
-                byte r = byte.Parse((_lowerBorderColorBrush.Color.R + (diffR * n)).ToString());
-                byte g = byte.Parse((_lowerBorderColorBrush.Color.G + (diffG * n)).ToString());
-                byte b = byte.Parse((_lowerBorderColorBrush.Color.B + (diffB * n)).ToString());
+                byte a = (byte)(_lowerBorderColorBrush.Color.A + (diffA * n));
+                byte r = (byte)(_lowerBorderColorBrush.Color.R + (diffR * n));
+                byte g = (byte)(_lowerBorderColorBrush.Color.G + (diffG * n));
+                byte b = (byte)(_lowerBorderColorBrush.Color.B + (diffB * n));
                 GradientLayersCollection.Add(new GradientLayer(lowerBorder, upperBorder, new SolidColorBrush(Color.FromArgb(a, r, g, b))));
             }
             // Truncation can leave the last band short of the chosen upper colour, so that band
