@@ -38,12 +38,12 @@ namespace Setup.UI.Model
 		}
 
 		private InstallationState _installation;
-		private readonly object _instalLock = new();
+		private readonly object _installationLock = new();
 
 		public InstallationState Installation
 		{
-			get { lock (_instalLock) { return _installation; } }
-			set { lock (_instalLock) { _installation = value; } }
+			get { lock (_installationLock) { return _installation; } }
+			set { lock (_installationLock) { _installation = value; } }
 		}
 
 		/// <summary>
