@@ -553,12 +553,12 @@ namespace Setup.UI.ViewModel
         private void OnCacheAcquireComplete(object sender, CacheAcquireCompleteEventArgs e)
         {
             // Only downloaded items have a counter (added in OnCacheAcquireResolving), so failures
-            // from a local source are never retried. num counts retries already granted. Failures
-            // at num 0, 1 and 2 each get a retry, which gives at most four attempts. The counter
+            // from a local source are never retried. retries counts retries already granted. Failures
+            // at retries 0, 1 and 2 each get a retry, which gives at most four attempts. The counter
             // also rises for the three listed codes, even though those are not retried.
-            if (e.Status < 0 && _downloadRetries.TryGetValue(e.PackageOrContainerId, out int num) && num < 3)
+            if (e.Status < 0 && _downloadRetries.TryGetValue(e.PackageOrContainerId, out int retries) && retries < 3)
             {
-                _downloadRetries[e.PackageOrContainerId] = num + 1;
+                _downloadRetries[e.PackageOrContainerId] = retries + 1;
                 switch (e.Status)
                 {
                     case unchecked((int)0x80070002):
