@@ -10,7 +10,7 @@ namespace MeldaVik.Model
     {
         #region Properties
 
-        public bool AppyAngle { get; set; }
+        public bool ApplyAngle { get; set; }
 
         public bool RelativeAngle { get; set; }
 

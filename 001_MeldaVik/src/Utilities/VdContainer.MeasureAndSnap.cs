@@ -69,7 +69,7 @@ namespace MeldaVik.Utilities
             // two vertices; otherwise the else branch measures from the vertical.
             if (_defObjects.Form.RelativeAngle && _defObjects.Form.Polyline.VertexList.Count > 1)
             {
-                line.EndPoint = _defObjects.Form.AppyAngle ? FindPointOnLine(tp, cp, _defObjects.Form.Angle) : cp;
+                line.EndPoint = _defObjects.Form.ApplyAngle ? FindPointOnLine(tp, cp, _defObjects.Form.Angle) : cp;
                 line.Draw(act.Render);
                 vdLine ezLine = new vdLine(_vdDocument) { StartPoint = tp };
                 var v = _defObjects.Form.Polyline.VertexList;
@@ -91,7 +91,7 @@ namespace MeldaVik.Utilities
                 linDim.TextHeight = _vdDocument.ActiveActionRender.PixelSize * _vdDocument.ActiveActionRender.GlobalProperties.GripSize;
                 linDim.TextDist = 0.5 * _vdDocument.ActiveActionRender.PixelSize * _vdDocument.ActiveActionRender.GlobalProperties.GripSize;
                 linDim.DefPoint1 = tp;
-                linDim.DefPoint2 = _defObjects.Form.AppyAngle ? FindPointOnLine(tp, cp, _defObjects.Form.Angle) : cp;
+                linDim.DefPoint2 = _defObjects.Form.ApplyAngle ? FindPointOnLine(tp, cp, _defObjects.Form.Angle) : cp;
                 // Half of the segment from the last vertex to the cursor; DefPoint1 plus this
                 // vector is the segment midpoint. Example: from (0,0) to (4,2) gives (2,1) and a
                 // midpoint of (2,1).
@@ -117,7 +117,7 @@ namespace MeldaVik.Utilities
                 angDim.ArrowSize = _vdDocument.ActiveActionRender.PixelSize * _vdDocument.ActiveActionRender.GlobalProperties.GripSize;
                 angDim.TextHeight = _vdDocument.ActiveActionRender.PixelSize * _vdDocument.ActiveActionRender.GlobalProperties.GripSize;
                 angDim.TextDist = 0.5 * _vdDocument.ActiveActionRender.PixelSize * _vdDocument.ActiveActionRender.GlobalProperties.GripSize;
-                gPoint drawP = _defObjects.Form.AppyAngle ? FindPointOnLine(tp, cp, _defObjects.Form.Angle) : cp;
+                gPoint drawP = _defObjects.Form.ApplyAngle ? FindPointOnLine(tp, cp, _defObjects.Form.Angle) : cp;
                 Vector startVector = new Vector(tp, drawP);
                 double alength = 5 * _vdDocument.ActiveActionRender.PixelSize * _vdDocument.ActiveActionRender.GlobalProperties.GripSize;
                 // Points from the last vertex back to the one before it, so the angle is measured
@@ -151,7 +151,7 @@ namespace MeldaVik.Utilities
             }
             else
             {
-                line.EndPoint = _defObjects.Form.AppyAngle ? FindPointOnLine(tp, cp, _defObjects.Form.Angle) : cp;
+                line.EndPoint = _defObjects.Form.ApplyAngle ? FindPointOnLine(tp, cp, _defObjects.Form.Angle) : cp;
                 line.Draw(act.Render);
                 vdLine hLine = new vdLine(_vdDocument) { StartPoint = tp };
                 // A vertical reference line from the last vertex serves as the zero direction for
@@ -172,7 +172,7 @@ namespace MeldaVik.Utilities
                 linDim.TextHeight = _vdDocument.ActiveActionRender.PixelSize * _vdDocument.ActiveActionRender.GlobalProperties.GripSize;
                 linDim.TextDist = 0.5 * _vdDocument.ActiveActionRender.PixelSize * _vdDocument.ActiveActionRender.GlobalProperties.GripSize;
                 linDim.DefPoint1 = tp;
-                linDim.DefPoint2 = _defObjects.Form.AppyAngle ? FindPointOnLine(tp, cp, _defObjects.Form.Angle) : cp;
+                linDim.DefPoint2 = _defObjects.Form.ApplyAngle ? FindPointOnLine(tp, cp, _defObjects.Form.Angle) : cp;
                 Vector mid = new Vector(linDim.DefPoint2.x - linDim.DefPoint1.x, linDim.DefPoint2.y - linDim.DefPoint1.y, linDim.DefPoint2.z - linDim.DefPoint1.z) / 2;
                 gPoint midp = linDim.DefPoint1 + mid;
                 Vector perpVector = new Vector(mid.y, -1 * mid.x, 0);
@@ -190,7 +190,7 @@ namespace MeldaVik.Utilities
                 angDim.ArrowSize = _vdDocument.ActiveActionRender.PixelSize * _vdDocument.ActiveActionRender.GlobalProperties.GripSize;
                 angDim.TextHeight = _vdDocument.ActiveActionRender.PixelSize * _vdDocument.ActiveActionRender.GlobalProperties.GripSize;
                 angDim.TextDist = 0.5 * _vdDocument.ActiveActionRender.PixelSize * _vdDocument.ActiveActionRender.GlobalProperties.GripSize;
-                gPoint drawP = _defObjects.Form.AppyAngle ? FindPointOnLine(tp, cp, _defObjects.Form.Angle) : cp;
+                gPoint drawP = _defObjects.Form.ApplyAngle ? FindPointOnLine(tp, cp, _defObjects.Form.Angle) : cp;
                 Vector startVector = new Vector(tp, drawP);
                 double alength = 5 * _vdDocument.ActiveActionRender.PixelSize * _vdDocument.ActiveActionRender.GlobalProperties.GripSize;
                 // The reference leg points straight up along +y, matching the vertical line drawn

@@ -109,7 +109,7 @@ public partial class BaugrubeVM : ObservableObject
         if (_formDef == null)
             return;
         double? angle = ParseValue(FormAngle);
-        _formDef.AppyAngle = angle.HasValue;
+        _formDef.ApplyAngle = angle.HasValue;
         if (angle.HasValue)
             _formDef.SetAngle(angle.Value);
     }
@@ -162,8 +162,8 @@ public partial class BaugrubeVM : ObservableObject
             double? length = ParseValue(FormLength);
             if (length.HasValue)
                 point = _vdContainer.FindPointOnLine(lastPoint, length.Value,
-                    _formDef.AppyAngle ? _formDef.Angle : Math.Atan2(point.y - lastPoint.y, point.x - lastPoint.x));
-            else if (_formDef.AppyAngle)
+                    _formDef.ApplyAngle ? _formDef.Angle : Math.Atan2(point.y - lastPoint.y, point.x - lastPoint.x));
+            else if (_formDef.ApplyAngle)
                 point = _vdContainer.FindPointOnLine(lastPoint, point, _formDef.Angle);
             VdTools.AppendPointToPolyline(_formDef.Polyline, true, point);
             // A relative angle refers to the side just drawn.
