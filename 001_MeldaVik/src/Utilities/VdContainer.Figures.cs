@@ -102,7 +102,7 @@ namespace MeldaVik.Utilities
 
         #endregion IFile implementation
 
-        #region Point implemapentation
+        #region Point implementation
 
         /// <inheritdoc />
         public void AddReferenceSymbol(string layer)
@@ -290,7 +290,7 @@ namespace MeldaVik.Utilities
             }
         }
 
-        #endregion Point implemapentation
+        #endregion Point implementation
 
         #region IDraw implementation
 
