@@ -840,14 +840,10 @@ namespace aldenor.DGM
                 Rand = clNewRnd;
                 m_bMit_Aussenrand = true;
                 bSet = RedefineDgmKanten();
-                if (!bSet)
-                {
-                    // Only Rand was set here, so only the boundary is reset; m_clBrks did not
-                    // grow in this method.
-                    Rand = null;
-                }
-                else
+                if (bSet)
                     return true;
+                // Only Rand was set here, so only the boundary is reset below; m_clBrks did not
+                // grow in this method.
 
             }
 

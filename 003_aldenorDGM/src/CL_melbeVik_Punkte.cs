@@ -839,7 +839,6 @@ namespace aldenor.DGM
                     clPoly.RemoveAt(i + 1);
                     if (i == (clPoly.Count - 1))
                     {
-                        if (clPoly.Count < 2) { return true; }
                         return true;
                     }
                     lPkt2 = clPoly[i + 1];

@@ -768,11 +768,6 @@ namespace aldenor.DGM
 
 				if (clTriang.m_lIndPkt1 < 0)
 				{
-					clTriangSortItem.dDistMin = double.MaxValue;
-					clTriangSortItem.dDistMax = double.MaxValue;
-					clTriangSortItem.dAngleMin = double.MaxValue;
-					clTriangSortItem.dAngleMax = double.MaxValue;
-
 					// A deleted triangle gets no sort item; the build goes on with the next
 					// triangle.
 					continue;
