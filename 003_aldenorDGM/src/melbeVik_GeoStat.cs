@@ -3347,7 +3347,7 @@ namespace aldenor.DGM
         }
 
         // Trendfunktion aus dem Hoehensatz rausrechnen
-        internal void Trend_Sub(int lAnzPkt, double[] r_wert, double[] h_wert, double[] z_wert)
+        internal void Trend_Sub(int lAnzPkt, double[] h_wert, double[] r_wert, double[] z_wert)
         {
             if (Trend_Exist() == true)
             {
@@ -3356,8 +3356,8 @@ namespace aldenor.DGM
 
             for (long i = 0; i < lAnzPkt; i++)
             {
-                double h = r_wert[i];
-                double r = h_wert[i];
+                double h = h_wert[i];
+                double r = r_wert[i];
                 double z = z_wert[i];
                 z_wert[i] = (z - m_clTrend.m_vdA[0] - h * m_clTrend.m_vdA[1] - r * m_clTrend.m_vdA[2] - h * h * m_clTrend.m_vdA[3]
                                 - h * r * m_clTrend.m_vdA[4] - r * r * m_clTrend.m_vdA[5] - h * h * h * m_clTrend.m_vdA[6] - h * h * r * m_clTrend.m_vdA[7]
@@ -3366,7 +3366,7 @@ namespace aldenor.DGM
         }
 
         // Trendfunktion wieder dazu rechnen
-        internal void Trend_Add(long lAnzPkt, double[] r_wert, double[] h_wert, double[] z_wert)
+        internal void Trend_Add(long lAnzPkt, double[] h_wert, double[] r_wert, double[] z_wert)
         {
             if (Trend_Exist() == true)
             {
@@ -3375,8 +3375,8 @@ namespace aldenor.DGM
 
             for (long i = 0; i < lAnzPkt; i++)
             {
-                double h = r_wert[i];
-                double r = h_wert[i];
+                double h = h_wert[i];
+                double r = r_wert[i];
                 double z = z_wert[i];
                 z_wert[i] = (z + m_clTrend.m_vdA[0] + h * m_clTrend.m_vdA[1] + r * m_clTrend.m_vdA[2] + h * h * m_clTrend.m_vdA[3]
                                 + h * r * m_clTrend.m_vdA[4] + r * r * m_clTrend.m_vdA[5] + h * h * h * m_clTrend.m_vdA[6] + h * h * r * m_clTrend.m_vdA[7]
