@@ -2755,7 +2755,7 @@ namespace aldenor.DGM
 
         internal void Trend_BvMuS(out double Mit_z, out double Str_z, int nMode)
         {
-            if ((nMode == 0 && m_clPunkte.Count <= 0) || ((nMode == 1 && m_clGesPunkte.Count <= 0) || Trend_Exist()))
+            if ((nMode == 0 && m_clPunkte.Count <= 0) || ((nMode == 1 && m_clGesPunkte.Count <= 0) || Trend_Missing()))
             {
                 Mit_z = 0.0;
                 Str_z = 1.0;
@@ -3269,7 +3269,7 @@ namespace aldenor.DGM
             return (true);
         }
 
-        public bool Trend_Exist()
+        public bool Trend_Missing()
         {
             if ((m_lGeoStatus & (long)DGM_GeoStatus.GEO_TRD_EXIST) == (long)DGM_GeoStatus.GEO_TRD_EXIST)
             {
@@ -3349,7 +3349,7 @@ namespace aldenor.DGM
         // Trendfunktion aus dem Hoehensatz rausrechnen
         internal void Trend_Sub(int lAnzPkt, double[] h_wert, double[] r_wert, double[] z_wert)
         {
-            if (Trend_Exist() == true)
+            if (Trend_Missing() == true)
             {
                 return;
             }
@@ -3368,7 +3368,7 @@ namespace aldenor.DGM
         // Trendfunktion wieder dazu rechnen
         internal void Trend_Add(long lAnzPkt, double[] h_wert, double[] r_wert, double[] z_wert)
         {
-            if (Trend_Exist() == true)
+            if (Trend_Missing() == true)
             {
                 return;
             }

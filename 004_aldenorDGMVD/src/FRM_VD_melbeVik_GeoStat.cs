@@ -281,7 +281,7 @@ namespace aldenor.DGM_VD
                     break;
             }
 
-            if (!m_clGeoStat.Trend_Exist() && m_clGeoStat.Trend.Ordnung > 0)
+            if (!m_clGeoStat.Trend_Missing() && m_clGeoStat.Trend.Ordnung > 0)
             {
                 EDT_MidZTrend.Text = m_clGeoStat.MediumTrend.ToString("F3");
                 EDT_StdAbwZTrend.Text = m_clGeoStat.StdDeviationTrend.ToString("F3");
