@@ -390,9 +390,9 @@ namespace aldenor.DGM
 			return false;
 		}
 
-		public bool InterpolPktAttribut(Point3D clPkt, ref int nIndTriang, out double dAtrribut)
+		public bool InterpolPktAttribut(Point3D clPkt, ref int nIndTriang, out double dAttribut)
 		{
-			dAtrribut = 0;
+			dAttribut = 0;
 
 			if(nIndTriang == -1)
 			{
@@ -402,7 +402,7 @@ namespace aldenor.DGM
 			nIndTriang = SucheDreieckFuerPkt(clPkt, nIndTriang);
 			if(nIndTriang >= 0)
 			{
-				dAtrribut = InterpoliereDreieckAttribut(clPkt, nIndTriang);
+				dAttribut = InterpoliereDreieckAttribut(clPkt, nIndTriang);
 				return true;
 			}
 
