@@ -1,9 +1,7 @@
 using System;
 using System.Windows.Forms;
-using tg = aldenor.TG.CLgtcTG;
-using gp = aldenor.GEO.Point3D;
-using gpj = aldenor.GEO.CL_aldenorProfilePoly;
-using gn = aldenor.GEO.aldenorGridNet;
+using aldenor.GEO;
+using aldenor.TG;
 using aldenor.DGM.Properties;
 
 namespace aldenor.DGM
@@ -21,8 +19,8 @@ namespace aldenor.DGM
 
             double dAbstGrenze = 0.01, dBackupValue = 0.0, dRiWkl;
 			
-			gp clPt3d;
-			double dTolRound = tg.georoundoff;
+			Point3D clPt3d;
+			double dTolRound = CLgtcTG.georoundoff;
 
 			// Punkt wird nicht eingepasst (liegt im DGM oder weicht in der Richtung ab).
 			bool pointRejected = false;
@@ -30,18 +28,18 @@ namespace aldenor.DGM
 			bool optimalPointReached = false;
 
             // An dieser Stelle wird der Vergleich mit == zu streng. Herabsetzung der Rundungsgenauigkeit.
-            tg.georoundoff = 1e-13;
+            CLgtcTG.georoundoff = 1e-13;
 
 			try
 			{
             // Anlage erster Eintrag
-            if (!clDGMNew.Punkte.AddNewPunkt(new gp(m_vclDynDGM_Pkt_Li[m_nDynDGM_Start]),
+            if (!clDGMNew.Punkte.AddNewPunkt(new Point3D(m_vclDynDGM_Pkt_Li[m_nDynDGM_Start]),
 				null, out nIndLi1))
 				return false;
-			if (!clDGMNew.Punkte.AddNewPunkt(new gp(m_vclDynDGM_Pkt_Mi[m_nDynDGM_Start]),
+			if (!clDGMNew.Punkte.AddNewPunkt(new Point3D(m_vclDynDGM_Pkt_Mi[m_nDynDGM_Start]),
 				null, out nIndMi1))
 				return false;
-			if (!clDGMNew.Punkte.AddNewPunkt(new gp(m_vclDynDGM_Pkt_Re[m_nDynDGM_Start]),
+			if (!clDGMNew.Punkte.AddNewPunkt(new Point3D(m_vclDynDGM_Pkt_Re[m_nDynDGM_Start]),
 				null, out nIndRe1))
 				return false;
 			
@@ -145,9 +143,9 @@ namespace aldenor.DGM
 								m_vclDynDGM_Pkt_Li[nInd].AddOffset2D_RiWklGon(dRiWkl, 0.05);
 								m_vclDynDGM_Pkt_Mi[nInd].AddOffset2D_RiWklGon(dRiWkl, 0.05);
 								m_vclDynDGM_Pkt_Re[nInd].AddOffset2D_RiWklGon(dRiWkl, 0.05);
-								m_vclDynDGM_Pkt_Li[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd], ((gn)m_dDynDGM_Grid).NullValue);
-								m_vclDynDGM_Pkt_Mi[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[nInd], ((gn)m_dDynDGM_Grid).NullValue);
-								m_vclDynDGM_Pkt_Re[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd], ((gn)m_dDynDGM_Grid).NullValue);
+								m_vclDynDGM_Pkt_Li[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd], ((aldenorGridNet)m_dDynDGM_Grid).NullValue);
+								m_vclDynDGM_Pkt_Mi[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[nInd], ((aldenorGridNet)m_dDynDGM_Grid).NullValue);
+								m_vclDynDGM_Pkt_Re[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd], ((aldenorGridNet)m_dDynDGM_Grid).NullValue);
 							}
 						}
 
@@ -155,12 +153,12 @@ namespace aldenor.DGM
 						// centre, with its height interpolated on the left–centre line. This gives
 						// each half of the cross section two vertices for the strip triangles.
 						dRiWkl = m_vclDynDGM_Pkt_Li[nInd].Richtungswinkel(m_vclDynDGM_Pkt_Mi[nInd]);
-						clPt3d = new gp(m_vclDynDGM_Pkt_Li[nInd]);
+						clPt3d = new Point3D(m_vclDynDGM_Pkt_Li[nInd]);
 						clPt3d.AddOffset2D_RiWklGon(dRiWkl, 0.05);
 						clPt3d.Interpoliere_Z(m_vclDynDGM_Pkt_Li[nInd], m_vclDynDGM_Pkt_Mi[nInd]);
 						// The left point itself gets its height from the grid. This happens after
 						// clPt3d has taken its Z from the left and centre points.
-						m_vclDynDGM_Pkt_Li[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd], ((gn)m_dDynDGM_Grid).NullValue);
+						m_vclDynDGM_Pkt_Li[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd], ((aldenorGridNet)m_dDynDGM_Grid).NullValue);
 
 						if (!clDGMNew.Punkte.AddNewPunkt(m_vclDynDGM_Pkt_Li[nInd],
 							null, out nIndLiActual))
@@ -175,10 +173,10 @@ namespace aldenor.DGM
 						// This mirrors the left side: an auxiliary point 0.05 from the right point
 						// toward the centre.
 						dRiWkl = m_vclDynDGM_Pkt_Re[nInd].Richtungswinkel(m_vclDynDGM_Pkt_Mi[nInd]);
-						clPt3d = new gp(m_vclDynDGM_Pkt_Re[nInd]);
+						clPt3d = new Point3D(m_vclDynDGM_Pkt_Re[nInd]);
 						clPt3d.AddOffset2D_RiWklGon(dRiWkl, 0.05);
 						clPt3d.Interpoliere_Z(m_vclDynDGM_Pkt_Re[nInd], m_vclDynDGM_Pkt_Mi[nInd]);
-						m_vclDynDGM_Pkt_Re[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd], ((gn)m_dDynDGM_Grid).NullValue);
+						m_vclDynDGM_Pkt_Re[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd], ((aldenorGridNet)m_dDynDGM_Grid).NullValue);
 						
 						if (!clDGMNew.Punkte.AddNewPunkt(clPt3d,
 							null, out nIndRe2Actual))
@@ -234,19 +232,19 @@ namespace aldenor.DGM
 							m_dDynDGM_Grid.PunktUnterhalbVomRaster_Data(m_vclDynDGM_Pkt_Re[m_nDynDGM_End], out dBackupValue))
 						{
 							// Eintrag anhängen.
-							m_vclDynDGM_Pkt_Li.Insert(m_nDynDGM_End+1, new gp(m_vclDynDGM_Pkt_Li[m_nDynDGM_End]));
-							m_vclDynDGM_Pkt_Mi.Insert(m_nDynDGM_End+1, new gp(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End]));
-							m_vclDynDGM_Pkt_Re.Insert(m_nDynDGM_End+1, new gp(m_vclDynDGM_Pkt_Re[m_nDynDGM_End]));
+							m_vclDynDGM_Pkt_Li.Insert(m_nDynDGM_End+1, new Point3D(m_vclDynDGM_Pkt_Li[m_nDynDGM_End]));
+							m_vclDynDGM_Pkt_Mi.Insert(m_nDynDGM_End+1, new Point3D(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End]));
+							m_vclDynDGM_Pkt_Re.Insert(m_nDynDGM_End+1, new Point3D(m_vclDynDGM_Pkt_Re[m_nDynDGM_End]));
 							
 							dRiWkl = m_vclDynDGM_Pkt_Li[m_nDynDGM_End-1].Richtungswinkel(m_vclDynDGM_Pkt_Li[m_nDynDGM_End]);
 							m_vclDynDGM_Pkt_Li[m_nDynDGM_End+1].AddOffset2D_RiWklGon(dRiWkl, 0.05);
-							m_vclDynDGM_Pkt_Li[m_nDynDGM_End+1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[m_nDynDGM_End+1], ((gn)m_dDynDGM_Grid).NullValue);
+							m_vclDynDGM_Pkt_Li[m_nDynDGM_End+1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[m_nDynDGM_End+1], ((aldenorGridNet)m_dDynDGM_Grid).NullValue);
 							dRiWkl = m_vclDynDGM_Pkt_Mi[m_nDynDGM_End-1].Richtungswinkel(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End]);
 							m_vclDynDGM_Pkt_Mi[m_nDynDGM_End+1].AddOffset2D_RiWklGon(dRiWkl, 0.05);
-							m_vclDynDGM_Pkt_Mi[m_nDynDGM_End+1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End+1], ((gn)m_dDynDGM_Grid).NullValue);
+							m_vclDynDGM_Pkt_Mi[m_nDynDGM_End+1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End+1], ((aldenorGridNet)m_dDynDGM_Grid).NullValue);
 							dRiWkl = m_vclDynDGM_Pkt_Re[m_nDynDGM_End-1].Richtungswinkel(m_vclDynDGM_Pkt_Re[m_nDynDGM_End]);
 							m_vclDynDGM_Pkt_Re[m_nDynDGM_End+1].AddOffset2D_RiWklGon(dRiWkl, 0.05);
-							m_vclDynDGM_Pkt_Re[m_nDynDGM_End+1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[m_nDynDGM_End+1], ((gn)m_dDynDGM_Grid).NullValue);
+							m_vclDynDGM_Pkt_Re[m_nDynDGM_End+1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[m_nDynDGM_End+1], ((aldenorGridNet)m_dDynDGM_Grid).NullValue);
 
 							m_nDynDGM_End++;
 						}
@@ -266,23 +264,23 @@ namespace aldenor.DGM
                 // Grid immer aktualisieren, zusätzlicher Abdeckungsbereich für den neu aufgetragenen DGM-Abschnitt.
                 DynDGM_CheckRangeOfGrid(clDGMNew.Punkte.m_dR_min, clDGMNew.Punkte.m_dR_max,
                     clDGMNew.Punkte.m_dH_min, clDGMNew.Punkte.m_dH_max, 0);
-                gp clPt = new gp();
+                Point3D clPt = new Point3D();
                 int ind0 = 0, ind3 = 0, ind1 = 0, ind4 = 0, nDreInd = -1;
 
-                ((gn)m_dDynDGM_Grid).GkToRasterIndex(ref ind0, ref ind3,
-                    new gp(clDGMNew.Punkte.m_dR_min, clDGMNew.Punkte.m_dH_min, 0.0));
-                ((gn)m_dDynDGM_Grid).GkToRasterIndex(ref ind1, ref ind4,
-                    new gp(clDGMNew.Punkte.m_dR_max, clDGMNew.Punkte.m_dH_max, 0.0));
+                ((aldenorGridNet)m_dDynDGM_Grid).GkToRasterIndex(ref ind0, ref ind3,
+                    new Point3D(clDGMNew.Punkte.m_dR_min, clDGMNew.Punkte.m_dH_min, 0.0));
+                ((aldenorGridNet)m_dDynDGM_Grid).GkToRasterIndex(ref ind1, ref ind4,
+                    new Point3D(clDGMNew.Punkte.m_dR_max, clDGMNew.Punkte.m_dH_max, 0.0));
                 // GkToRasterIndex gives the cell of each corner. The upper bounds are made
                 // exclusive and capped at the grid size so the loops stay in range.
-                ind1 = Math.Min(ind1 + 1, ((gn)m_dDynDGM_Grid).Count_RX);
-                ind4 = Math.Min(ind4 + 1, ((gn)m_dDynDGM_Grid).Count_HY);
+                ind1 = Math.Min(ind1 + 1, ((aldenorGridNet)m_dDynDGM_Grid).Count_RX);
+                ind4 = Math.Min(ind4 + 1, ((aldenorGridNet)m_dDynDGM_Grid).Count_HY);
 
                 for (int row = ind0; row < ind1; row++)
                 {
                     for (int col = ind3; col < ind4; col++)
                     {
-                        ((gn)m_dDynDGM_Grid).PunktKoordinaten(clPt, row, col);
+                        ((aldenorGridNet)m_dDynDGM_Grid).PunktKoordinaten(clPt, row, col);
 
                         // Only cells inside the bounding box and covered by a triangle are
                         // overwritten. All other cells keep their previous value. nDreInd carries
@@ -302,7 +300,7 @@ namespace aldenor.DGM
 			finally
 			{
 			// Restores the rounding tolerance saved at entry, on every exit path.
-			tg.georoundoff = dTolRound;
+			CLgtcTG.georoundoff = dTolRound;
 			}
 		}
 
@@ -318,7 +316,7 @@ namespace aldenor.DGM
         /// </summary>
         /// <param name="clPkt"></param>
         /// <returns></returns>
-		public bool DynDGM_InterpolPktHoehe(gp clPkt)
+		public bool DynDGM_InterpolPktHoehe(Point3D clPkt)
 		{
 			if (m_dDynDGM_Grid == null)
 				return false;
@@ -333,7 +331,7 @@ namespace aldenor.DGM
 			return true;
 		}
 
-		public bool DynDGM_SchnittspurErweitern(gpj clSpur, double dNotInterpoliert)
+		public bool DynDGM_SchnittspurErweitern(CL_aldenorProfilePoly clSpur, double dNotInterpoliert)
 		{
 			if (m_dDynDGM_Grid == null)
 				return false;
@@ -341,7 +339,7 @@ namespace aldenor.DGM
 			return m_dDynDGM_Grid.SchnittspurErweitern_Data(clSpur, dNotInterpoliert);
 		}
 
-		public bool DynDGM_SchnittspurInterpolieren(gpj clSpur, double dNotInterpoliert)
+		public bool DynDGM_SchnittspurInterpolieren(CL_aldenorProfilePoly clSpur, double dNotInterpoliert)
 		{
 			if (m_dDynDGM_Grid == null)
 				return false;
@@ -413,7 +411,7 @@ namespace aldenor.DGM
 			// Noch keine Kante zwischen den Punkten vorhanden?
 			if (iKantenIndex == -1)
 			{
-				gp clPoint1, clPoint2, clNewPoint3d;
+				Point3D clPoint1, clPoint2, clNewPoint3d;
 
 				// Fälle unterscheiden:
 				// 1. Die beiden Punkte sind Dreiecks-Endpunkte
@@ -479,7 +477,7 @@ namespace aldenor.DGM
 			return false;
 		}
 
-		public DGM_Result DynDGM_Add_Points(gp clPointLi, gp clPointMi, gp clPointRe,
+		public DGM_Result DynDGM_Add_Points(Point3D clPointLi, Point3D clPointMi, Point3D clPointRe,
 			bool bRedrawDGM, bool bColored, bool bDrawTempDGM, bool bDrawTempPkt)
 		{
 			DGM_Result dgmResult = DGM_Result.OK;
@@ -488,19 +486,19 @@ namespace aldenor.DGM
 			if (!IsDynDGM || m_vclDynDGM_Pkt_Li == null || m_vclDynDGM_Pkt_Mi == null || m_vclDynDGM_Pkt_Re == null)
 				DynDGM_Init(bRedrawDGM, bColored, false, eDynDGM_Algorithmus.Using_DGM, 0.25, null, 30.0);
 
-			m_vclDynDGM_Pkt_Li.Add( new gp(clPointLi) );
-			m_vclDynDGM_Pkt_Mi.Add( new gp(clPointMi) );
-			m_vclDynDGM_Pkt_Re.Add( new gp(clPointRe) );
+			m_vclDynDGM_Pkt_Li.Add( new Point3D(clPointLi) );
+			m_vclDynDGM_Pkt_Mi.Add( new Point3D(clPointMi) );
+			m_vclDynDGM_Pkt_Re.Add( new Point3D(clPointRe) );
 
 			if (m_eDynDGM_Algorithmus == eDynDGM_Algorithmus.Using_Grid2D)
 			{
-				double dR_min = Math.Min(clPointLi.X, clPointRe.X) - 10 * ((gn)m_dDynDGM_Grid).Step_RX;
-				double dR_max = Math.Max(clPointLi.X, clPointRe.X) + 10 * ((gn)m_dDynDGM_Grid).Step_RX;
+				double dR_min = Math.Min(clPointLi.X, clPointRe.X) - 10 * ((aldenorGridNet)m_dDynDGM_Grid).Step_RX;
+				double dR_max = Math.Max(clPointLi.X, clPointRe.X) + 10 * ((aldenorGridNet)m_dDynDGM_Grid).Step_RX;
 
 				// The Y margin also uses Step_RX, so both axes get a margin of 10 X-steps around
 				// the cross section.
-				double dH_min = Math.Min(clPointLi.Y, clPointRe.Y) - 10 * ((gn)m_dDynDGM_Grid).Step_RX;
-				double dH_max = Math.Max(clPointLi.Y, clPointRe.Y) + 10 * ((gn)m_dDynDGM_Grid).Step_RX;
+				double dH_min = Math.Min(clPointLi.Y, clPointRe.Y) - 10 * ((aldenorGridNet)m_dDynDGM_Grid).Step_RX;
+				double dH_max = Math.Max(clPointLi.Y, clPointRe.Y) + 10 * ((aldenorGridNet)m_dDynDGM_Grid).Step_RX;
 
 				// Grid immer aktualisieren.
 				DynDGM_CheckRangeOfGrid(dR_min, dR_max, dH_min, dH_max, 0);
@@ -579,7 +577,7 @@ namespace aldenor.DGM
 			return dgmResult;
 		}
 
-		public DGM_Result DynDGM_Add_Points(gp clPointLi, gp clPointMi, gp clPointRe,
+		public DGM_Result DynDGM_Add_Points(Point3D clPointLi, Point3D clPointMi, Point3D clPointRe,
 			bool bRedrawDGM, bool bColored)
 		{
 			return DynDGM_Add_Points(clPointLi, clPointMi, clPointRe, bRedrawDGM, bColored,
@@ -588,7 +586,7 @@ namespace aldenor.DGM
 
 		protected virtual void FindMaxAndMinZ()
 		{
-			aldenor.GEO.aldenorGridNet_ZItem[][] a_item = ((gn)m_dDynDGM_Grid).ValueZ;
+			aldenor.GEO.aldenorGridNet_ZItem[][] a_item = ((aldenorGridNet)m_dDynDGM_Grid).ValueZ;
 
 			// Minimum und Maximum hier vorbesetzen, womöglich sind nur Werte < 0 bzw. > 0 vorhanden.
 			double dMax = a_item[0][0].Value;
