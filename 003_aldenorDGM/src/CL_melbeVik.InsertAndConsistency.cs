@@ -4,7 +4,7 @@ using aldenor.TG;
 using System;
 using System.Globalization;
 
-using v = aldenor.DGM.Properties.melbeVikRes;
+using aldenor.DGM.Properties;
 
 namespace aldenor.DGM
 {
@@ -20,7 +20,7 @@ namespace aldenor.DGM
       clNewBrk = new CL_melbeVik_POLYGON();
       if (clNewBrk == null)
       {
-        ErrorMessage(34044, v.IDS_DGMLIB_34044, DGM_ErrorLevel.DGM_FATAL_ERROR, null);
+        ErrorMessage(34044, melbeVikRes.IDS_DGMLIB_34044, DGM_ErrorLevel.DGM_FATAL_ERROR, null);
         return false;
       }
 
@@ -83,7 +83,7 @@ namespace aldenor.DGM
             m_clBks.PktUcsToWcs(clPktWcs, vPktPoly[i]);
             // The error text gives world, not user, coordinates so the failing point can be found.
             csMsg = string.Format("( {0:####.###}), {1:####.###})", clPktWcs.X, clPktWcs.Y);
-            ErrorMessage(34066, v.IDS_DGMLIB_34066, DGM_ErrorLevel.DGM_FATAL_ERROR, csMsg);
+            ErrorMessage(34066, melbeVikRes.IDS_DGMLIB_34066, DGM_ErrorLevel.DGM_FATAL_ERROR, csMsg);
             bRetValue = false;
           }
         }
@@ -305,13 +305,13 @@ namespace aldenor.DGM
             csPktNr = m_clPunkte[iNetzY].m_csPunktNr;
           if (iNetz1Z < 0)
             csPktNr = m_clPunkte[iNetzZ].m_csPunktNr;
-          ErrorMessage(34065, v.IDS_DGMLIB_34065, DGM_ErrorLevel.DGM_FATAL_ERROR, csPktNr);
+          ErrorMessage(34065, melbeVikRes.IDS_DGMLIB_34065, DGM_ErrorLevel.DGM_FATAL_ERROR, csPktNr);
           return false;
         }
         // A triangle that cannot be added is reported but does not stop the merge.
         if (AddDreieck(iNetz1X, iNetz1Y, iNetz1Z) == null)
         {
-          string csMessage = string.Format(v.IDS_DGMLIB_34004,
+          string csMessage = string.Format(melbeVikRes.IDS_DGMLIB_34004,
              m_clPunkte[iNetz1X].m_csPunktNr, m_clPunkte[iNetz1Y].m_csPunktNr, m_clPunkte[iNetz1Z].m_csPunktNr);
           ErrorMessage(34004, csMessage, DGM_ErrorLevel.DGM_FATAL_ERROR, null);
         }
@@ -729,7 +729,7 @@ namespace aldenor.DGM
                                      m_clPunkte[iPktNeu].m_csPunktNr,
                                      m_clPunkte[iPktNeu].m_dKoord.X, m_clPunkte[iPktNeu].m_dKoord.Y,
                                      m_clPunkte[iPktNeu].m_dKoord.Z, csInfo1, csEinObjAus, csInfo2);
-              ErrorMessage(34060, v.IDS_DGMLIB_34060, DGM_ErrorLevel.DGM_WARNING, csInfo);
+              ErrorMessage(34060, melbeVikRes.IDS_DGMLIB_34060, DGM_ErrorLevel.DGM_WARNING, csInfo);
             }
           }
         }
@@ -737,7 +737,7 @@ namespace aldenor.DGM
 
       return true;
     MemoryError:
-      ErrorMessage(34044, v.IDS_DGMLIB_34044, DGM_ErrorLevel.DGM_FATAL_ERROR, null);
+      ErrorMessage(34044, melbeVikRes.IDS_DGMLIB_34044, DGM_ErrorLevel.DGM_FATAL_ERROR, null);
       return false;
     }
 
@@ -874,7 +874,7 @@ namespace aldenor.DGM
                                 m_clPunkte[iPktNeu].m_csPunktNr,
                                 m_clPunkte[iPktNeu].m_dKoord.X, m_clPunkte[iPktNeu].m_dKoord.Y,
                                 m_clPunkte[iPktNeu].m_dKoord.Z, csInfo1, csEinObjAus, csInfo2);
-              ErrorMessage(34060, v.IDS_DGMLIB_34060, DGM_ErrorLevel.DGM_WARNING, csInfo);
+              ErrorMessage(34060, melbeVikRes.IDS_DGMLIB_34060, DGM_ErrorLevel.DGM_WARNING, csInfo);
               if (clDGMPolygon.PolyType == E_melbeVik_Poly.BRUCHKANTE)
                 m_bBRK_modified = true;
               else
@@ -885,7 +885,7 @@ namespace aldenor.DGM
       }
       return true;
     MemoryError:
-      ErrorMessage(34044, v.IDS_DGMLIB_34044, DGM_ErrorLevel.DGM_FATAL_ERROR, null);
+      ErrorMessage(34044, melbeVikRes.IDS_DGMLIB_34044, DGM_ErrorLevel.DGM_FATAL_ERROR, null);
       return false;
     } // CheckBruchkanteSelbst     
 
