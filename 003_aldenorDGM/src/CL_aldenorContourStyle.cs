@@ -820,26 +820,26 @@ namespace aldenor.DGM
             }
             double dTest;
             // an diesen Stellen nur Anpassung bei Relativ und Farbkonturen
-            int dType;
+            int nIndMittelkontur;
             // Tolerances scale with the global step: with Step 10 a height matches a style if its
             // remainder lies within about 1e-7 of a multiple, which absorbs rounding in dZaktuell.
             double dValue = m_dStep*0.00000001;
             double dValue2 = m_dStep*0.000000011;
-            dType = -1;
+            nIndMittelkontur = -1;
              // The loop stops before the last entry, so a Step of 0 on the last style is never
              // found as the centre contour.
              for ( i = 0; i < m_alStyles.Count - 1; i++)
              {
                  if (this[i].Step == 0)
                  {
-                     dType = i;// nicht ersetzen sonst falscher index
+                     nIndMittelkontur = i;// nicht ersetzen sonst falscher index
                      break;
                  }
              }
              // Mittelkontur?
-             if (dZaktuell == 0 && dType != -1)
+             if (dZaktuell == 0 && nIndMittelkontur != -1)
              {
-                 return dType;
+                 return nIndMittelkontur;
              }
 
             // Negative styles sit at the front after sorting, so heights below zero are searched
