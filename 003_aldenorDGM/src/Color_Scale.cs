@@ -1012,7 +1012,8 @@ namespace aldenor.DGM
 
                 clSerializer = new XmlSerializer(this.GetType());
                 // Only public read/write properties without XmlIgnore are written: the scale list
-                // with names and items. The active scale and file names are not saved.
+                // with names and items, and IndexOfLastUsed, the position of the active scale. File
+                // names are not saved.
                 clSerializer.Serialize(clStreamWriter, this);
                 // FileName is only updated after the serializer finished without throwing.
                 m_csFileName = csFileName;
@@ -1059,8 +1060,8 @@ namespace aldenor.DGM
                     if (clContainer.Count <= 0)
                         clContainer.Add(CL_melbeVik_ColorScale.CreateDefaultColorScale());
 
-                    // After loading, the first scale is always active, since the active choice is
-                    // not stored in the file.
+                    // After loading, the first scale is always active: the active scale's position
+                    // read from the file (IndexOfLastUsed) is overridden here.
                     if (clContainer.Count > 0)
                         clContainer.m_clColorScaleToUse = clContainer[0];
 
