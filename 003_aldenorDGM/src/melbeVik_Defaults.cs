@@ -167,8 +167,8 @@ namespace aldenor.DGM
             string csMasstabDP = melbeVikRes.IDS_DGMLIB_INI_34301;
             string csWinkelDiff = melbeVikRes.IDS_DGMLIB_INI_34302;
             string csFangradius = melbeVikRes.IDS_DGMLIB_INI_34303;
-            string csPktSybol = melbeVikRes.IDS_DGMLIB_INI_34305;
-            string csPktSybolKz = melbeVikRes.IDS_DGMLIB_INI_34306;
+            string csPktSymbol = melbeVikRes.IDS_DGMLIB_INI_34305;
+            string csPktSymbolKz = melbeVikRes.IDS_DGMLIB_INI_34306;
             string csPktSymTable = melbeVikRes.IDS_DGMLIB_INI_34308;
             string csVersatz = melbeVikRes.IDS_DGMLIB_INI_34309;
             string csIsoFText = melbeVikRes.IDS_DGMLIB_INI_34311;
@@ -264,12 +264,12 @@ namespace aldenor.DGM
                     m_bIsoNormBeschriftung = (nIniValue != 0);
                 }
             }
-            if (CL_aldenorIO.LocateIniFile(sr, csParagraphName, csPktSybol))
+            if (CL_aldenorIO.LocateIniFile(sr, csParagraphName, csPktSymbol))
             {
                 CL_aldenorIO.NextLineIniFile(sr, out csIniLine);
                 m_csPktSymbol = csIniLine.Trim();
             }
-            if (CL_aldenorIO.LocateIniFile(sr, csParagraphName, csPktSybolKz))
+            if (CL_aldenorIO.LocateIniFile(sr, csParagraphName, csPktSymbolKz))
             {
                 CL_aldenorIO.NextLineIniFile(sr, out csIniLine);
                 m_csPktSymbolKz = csIniLine.Trim();
