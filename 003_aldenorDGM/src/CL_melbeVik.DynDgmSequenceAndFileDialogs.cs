@@ -143,9 +143,9 @@ namespace aldenor.DGM
 								m_vclDynDGM_Pkt_Li[nInd].AddOffset2D_RiWklGon(dRiWkl, 0.05);
 								m_vclDynDGM_Pkt_Mi[nInd].AddOffset2D_RiWklGon(dRiWkl, 0.05);
 								m_vclDynDGM_Pkt_Re[nInd].AddOffset2D_RiWklGon(dRiWkl, 0.05);
-								m_vclDynDGM_Pkt_Li[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd], ((aldenorGridNet)m_dDynDGM_Grid).NullValue);
-								m_vclDynDGM_Pkt_Mi[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[nInd], ((aldenorGridNet)m_dDynDGM_Grid).NullValue);
-								m_vclDynDGM_Pkt_Re[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd], ((aldenorGridNet)m_dDynDGM_Grid).NullValue);
+								m_vclDynDGM_Pkt_Li[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd], m_dDynDGM_Grid.NullValue);
+								m_vclDynDGM_Pkt_Mi[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[nInd], m_dDynDGM_Grid.NullValue);
+								m_vclDynDGM_Pkt_Re[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd], m_dDynDGM_Grid.NullValue);
 							}
 						}
 
@@ -158,7 +158,7 @@ namespace aldenor.DGM
 						clPt3d.Interpoliere_Z(m_vclDynDGM_Pkt_Li[nInd], m_vclDynDGM_Pkt_Mi[nInd]);
 						// The left point itself gets its height from the grid. This happens after
 						// clPt3d has taken its Z from the left and centre points.
-						m_vclDynDGM_Pkt_Li[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd], ((aldenorGridNet)m_dDynDGM_Grid).NullValue);
+						m_vclDynDGM_Pkt_Li[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[nInd], m_dDynDGM_Grid.NullValue);
 
 						if (!clDGMNew.Punkte.AddNewPunkt(m_vclDynDGM_Pkt_Li[nInd],
 							null, out nIndLiActual))
@@ -176,7 +176,7 @@ namespace aldenor.DGM
 						clPt3d = new Point3D(m_vclDynDGM_Pkt_Re[nInd]);
 						clPt3d.AddOffset2D_RiWklGon(dRiWkl, 0.05);
 						clPt3d.Interpoliere_Z(m_vclDynDGM_Pkt_Re[nInd], m_vclDynDGM_Pkt_Mi[nInd]);
-						m_vclDynDGM_Pkt_Re[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd], ((aldenorGridNet)m_dDynDGM_Grid).NullValue);
+						m_vclDynDGM_Pkt_Re[nInd].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[nInd], m_dDynDGM_Grid.NullValue);
 						
 						if (!clDGMNew.Punkte.AddNewPunkt(clPt3d,
 							null, out nIndRe2Actual))
@@ -238,13 +238,13 @@ namespace aldenor.DGM
 							
 							dRiWkl = m_vclDynDGM_Pkt_Li[m_nDynDGM_End-1].Richtungswinkel(m_vclDynDGM_Pkt_Li[m_nDynDGM_End]);
 							m_vclDynDGM_Pkt_Li[m_nDynDGM_End+1].AddOffset2D_RiWklGon(dRiWkl, 0.05);
-							m_vclDynDGM_Pkt_Li[m_nDynDGM_End+1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[m_nDynDGM_End+1], ((aldenorGridNet)m_dDynDGM_Grid).NullValue);
+							m_vclDynDGM_Pkt_Li[m_nDynDGM_End+1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Li[m_nDynDGM_End+1], m_dDynDGM_Grid.NullValue);
 							dRiWkl = m_vclDynDGM_Pkt_Mi[m_nDynDGM_End-1].Richtungswinkel(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End]);
 							m_vclDynDGM_Pkt_Mi[m_nDynDGM_End+1].AddOffset2D_RiWklGon(dRiWkl, 0.05);
-							m_vclDynDGM_Pkt_Mi[m_nDynDGM_End+1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End+1], ((aldenorGridNet)m_dDynDGM_Grid).NullValue);
+							m_vclDynDGM_Pkt_Mi[m_nDynDGM_End+1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Mi[m_nDynDGM_End+1], m_dDynDGM_Grid.NullValue);
 							dRiWkl = m_vclDynDGM_Pkt_Re[m_nDynDGM_End-1].Richtungswinkel(m_vclDynDGM_Pkt_Re[m_nDynDGM_End]);
 							m_vclDynDGM_Pkt_Re[m_nDynDGM_End+1].AddOffset2D_RiWklGon(dRiWkl, 0.05);
-							m_vclDynDGM_Pkt_Re[m_nDynDGM_End+1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[m_nDynDGM_End+1], ((aldenorGridNet)m_dDynDGM_Grid).NullValue);
+							m_vclDynDGM_Pkt_Re[m_nDynDGM_End+1].Z = m_dDynDGM_Grid.Interpoliere_Data(m_vclDynDGM_Pkt_Re[m_nDynDGM_End+1], m_dDynDGM_Grid.NullValue);
 
 							m_nDynDGM_End++;
 						}
@@ -267,20 +267,20 @@ namespace aldenor.DGM
                 Point3D clPt = new Point3D();
                 int ind0 = 0, ind3 = 0, ind1 = 0, ind4 = 0, nDreInd = -1;
 
-                ((aldenorGridNet)m_dDynDGM_Grid).GkToRasterIndex(ref ind0, ref ind3,
+                m_dDynDGM_Grid.GkToRasterIndex(ref ind0, ref ind3,
                     new Point3D(clDGMNew.Punkte.m_dR_min, clDGMNew.Punkte.m_dH_min, 0.0));
-                ((aldenorGridNet)m_dDynDGM_Grid).GkToRasterIndex(ref ind1, ref ind4,
+                m_dDynDGM_Grid.GkToRasterIndex(ref ind1, ref ind4,
                     new Point3D(clDGMNew.Punkte.m_dR_max, clDGMNew.Punkte.m_dH_max, 0.0));
                 // GkToRasterIndex gives the cell of each corner. The upper bounds are made
                 // exclusive and capped at the grid size so the loops stay in range.
-                ind1 = Math.Min(ind1 + 1, ((aldenorGridNet)m_dDynDGM_Grid).Count_RX);
-                ind4 = Math.Min(ind4 + 1, ((aldenorGridNet)m_dDynDGM_Grid).Count_HY);
+                ind1 = Math.Min(ind1 + 1, m_dDynDGM_Grid.Count_RX);
+                ind4 = Math.Min(ind4 + 1, m_dDynDGM_Grid.Count_HY);
 
                 for (int row = ind0; row < ind1; row++)
                 {
                     for (int col = ind3; col < ind4; col++)
                     {
-                        ((aldenorGridNet)m_dDynDGM_Grid).PunktKoordinaten(clPt, row, col);
+                        m_dDynDGM_Grid.PunktKoordinaten(clPt, row, col);
 
                         // Only cells inside the bounding box and covered by a triangle are
                         // overwritten. All other cells keep their previous value. nDreInd carries
@@ -492,13 +492,13 @@ namespace aldenor.DGM
 
 			if (m_eDynDGM_Algorithmus == eDynDGM_Algorithmus.Using_Grid2D)
 			{
-				double dR_min = Math.Min(clPointLi.X, clPointRe.X) - 10 * ((aldenorGridNet)m_dDynDGM_Grid).Step_RX;
-				double dR_max = Math.Max(clPointLi.X, clPointRe.X) + 10 * ((aldenorGridNet)m_dDynDGM_Grid).Step_RX;
+				double dR_min = Math.Min(clPointLi.X, clPointRe.X) - 10 * m_dDynDGM_Grid.Step_RX;
+				double dR_max = Math.Max(clPointLi.X, clPointRe.X) + 10 * m_dDynDGM_Grid.Step_RX;
 
 				// The Y margin also uses Step_RX, so both axes get a margin of 10 X-steps around
 				// the cross section.
-				double dH_min = Math.Min(clPointLi.Y, clPointRe.Y) - 10 * ((aldenorGridNet)m_dDynDGM_Grid).Step_RX;
-				double dH_max = Math.Max(clPointLi.Y, clPointRe.Y) + 10 * ((aldenorGridNet)m_dDynDGM_Grid).Step_RX;
+				double dH_min = Math.Min(clPointLi.Y, clPointRe.Y) - 10 * m_dDynDGM_Grid.Step_RX;
+				double dH_max = Math.Max(clPointLi.Y, clPointRe.Y) + 10 * m_dDynDGM_Grid.Step_RX;
 
 				// Grid immer aktualisieren.
 				DynDGM_CheckRangeOfGrid(dR_min, dR_max, dH_min, dH_max, 0);
@@ -586,7 +586,7 @@ namespace aldenor.DGM
 
 		protected virtual void FindMaxAndMinZ()
 		{
-			aldenor.GEO.aldenorGridNet_ZItem[][] a_item = ((aldenorGridNet)m_dDynDGM_Grid).ValueZ;
+			aldenor.GEO.aldenorGridNet_ZItem[][] a_item = m_dDynDGM_Grid.ValueZ;
 
 			// Minimum und Maximum hier vorbesetzen, womöglich sind nur Werte < 0 bzw. > 0 vorhanden.
 			double dMax = a_item[0][0].Value;

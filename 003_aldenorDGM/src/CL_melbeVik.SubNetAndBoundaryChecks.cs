@@ -486,7 +486,7 @@ namespace aldenor.DGM {
 
                     for (int j = 0; j < m_clBrks.Count; j++) { //Arraylänge »count« stimmt evtl. nicht mehr überein
                         if (!m_clBrks[j].PunktVonPolygon(i)) {
-                            if (!UpdatePolyFallsPunktAufPoly(i, (CL_melbeVik_POLYGON)m_clBrks[j])) {
+                            if (!UpdatePolyFallsPunktAufPoly(i, m_clBrks[j])) {
                                 return false;
                             }
                         }

@@ -2717,7 +2717,7 @@ namespace aldenor.DGM
                 Kalc_Cutoff(anz_geg, cutoff, z_wert);
             }
             // und jetzt die Parameter der Korrelationsfunktion berechnen ...
-            Kalc_Rho(verf, (int)(bTrend ? 2 : 1), bTrans, bCutoff_yn, ref full, aclass, anz_geg, korr_min, ref klass_ist, anz, breite, cutoff, h_wert, r_wert, z_wert, sumi, sumj, sumi2, sumj2, sumij, rho);
+            Kalc_Rho(verf, bTrend ? 2 : 1, bTrans, bCutoff_yn, ref full, aclass, anz_geg, korr_min, ref klass_ist, anz, breite, cutoff, h_wert, r_wert, z_wert, sumi, sumj, sumi2, sumj2, sumij, rho);
             // jetzt testen, was als weiterverarbeitbare Funktion festgeschrieben wird ...
             Kalc_Sgs(verf, full, klass_ist, aclass, breite, rho);
             return (1);
