@@ -437,13 +437,13 @@ namespace aldenor.DGM
         /// Triangulation
         /// </summary>
         /// <param name="liPunkte">points to use for triangulation</param>
-        /// <param name="liBruckkanten">input polylines</param>
+        /// <param name="liBruchkanten">input polylines</param>
         /// <param name="clDgmRand">input polyline as DGM border</param>
         /// <param name="csError_PathName">name of error file</param>
         /// <param name="bDoMsg">show information on process</param>
         /// <returns>true if successful</returns>
         /// 
-        public bool DoTriangulationVektor(List<Point3D> liPunkte, List<PolyLine3D> liBruckkanten,
+        public bool DoTriangulationVektor(List<Point3D> liPunkte, List<PolyLine3D> liBruchkanten,
             PolyLine3D clDgmRand, string csError_PathName, bool bDoMsg)
         {
             // Unlike the overload that takes string lists, the breakline and border flags start as
@@ -464,7 +464,7 @@ namespace aldenor.DGM
             }
 
             String csBounds = String.Empty;
-            bOK = LoadAndPrepareDataVektor(liPunkte, liBruckkanten, clDgmRand, out csBounds);
+            bOK = LoadAndPrepareDataVektor(liPunkte, liBruchkanten, clDgmRand, out csBounds);
 
             if (bOK)
             {

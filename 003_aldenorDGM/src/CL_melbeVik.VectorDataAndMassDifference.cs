@@ -72,7 +72,7 @@ namespace aldenor.DGM
         /// <summary>
         /// Ladevorgang für 3D Implementierung
         /// </summary>
-        public bool LoadAndPrepareDataVektor(List<Point3D> liPunkte, List<PolyLine3D> liBruckkanten, PolyLine3D clDgmRand, out string csErrorMessage)
+        public bool LoadAndPrepareDataVektor(List<Point3D> liPunkte, List<PolyLine3D> liBruchkanten, PolyLine3D clDgmRand, out string csErrorMessage)
         {
             // Clears any previous data so repeated calls do not mix models.
             Initialize();
@@ -88,11 +88,11 @@ namespace aldenor.DGM
 
             // Polylinien laden.
 
-            if (liBruckkanten != null)
+            if (liBruchkanten != null)
             {
-                for (int i = 0; i < liBruckkanten.Count; i++)
+                for (int i = 0; i < liBruchkanten.Count; i++)
                 {
-                    if (!PolygonLaden(liBruckkanten[i]))
+                    if (!PolygonLaden(liBruchkanten[i]))
                     {
                         // The breakline number in the message is zero-based.
                         csErrorMessage = string.Format("Error loading breakline no. {0}", i);
