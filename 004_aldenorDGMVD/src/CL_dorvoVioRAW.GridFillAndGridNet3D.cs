@@ -310,11 +310,11 @@ namespace aldenor.DGM_VD
 
             /////1.Auflösung: Alle 3D-Eckpunkte für statisches Netz definieren
 
-            for (int Zeulen = 0; Zeulen <= clGridNet.Count_HY; Zeulen++)
+            for (int Zeilen = 0; Zeilen <= clGridNet.Count_HY; Zeilen++)
             {
                 for (int Spalten = 0; Spalten <= clGridNet.Count_RX; Spalten++)
                 {
-                    clGridNet.PunktKoordinaten(refPunkt, Spalten, Zeulen, 0);
+                    clGridNet.PunktKoordinaten(refPunkt, Spalten, Zeilen, 0);
                     if (!this.InterpolPktHoehe(refPunkt, ref instHintFlaeche))
                         refPunkt.Z = clGridNet.NullValue;
 
@@ -343,16 +343,16 @@ namespace aldenor.DGM_VD
 
             /////1.Auflösung alle Flächen aufbauen
             /////    Achtung: bei einem Polyface-Mesh wird über alle Zellen hinweg geschrieben: immer von unten links nach oben rechts! vgl auch http://www.acadwiki.de/index.php/AutoCAD_Polyface_Mesh
-            for (int Zeulen = 0; Zeulen < clGridNet.Count_HY; Zeulen++)
+            for (int Zeilen = 0; Zeilen < clGridNet.Count_HY; Zeilen++)
             {
                 for (int Spalten = 0; Spalten < clGridNet.Count_RX; Spalten++)
                 {
                     // Face indices are 1-based, with a row stride of Count_RX+1. For example, with
                     // Count_RX 3, row 1 and column 2 give 7, 8, 12 and 11.
-                    int nPointI1 = Zeulen * (clGridNet.Count_RX + 1) + (Spalten) + 1;
-                    int nPointI2 = Zeulen * (clGridNet.Count_RX + 1) + (Spalten + 1) + 1;
-                    int nPointI3 = (Zeulen + 1) * (clGridNet.Count_RX + 1) + (Spalten + 1) + 1;
-                    int nPointI4 = (Zeulen + 1) * (clGridNet.Count_RX + 1) + (Spalten + 1) - 1 + 1;
+                    int nPointI1 = Zeilen * (clGridNet.Count_RX + 1) + (Spalten) + 1;
+                    int nPointI2 = Zeilen * (clGridNet.Count_RX + 1) + (Spalten + 1) + 1;
+                    int nPointI3 = (Zeilen + 1) * (clGridNet.Count_RX + 1) + (Spalten + 1) + 1;
+                    int nPointI4 = (Zeilen + 1) * (clGridNet.Count_RX + 1) + (Spalten + 1) - 1 + 1;
 
                     // Colours each face by the mean height of its four corners, with NullValue for
                     // failed points. This repeats the interpolation that was done for the
@@ -360,22 +360,22 @@ namespace aldenor.DGM_VD
                     if (Application.m_bShowMitFarbe)
                     {
                         double HoeheAnMitte = 0;
-                        clGridNet.PunktKoordinaten(refPunkt, Spalten, Zeulen, 0);
+                        clGridNet.PunktKoordinaten(refPunkt, Spalten, Zeilen, 0);
                         if (!this.InterpolPktHoehe(refPunkt, ref instHintFlaeche))
                             refPunkt.Z = clGridNet.NullValue;
                         HoeheAnMitte += refPunkt.Z;
 
-                        clGridNet.PunktKoordinaten(refPunkt, Spalten + 1, Zeulen, 0);
+                        clGridNet.PunktKoordinaten(refPunkt, Spalten + 1, Zeilen, 0);
                         if (!this.InterpolPktHoehe(refPunkt, ref instHintFlaeche))
                             refPunkt.Z = clGridNet.NullValue;
                         HoeheAnMitte += refPunkt.Z;
 
-                        clGridNet.PunktKoordinaten(refPunkt, Spalten, Zeulen + 1, 0);
+                        clGridNet.PunktKoordinaten(refPunkt, Spalten, Zeilen + 1, 0);
                         if (!this.InterpolPktHoehe(refPunkt, ref instHintFlaeche))
                             refPunkt.Z = clGridNet.NullValue;
                         HoeheAnMitte += refPunkt.Z;
 
-                        clGridNet.PunktKoordinaten(refPunkt, Spalten + 1, Zeulen + 1, 0);
+                        clGridNet.PunktKoordinaten(refPunkt, Spalten + 1, Zeilen + 1, 0);
                         if (!this.InterpolPktHoehe(refPunkt, ref instHintFlaeche))
                             refPunkt.Z = clGridNet.NullValue;
                         HoeheAnMitte += refPunkt.Z;
@@ -454,15 +454,15 @@ namespace aldenor.DGM_VD
             nStepSum = clGridNet.Count_HY * clGridNet.Count_RX;
 
 
-            for (int Zeulen = 0; Zeulen < clGridNet.Count_HY; Zeulen++)
+            for (int Zeilen = 0; Zeilen < clGridNet.Count_HY; Zeilen++)
             {
                 for (int Spalten = 0; Spalten < clGridNet.Count_RX; Spalten++)
                 {
-                    clGridNet.PunktKoordinaten(refPunkt, Spalten, Zeulen);
+                    clGridNet.PunktKoordinaten(refPunkt, Spalten, Zeilen);
 
                     // Heights come directly from Data[column][row], with no interpolation and no
                     // NullValue substitution.
-                    refPunkt.Z = clGridNet.Data[Spalten][Zeulen].Value;
+                    refPunkt.Z = clGridNet.Data[Spalten][Zeilen].Value;
 
 
                     if (clGridNet.ScaleZ != 1)
@@ -490,16 +490,16 @@ namespace aldenor.DGM_VD
             int nColorIndex = -1;
 
             /////1.Auflösung alle Flächen aufbauen
-            for (int Zeulen = 0; Zeulen < clGridNet.Count_HY - 1; Zeulen++)
+            for (int Zeilen = 0; Zeilen < clGridNet.Count_HY - 1; Zeilen++)
             {
                 for (int Spalten = 0; Spalten < clGridNet.Count_RX - 1; Spalten++)
                 {
                     // Face indices are 1-based, with a row stride of Count_RX. For example, with
                     // Count_RX 4, row 1 and column 2 give 7, 8, 12 and 11.
-                    int nPointI1 = Zeulen * clGridNet.Count_RX + Spalten + 1;
-                    int nPointI2 = Zeulen * clGridNet.Count_RX + Spalten + 1 + 1;
-                    int nPointI3 = (Zeulen + 1) * clGridNet.Count_RX + Spalten + 1 + 1;
-                    int nPointI4 = (Zeulen + 1) * clGridNet.Count_RX + Spalten + 1;
+                    int nPointI1 = Zeilen * clGridNet.Count_RX + Spalten + 1;
+                    int nPointI2 = Zeilen * clGridNet.Count_RX + Spalten + 1 + 1;
+                    int nPointI3 = (Zeilen + 1) * clGridNet.Count_RX + Spalten + 1 + 1;
+                    int nPointI4 = (Zeilen + 1) * clGridNet.Count_RX + Spalten + 1;
 
 
                     // nShow is always 1 here, so every face is added.
@@ -509,10 +509,10 @@ namespace aldenor.DGM_VD
                     // pen or the gradient.
                     if (bShowMitFarbe && Application.m_bShowDeltaAttribut)
                     {
-                        var H1 = clGridNet.Data[Spalten][Zeulen].Value - clGridNet.ValueZ[Spalten][Zeulen].Value;
-                        var H2 = clGridNet.Data[Spalten][Zeulen + 1].Value - clGridNet.ValueZ[Spalten][Zeulen + 1].Value;
-                        var H3 = clGridNet.Data[Spalten + 1][Zeulen].Value - clGridNet.ValueZ[Spalten + 1][Zeulen].Value;
-                        var H4 = clGridNet.Data[Spalten + 1][Zeulen + 1].Value - clGridNet.ValueZ[Spalten + 1][Zeulen + 1].Value;
+                        var H1 = clGridNet.Data[Spalten][Zeilen].Value - clGridNet.ValueZ[Spalten][Zeilen].Value;
+                        var H2 = clGridNet.Data[Spalten][Zeilen + 1].Value - clGridNet.ValueZ[Spalten][Zeilen + 1].Value;
+                        var H3 = clGridNet.Data[Spalten + 1][Zeilen].Value - clGridNet.ValueZ[Spalten + 1][Zeilen].Value;
+                        var H4 = clGridNet.Data[Spalten + 1][Zeilen + 1].Value - clGridNet.ValueZ[Spalten + 1][Zeilen + 1].Value;
                         var nHoeheAnMitte = (H1 + H2 + H3 + H4) / 4;
 
                         nColorIndex = CL_aldenorVDRAW.SysColorToColorIndex(m_clVdDocument, clColorScales.GetColor(nHoeheAnMitte));
@@ -598,13 +598,13 @@ namespace aldenor.DGM_VD
             nStep = -1;
             nStepSum = clGridNet.Count_HY * clGridNet.Count_RX;
 
-            for (int Zeulen = 0; Zeulen < clGridNet.Count_HY; Zeulen++)
+            for (int Zeilen = 0; Zeilen < clGridNet.Count_HY; Zeilen++)
             {
                 for (int Spalten = 0; Spalten < clGridNet.Count_RX; Spalten++)
                 {
-                    clGridNet.MidPoint(refPunkt, Spalten, Zeulen, 0);
+                    clGridNet.MidPoint(refPunkt, Spalten, Zeilen, 0);
 
-                    refPunkt.Z = vdData[Spalten, Zeulen];
+                    refPunkt.Z = vdData[Spalten, Zeilen];
 
                     if (clGridNet.ScaleZ != 1)
                     {
@@ -625,14 +625,14 @@ namespace aldenor.DGM_VD
             nStepSum = clGridNet.Count_HY * clGridNet.Count_RX;
 
             /////2.Auflösung alle Flächen aufbauen
-            for (int Zeulen = 0; Zeulen < clGridNet.Count_HY - 1; Zeulen++)
+            for (int Zeilen = 0; Zeilen < clGridNet.Count_HY - 1; Zeilen++)
             {
                 for (int Spalten = 0; Spalten < clGridNet.Count_RX - 1; Spalten++)
                 {
-                    int nPointI1 = Zeulen * clGridNet.Count_RX + Spalten + 1;
-                    int nPointI2 = Zeulen * clGridNet.Count_RX + Spalten + 1 + 1;
-                    int nPointI3 = (Zeulen + 1) * clGridNet.Count_RX + Spalten + 1 + 1;
-                    int nPointI4 = (Zeulen + 1) * clGridNet.Count_RX + Spalten + 1;
+                    int nPointI1 = Zeilen * clGridNet.Count_RX + Spalten + 1;
+                    int nPointI2 = Zeilen * clGridNet.Count_RX + Spalten + 1 + 1;
+                    int nPointI3 = (Zeilen + 1) * clGridNet.Count_RX + Spalten + 1 + 1;
+                    int nPointI4 = (Zeilen + 1) * clGridNet.Count_RX + Spalten + 1;
                     // -1 leaves the face uncoloured, so the pen colour or the gradient decides how
                     // it is drawn.
                     int nColorIndex = -1;
@@ -703,13 +703,13 @@ namespace aldenor.DGM_VD
             nStep = -1;
             nStepSum = clGridNet.Count_HY * clGridNet.Count_RX;
 
-            for (int Zeulen = 0; Zeulen < clGridNet.Count_HY; Zeulen++)
+            for (int Zeilen = 0; Zeilen < clGridNet.Count_HY; Zeilen++)
             {
                 for (int Spalten = 0; Spalten < clGridNet.Count_RX; Spalten++)
                 {
-                    clGridNet.MidPoint(refPunkt, Spalten, Zeulen, 0);
+                    clGridNet.MidPoint(refPunkt, Spalten, Zeilen, 0);
 
-                    refPunkt.Z = vdData[Spalten, Zeulen, nHorizont].Value;
+                    refPunkt.Z = vdData[Spalten, Zeilen, nHorizont].Value;
 
                     if (clGridNet.ScaleZ != 1)
                     {
@@ -730,14 +730,14 @@ namespace aldenor.DGM_VD
             nStepSum = clGridNet.Count_HY * clGridNet.Count_RX;
 
             /////2.Auflösung alle Flächen aufbauen
-            for (int Zeulen = 0; Zeulen < clGridNet.Count_HY - 1; Zeulen++)
+            for (int Zeilen = 0; Zeilen < clGridNet.Count_HY - 1; Zeilen++)
             {
                 for (int Spalten = 0; Spalten < clGridNet.Count_RX - 1; Spalten++)
                 {
-                    int nPointI1 = Zeulen * clGridNet.Count_RX + Spalten + 1;
-                    int nPointI2 = Zeulen * clGridNet.Count_RX + Spalten + 1 + 1;
-                    int nPointI3 = (Zeulen + 1) * clGridNet.Count_RX + Spalten + 1 + 1;
-                    int nPointI4 = (Zeulen + 1) * clGridNet.Count_RX + Spalten + 1;
+                    int nPointI1 = Zeilen * clGridNet.Count_RX + Spalten + 1;
+                    int nPointI2 = Zeilen * clGridNet.Count_RX + Spalten + 1 + 1;
+                    int nPointI3 = (Zeilen + 1) * clGridNet.Count_RX + Spalten + 1 + 1;
+                    int nPointI4 = (Zeilen + 1) * clGridNet.Count_RX + Spalten + 1;
                     int nColorIndex = -1;
 
                     nStep++;
