@@ -39,7 +39,7 @@ namespace aldenor.DGM_VD
             {
                 for (int Spalten = 0; Spalten < clGridNet.Count_RX; Spalten++)
                 {
-                    double nTemp = 0;
+                    double dMean = 0;
 
                     clGridNet.PunktKoordinaten(refPunkt, Spalten, Zeilen);
                     // If a corner cannot be interpolated, NullValue is used in its place and still
@@ -64,14 +64,14 @@ namespace aldenor.DGM_VD
                         refPunkt.Z = clGridNet.NullValue;
                     rPoint3 = refPunkt.Z;
 
-                    nTemp = rPoint0;
-                    nTemp += rPoint1;
-                    nTemp += rPoint2;
-                    nTemp += rPoint3;
+                    dMean = rPoint0;
+                    dMean += rPoint1;
+                    dMean += rPoint2;
+                    dMean += rPoint3;
                     // Multiplying by 0.25 averages the four corners. For example, 100, 102, 104
                     // and 106 give 103.
-                    nTemp *= 0.25;
-                    vdData[Spalten, Zeilen] = nTemp;
+                    dMean *= 0.25;
+                    vdData[Spalten, Zeilen] = dMean;
                 }
             }
             return vdData;
