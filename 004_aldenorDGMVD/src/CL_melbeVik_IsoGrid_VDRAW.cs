@@ -839,7 +839,7 @@ namespace aldenor.DGM_VD
         {
             int a, b, c, d;
             Point3D Pkt = new Point3D();
-            int nProz = -1;
+            int nPktIdx = -1;
             int nOldInd = 255;
             int i = 0;
             int nAnz = 0;
@@ -873,11 +873,11 @@ namespace aldenor.DGM_VD
             {
                 for (int k = 0; k < CountXR; ++k)
                 {
-                    nProz = GetIndex(k, j);
+                    nPktIdx = GetIndex(k, j);
 
-                    Pkt.Set(Punkte[nProz].Koordinaten);
+                    Pkt.Set(Punkte[nPktIdx].Koordinaten);
 
-                    if (Punkte[nProz].Beruecksichtigen == false)
+                    if (Punkte[nPktIdx].Beruecksichtigen == false)
                     {
                         Pkt.Z = dNullValue;
                     }//if
@@ -919,9 +919,9 @@ namespace aldenor.DGM_VD
                         // ------------------------------------------------------
                         // LeftBottom
                         // ------------------------------------------------------      
-                        nProz = GetIndex(n, m);
-                        dColValTemp = Punkte[nProz].Koordinaten.Z;
-                        if (Punkte[nProz].Beruecksichtigen == false)
+                        nPktIdx = GetIndex(n, m);
+                        dColValTemp = Punkte[nPktIdx].Koordinaten.Z;
+                        if (Punkte[nPktIdx].Beruecksichtigen == false)
                         {
                             dColValTemp = dNullValue;
                         }
@@ -929,9 +929,9 @@ namespace aldenor.DGM_VD
                         // ------------------------------------------------------
                         // RightBottom
                         // ------------------------------------------------------      
-                        nProz = GetIndex(n + 1, m);
-                        dColValTemp = Punkte[nProz].Koordinaten.Z;
-                        if (Punkte[nProz].Beruecksichtigen == false)
+                        nPktIdx = GetIndex(n + 1, m);
+                        dColValTemp = Punkte[nPktIdx].Koordinaten.Z;
+                        if (Punkte[nPktIdx].Beruecksichtigen == false)
                         {
                             dColValTemp = dNullValue;
                         }
@@ -939,9 +939,9 @@ namespace aldenor.DGM_VD
                         // ------------------------------------------------------
                         // LeftTop
                         // ------------------------------------------------------      
-                        nProz = GetIndex(n, m + 1);
-                        dColValTemp = Punkte[nProz].Koordinaten.Z;
-                        if (Punkte[nProz].Beruecksichtigen == false)
+                        nPktIdx = GetIndex(n, m + 1);
+                        dColValTemp = Punkte[nPktIdx].Koordinaten.Z;
+                        if (Punkte[nPktIdx].Beruecksichtigen == false)
                         {
                             dColValTemp = dNullValue;
                         }
@@ -949,9 +949,9 @@ namespace aldenor.DGM_VD
                         // ------------------------------------------------------
                         // RightTop
                         // ------------------------------------------------------      
-                        nProz = GetIndex(n + 1, m + 1);
-                        dColValTemp = Punkte[nProz].Koordinaten.Z;
-                        if (Punkte[nProz].Beruecksichtigen == false)
+                        nPktIdx = GetIndex(n + 1, m + 1);
+                        dColValTemp = Punkte[nPktIdx].Koordinaten.Z;
+                        if (Punkte[nPktIdx].Beruecksichtigen == false)
                         {
                             dColValTemp = dNullValue;
                         }
