@@ -522,7 +522,7 @@ public partial class CL_dorvoVioRAW : DGM.CL_melbeVik
       // Inits
       GEO.Point3D clGeoPoint = new ();
       VectorDraw.Geometry.gPoint pntBuf = null;
-      bool iNewGeoPoint = false;      // Punkt in Doppeltes umrechen nötig?
+      bool bNewGeoPoint = false;      // Punkt in Doppeltes umrechen nötig?
 
 
       // Without a layer, the active layer of the document is used.
@@ -561,7 +561,7 @@ public partial class CL_dorvoVioRAW : DGM.CL_melbeVik
          object beinp = m_clVdDocument.ActionUtility.getUserPoint();
          m_clVdDocument.Prompt( null );
 
-         iNewGeoPoint = false;
+         bNewGeoPoint = false;
 
          if ( null == beinp )
             {
@@ -589,7 +589,7 @@ public partial class CL_dorvoVioRAW : DGM.CL_melbeVik
                pntBuf = (VectorDraw.Geometry.gPoint)beinp;
                // The picked Z is replaced by the current digitising height.
                clGeoPoint.Set( pntBuf.x, pntBuf.y, m_dAktDigiHoehe );
-               iNewGeoPoint = true;
+               bNewGeoPoint = true;
                stRetCode = VectorDraw.Actions.StatusCode.Success;
                }
 
@@ -632,7 +632,7 @@ public partial class CL_dorvoVioRAW : DGM.CL_melbeVik
                stRetCode = VectorDraw.Actions.StatusCode.Success;
                }
 
-            if ( true == iNewGeoPoint)
+            if ( true == bNewGeoPoint)
                {
                VDRAW.CL_aldenorVDRAW.BlockInsert( m_clVdDocument,
                                               m_csAktDigiPktSymbol,
