@@ -123,16 +123,16 @@ namespace aldenor.DGM_VD
     #region Funktionen
     private bool GetDlgItems()
     {
-      // Focus follows the field currently being checked, so the shared error exit puts the cursor
+      // clFocusCtrl follows the field being checked, so the shared error exit puts the cursor
       // on the first field that failed. Fields checked before the failure have already been
       // written to the copy.
-      Control Focus = EDT_Neigung;
+      Control clFocusCtrl = EDT_Neigung;
       double dVal;
 
       if (double.TryParse(EDT_Neigung.Text.Trim(), out dVal))
       {
         m_clParameter.Neigung = dVal;
-        Focus = EDT_WinkelBreite;
+        clFocusCtrl = EDT_WinkelBreite;
 
         if (double.TryParse(EDT_WinkelBreite.Text.Trim(), out dVal))
         {
@@ -150,7 +150,7 @@ namespace aldenor.DGM_VD
             m_clParameter.WinkelGon = dVal;
           }
 
-          Focus = EDT_Niveau;
+          clFocusCtrl = EDT_Niveau;
 
           if (double.TryParse(EDT_Niveau.Text.Trim(), out dVal))
           {
@@ -178,7 +178,7 @@ namespace aldenor.DGM_VD
 
       Error:
       MessageBox.Show(Properties.dorvoVioRes.IDS_DGMLIB_34180, Properties.dorvoVioRes.IDS_DGM_30100);
-      Focus.Focus();
+      clFocusCtrl.Focus();
       return false;
     }
 
