@@ -435,7 +435,7 @@ namespace aldenor.DGM_VD
 
 
             //! Tauschen der Dreiecke innerhalb eines Dreieckspaares
-            internal bool iEdit_DreieckeTauschen(ref aldenor.VDRAW.CL_VdView clAktView, bool bAutoNeuzeich, bool bNoConfimation, bool bRegenDGM)
+            internal bool iEdit_DreieckeTauschen(ref aldenor.VDRAW.CL_VdView clAktView, bool bAutoNeuzeich, bool bNoConfirmation, bool bRegenDGM)
             {
                 bool bChg = false;
                 GEO.Point3D clPointPick1 = new GEO.Point3D();               //!< gepickter Startpunkt
@@ -695,7 +695,7 @@ namespace aldenor.DGM_VD
                                         }
 
                                         GrDraw_SelectedTriangles(nIndexTriang1, nIndexTriang2, System.Drawing.Color.Red, false);
-                                        if (bNoConfimation ||
+                                        if (bNoConfirmation ||
                                             aldenor.VDRAW.CL_aldenorVDRAW.QueryYesNo(m_clVdDocument, Properties.dorvoVioRes.IDS_DGM_32416, true) == System.Windows.Forms.DialogResult.Yes)       // "Soll die gepickte Situation getauscht werden?"
                                         {
                                             // The net is redrawn and the pair highlighted again
@@ -747,7 +747,7 @@ namespace aldenor.DGM_VD
             /// Same layer setup and restore as the delete wrapper; the saved plot parameters must
             /// be restored after the loop so the edit mode does not change later drawing.
             /// </summary>
-            public bool Edit_DreieckeTauschen(ref aldenor.VDRAW.CL_VdView clAktView, bool bAutoNeuzeich, bool bNoConfimation, bool bRegenDGM)
+            public bool Edit_DreieckeTauschen(ref aldenor.VDRAW.CL_VdView clAktView, bool bAutoNeuzeich, bool bNoConfirmation, bool bRegenDGM)
             {
                 Application.SaveCurrentPlotParameter();
 
@@ -767,7 +767,7 @@ namespace aldenor.DGM_VD
                     GrDraw(aldenor.DGM.CL_melbeVik_App.Defaults.EditColor, false, bRegenDGM);
                 }
 
-                bool bOK = iEdit_DreieckeTauschen(ref clAktView, bAutoNeuzeich, bNoConfimation, bRegenDGM);
+                bool bOK = iEdit_DreieckeTauschen(ref clAktView, bAutoNeuzeich, bNoConfirmation, bRegenDGM);
 
                 Application.RestoreSavedPlotParameter();
                 return bOK;
@@ -777,7 +777,7 @@ namespace aldenor.DGM_VD
 
 
             //! Löschen der Dreiecke 
-            public bool iEdit_DreieckeLoeschen(ref aldenor.VDRAW.CL_VdView clAktView, bool bAutoNeuzeich, bool bNoConfimation, bool bRegenDGM, eDeleteTriangles eMode)
+            public bool iEdit_DreieckeLoeschen(ref aldenor.VDRAW.CL_VdView clAktView, bool bAutoNeuzeich, bool bNoConfirmation, bool bRegenDGM, eDeleteTriangles eMode)
             {
                 bool bChg = false;
                 GEO.Point3D clPointPick = new GEO.Point3D();                //!< gepickter Punkt
@@ -900,7 +900,7 @@ namespace aldenor.DGM_VD
 
                         GrDraw_Triang(nIndexTriang, 1, false);
 
-                        if (bNoConfimation || 
+                        if (bNoConfirmation || 
                             aldenor.VDRAW.CL_aldenorVDRAW.QueryYesNo(m_clVdDocument, Properties.dorvoVioRes.IDS_DGM_32418, true) == System.Windows.Forms.DialogResult.Yes)       //*** "DREIECKSLÖSCHEN:\r\nSoll das gewählte Dreieck gelöscht werden?"
                         {
                             // Break lines are updated together with the deletion, so no break line
@@ -933,7 +933,7 @@ namespace aldenor.DGM_VD
             }
 
             //! Löschen der Dreiecke 
-            public bool Edit_DreieckeLoeschen(ref aldenor.VDRAW.CL_VdView clAktView, bool bAutoNeuzeich, bool bNoConfimation, bool bRegenDGM, eDeleteTriangles eMode)
+            public bool Edit_DreieckeLoeschen(ref aldenor.VDRAW.CL_VdView clAktView, bool bAutoNeuzeich, bool bNoConfirmation, bool bRegenDGM, eDeleteTriangles eMode)
             {
                 Application.SaveCurrentPlotParameter();
 
@@ -951,7 +951,7 @@ namespace aldenor.DGM_VD
                     GrDraw(aldenor.DGM.CL_melbeVik_App.Defaults.EditColor, false, bRegenDGM);
                 }
 
-                bool bOK = iEdit_DreieckeLoeschen(ref clAktView, bAutoNeuzeich, bNoConfimation, bRegenDGM, eMode);
+                bool bOK = iEdit_DreieckeLoeschen(ref clAktView, bAutoNeuzeich, bNoConfirmation, bRegenDGM, eMode);
 
                 Application.RestoreSavedPlotParameter();
                 return bOK;

@@ -643,7 +643,7 @@ namespace aldenor.DGM_VD
         /// <param name="vdNewHandle">vdObject (vdHandle)</param>
         /// <param name="eSelType">Typ des EntitiesSets dem das vdObject gehört</param>
         /// <param name="bDoMsg">Nachricht mit Anzahl der selektierten EntitiesSets im Commandbereich ausgeben</param>
-        void AddEntitiyToSelection(vdHandle vdNewHandle, CL_dorvoVioRAW.SelectionType eSelType, bool bDoMsg)
+        void AddEntityToSelection(vdHandle vdNewHandle, CL_dorvoVioRAW.SelectionType eSelType, bool bDoMsg)
         {
             // An entity belongs to at most one of the three sets. Adding it to one removes it from
             // the others, and an entity already in the target set is not highlighted again.

@@ -204,7 +204,7 @@ namespace aldenor.DGM_VD
 
                         if (nRetVal == StatusCode.Success && CL_aldenorVDRAW.Is3DLineObject(clVdFigure))
                         {
-                            AddEntitiyToSelection(clVdFigure.Handle, SelectionType.SEL_BRUCH, true);
+                            AddEntityToSelection(clVdFigure.Handle, SelectionType.SEL_BRUCH, true);
                         }
                     }
                     while (nRetVal == StatusCode.Success);
@@ -225,7 +225,7 @@ namespace aldenor.DGM_VD
                     {
                         if (CL_aldenorVDRAW.Is3DLineObject(clVdFigure))
                         {
-                            AddEntitiyToSelection(clVdFigure.Handle, SelectionType.SEL_RAND, true);
+                            AddEntityToSelection(clVdFigure.Handle, SelectionType.SEL_RAND, true);
                         }
                     }
                     else
@@ -249,15 +249,15 @@ namespace aldenor.DGM_VD
                         {
                             if (CL_aldenorVDRAW.Is3DLineObject(clVdFigure))
                             {
-                                AddEntitiyToSelection(clVdFigure.Handle, SelectionType.SEL_SONST, true);
+                                AddEntityToSelection(clVdFigure.Handle, SelectionType.SEL_SONST, true);
                             }
 
                             // Not an else: an entity that is both a 3D line and a matching point
                             // symbol is added twice. Any effect of a duplicate depends on
-                            // AddEntitiyToSelection.
+                            // AddEntityToSelection.
                             if (CL_aldenorVDRAW.IsPunktSymbol(m_clVdDocument, clVdFigure.Handle, Application.m_csDGMMatchPS))
                             {
-                                AddEntitiyToSelection(clVdFigure.Handle, SelectionType.SEL_SONST, true);
+                                AddEntityToSelection(clVdFigure.Handle, SelectionType.SEL_SONST, true);
                             }
                         }
                         else
@@ -294,12 +294,12 @@ namespace aldenor.DGM_VD
                             // never to the boundary list.
                             if (CL_aldenorVDRAW.Is3DLineObject(clVdFigure))
                             {
-                                AddEntitiyToSelection(clVdFigure.Handle, SelectionType.SEL_BRUCH, true);
+                                AddEntityToSelection(clVdFigure.Handle, SelectionType.SEL_BRUCH, true);
                             }
 
                             if (CL_aldenorVDRAW.IsPunktSymbol(m_clVdDocument, clVdFigure.Handle, Application.m_csDGMMatchPS))
                             {
-                                AddEntitiyToSelection(clVdFigure.Handle, SelectionType.SEL_SONST, true);
+                                AddEntityToSelection(clVdFigure.Handle, SelectionType.SEL_SONST, true);
                             }
                         }
                     }
@@ -418,19 +418,19 @@ namespace aldenor.DGM_VD
                 {
                     // In this overload a selection never yields boundary entities: lines become
                     // break lines, and point symbols or drawing points become other entities.
-                    AddEntitiyToSelection(clVdFigure.Handle, SelectionType.SEL_BRUCH, false);
+                    AddEntityToSelection(clVdFigure.Handle, SelectionType.SEL_BRUCH, false);
                 }
 
                 if (CL_aldenorVDRAW.IsPunktSymbol(m_clVdDocument, clVdFigure.Handle, Application.m_csDGMMatchPS))
                 {
-                    AddEntitiyToSelection(clVdFigure.Handle, SelectionType.SEL_SONST, false);
+                    AddEntityToSelection(clVdFigure.Handle, SelectionType.SEL_SONST, false);
                 }
 
                 // Checked separately from the point-symbol test, so an entity that passes both is
                 // added twice.
                 if (CL_aldenorVDRAW.IsVDrawPoint(m_clVdDocument, clVdFigure.Handle))
                 {
-                    AddEntitiyToSelection(clVdFigure.Handle, SelectionType.SEL_SONST, false);
+                    AddEntityToSelection(clVdFigure.Handle, SelectionType.SEL_SONST, false);
                 }
             }
 
@@ -545,24 +545,24 @@ namespace aldenor.DGM_VD
 
                 if (CL_aldenorVDRAW.Is3DLineObject(clVdFigure))
                 {
-                    AddEntitiyToSelection(clVdFigure.Handle, SelectionType.SEL_BRUCH, false);
+                    AddEntityToSelection(clVdFigure.Handle, SelectionType.SEL_BRUCH, false);
                 }
 
                 if (CL_aldenorVDRAW.IsPunktSymbol(m_clVdDocument, clVdFigure.Handle, Application.m_csDGMMatchPS))
                 {
-                    AddEntitiyToSelection(clVdFigure.Handle, SelectionType.SEL_SONST, false);
+                    AddEntityToSelection(clVdFigure.Handle, SelectionType.SEL_SONST, false);
                 }
 
                 if (CL_aldenorVDRAW.IsVDrawPoint(m_clVdDocument, clVdFigure.Handle))
                 {
-                    AddEntitiyToSelection(clVdFigure.Handle, SelectionType.SEL_SONST, false);
+                    AddEntityToSelection(clVdFigure.Handle, SelectionType.SEL_SONST, false);
                 }
             }
 
             // temporär verwendet, um Reihenfolge bei HiLite zu erhalten
             if (clHdlPolyRand != null)										// 1. muss rand verwendet werden
             {
-                AddEntitiyToSelection(clHdlPolyRand, SelectionType.SEL_RAND, false);
+                AddEntityToSelection(clHdlPolyRand, SelectionType.SEL_RAND, false);
             }
 
             CL_aldenorVDRAW.HighLightEntities(m_clVdDocument, m_SS_Sonst, false);
