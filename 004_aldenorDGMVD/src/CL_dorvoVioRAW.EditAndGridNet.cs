@@ -561,8 +561,8 @@ public partial class CL_dorvoVioRAW : CL_melbeVik
 		m_clVdDocument.MeterProgress.start("", 100L);
 		m_clVdDocument.MeterProgress.SetProgressBarPercent(dPercent);
 		vdPolyface vdPolyface = new vdPolyface();
-		((vdBaseObject)vdPolyface).SetUnRegisterDocument(m_clVdDocument);
-		((vdPrimary)vdPolyface).setDocumentDefaults();
+		vdPolyface.SetUnRegisterDocument(m_clVdDocument);
+		vdPolyface.setDocumentDefaults();
 		for (int i = 0; i <= clGridNet.Count_HY; i++)
 		{
 			for (int j = 0; j <= clGridNet.Count_RX; j++)
@@ -650,8 +650,8 @@ public partial class CL_dorvoVioRAW : CL_melbeVik
 			dPercent = (double)nDone * 100.0 / ((double)nTotal * 2.0);
 			m_clVdDocument.MeterProgress.SetProgressBarPercent(dPercent);
 		}
-		Add_XData_Standard((vdFigure)vdPolyface, DGM_XDKZ_RAS);
-		CL_aldenorVDRAW.AddToActiveLayoutEntities(m_clVdDocument, (vdFigure)vdPolyface);
+		Add_XData_Standard(vdPolyface, DGM_XDKZ_RAS);
+		CL_aldenorVDRAW.AddToActiveLayoutEntities(m_clVdDocument, vdPolyface);
 		m_clVdDocument.MeterProgress.stop();
 		m_clVdDocument.Redraw(true);
 	}
@@ -672,9 +672,9 @@ public partial class CL_dorvoVioRAW : CL_melbeVik
 		m_clVdDocument.MeterProgress.start("", 100L);
 		m_clVdDocument.MeterProgress.SetProgressBarPercent(percentWorkDone);
 		vdPolyface vdPolyface = new vdPolyface();
-		((vdBaseObject)vdPolyface).SetUnRegisterDocument(m_clVdDocument);
-		((vdPrimary)vdPolyface).setDocumentDefaults();
-		((vdFigure)vdPolyface).Layer = m_clVdDocument.Layers.FindName(strLayerRas);
+		vdPolyface.SetUnRegisterDocument(m_clVdDocument);
+		vdPolyface.setDocumentDefaults();
+		vdPolyface.Layer = m_clVdDocument.Layers.FindName(strLayerRas);
 		nDone = -1;
 		nTotal = clGridNet.Count_HY * clGridNet.Count_RX;
 		for (int i = 0; i < clGridNet.Count_HY; i++)
@@ -726,8 +726,8 @@ public partial class CL_dorvoVioRAW : CL_melbeVik
 			percentWorkDone = (double)(nTotal + nDone) * 100.0 / (double)nTotal / 2.0;
 			m_clVdDocument.MeterProgress.SetProgressBarPercent(percentWorkDone);
 		}
-		Add_XData_Standard((vdFigure)vdPolyface, DGM_XDKZ_RAS);
-		CL_aldenorVDRAW.AddToActiveLayoutEntities(m_clVdDocument, (vdFigure)vdPolyface);
+		Add_XData_Standard(vdPolyface, DGM_XDKZ_RAS);
+		CL_aldenorVDRAW.AddToActiveLayoutEntities(m_clVdDocument, vdPolyface);
 		m_clVdDocument.MeterProgress.stop();
 		m_clVdDocument.Redraw(true);
 	}
@@ -747,9 +747,9 @@ public partial class CL_dorvoVioRAW : CL_melbeVik
 		m_clVdDocument.MeterProgress.start("", 100L);
 		m_clVdDocument.MeterProgress.SetProgressBarPercent(percentWorkDone);
 		vdPolyface vdPolyface = new vdPolyface();
-		((vdBaseObject)vdPolyface).SetUnRegisterDocument(m_clVdDocument);
-		((vdPrimary)vdPolyface).setDocumentDefaults();
-		((vdFigure)vdPolyface).Layer = m_clVdDocument.Layers.FindName(strLayerRas);
+		vdPolyface.SetUnRegisterDocument(m_clVdDocument);
+		vdPolyface.setDocumentDefaults();
+		vdPolyface.Layer = m_clVdDocument.Layers.FindName(strLayerRas);
 		nDone = -1;
 		nTotal = clGridNet.Count_HY * clGridNet.Count_RX;
 		for (int i = 0; i < clGridNet.Count_HY; i++)
@@ -789,7 +789,7 @@ public partial class CL_dorvoVioRAW : CL_melbeVik
 			percentWorkDone = (double)(nTotal + nDone) * 100.0 / (double)nTotal / 2.0;
 			m_clVdDocument.MeterProgress.SetProgressBarPercent(percentWorkDone);
 		}
-		((vdFigure)vdPolyface).PenColor.ColorIndex = (short)color;
+		vdPolyface.PenColor.ColorIndex = (short)color;
 		ElevatedGradientColors elevatedGradientColors = new ElevatedGradientColors();
 		// Each scale step adds its value as an elevation with its colour; clColorScales must not
 		// be null.
@@ -799,8 +799,8 @@ public partial class CL_dorvoVioRAW : CL_melbeVik
 			elevatedGradientColors.SetAt(clColorScales[m].Value, clColorScales[m].Color.SysColor);
 		}
 		vdPolyface.GradientColors = elevatedGradientColors;
-		Add_XData_Standard((vdFigure)vdPolyface, DGM_XDKZ_RAS);
-		CL_aldenorVDRAW.AddToActiveLayoutEntities(m_clVdDocument, (vdFigure)vdPolyface);
+		Add_XData_Standard(vdPolyface, DGM_XDKZ_RAS);
+		CL_aldenorVDRAW.AddToActiveLayoutEntities(m_clVdDocument, vdPolyface);
 		m_clVdDocument.MeterProgress.stop();
 		m_clVdDocument.Redraw(true);
 	}

@@ -155,7 +155,7 @@ namespace aldenor.DGM_VD
           if (double.TryParse(EDT_Niveau.Text.Trim(), out dVal))
           {
             m_clParameter.m_dNiveau = dVal;
-            m_clParameter.m_dStep = (double)(double)NUD_PointDist.Value;
+            m_clParameter.m_dStep = (double)NUD_PointDist.Value;
             m_clParameter.m_bDoLinksVomPolygon = ChkB_Links.Checked;
             m_clParameter.m_bAbwaerts = ChkB_Downwards.Checked;
             m_clParameter.m_bPlotHilfslinien = ChkB_DrawHelpLines.Checked;
