@@ -646,10 +646,6 @@ namespace aldenor.DGM_VD
 
                                 savePkt.X = (WS1.X + WS2.X) * 0.5;
                                 savePkt.Y = (WS1.Y + WS2.Y) * 0.5;
-                                // This value is overwritten at once. The label Z is always
-                                // dIsoHoehe.
-                                savePkt.Z = PktSpline[ii].Z;
-
                                 savePkt.Z = dIsoHoehe;
                                 // Unless labels should be drawn at the plain angle, the angle is
                                 // brought into [0, 2π) and turned by π when it points left. This

@@ -202,9 +202,6 @@ namespace aldenor.DGM_VD
 
       EDT_TextHeight.Text = m_clParameter.m_dTxtHeight.ToString(System.Globalization.CultureInfo.InvariantCulture);
       NUD_Dezimal.Value = m_clParameter.m_nDezimal;
-
-      // Layer
-      EDT_Layer.Text = m_clParameter.m_csLayer;
     }
 
     /// <summary>
