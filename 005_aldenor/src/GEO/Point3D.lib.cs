@@ -719,8 +719,8 @@ namespace aldenor.GEO
         /// <param name="dLength">Länge des Offsets</param>
         public void AddOffset2D(Point3D clFromPoint, double dLength)
         {
-            double dWklRad = aldenorGeo.Richtungswinkel(clFromPoint, this);
-            AddOffset2D_RiWklGon(dWklRad, dLength);
+            double dWklGon = aldenorGeo.Richtungswinkel(clFromPoint, this);
+            AddOffset2D_RiWklGon(dWklGon, dLength);
         }
 
         /// <summary>
@@ -733,8 +733,8 @@ namespace aldenor.GEO
             // The copy keeps the position before the offset, so the interpolation extends the
             // slope from clFromPoint through the old point to the new one.
             Point3D clThisPoint = new Point3D(this);
-            double dWklRad = aldenorGeo.Richtungswinkel(clFromPoint, this);
-            AddOffset2D_RiWklGon(dWklRad, dLength);
+            double dWklGon = aldenorGeo.Richtungswinkel(clFromPoint, this);
+            AddOffset2D_RiWklGon(dWklGon, dLength);
             Interpoliere_Z(clFromPoint, clThisPoint);
         }
 
@@ -755,11 +755,11 @@ namespace aldenor.GEO
         /// Erstellt einen Offset Punkt in metric
         /// RichtungsWinkel in Gon gegeben
         /// </summary>
-        /// <param name="dWklGrad">Azimut in Gon angeben</param>
+        /// <param name="dWklGon">Azimut in Gon angeben</param>
         /// <param name="dLength">Länge des Offsets</param>
-        public void AddOffset2D_RiWklGon(double dWklGrad, double dLength)
+        public void AddOffset2D_RiWklGon(double dWklGon, double dLength)
         {
-            double dWklRad = aldenorGeo.RichtWklGon2MathCCRad(dWklGrad);
+            double dWklRad = aldenorGeo.RichtWklGon2MathCCRad(dWklGon);
             AddOffset2D(dWklRad, dLength);
         }
 
