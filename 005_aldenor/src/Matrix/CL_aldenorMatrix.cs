@@ -167,7 +167,6 @@ namespace aldenor.Matrix
             // a column vector on its right, the rightmost factor acts on the point first.
             CL_aldenorMatrix clMatrix = clHilf3.Multiply(clHilf4).Multiply(CL_aldenorMatrix.RotationY_3D(phi)).Multiply(clHilf2).Multiply(clHilf1);
 
-            clHilf3 = CL_aldenorMatrix.RotationY_3D(phi);
             clHilf2 = CL_aldenorMatrix.RotationZ_3D(eta);
             clHilf1 = CL_aldenorMatrix.Translation_3D(clPoint1);
 
