@@ -28,12 +28,12 @@ namespace aldenor.GEO
     {
       this.m_strErrorMsg = "";
       this.m_bErsterAufruf = true;
-      this.m_h = (double[])null;
-      this.m_lower = (double[])null;
-      this.m_diag = (double[])null;
-      this.m_upper = (double[])null;
-      this.m_lowrow = (double[])null;
-      this.m_ricol = (double[])null;
+      this.m_h = null;
+      this.m_lower = null;
+      this.m_diag = null;
+      this.m_upper = null;
+      this.m_lowrow = null;
+      this.m_ricol = null;
     }
 
     /// <summary>
@@ -43,12 +43,12 @@ namespace aldenor.GEO
     {
       this.m_strErrorMsg = "";
       this.m_bErsterAufruf = true;
-      this.m_h = (double[])null;
-      this.m_lower = (double[])null;
-      this.m_diag = (double[])null;
-      this.m_upper = (double[])null;
-      this.m_lowrow = (double[])null;
-      this.m_ricol = (double[])null;
+      this.m_h = null;
+      this.m_lower = null;
+      this.m_diag = null;
+      this.m_upper = null;
+      this.m_lowrow = null;
+      this.m_ricol = null;
     }
 
 
@@ -164,7 +164,7 @@ namespace aldenor.GEO
       while (lentab < 0);
       if (lentab != 0)
       {
-        this.m_strErrorMsg = string.Format("***Spline: parspl({0})", (object)lentab);
+        this.m_strErrorMsg = string.Format("***Spline: parspl({0})", lentab);
         return false;
       }
       int partabAnz = this.GetPartabAnz(m, numArray4, dStep);
@@ -172,13 +172,13 @@ namespace aldenor.GEO
       double[] numArray8 = new double[partabAnz + 2];
       if (numArray7 == null || numArray8 == null)
       {
-        this.m_strErrorMsg = string.Format("***Spline: not enough Memory ({0})", (object)1);
+        this.m_strErrorMsg = string.Format("***Spline: not enough Memory ({0})", 1);
         return false;
       }
       int num5 = this.partab_1(m, dStep, partabAnz, numArray4, numArray1, bx1, cx1, dx1, numArray2, by1, cy1, dy1, numArray7, numArray8, out lentab);
       if (num5 != 0)
       {
-        this.m_strErrorMsg = string.Format("***Spline: partab({0})", (object)num5);
+        this.m_strErrorMsg = string.Format("***Spline: partab({0})", num5);
         return false;
       }
       double Z = vclInPkt[0].Z;
@@ -1009,7 +1009,7 @@ namespace aldenor.GEO
       double[] ytab2 = new double[partab2Anz + 2];
       if (ytab1 == null || ytab2 == null)
       {
-        this.m_strErrorMsg = string.Format("***Spline: not enough Memory ({0})", (object)1);
+        this.m_strErrorMsg = string.Format("***Spline: not enough Memory ({0})", 1);
         return false;
       }
       this.SplExp_partab(length, dStep, partab2Anz, numArray, p1, ssyA1, ssyB1, ssyC1, ssyD1, ssyA2, ssyB2, ssyC2, ssyD2, ytab1, ytab2, out lentab);
