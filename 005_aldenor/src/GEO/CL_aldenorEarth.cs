@@ -237,7 +237,7 @@ public class CL_aldenorEarth {
         double  mdG          = 0.0;
         
         uint mdN          = 0;
-        uint mnMaxIteration  = (uint) 1024;
+        uint mnMaxIteration  = 1024;
 
         bool   mbConvergent = false; 
                                          
