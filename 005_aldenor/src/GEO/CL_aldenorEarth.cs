@@ -269,23 +269,22 @@ public class CL_aldenorEarth {
         } //while (!mbConvergent) {                                        
 
         if (mbConvergent) {
-            double mdTanphi, mdSinphi, mdCosphi, mdSinlambda, mdN1, mdHeight;
-            mdTanphi = Math.Atan(mdC); 
-            PolarKoord.m_dUpDownAngleInDegrees = aldenorGeo.Rad2Grad(mdTanphi);
-            mdSinphi   = Math.Sin(mdTanphi);
-            mdCosphi   = Math.Cos(mdTanphi);
+            double mdPhi, mdSinphi, mdCosphi, mdW, mdN1, mdHeight;
+            mdPhi = Math.Atan(mdC); 
+            PolarKoord.m_dUpDownAngleInDegrees = aldenorGeo.Rad2Grad(mdPhi);
+            mdSinphi   = Math.Sin(mdPhi);
+            mdCosphi   = Math.Cos(mdPhi);
             
             double mdLambda = Math.Atan2(CartKoord.Y, CartKoord.X); 
             PolarKoord.m_dLeftRightAngleInDegrees = aldenorGeo.Rad2Grad(mdLambda); 
 
-            // This is the denominator sqrt(1 - e²·sin²(phi)) of the prime-vertical radius N, not a
-            // sine of longitude.
-            mdSinlambda = Math.Sqrt(1.0 - m_dEccentricitySquared * mdSinphi * mdSinphi); 
-            mdN1        = m_dEquatorialRadiusInMeters / mdSinlambda;   
+            // W = sqrt(1 - e²·sin²(phi)), the denominator of the prime-vertical radius N.
+            mdW         = Math.Sqrt(1.0 - m_dEccentricitySquared * mdSinphi * mdSinphi); 
+            mdN1        = m_dEquatorialRadiusInMeters / mdW;   
 
             // 0.7854 ≈ pi/4. Below 45° latitude the height is taken from p / cos(phi), and above
             // it from z / sin(phi), so the smaller of cos and sin is never the divisor.
-            if (Math.Abs(mdTanphi) < 0.7854) {                     
+            if (Math.Abs(mdPhi) < 0.7854) {                     
                 mdHeight = mdB / mdCosphi - mdN1;
             } else {
                 // h = z / sin(phi) - N·(1 - e²).
@@ -315,22 +314,22 @@ public class CL_aldenorEarth {
         double  mdPhi        = 0.0;
         double  mdLambda     = 0.0; 
         double  mdSinphi     = 0.0;
-        double  mdSinlambda  = 0.0;
+        double  mdCoslambda  = 0.0;
         double  mdCosphi     = 0.0; 
-        double  mdN          = 0.0; 
+        double  mdW          = 0.0; 
         double  mdH          = 0.0;
 
         mdPhi       = aldenorGeo.Grad2Rad(PolarKoord.m_dUpDownAngleInDegrees);
         mdLambda    = aldenorGeo.Grad2Rad(PolarKoord.m_dLeftRightAngleInDegrees);
  
         mdSinphi    = Math.Sin(mdPhi);
-        mdSinlambda = Math.Cos(mdLambda);
+        mdCoslambda = Math.Cos(mdLambda);
         mdCosphi    = Math.Cos(mdPhi);
-        // Named mdN, but this holds sqrt(1 - e²·sin²(phi)). The radius N is mdR on the next line.
-        mdN         = Math.Sqrt(1 - m_dEccentricitySquared * mdSinphi * mdSinphi);
-        double mdR  = m_dEquatorialRadiusInMeters / mdN;
+        // W = sqrt(1 - e²·sin²(phi)). The radius N is mdR on the next line.
+        mdW         = Math.Sqrt(1 - m_dEccentricitySquared * mdSinphi * mdSinphi);
+        double mdR  = m_dEquatorialRadiusInMeters / mdW;
  
-        mdH = (mdR + PolarKoord.m_dDistanceFromSurfaceInMeters) * mdCosphi * mdSinlambda;
+        mdH = (mdR + PolarKoord.m_dDistanceFromSurfaceInMeters) * mdCosphi * mdCoslambda;
         CartKoord.X = mdH;
         mdH = (mdR + PolarKoord.m_dDistanceFromSurfaceInMeters) * mdCosphi * Math.Sin(mdLambda);
         CartKoord.Y = mdH;
