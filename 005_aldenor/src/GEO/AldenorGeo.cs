@@ -478,7 +478,7 @@ namespace aldenor.GEO
 		{
 			Line3D Line1 = new Line3D(PktVon,PktNach);
 			if (Line1.bUndef == true)
-				return((Point3D)null);
+				return(null);
 			double delX1 = Punkt.X-Line1.Pkt0.X;
 			double delY1 = Punkt.Y-Line1.Pkt0.Y;
 			double delZ1 = Punkt.Z-Line1.Pkt0.Z;
@@ -510,7 +510,7 @@ namespace aldenor.GEO
 
 				if (xmin > LFP.X || LFP.X > xmax || ymin > LFP.Y || LFP.Y > ymax || zmin > LFP.Z || LFP.Z > zmax)
 				{
-					return((Point3D)null);
+					return(null);
 				}
 			}
 			return (LFP);						
@@ -528,7 +528,7 @@ namespace aldenor.GEO
 			Line3D Line1 = new Line3D(P1,P2);
 			bOnSegment = true;
 			if (Line1.bUndef == true)
-				return((Point3D)null);
+				return(null);
 			double delX1 = Punkt.X-Line1.Pkt0.X;
 			double delY1 = Punkt.Y-Line1.Pkt0.Y;
 			double Q1 = Line1.dDX * delY1 - Line1.dDY * delX1;
@@ -551,7 +551,7 @@ namespace aldenor.GEO
 				bOnSegment = false;
 			}
 			if (bOnlyOnSeg == true && bOnSegment == false)
-				return((Point3D)null);
+				return(null);
 
 			return (LFP);						
 
@@ -572,7 +572,7 @@ namespace aldenor.GEO
 			Point3D LFP = aldenorGeo.LotPntLine(Punkt,PktVon,PktNach,true);
 			// An undefined line or a foot point outside the segment gives MaxValue. The distance
 			// to the nearer endpoint is not used in this case.
-			if (LFP == (Point3D)null)
+			if (LFP == null)
 				return(Double.MaxValue);
 			return(aldenorGeo.Distance3D(Punkt,LFP));
 						
@@ -587,7 +587,7 @@ namespace aldenor.GEO
 		{
 			
 			Point3D LFP = aldenorGeo.LotPntLine2D(Punkt,PktVon,PktNach,true);
-			if (LFP == (Point3D)null)
+			if (LFP == null)
 				return(Double.MaxValue);
 			return(aldenorGeo.Distance2D(Punkt,LFP));
 						

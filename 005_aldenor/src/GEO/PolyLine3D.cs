@@ -605,7 +605,7 @@ namespace aldenor.GEO
 				// With bAequidistant the segment is split into 4 parts of 2.5, which gives 3
 				// points. At exactly 9 the decrement to 2 keeps the end point from being
 				// duplicated.
-				iii = (int)(dLaenge / (double)dMaxStep);
+				iii = (int)(dLaenge / dMaxStep);
 				if ((dMaxStep * iii) == dLaenge)
 					iii--;
 

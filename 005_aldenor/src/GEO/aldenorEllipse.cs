@@ -274,7 +274,7 @@ namespace aldenor.GEO
                     }
                 }
                 // Choleskyzerlegung der Normalgleichungsmatrix und lösen der Normalgleichungen
-                nRTCode = Ngl_Chol(1, 0, 0, (int)nCount, dNbasis, dL, dN, ref dVV);
+                nRTCode = Ngl_Chol(1, 0, 0, nCount, dNbasis, dL, dN, ref dVV);
 
                 if (nRTCode != 0)
                 {
@@ -374,10 +374,10 @@ namespace aldenor.GEO
 
             if (nX == 1)
             {
-                for (int a = (int)(u - 1); a >= 0; a--)
+                for (int a = u - 1; a >= 0; a--)
                 {
                     xvec[a] = rvec[a];
-                    for (int c = (int)(u - 1); c > a; c--)
+                    for (int c = u - 1; c > a; c--)
                     {
                         xvec[a] -= nmat[a, c] * xvec[c];
                     }

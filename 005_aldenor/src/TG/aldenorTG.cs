@@ -554,7 +554,7 @@ namespace aldenor.TG
         public object ll_get_list_data()
         {
             if (this.current == null)
-                return (object)null;
+                return null;
 
             return this.current.data;
         }
