@@ -122,12 +122,10 @@ namespace MinoTra
 
             bek = a / Math.Sqrt(1 - Math.Pow(e, 2));
             bek2 = Math.Sqrt((Math.Pow(e, 2)) / (1 - (Math.Pow(e, 2))));
-            // The float casts keep these coefficients exact, since each is a short binary fraction
-            // (0.703125 = 45/64).
-            M = bek * (1 - ((float)0.75 * Math.Pow(bek2, 2)) + ((float)0.703125 * Math.Pow(bek2, 4)) - ((float)0.68359375 * Math.Pow(bek2, 6)) + ((float)0.67291259765625 * Math.Pow(bek2, 8)));
+            M = bek * (1 - (0.75 * Math.Pow(bek2, 2)) + (0.703125 * Math.Pow(bek2, 4)) - (0.68359375 * Math.Pow(bek2, 6)) + (0.67291259765625 * Math.Pow(bek2, 8)));
             F = H / (mh * M);
-            I = ((float)0.375 * Math.Pow(bek2, 2)) - ((float)0.1875 * Math.Pow(bek2, 4)) + ((float)0.10400390625 * Math.Pow(bek2, 6));
-            Sin4B = ((float)0.08203125 * Math.Pow(bek2, 4)) - ((float)0.08203125 * Math.Pow(bek2, 6));
+            I = (0.375 * Math.Pow(bek2, 2)) - (0.1875 * Math.Pow(bek2, 4)) + (0.10400390625 * Math.Pow(bek2, 6));
+            Sin4B = (0.08203125 * Math.Pow(bek2, 4)) - (0.08203125 * Math.Pow(bek2, 6));
             Sin6B = 0.0245768229166666666666666666666667 * Math.Pow(bek2, 6);
             mb1 = I * Math.Sin(2 * F);
             mb2 = Sin4B * Math.Sin(4 * F);
