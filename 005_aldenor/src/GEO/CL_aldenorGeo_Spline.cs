@@ -86,21 +86,21 @@ namespace aldenor.GEO
       double dStep)
     {
       int m = nAnzInPkt;
-      double[] numArray1 = new double[m];
-      double[] numArray2 = new double[m];
+      double[] x = new double[m];
+      double[] y = new double[m];
       double[] bx1 = new double[m];
       double[] cx1 = new double[m];
       double[] dx1 = new double[m];
       double[] by1 = new double[m];
       double[] cy1 = new double[m];
       double[] dy1 = new double[m];
-      double[] numArray4 = new double[m];
-      double[] numArray5 = new double[2]
+      double[] t = new double[m];
+      double[] marg_0 = new double[2]
       {
         0.0,
         0.0
       };
-      double[] numArray6 = new double[2]
+      double[] marg_n = new double[2]
       {
         0.0,
         0.0
@@ -113,8 +113,8 @@ namespace aldenor.GEO
         return false;
       for (int index = 0; index < m; ++index)
       {
-        numArray1[index] = vclInPkt[index].X;
-        numArray2[index] = vclInPkt[index].Y;
+        x[index] = vclInPkt[index].X;
+        y[index] = vclInPkt[index].Y;
       }
       int cond_t;
       do
@@ -130,22 +130,22 @@ namespace aldenor.GEO
           // Open curves are clamped to the slopes of the first and last chords. A vertical chord
           // is passed as maxroot(), which parspl reads as a vertical tangent.
           cond_t = 4;
-          double num1 = numArray1[1] - numArray1[0];
-          double num2 = numArray2[1] - numArray2[0];
+          double num1 = x[1] - x[0];
+          double num2 = y[1] - y[0];
           if (num1 != 0.0)
-            numArray5[0] = num2 / num1;
+            marg_0[0] = num2 / num1;
           else
-            numArray5[0] = CL_aldenorMatrix.maxroot();
-          double num3 = numArray1[m - 1] - numArray1[m - 2];
-          double num4 = numArray2[m - 1] - numArray2[m - 2];
+            marg_0[0] = CL_aldenorMatrix.maxroot();
+          double num3 = x[m - 1] - x[m - 2];
+          double num4 = y[m - 1] - y[m - 2];
           if (num3 != 0.0)
-            numArray6[0] = num4 / num3;
+            marg_n[0] = num4 / num3;
           else
-            numArray6[0] = CL_aldenorMatrix.maxroot();
+            marg_n[0] = CL_aldenorMatrix.maxroot();
         }
         // cond_t goes into parspl's marg_cond slot. The literal 0 in its cond_t slot makes parspl
-        // compute chord-length parameters into numArray4.
-        lentab = this.parspl(m, numArray1, numArray2, cond_t, numArray5, numArray6, 0, numArray4, bx1, cx1, dx1, by1, cy1, dy1);
+        // compute chord-length parameters into t.
+        lentab = this.parspl(m, x, y, cond_t, marg_0, marg_n, 0, t, bx1, cx1, dx1, by1, cy1, dy1);
         // A negative result -k means point k coincides with point k-1 (zero chord). Point k is
         // dropped by shifting the later points down, and the fit is retried. For X = {0,3,3,6} and
         // Y = {0,4,4,8}, -2 is returned and the points become {0,3,6} and {0,4,8}.
@@ -156,8 +156,8 @@ namespace aldenor.GEO
             return false;
           for (int index = -lentab; index < m; ++index)
           {
-            numArray1[index] = numArray1[index + 1];
-            numArray2[index] = numArray2[index + 1];
+            x[index] = x[index + 1];
+            y[index] = y[index + 1];
           }
         }
       }
@@ -167,15 +167,15 @@ namespace aldenor.GEO
         this.m_strErrorMsg = string.Format("***Spline: parspl({0})", lentab);
         return false;
       }
-      int partabAnz = this.GetPartabAnz(m, numArray4, dStep);
-      double[] numArray7 = new double[partabAnz + 2];
-      double[] numArray8 = new double[partabAnz + 2];
-      if (numArray7 == null || numArray8 == null)
+      int partabAnz = this.GetPartabAnz(m, t, dStep);
+      double[] xtab = new double[partabAnz + 2];
+      double[] ytab = new double[partabAnz + 2];
+      if (xtab == null || ytab == null)
       {
         this.m_strErrorMsg = string.Format("***Spline: not enough Memory ({0})", 1);
         return false;
       }
-      int num5 = this.partab_1(m, dStep, partabAnz, numArray4, numArray1, bx1, cx1, dx1, numArray2, by1, cy1, dy1, numArray7, numArray8, out lentab);
+      int num5 = this.partab_1(m, dStep, partabAnz, t, x, bx1, cx1, dx1, y, by1, cy1, dy1, xtab, ytab, out lentab);
       if (num5 != 0)
       {
         this.m_strErrorMsg = string.Format("***Spline: partab({0})", num5);
@@ -184,7 +184,7 @@ namespace aldenor.GEO
       double Z = vclInPkt[0].Z;
       vclOutPkt = new Point3D[lentab];
       for (int index = 0; index < lentab; ++index)
-        vclOutPkt[index] = new Point3D(numArray7[index], numArray8[index], Z);
+        vclOutPkt[index] = new Point3D(xtab[index], ytab[index], Z);
       nAnzOutPkt = lentab;
       return true;
     }
@@ -973,7 +973,7 @@ namespace aldenor.GEO
       double[] ssyB2 = new double[length + 1];
       double[] ssyC2 = new double[length + 1];
       double[] ssyD2 = new double[length + 1];
-      double[] numArray = new double[length + 1];
+      double[] t = new double[length + 1];
       int lentab = 0;
       vclOutPkt = null;
       nAnzOutPkt = 0;
@@ -982,29 +982,29 @@ namespace aldenor.GEO
       for (int index = 0; index < length; ++index)
       {
         if (index == 0)
-          numArray[1] = 0.0;
+          t[1] = 0.0;
         else
-          numArray[index + 1] = numArray[index] + vclInPkt[index].Distance2D(vclInPkt[index - 1]);
-        x1[index + 1] = numArray[index + 1];
+          t[index + 1] = t[index] + vclInPkt[index].Distance2D(vclInPkt[index - 1]);
+        x1[index + 1] = t[index + 1];
         x2[index + 1] = vclInPkt[index].X;
         p1[index + 1] = dGewicht;
         y1[index + 1] = 0.0;
       }
       // The end derivatives are the first and last chord slopes with respect to chord length.
-      y1[1] = (x2[2] - x2[1]) / numArray[2];
-      y1[length] = (x2[length] - x2[length - 1]) / (numArray[length] - numArray[length - 1]);
+      y1[1] = (x2[2] - x2[1]) / t[2];
+      y1[length] = (x2[length] - x2[length - 1]) / (t[length] - t[length - 1]);
       this.SplExp(length, x1, x2, p1, y1, ssyA1, ssyB1, ssyC1, ssyD1);
       for (int index = 0; index < length; ++index)
       {
-        x1[index + 1] = numArray[index + 1];
+        x1[index + 1] = t[index + 1];
         x2[index + 1] = vclInPkt[index].Y;
         p1[index + 1] = dGewicht;
         y11[index + 1] = 0.0;
       }
-      y1[1] = (x2[2] - x2[1]) / numArray[2];
-      y1[length] = (x2[length] - x2[length - 1]) / (numArray[length] - numArray[length - 1]);
+      y1[1] = (x2[2] - x2[1]) / t[2];
+      y1[length] = (x2[length] - x2[length - 1]) / (t[length] - t[length - 1]);
       this.SplExp(length, x1, x2, p1, y1, ssyA2, ssyB2, ssyC2, ssyD2);
-      int partab2Anz = this.GetPartabAnz2(length, numArray, dStep);
+      int partab2Anz = this.GetPartabAnz2(length, t, dStep);
       double[] ytab1 = new double[partab2Anz + 2];
       double[] ytab2 = new double[partab2Anz + 2];
       if (ytab1 == null || ytab2 == null)
@@ -1012,7 +1012,7 @@ namespace aldenor.GEO
         this.m_strErrorMsg = string.Format("***Spline: not enough Memory ({0})", 1);
         return false;
       }
-      this.SplExp_partab(length, dStep, partab2Anz, numArray, p1, ssyA1, ssyB1, ssyC1, ssyD1, ssyA2, ssyB2, ssyC2, ssyD2, ytab1, ytab2, out lentab);
+      this.SplExp_partab(length, dStep, partab2Anz, t, p1, ssyA1, ssyB1, ssyC1, ssyD1, ssyA2, ssyB2, ssyC2, ssyD2, ytab1, ytab2, out lentab);
       double Z = vclInPkt[0].Z;
       vclOutPkt = new Point3D[lentab];
       for (int index = 0; index < lentab; ++index)
