@@ -398,12 +398,12 @@ namespace obmeno.PaL
     /// When nothing is found, this returns false and hands out the program default, even when a
     /// user table exists.
     /// </summary>
-    public bool GetItem_Symbol(string csCode, out CL_obmenoPointSymbol clPointSymbol)
+    public bool GetItem_Symbol(string csSymbol, out CL_obmenoPointSymbol clPointSymbol)
     {
       clPointSymbol = null;
-      if (UserSymbolTableExists) clPointSymbol = UserSymbolTable.GetItemOrNull_Symbol(csCode);
+      if (UserSymbolTableExists) clPointSymbol = UserSymbolTable.GetItemOrNull_Symbol(csSymbol);
       // kein Symbol -> Standardsymboltabelle durchsuchen
-      if (clPointSymbol == null) clPointSymbol = GetItemOrNull_Symbol(csCode);
+      if (clPointSymbol == null) clPointSymbol = GetItemOrNull_Symbol(csSymbol);
 
       if (clPointSymbol != null) return true;
 
