@@ -267,9 +267,9 @@ namespace obmeno.PaL
                          string csApplicationName,
                          string csTheme)
         {
-            foreach (var Keys in m_PointsContainer.Keys)
+            foreach (var key in m_PointsContainer.Keys)
             {
-                var Point = GetValue(Keys);
+                var Point = GetValue(key);
 
                 string csPointSymbol = clPointSymbolCollection.FullFilenameByCode(Point.Attributes.Code);
 
@@ -283,9 +283,9 @@ namespace obmeno.PaL
                          string csApplicationName,
                          string csTheme)
         {
-            foreach (var Keys in m_PointsContainer.Keys.ToList())
+            foreach (var key in m_PointsContainer.Keys.ToList())
             {
-                var Point = GetValue(Keys);
+                var Point = GetValue(key);
 
                 if (Point == null)
                 {
