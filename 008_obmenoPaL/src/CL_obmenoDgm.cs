@@ -425,7 +425,7 @@ namespace obmeno.PaL
 		/// Same rule as Draw: models without a midpoint or with fewer than 3 assigned points are
 		/// removed and reported by throwing after the others are drawn.
 		/// </summary>
-		public void DrawAsNet(vdDocument clVdDocumnet, CL_obmenoPointsAndLines clPaL)
+		public void DrawAsNet(vdDocument clVdDocument, CL_obmenoPointsAndLines clPaL)
 		{
 			Dictionary<int, string> dnotDraw = new Dictionary<int, string>();
 			int nPointCount = 0;
@@ -442,7 +442,7 @@ namespace obmeno.PaL
 				}
 				else
 				{
-					clObmenoDGM.DrawAsNet(clVdDocumnet, clPaL, curKey);
+					clObmenoDGM.DrawAsNet(clVdDocument, clPaL, curKey);
 				}
 			}
 
