@@ -689,80 +689,80 @@ namespace obmeno.PaL.VDTools
 			Point3D point3D3 = new Point3D();
 			Point3D point3D4 = new Point3D();
 			bool result = false;
-			double num = double.MaxValue;
+			double dMinDist = double.MaxValue;
 			clIntersection = new Point3D();
 			for (int i = 0; i < clPolyLine1.Count; i++)
 			{
-				int num2 = i + 1;
+				int nNext1 = i + 1;
 				if (i == clPolyLine1.Count - 1)
 				{
 					if (!clPolyLine1.Closed)
 					{
 						break;
 					}
-					num2 = 0;
+					nNext1 = 0;
 				}
 				point3D.Set(clPolyLine1[i]);
-				point3D2.Set(clPolyLine1[num2]);
+				point3D2.Set(clPolyLine1[nNext1]);
 				if (i == 0 && !clPolyLine1.Closed)
 				{
 					// The start point is moved away from its neighbour; for example, a
 					// dMaxDistance of 2 extends the end by 3 units.
 					point3D.AddOffset3D(point3D2, dMaxDistance * 1.5);
 				}
-				if (num2 == clPolyLine1.Count - 1 && !clPolyLine1.Closed)
+				if (nNext1 == clPolyLine1.Count - 1 && !clPolyLine1.Closed)
 				{
 					point3D2.AddOffset3D(point3D, dMaxDistance * 1.5);
 				}
 				clLin.p1.Set(point3D);
 				clLin.p2.Set(point3D2);
-				double num3 = System.Math.Min(point3D.X, point3D2.X);
-				double num4 = System.Math.Max(point3D.X, point3D2.X);
-				double num5 = System.Math.Min(point3D.Y, point3D2.Y);
-				double num6 = System.Math.Max(point3D.Y, point3D2.Y);
+				double dMinX1 = System.Math.Min(point3D.X, point3D2.X);
+				double dMaxX1 = System.Math.Max(point3D.X, point3D2.X);
+				double dMinY1 = System.Math.Min(point3D.Y, point3D2.Y);
+				double dMaxY1 = System.Math.Max(point3D.Y, point3D2.Y);
 				for (int j = 0; j < clPolyLine2.Count; j++)
 				{
-					int num7 = j + 1;
+					int nNext2 = j + 1;
 					if (j == clPolyLine2.Count - 1)
 					{
 						if (!clPolyLine2.Closed)
 						{
 							break;
 						}
-						num7 = 0;
+						nNext2 = 0;
 					}
 					point3D3.Set(clPolyLine2[j]);
-					point3D4.Set(clPolyLine2[num7]);
+					point3D4.Set(clPolyLine2[nNext2]);
 					if (j == 0 && !clPolyLine2.Closed)
 					{
 						point3D3.AddOffset3D(point3D4, dMaxDistance * 1.5);
 					}
-					if (num7 == clPolyLine2.Count - 1 && !clPolyLine2.Closed)
+					if (nNext2 == clPolyLine2.Count - 1 && !clPolyLine2.Closed)
 					{
 						point3D4.AddOffset3D(point3D3, dMaxDistance * 1.5);
 					}
-					double num8 = System.Math.Min(point3D3.X, point3D4.X);
-					double num9 = System.Math.Max(point3D3.X, point3D4.X);
-					double num10 = System.Math.Min(point3D3.Y, point3D4.Y);
-					double num11 = System.Math.Max(point3D3.Y, point3D4.Y);
-					if (!(num3 > num9) && !(num4 < num8) && !(num5 > num11) && !(num6 < num10))
+					double dMinX2 = System.Math.Min(point3D3.X, point3D4.X);
+					double dMaxX2 = System.Math.Max(point3D3.X, point3D4.X);
+					double dMinY2 = System.Math.Min(point3D3.Y, point3D4.Y);
+					double dMaxY2 = System.Math.Max(point3D3.Y, point3D4.Y);
+					if (!(dMinX1 > dMaxX2) && !(dMaxX1 < dMinX2) && !(dMinY1 > dMaxY2) && !(dMaxY1 < dMinY2))
 					{
 						clLin2.p1.Set(point3D3);
 						clLin2.p2.Set(point3D4);
 						CLgtcTG.aldenorIntersectionPosition pntSide;
-						bool flag = CLgtcTG.intersect_ls_where(clLin, clLin2, pktX, out pntSide);
-						if (flag && pntSide == CLgtcTG.aldenorIntersectionPosition.eInt_Wegkomponente_kleiner_gleich_Null)
+						bool bIntersects = CLgtcTG.intersect_ls_where(clLin, clLin2, pktX, out pntSide);
+						if (bIntersects && pntSide == CLgtcTG.aldenorIntersectionPosition.eInt_Wegkomponente_kleiner_gleich_Null)
 						{
-							double num12 = pktX.Distance2D(clReferencePkt);
-							if (num12 < num && num12 <= dMaxDistance)
+							double dDist = pktX.Distance2D(clReferencePkt);
+							if (dDist < dMinDist && dDist <= dMaxDistance)
 							{
 								result = true;
-								num = num12;
+								dMinDist = dDist;
 								clIntersection.Set(pktX);
 								// The height is interpolated from the original, unlengthened
 								// vertices, so on a lengthened end segment the value is
 								// extrapolated.
-								InterpoliereHoehe(clIntersection, clPolyLine2[j], clPolyLine2[num7]);
+								InterpoliereHoehe(clIntersection, clPolyLine2[j], clPolyLine2[nNext2]);
 							}
 						}
 					}
