@@ -125,7 +125,7 @@ public partial class CL_aldenorVDRAW
             Text.Style!.WidthFactor = 1;
         }
         else {
-            // Without a style, the height is set directly on the entity.
+            // Without a style, only the height is set.
             Text.Height = dCharHoehe;
         }
         Text.TextString = csTextString;
