@@ -570,7 +570,7 @@ namespace aldenor.VDRAW
             {
                 // For this length to be arc length, the angles must be in radians. A quarter arc
                 // of radius 10 gives 15.708.
-                double nAngle = Math.Abs(VdArc.EndAngle - VdArc.StartAngle) * VdArc.Radius;
+                double nLength = Math.Abs(VdArc.EndAngle - VdArc.StartAngle) * VdArc.Radius;
 
                 // Maximal wird 1 Punkt-Distanz von bErrValue zugelassen
                 double nErrValue = 0.01;
@@ -581,7 +581,7 @@ namespace aldenor.VDRAW
                 double nDist = Math.Acos(1.0 - nErrValue / VdArc.Radius) * 2.0 * VdArc.Radius;
                 // With the numbers above, 15.708/0.894 = 17.56, so 18 points. The count is capped
                 // at 20000 so very large or very flat arcs stay bounded.
-                int nPoints = Math.Min((int)(nAngle / nDist) + 1, 20000);// Skip linearisieren mit max 20000 Linien
+                int nPoints = Math.Min((int)(nLength / nDist) + 1, 20000);// Skip linearisieren mit max 20000 Linien
 
                 // Linearisieren
                 gPoints PolyVekGp = VdArc.GetSamplePoints(nPoints, 0.0);
@@ -634,7 +634,7 @@ namespace aldenor.VDRAW
 
             try
             {
-                double nAngle = Math.PI * 2.0 * VdCircle.Radius;
+                double nLength = Math.PI * 2.0 * VdCircle.Radius;
 
                 // Maximal wird 1 Punkt-Distanz von bErrValue zugelassen
                 double nErrValue = 0.01;
@@ -642,7 +642,7 @@ namespace aldenor.VDRAW
                 double nDist = Math.Acos(1.0 - nErrValue / VdCircle.Radius) * 2.0 * VdCircle.Radius;
                 // A full circle of radius 10 has circumference 62.83. 62.83/0.894 = 70.2, so 71
                 // points, capped at 20000.
-                int nPoints = Math.Min((int)(nAngle / nDist) + 1, 20000);// Skip linearisieren mit max 20000 Linien
+                int nPoints = Math.Min((int)(nLength / nDist) + 1, 20000);// Skip linearisieren mit max 20000 Linien
 
                 // Linearisieren
                 gPoints PolyVekGp = VdCircle.GetSamplePoints(nPoints, 0.0);
