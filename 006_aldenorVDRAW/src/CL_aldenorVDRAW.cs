@@ -585,16 +585,10 @@ namespace aldenor.VDRAW
 
                 // Linearisieren
                 gPoints PolyVekGp = VdArc.GetSamplePoints(nPoints, 0.0);
-                int nCount = PolyVekGp.Count;
 
                 // Transformation auf das Hauptkoordinatensystem
                 VdArc.ECSMatrix.Transform(PolyVekGp);
 
-                nCount = PolyVekGp.Count;   // Begrenzungslinie nicht mitnehmen
-                if (PolyVekGp.IsClosed())
-                {
-                    nCount--;
-                }
                 for (int i = 0; i < PolyVekGp.Count; i++)
                 {
                     gPoint PointGp = PolyVekGp[i];
@@ -646,12 +640,11 @@ namespace aldenor.VDRAW
 
                 // Linearisieren
                 gPoints PolyVekGp = VdCircle.GetSamplePoints(nPoints, 0.0);
-                int nCount = PolyVekGp.Count;
 
                 // Transformation auf das Hauptkoordinatensystem
                 VdCircle.ECSMatrix.Transform(PolyVekGp);
 
-                nCount = PolyVekGp.Count;   // Begrenzungslinie nicht mitnehmen
+                int nCount = PolyVekGp.Count;   // Begrenzungslinie nicht mitnehmen
                 if (PolyVekGp.IsClosed())
                 {
                     nCount--;
@@ -716,12 +709,11 @@ namespace aldenor.VDRAW
 
                 // Linearisieren
                 gPoints PolyVekGp = VdEllipse.GetSamplePoints(nPoints, 0.0);
-                int nCount = PolyVekGp.Count;
 
                 // Transformation auf das Hauptkoordinatensystem
                 VdEllipse.ECSMatrix.Transform(PolyVekGp);
 
-                nCount = PolyVekGp.Count;   // Begrenzungslinie nicht mitnehmen
+                int nCount = PolyVekGp.Count;   // Begrenzungslinie nicht mitnehmen
                 if (PolyVekGp.IsClosed())
                 {
                     nCount--;
