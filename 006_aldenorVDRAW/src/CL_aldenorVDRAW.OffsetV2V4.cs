@@ -426,7 +426,7 @@ namespace aldenor.VDRAW
         {
             int a = 0, b = 0;
             bool c = false;
-            double dBetaRad1, dBetaRad2;
+            double dBetaGon1, dBetaGon2;
             double dBeta = 0;
             double dW2;
             double dHeight = 0;
@@ -479,15 +479,15 @@ namespace aldenor.VDRAW
                     b = iPt == clPolyPkt.Count - 1 ? 0 : iPt + 1;
                     // Rounding to 5 decimals keeps almost equal directions from flipping the order
                     // test below.
-                    dBetaRad1 = Math.Round(aldenorGeo.Richtungswinkel(clPolyPkt[iPt], clPolyPkt[a]), 5);
+                    dBetaGon1 = Math.Round(aldenorGeo.Richtungswinkel(clPolyPkt[iPt], clPolyPkt[a]), 5);
                     // Winkel zu vorne 
 
-                    dBetaRad2 = Math.Round(aldenorGeo.Richtungswinkel(clPolyPkt[iPt], clPolyPkt[b]), 5);
+                    dBetaGon2 = Math.Round(aldenorGeo.Richtungswinkel(clPolyPkt[iPt], clPolyPkt[b]), 5);
                     // Adding 400 makes the forward direction larger than the backward one, so
                     // their mean is the bisector on a consistent side.
-                    if (dBetaRad2 < dBetaRad1) dBetaRad2 += 400;
+                    if (dBetaGon2 < dBetaGon1) dBetaGon2 += 400;
                     // Winkelhalbierende 
-                    dBeta = (dBetaRad1 + dBetaRad2) * 0.5;
+                    dBeta = (dBetaGon1 + dBetaGon2) * 0.5;
 
                     // Winkelvolumen / 2 
                     dW2 = aldenorGeo.Brechungswinkel(clPolyPkt[a], clPolyPkt[iPt], clPolyPkt[b]);
