@@ -425,7 +425,7 @@ namespace aldenor.VDRAW
                                                                                              double dHorizDist = 6.0, double dVertDist = 0, bool bLinks = false)
         {
             int a = 0, b = 0;
-            bool c = false;
+            bool bOpenEnd = false;
             double dBetaGon1, dBetaGon2;
             double dBeta = 0;
             double dW2;
@@ -449,13 +449,13 @@ namespace aldenor.VDRAW
             {
                 // At the open ends there is no neighbour on one side, so the offset direction
                 // comes from the single adjacent segment and the plain distance is used.
-                bool d = (!clPolyPkt.Closed && iPt == 0);
-                c = (!clPolyPkt.Closed && iPt == clPolyPkt.Count - 1);
+                bool bOpenStart = (!clPolyPkt.Closed && iPt == 0);
+                bOpenEnd = (!clPolyPkt.Closed && iPt == clPolyPkt.Count - 1);
                 dBeta = 0;
                 double dHDist = dHorizDist;
 
                 // ersten Punkt auf Richtungswinkel  ACHTUNG! 
-                if (d)
+                if (bOpenStart)
                 {
                     b = iPt + 1;
                     dBeta = aldenorGeo.Richtungswinkel(clPolyPkt[iPt], clPolyPkt[b]);
@@ -463,7 +463,7 @@ namespace aldenor.VDRAW
                     dBeta -= 100;
                     if (dBeta < 0.0) dBeta += 400.0;
                 }
-                else if (c)
+                else if (bOpenEnd)
                 {
                     // letzter Punkt  Richtungswinkel 
                     a = iPt - 1;
