@@ -50,15 +50,15 @@ namespace aldenor.VDRAW
         Index2Point2 = index1 < clPolyPkt.Count - 1 ? index1 + 1 : 0;
         // Angles are in gon, with 400 for a full circle. Subtracting 100 turns the segment
         // direction a quarter turn to the left, and adding 400 keeps the result in 0..400.
-        double num2 = aldenorGeo.Richtungswinkel(clPolyPkt[Index1Point1], clPolyPkt[Index2Point2]) - 100.0;
-        if (num2 < 0.0)
-          num2 += 400.0;
-        double num3 = num2 / aldenorGeo.Rho;
+        double dDirGon = aldenorGeo.Richtungswinkel(clPolyPkt[Index1Point1], clPolyPkt[Index2Point2]) - 100.0;
+        if (dDirGon < 0.0)
+          dDirGon += 400.0;
+        double dDirRad = dDirGon / aldenorGeo.Rho;
         Point3D Pt1;
         Pt1 = new Point3D(clPolyPkt[Index1Point1]);
         // X uses Sin and Y uses Cos because the direction angle is measured from the Y axis, as in
         // surveying. The height of the point is kept.
-        Pt1.Set(clPolyPkt[Index1Point1].X + dHorizDist * Math.Sin(num3), clPolyPkt[Index1Point1].Y + dHorizDist * Math.Cos(num3), clPolyPkt[Index1Point1].Z);
+        Pt1.Set(clPolyPkt[Index1Point1].X + dHorizDist * Math.Sin(dDirRad), clPolyPkt[Index1Point1].Y + dHorizDist * Math.Cos(dDirRad), clPolyPkt[Index1Point1].Z);
         // Each segment is offset on its own, so polyLinePkt1 holds two points per segment: index
         // 2k is the start and 2k+1 the end. polyLinePkt2 holds the matching original points at the
         // same indices.
@@ -66,14 +66,14 @@ namespace aldenor.VDRAW
         polyLinePkt2.Add(new Point3D(clPolyPkt[Index1Point1]));
         Point3D Pt2;
         Pt2 = new Point3D(clPolyPkt[Index2Point2]);
-        Pt2.Set(clPolyPkt[Index2Point2].X + dHorizDist * Math.Sin(num3), clPolyPkt[Index2Point2].Y + dHorizDist * Math.Cos(num3), clPolyPkt[Index2Point2].Z);
+        Pt2.Set(clPolyPkt[Index2Point2].X + dHorizDist * Math.Sin(dDirRad), clPolyPkt[Index2Point2].Y + dHorizDist * Math.Cos(dDirRad), clPolyPkt[Index2Point2].Z);
         polyLinePkt1.Add(Pt2);
         polyLinePkt2.Add(new Point3D(clPolyPkt[Index2Point2]));
         checked { ++index1; }
       }
       LINE_2D p1 = new LINE_2D();
       LINE_2D p2 = new LINE_2D();
-      Point3D Point3D = new Point3D();
+      Point3D clCross = new Point3D();
       Point3D Pt1_1 = new Point3D();
       Point3D Pt2_1 = new Point3D();
       int num4 = 0;
@@ -119,48 +119,48 @@ namespace aldenor.VDRAW
         p1.p2.Set(polyLinePkt1[Index2]);
         p2.p1.Set(polyLinePkt1[index2]);
         p2.p2.Set(polyLinePkt1[Index1Point2]);
-        int num7;
-        if (CLgtcTG.intersect_ls_where(p1, p2, Point3D, out num7))
+        int nWhere;
+        if (CLgtcTG.intersect_ls_where(p1, p2, clCross, out nWhere))
         {
-          switch (num7)
+          switch (nWhere)
           {
             case 0:
-              CL_aldenorVDRAW.InterpoliereHoehe2(Point3D, polyLinePkt1[Index1], polyLinePkt1[Index2], polyLinePkt1[index2], polyLinePkt1[Index1Point2]);
-              double num8 = polyLinePkt1[Index1].Distance2D(polyLinePkt1[Index2]);
-              double num9 = polyLinePkt1[Index1].Distance2D(Point3D);
+              CL_aldenorVDRAW.InterpoliereHoehe2(clCross, polyLinePkt1[Index1], polyLinePkt1[Index2], polyLinePkt1[index2], polyLinePkt1[Index1Point2]);
+              double dLenA = polyLinePkt1[Index1].Distance2D(polyLinePkt1[Index2]);
+              double dDistA = polyLinePkt1[Index1].Distance2D(clCross);
               // The trim length is the distance to the crossing less dHorizDist, or 75% of that
               // distance when the rest would be shorter than dHorizDist. For example, 10 and 2
               // give 8, while 3 and 2 give 2.25.
-              double num10 = num9 - dHorizDist > dHorizDist ? num9 - dHorizDist : num9 * 0.75;
-              double num11 = -(num8 - num10);
+              double dTrimA = dDistA - dHorizDist > dHorizDist ? dDistA - dHorizDist : dDistA * 0.75;
+              double dShiftA = -(dLenA - dTrimA);
               Pt1_1.Set(polyLinePkt1[Index2]);
-              Pt1_1.AddOffset3D(polyLinePkt1[Index1], num11);
+              Pt1_1.AddOffset3D(polyLinePkt1[Index1], dShiftA);
               Pt2_1.Set(polyLinePkt2[Index2]);
-              Pt2_1.AddOffset3D(polyLinePkt2[Index1], num11);
+              Pt2_1.AddOffset3D(polyLinePkt2[Index1], dShiftA);
               Line3D line3D1 = new Line3D(Pt2_1, Pt1_1);
               clPktKante.Add(line3D1);
-              Line3D line3D2 = new Line3D(polyLinePkt2[Index2], Point3D);
+              Line3D line3D2 = new Line3D(polyLinePkt2[Index2], clCross);
               clPktKante.Add(line3D2);
-              double num12 = polyLinePkt1[index2].Distance2D(polyLinePkt1[Index1Point2]);
-              double num13 = polyLinePkt1[index2].Distance2D(Point3D);
-              double num14 = num12 - num13 - dHorizDist > dHorizDist ? -(num12 - num13 - dHorizDist) : -(num12 - num13) * 0.75;
+              double dLenB = polyLinePkt1[index2].Distance2D(polyLinePkt1[Index1Point2]);
+              double dDistB = polyLinePkt1[index2].Distance2D(clCross);
+              double dShiftB = dLenB - dDistB - dHorizDist > dHorizDist ? -(dLenB - dDistB - dHorizDist) : -(dLenB - dDistB) * 0.75;
               Pt1_1.Set(polyLinePkt1[Index1Point2]);
-              Pt1_1.AddOffset3D(polyLinePkt1[index2], num14);
+              Pt1_1.AddOffset3D(polyLinePkt1[index2], dShiftB);
               Pt2_1.Set(polyLinePkt2[Index1Point2]);
-              Pt2_1.AddOffset3D(polyLinePkt2[index2], num14);
+              Pt2_1.AddOffset3D(polyLinePkt2[index2], dShiftB);
               Line3D line3D3 = new Line3D(Pt2_1, Pt1_1);
               clPktKante.Add(line3D3);
               continue;
             case 1:
             case 2:
-              CL_aldenorVDRAW.InterpoliereHoehe2(Point3D, polyLinePkt1[Index1], polyLinePkt1[Index2], polyLinePkt1[index2], polyLinePkt1[Index1Point2]);
-              Line3D line3D4 = new Line3D(polyLinePkt2[Index2], Point3D);
+              CL_aldenorVDRAW.InterpoliereHoehe2(clCross, polyLinePkt1[Index1], polyLinePkt1[Index2], polyLinePkt1[index2], polyLinePkt1[Index1Point2]);
+              Line3D line3D4 = new Line3D(polyLinePkt2[Index2], clCross);
               clPktKante.Add(line3D4);
               continue;
             case 3:
             case 6:
-              CL_aldenorVDRAW.InterpoliereHoehe2(Point3D, polyLinePkt1[Index1], polyLinePkt1[Index2], polyLinePkt1[index2], polyLinePkt1[Index1Point2]);
-              Line3D line3D5 = new Line3D(polyLinePkt2[Index2], Point3D);
+              CL_aldenorVDRAW.InterpoliereHoehe2(clCross, polyLinePkt1[Index1], polyLinePkt1[Index2], polyLinePkt1[index2], polyLinePkt1[Index1Point2]);
+              Line3D line3D5 = new Line3D(polyLinePkt2[Index2], clCross);
               clPktKante.Add(line3D5);
               continue;
             case 4:
@@ -172,10 +172,10 @@ namespace aldenor.VDRAW
               continue;
             case 7:
             case 8:
-              CL_aldenorVDRAW.InterpoliereHoehe2(Point3D, polyLinePkt1[Index1], polyLinePkt1[Index2], polyLinePkt1[index2], polyLinePkt1[Index1Point2]);
+              CL_aldenorVDRAW.InterpoliereHoehe2(clCross, polyLinePkt1[Index1], polyLinePkt1[Index2], polyLinePkt1[index2], polyLinePkt1[Index1Point2]);
               Line3D line3D8 = new Line3D(polyLinePkt2[Index2], polyLinePkt1[Index2]);
               clPktKante.Add(line3D8);
-              Line3D line3D9 = new Line3D(polyLinePkt2[Index2], Point3D);
+              Line3D line3D9 = new Line3D(polyLinePkt2[Index2], clCross);
               clPktKante.Add(line3D9);
               Line3D line3D10 = new Line3D(polyLinePkt2[index2], polyLinePkt1[index2]);
               clPktKante.Add(line3D10);
@@ -204,9 +204,9 @@ namespace aldenor.VDRAW
         Point3D Point3D_2 = new Point3D();
         Point3D Point3D_3 = new Point3D();
         Point3D Point3D_4 = new Point3D();
-        double num8 = 0.0;
-        double num9 = 180.0;
-        int num10 = 0;
+        double dBreakGon = 0.0;
+        double dMinDev = 180.0;
+        int nStraightest = 0;
         int num11 = checked (clPktKante.Count - 3);
         int index6 = 0;
         while (index6 <= num11)
@@ -216,19 +216,19 @@ namespace aldenor.VDRAW
           Point3D_4.Set(clPktKante[checked (index6 + 2)].Pkt1);
           // A break angle of 200 gon means the chain runs straight on. The loop looks for the edge
           // point where the chain is nearest to straight and stops early on an exact match.
-          num8 = aldenorGeo.Brechungswinkel(Point3D_2, Point3D_3, Point3D_4);
-          if (Math.Abs(num8 - 200.0) < num9)
+          dBreakGon = aldenorGeo.Brechungswinkel(Point3D_2, Point3D_3, Point3D_4);
+          if (Math.Abs(dBreakGon - 200.0) < dMinDev)
           {
-            num9 = Math.Abs(num8 - 200.0);
-            num10 = checked (index6 + 1);
-            if (num9 == 0.0)
+            dMinDev = Math.Abs(dBreakGon - 200.0);
+            nStraightest = checked (index6 + 1);
+            if (dMinDev == 0.0)
               break;
           }
           checked { ++index6; }
         }
-        if (num10 > 0)
+        if (nStraightest > 0)
         {
-          int num12 = checked (num10 - 1);
+          int num12 = checked (nStraightest - 1);
           int index4 = 0;
           while (index4 <= num12)
           {
@@ -269,8 +269,8 @@ namespace aldenor.VDRAW
           u.p2.Set(clNewPolyPkt[checked (Index2 + 1)]);
           v.p1.Set(clPktKante[index3].Pkt1);
           v.p2.Set(clPktKante[index5].Pkt1);
-          int num9;
-          if (CLgtcTG.intersect_ls_where(u, v, Point3D_1, out num9) && num9 == 0)
+          int nWhere;
+          if (CLgtcTG.intersect_ls_where(u, v, Point3D_1, out nWhere) && nWhere == 0)
           {
             Point3D_1.Interpoliere_Z(clNewPolyPkt[Index2], clNewPolyPkt[checked (Index2 + 1)]);
             // At a crossing, the point after it becomes the crossing point and everything later is
@@ -321,25 +321,25 @@ namespace aldenor.VDRAW
       {
         // Open chains have no bisector at their ends. There the offset is a plain perpendicular to
         // the first or last segment.
-        bool flag1 = !clPolyPkt.Closed && index3 == 0;
-        bool flag2 = !clPolyPkt.Closed && index3 == checked (clPolyPkt.Count - 1);
+        bool bOpenStart = !clPolyPkt.Closed && index3 == 0;
+        bool bOpenEnd = !clPolyPkt.Closed && index3 == checked (clPolyPkt.Count - 1);
         double dHorizDist1 = dHorizDist;
         double Z = clPolyPkt[index3].Z;
-        bool flag3 = false;
-        double num2;
-        if (flag1)
+        bool bBisector = false;
+        double dDirGon;
+        if (bOpenStart)
         {
           index2 = checked (index3 + 1);
-          num2 = aldenorGeo.Richtungswinkel(clPolyPkt[index3], clPolyPkt[index2]) - 100.0;
-          if (num2 < 0.0)
-            num2 += 400.0;
+          dDirGon = aldenorGeo.Richtungswinkel(clPolyPkt[index3], clPolyPkt[index2]) - 100.0;
+          if (dDirGon < 0.0)
+            dDirGon += 400.0;
         }
-        else if (flag2)
+        else if (bOpenEnd)
         {
           index1 = checked (index3 - 1);
-          num2 = aldenorGeo.Richtungswinkel(clPolyPkt[index1], clPolyPkt[index3]) - 100.0;
-          if (num2 < 0.0)
-            num2 += 400.0;
+          dDirGon = aldenorGeo.Richtungswinkel(clPolyPkt[index1], clPolyPkt[index3]) - 100.0;
+          if (dDirGon < 0.0)
+            dDirGon += 400.0;
         }
         else
         {
@@ -348,24 +348,24 @@ namespace aldenor.VDRAW
           // Rounding to 5 decimals keeps tiny angle noise from flipping the order test below. When
           // the second direction is the smaller one, adding 400 ensures the mean gives the
           // bisector on the left side.
-          double num3 = Math.Round(aldenorGeo.Richtungswinkel(clPolyPkt[index3], clPolyPkt[index1]), 5);
-          double num4 = Math.Round(aldenorGeo.Richtungswinkel(clPolyPkt[index3], clPolyPkt[index2]), 5);
-          if (num4 < num3)
-            num4 += 400.0;
-          num2 = (num3 + num4) * 0.5;
-          double num5 = aldenorGeo.Brechungswinkel(clPolyPkt[index1], clPolyPkt[index3], clPolyPkt[index2]) * 0.5;
+          double dBackGon = Math.Round(aldenorGeo.Richtungswinkel(clPolyPkt[index3], clPolyPkt[index1]), 5);
+          double dFwdGon = Math.Round(aldenorGeo.Richtungswinkel(clPolyPkt[index3], clPolyPkt[index2]), 5);
+          if (dFwdGon < dBackGon)
+            dFwdGon += 400.0;
+          dDirGon = (dBackGon + dFwdGon) * 0.5;
+          double dHalfBreakGon = aldenorGeo.Brechungswinkel(clPolyPkt[index1], clPolyPkt[index3], clPolyPkt[index2]) * 0.5;
           // Along the bisector, the distance is divided by the sine of half the break angle so
           // that both neighbouring segments stay exactly dHorizDist away. A straight run (200 gon)
           // gives sin 100 gon = 1, so the distance is unchanged. A right angle (100 gon) gives
           // 1/sin 50 gon ≈ 1.414 times dHorizDist.
-          dHorizDist1 = dHorizDist / Math.Sin(num5 / aldenorGeo.Rho);
-          flag3 = true;
+          dHorizDist1 = dHorizDist / Math.Sin(dHalfBreakGon / aldenorGeo.Rho);
+          bBisector = true;
         }
-        double num6 = num2 / aldenorGeo.Rho;
+        double dDirRad = dDirGon / aldenorGeo.Rho;
         Point3D Pt1_1;
         Pt1_1 = new Point3D(clPolyPkt[index3]);
-        Point3D Pt2 = new Point3D(Pt1_1.X + dHorizDist1 * Math.Sin(num6), Pt1_1.Y + dHorizDist1 * Math.Cos(num6), Z);
-        if (flag3)
+        Point3D Pt2 = new Point3D(Pt1_1.X + dHorizDist1 * Math.Sin(dDirRad), Pt1_1.Y + dHorizDist1 * Math.Cos(dDirRad), Z);
+        if (bBisector)
           CL_aldenorVDRAW.InterpoliereHoehe2(Pt2, clPolyPkt[index1], clPolyPkt[index3], clPolyPkt[index3], clPolyPkt[index2]);
         Line3D line3D = new Line3D(Pt1_1, Pt2);
         clPktKante.Add(line3D);
@@ -373,7 +373,7 @@ namespace aldenor.VDRAW
       }
       LINE_2D p1 = new LINE_2D();
       LINE_2D p2 = new LINE_2D();
-      Point3D Point3D = new Point3D();
+      Point3D clCross = new Point3D();
       clNewPolyPkt.Append(new Point3D(clPktKante[0].Pkt1));
       clNewPolyPkt.Append(new Point3D(clPktKante[1].Pkt1));
       int num7 = checked (clPktKante.Count - 1);
@@ -388,11 +388,11 @@ namespace aldenor.VDRAW
           p1.p2.Set(clNewPolyPkt[checked (Index1Point2 + 1)]);
           p2.p1.Set(clPktKante[index1].Pkt1);
           p2.p2.Set(clPktKante[index6].Pkt1);
-          int num3;
-          if (CLgtcTG.intersect_ls_where(p1, p2, Point3D, out num3) && num3 == 0)
+          int nWhere;
+          if (CLgtcTG.intersect_ls_where(p1, p2, clCross, out nWhere) && nWhere == 0)
           {
-            Point3D.Interpoliere_Z(clNewPolyPkt[Index1Point2], clNewPolyPkt[checked (Index1Point2 + 1)]);
-            clNewPolyPkt[checked (Index1Point2 + 1)].Set(Point3D);
+            clCross.Interpoliere_Z(clNewPolyPkt[Index1Point2], clNewPolyPkt[checked (Index1Point2 + 1)]);
+            clNewPolyPkt[checked (Index1Point2 + 1)].Set(clCross);
             while (clNewPolyPkt.Count > checked (Index1Point2 + 2))
               clNewPolyPkt.RemoveAt(checked (clNewPolyPkt.Count - 1));
             break;
