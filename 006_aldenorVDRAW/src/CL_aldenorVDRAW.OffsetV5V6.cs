@@ -13,7 +13,7 @@ namespace aldenor.VDRAW
       CL_aldenorPolyOffsetParameter clParameter,
       out PolyLine3D clPltPoly)
     {
-      return CL_aldenorVDRAW.CreatePoly3D_Offset_EX(clVdDocument, clParameter, out clPltPoly, (CL_aldenorXData) null);
+      return CL_aldenorVDRAW.CreatePoly3D_Offset_EX(clVdDocument, clParameter, out clPltPoly, null);
     }
 
     internal static bool Poly3D_Versetzen_V6(
