@@ -197,7 +197,7 @@ namespace obmeno.PaL
                 Attributes.Closed = Close;
 
                 //Set the description
-                SetAttributesDescriptionLenghtOrSurface(VdPolyline, clVdDocument);
+                SetAttributesDescriptionLengthOrSurface(VdPolyline, clVdDocument);
 
                 VdPolyline.Update();
                 VdPolyline.Invalidate();
@@ -227,7 +227,7 @@ namespace obmeno.PaL
                 Attributes.IsArea = true;
 
                 //Set the description
-                SetAttributesDescriptionLenghtOrSurface(VdPolyline, clVdDocument);
+                SetAttributesDescriptionLengthOrSurface(VdPolyline, clVdDocument);
 
                 VdPolyline.HatchProperties = new vdHatchProperties();
                 VdPolyline.HatchProperties.FillMode = VdConstFill.VdFillModeHatch;
@@ -262,7 +262,7 @@ namespace obmeno.PaL
                 Attributes.IsArea = false;
 
                 //Set the description
-                SetAttributesDescriptionLenghtOrSurface(VdPolyline, clVdDocument);
+                SetAttributesDescriptionLengthOrSurface(VdPolyline, clVdDocument);
 
                 // With no hatch properties the polyline is drawn as outline only.
                 VdPolyline.HatchProperties = null;
@@ -425,9 +425,9 @@ namespace obmeno.PaL
 
         /// <summary>
         /// Sets the attribute "Description" of "Attributes" with new data that contains the
-        /// lenght of the polyline
+        /// length of the polyline
         /// </summary>
-        public void SetAttributesDescriptionLenghtOrSurface(vdPolyline VdPolyline, vdDocument clVdDocument)
+        public void SetAttributesDescriptionLengthOrSurface(vdPolyline VdPolyline, vdDocument clVdDocument)
         {
             //First of all delete the stuff that was written at the end by earlier processings
             if (!string.IsNullOrEmpty(Attributes.Description))

@@ -266,7 +266,7 @@ namespace obmeno.PaL
                 var clPLine = (vdPolyline)m_clVdDocument.FindFromHandle(m_vdHndlDigiPolyLine, typeof(vdPolyline));
                 if (clPLine != null)
                 {
-                    m_obmenoCurrentLine.SetAttributesDescriptionLenghtOrSurface(clPLine, m_clVdDocument);
+                    m_obmenoCurrentLine.SetAttributesDescriptionLengthOrSurface(clPLine, m_clVdDocument);
                     clXData.AppendList_Or_DefaultsThemeAndKey(clPLine);
                     clPLine.Update();
                     clPLine.Invalidate();
@@ -288,7 +288,7 @@ namespace obmeno.PaL
                 var clPLine = (vdPolyline)m_clVdDocument.FindFromHandle(m_vdHndlDigiPolyLine, typeof(vdPolyline));
                 if (clPLine != null)
                 {
-                    m_obmenoCurrentLine.SetAttributesDescriptionLenghtOrSurface(clPLine, m_clVdDocument);
+                    m_obmenoCurrentLine.SetAttributesDescriptionLengthOrSurface(clPLine, m_clVdDocument);
                     clXData.AppendList_Or_DefaultsThemeAndKey(clPLine);
                     clPLine.Update();
                     clPLine.Invalidate();
@@ -339,7 +339,7 @@ namespace obmeno.PaL
                 clPLine.Flag = VdConstPlineFlag.vdPLClosed;
                 m_obmenoCurrentLine.Polyline.Closed = true;
                 m_obmenoCurrentLine.Attributes.Closed = true;
-                m_obmenoCurrentLine.SetAttributesDescriptionLenghtOrSurface(clPLine, m_clVdDocument);
+                m_obmenoCurrentLine.SetAttributesDescriptionLengthOrSurface(clPLine, m_clVdDocument);
 
                 clPLine.Update();
                 clPLine.Invalidate();
@@ -356,7 +356,7 @@ namespace obmeno.PaL
                 m_obmenoCurrentLine.Polyline.Closed = true;
                 m_obmenoCurrentLine.Attributes.Closed = true;
                 m_obmenoCurrentLine.Attributes.IsArea = true;
-                m_obmenoCurrentLine.SetAttributesDescriptionLenghtOrSurface(clPLine, m_clVdDocument);
+                m_obmenoCurrentLine.SetAttributesDescriptionLengthOrSurface(clPLine, m_clVdDocument);
 
                 // The area fill uses the pen colour with the default alpha blending for areas. The
                 // colour is cloned so that changing the alpha does not alter the outline colour.
