@@ -513,7 +513,7 @@ namespace aldenor.VDRAW
 
             clPltPoly = null;
 
-            bool bSucceded = false;
+            bool bSucceeded = false;
 
             aldenor.GEO.PolyLine3D clTempPoly = clParameter.m_clPoly;
 
@@ -533,14 +533,14 @@ namespace aldenor.VDRAW
                         clPltPoly[n_Index].Z += clParameter.m_dVertDist;
                     }
                 }
-                bSucceded = true;
+                bSucceeded = true;
             }
             else
             {
-                bSucceded = Poly3D_Versetzen_V2(clTempPoly, out clPltPoly, out clPktKante, clParameter.m_dStep, clParameter.m_dHorizDist, clParameter.m_dVertDist, clParameter.m_bDoLinksVomPolygon);
+                bSucceeded = Poly3D_Versetzen_V2(clTempPoly, out clPltPoly, out clPktKante, clParameter.m_dStep, clParameter.m_dHorizDist, clParameter.m_dVertDist, clParameter.m_bDoLinksVomPolygon);
             }
 
-            if (bSucceded == true)
+            if (bSucceeded == true)
             {
                 if (string.IsNullOrEmpty(clParameter.m_csLayer) == false)
                 {
@@ -705,7 +705,7 @@ namespace aldenor.VDRAW
         /// <summary>
         /// Copies every setting but leaves the target's own polyline untouched.
         /// </summary>
-        public void CopyTo_ExecptPolyline(CL_aldenorPolyOffsetParameter clTargetItem)
+        public void CopyTo_ExceptPolyline(CL_aldenorPolyOffsetParameter clTargetItem)
         {
             clTargetItem.m_csLayer = m_csLayer;
             clTargetItem.m_nColorIndex = m_nColorIndex;
