@@ -27,7 +27,7 @@ namespace obmeno.PaL
 	[Serializable]
 	public class CL_obmenoDgm
 	{
-		#region Constuctors
+		#region Constructors
 		public CL_obmenoDgm()
 		{
 			// NaN marks a model that has not been triangulated yet; the container Draw methods
@@ -44,7 +44,7 @@ namespace obmeno.PaL
 			Attributes.Description = csName;
 			Attributes.obmenoXDataID = eOBMENO_XDataID.DGM;
 		}
-		#endregion Constuctors
+		#endregion Constructors
 
 		#region Public Properties
 		public Point3D obmenoPoint { get; set; }
