@@ -230,15 +230,15 @@ namespace obmeno.PaL
             m_Items.Add("button_Line03", new CL_obmenoLineSymbol("SolidMagenta", 0.05, "Solid", "OBMENO_LinesMagenta", "Magenta", this));
             m_Items.Add("button_Line04", new CL_obmenoLineSymbol("SolidRed", 0.05, "Solid", "OBMENO_LinesRed", "Red", this));
 
-            m_Items.Add("button_Line_01", new CL_obmenoLineSymbol("SolidBlack", 0.05, "Solid", "OBMENO_LinesBlack", (int)Color.Black.ToArgb(), this));
-            m_Items.Add("button_Line_02", new CL_obmenoLineSymbol("SolidRed", 0.05, "Solid", "OBMENO_LinesRed", (int)Color.Red.ToArgb(), this));
-            m_Items.Add("button_Line_03", new CL_obmenoLineSymbol("SolidBlue", 0.05, "Solid", "OBMENO_LinesBlue", (int)Color.Blue.ToArgb(), this));
-            m_Items.Add("button_Line_04", new CL_obmenoLineSymbol("SolidGreen", 0.05, "Solid", "OBMENO_LinesGreen", (int)Color.Lime.ToArgb(), this));
-            m_Items.Add("button_Line_05", new CL_obmenoLineSymbol("SolidMagenta", 0.05, "Solid", "OBMENO_LinesMagenta", (int)Color.Magenta.ToArgb(), this));
-            m_Items.Add("button_Line_06", new CL_obmenoLineSymbol("SolidOrange", 0.05, "Solid", "OBMENO_LinesOrange", (int)Color.FromArgb(255, 128, 0).ToArgb(), this));
-            m_Items.Add("button_Line_07", new CL_obmenoLineSymbol("SolidTürkis", 0.05, "Solid", "OBMENO_LinesTürkis", (int)Color.Cyan.ToArgb(), this));
-            m_Items.Add("button_Line_08", new CL_obmenoLineSymbol("SolidYellow", 0.05, "Solid", "OBMENO_LinesYellow", (int)Color.Yellow.ToArgb(), this));
-            m_Items.Add("button_Line_09", new CL_obmenoLineSymbol("SolidLightGreen", 0.05, "Solid", "OBMENO_LinesLightGreen", (int)Color.FromArgb(0, 255, 128).ToArgb(), this));
+            m_Items.Add("button_Line_01", new CL_obmenoLineSymbol("SolidBlack", 0.05, "Solid", "OBMENO_LinesBlack", Color.Black.ToArgb(), this));
+            m_Items.Add("button_Line_02", new CL_obmenoLineSymbol("SolidRed", 0.05, "Solid", "OBMENO_LinesRed", Color.Red.ToArgb(), this));
+            m_Items.Add("button_Line_03", new CL_obmenoLineSymbol("SolidBlue", 0.05, "Solid", "OBMENO_LinesBlue", Color.Blue.ToArgb(), this));
+            m_Items.Add("button_Line_04", new CL_obmenoLineSymbol("SolidGreen", 0.05, "Solid", "OBMENO_LinesGreen", Color.Lime.ToArgb(), this));
+            m_Items.Add("button_Line_05", new CL_obmenoLineSymbol("SolidMagenta", 0.05, "Solid", "OBMENO_LinesMagenta", Color.Magenta.ToArgb(), this));
+            m_Items.Add("button_Line_06", new CL_obmenoLineSymbol("SolidOrange", 0.05, "Solid", "OBMENO_LinesOrange", Color.FromArgb(255, 128, 0).ToArgb(), this));
+            m_Items.Add("button_Line_07", new CL_obmenoLineSymbol("SolidTürkis", 0.05, "Solid", "OBMENO_LinesTürkis", Color.Cyan.ToArgb(), this));
+            m_Items.Add("button_Line_08", new CL_obmenoLineSymbol("SolidYellow", 0.05, "Solid", "OBMENO_LinesYellow", Color.Yellow.ToArgb(), this));
+            m_Items.Add("button_Line_09", new CL_obmenoLineSymbol("SolidLightGreen", 0.05, "Solid", "OBMENO_LinesLightGreen", Color.FromArgb(0, 255, 128).ToArgb(), this));
 
             this.DefaultSymbol = new CL_obmenoLineSymbol("LineDefault", 0.05, "Solid", "OBMENO_LinesDefault", "Black", this);
         }
