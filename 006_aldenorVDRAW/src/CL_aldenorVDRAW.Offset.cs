@@ -31,7 +31,7 @@ namespace aldenor.VDRAW
             int nZaehlerStart = 0, nZaehlerEnde = 0;
 
             double dRichtung = 0, dR = 0;
-            double dWinkelInDegree = 0, dBrechungsWinkel = 0;
+            double dWinkelGon = 0, dBrechungsWinkel = 0;
             double dZ;
 
             bool bAbgesetzt = false;
@@ -104,21 +104,21 @@ namespace aldenor.VDRAW
                     j = n_PolyIndex == 0 ? clPolyPkt.Count - 1 : n_PolyIndex - 1;
                     k = n_PolyIndex == clPolyPkt.Count - 1 ? 0 : n_PolyIndex + 1;
 
-                    dWinkelInDegree = aldenorGeo.Brechungswinkel(clPolyPkt[j], clPolyPkt[n_PolyIndex], clPolyPkt[k]);
+                    dWinkelGon = aldenorGeo.Brechungswinkel(clPolyPkt[j], clPolyPkt[n_PolyIndex], clPolyPkt[k]);
 
                     // Below 200 gon only the bisector edge is made. Below 150 gon the corner is
                     // sharp, and later edges are cut back against earlier ones.
-                    if (dWinkelInDegree < 200)
+                    if (dWinkelGon < 200)
                     {
                         nZaehlerStart = 1;
                         nZaehlerEnde = 2;
 
-                        if (dWinkelInDegree < 150)
+                        if (dWinkelGon < 150)
                         {
                             bKompliziert = true;
                         }
                     }
-                    else if (dWinkelInDegree - 200 < 5)
+                    else if (dWinkelGon - 200 < 5)
                     {
                         nZaehlerStart = 0;
                         nZaehlerEnde = 1;
@@ -381,24 +381,24 @@ namespace aldenor.VDRAW
                 return;
             }
 
-            double dWinkelInDegree;
+            double dWinkelGon;
             double dA;
 
             if (clPolyPkt.Count == 2)
             {
-                dWinkelInDegree = aldenorGeo.Richtungswinkel(clPolyPkt[0], clPolyPkt[1]);
+                dWinkelGon = aldenorGeo.Richtungswinkel(clPolyPkt[0], clPolyPkt[1]);
                 dA = aldenorGeo.Richtungswinkel(clPolyPkt[0], clPoint);
                 // The bearing difference is wrapped into 0..400 gon; above 200 gon the point lies
                 // on the left side.
-                dWinkelInDegree = dA - dWinkelInDegree;
-                if (dWinkelInDegree < 0)
+                dWinkelGon = dA - dWinkelGon;
+                if (dWinkelGon < 0)
                 {
-                    dWinkelInDegree += 400;
+                    dWinkelGon += 400;
                 }
 
                 // A point exactly on the line, or with a difference of 0 or 200 gon, counts as
                 // right.
-                if (dWinkelInDegree > 200)
+                if (dWinkelGon > 200)
                 {
                     bLinks = true;
                     return;
@@ -469,10 +469,10 @@ namespace aldenor.VDRAW
 
             // The point is on the left when the polyline's deflection at vertex A is larger than
             // the angle toward the point, both measured from the previous vertex.
-            dWinkelInDegree = aldenorGeo.Brechungswinkel(clPolyPkt[i_IndexAPrev], clPolyPkt[i_IndexA], clPolyPkt[i_IndexANext]);
+            dWinkelGon = aldenorGeo.Brechungswinkel(clPolyPkt[i_IndexAPrev], clPolyPkt[i_IndexA], clPolyPkt[i_IndexANext]);
             dA = aldenorGeo.Brechungswinkel(clPolyPkt[i_IndexAPrev], clPolyPkt[i_IndexA], clPoint);
 
-            if (dWinkelInDegree > dA)
+            if (dWinkelGon > dA)
             {
                 bLinks = true;
                 return;
