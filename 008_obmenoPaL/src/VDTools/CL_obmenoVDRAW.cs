@@ -347,17 +347,17 @@ namespace obmeno.PaL.VDTools
 			bLinks = true;
 			if (clPolyPkt.Count == 2)
 			{
-				double num = aldenorGeo.Richtungswinkel(clPolyPkt[0], clPolyPkt[1]);
-				double num2 = aldenorGeo.Richtungswinkel(clPolyPkt[0], clPoint);
+				double dWinkelGon = aldenorGeo.Richtungswinkel(clPolyPkt[0], clPolyPkt[1]);
+				double dPointGon = aldenorGeo.Richtungswinkel(clPolyPkt[0], clPoint);
 				// The difference is brought into 0..400. Example: a segment bearing of 50 and a
 				// point bearing of 30 give -20, then 380, which is above 200, so the point is on
 				// the left.
-				num = num2 - num;
-				if (num < 0.0)
+				dWinkelGon = dPointGon - dWinkelGon;
+				if (dWinkelGon < 0.0)
 				{
-					num += 400.0;
+					dWinkelGon += 400.0;
 				}
-				if (num > 200.0)
+				if (dWinkelGon > 200.0)
 				{
 					bLinks = true;
 				}
@@ -370,14 +370,14 @@ namespace obmeno.PaL.VDTools
 			// With more than two points, the vertex nearest to the point in 2D picks the local
 			// triple of points used for the side test.
 			int index = 0;
-			double num3 = clPoint.Distance2D(clPolyPkt[0]);
+			double dDistanceFromClPoint = clPoint.Distance2D(clPolyPkt[0]);
 			for (int i = 1; i < clPolyPkt.Count; i++)
 			{
-				double num4 = clPoint.Distance2D(clPolyPkt[i]);
-				if (num4 < num3)
+				double dTempDistance = clPoint.Distance2D(clPolyPkt[i]);
+				if (dTempDistance < dDistanceFromClPoint)
 				{
 					index = i;
-					num3 = num4;
+					dDistanceFromClPoint = dTempDistance;
 				}
 			}
 			// The index is clamped so that index+2 is always a valid vertex. It is moved back one
@@ -392,9 +392,9 @@ namespace obmeno.PaL.VDTools
 			}
 			// The point is on the left when its turning angle at the middle vertex is smaller than
 			// the polyline's own turning angle there.
-			double num5 = aldenorGeo.Brechungswinkel(clPolyPkt[index], clPolyPkt[index + 1], clPolyPkt[index + 2]);
-			double num6 = aldenorGeo.Brechungswinkel(clPolyPkt[index], clPolyPkt[index + 1], clPoint);
-			if (num5 > num6)
+			double dPolyBreakGon = aldenorGeo.Brechungswinkel(clPolyPkt[index], clPolyPkt[index + 1], clPolyPkt[index + 2]);
+			double dPointBreakGon = aldenorGeo.Brechungswinkel(clPolyPkt[index], clPolyPkt[index + 1], clPoint);
+			if (dPolyBreakGon > dPointBreakGon)
 			{
 				bLinks = true;
 			}
