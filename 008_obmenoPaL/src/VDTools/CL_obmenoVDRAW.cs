@@ -556,17 +556,17 @@ namespace obmeno.PaL.VDTools
 			LINE_2D clLin2 = new LINE_2D();
 			Point3D pktX = new Point3D();
 			bool result = false;
-			double num = double.MaxValue;
+			double dMinDist = double.MaxValue;
 			clIntersection = new Point3D();
 			clLin.p1.Set(clPkt1);
 			clLin.p2.Set(clPkt2);
-			double num2 = System.Math.Min(clPkt1.X, clPkt2.X);
-			double num3 = System.Math.Max(clPkt1.X, clPkt2.X);
-			double num4 = System.Math.Min(clPkt1.Y, clPkt2.Y);
-			double num5 = System.Math.Max(clPkt1.Y, clPkt2.Y);
+			double dMinX1 = System.Math.Min(clPkt1.X, clPkt2.X);
+			double dMaxX1 = System.Math.Max(clPkt1.X, clPkt2.X);
+			double dMinY1 = System.Math.Min(clPkt1.Y, clPkt2.Y);
+			double dMaxY1 = System.Math.Max(clPkt1.Y, clPkt2.Y);
 			for (int i = 0; i < clPolyLine.Count; i++)
 			{
-				int num6 = i + 1;
+				int nNext = i + 1;
 				// A closed polyline also tests the segment from the last vertex back to the first,
 				// while an open one stops one vertex early.
 				if (i == clPolyLine.Count - 1)
@@ -575,31 +575,31 @@ namespace obmeno.PaL.VDTools
 					{
 						break;
 					}
-					num6 = 0;
+					nNext = 0;
 				}
-				double num7 = System.Math.Min(clPolyLine[i].X, clPolyLine[num6].X);
-				double num8 = System.Math.Max(clPolyLine[i].X, clPolyLine[num6].X);
-				double num9 = System.Math.Min(clPolyLine[i].Y, clPolyLine[num6].Y);
-				double num10 = System.Math.Max(clPolyLine[i].Y, clPolyLine[num6].Y);
+				double dMinX2 = System.Math.Min(clPolyLine[i].X, clPolyLine[nNext].X);
+				double dMaxX2 = System.Math.Max(clPolyLine[i].X, clPolyLine[nNext].X);
+				double dMinY2 = System.Math.Min(clPolyLine[i].Y, clPolyLine[nNext].Y);
+				double dMaxY2 = System.Math.Max(clPolyLine[i].Y, clPolyLine[nNext].Y);
 				// Bounding-box overlap check, so intersect_ls_where is only called for segments
 				// that can touch.
-				if (num2 <= num8 && num3 >= num7 && num4 <= num10 && num5 >= num9)
+				if (dMinX1 <= dMaxX2 && dMaxX1 >= dMinX2 && dMinY1 <= dMaxY2 && dMaxY1 >= dMinY2)
 				{
 					clLin2.p1.Set(clPolyLine[i]);
-					clLin2.p2.Set(clPolyLine[num6]);
+					clLin2.p2.Set(clPolyLine[nNext]);
 					CLgtcTG.aldenorIntersectionPosition pntSide;
-					bool flag = CLgtcTG.intersect_ls_where(clLin, clLin2, pktX, out pntSide);
+					bool bIntersects = CLgtcTG.intersect_ls_where(clLin, clLin2, pktX, out pntSide);
 					// Only crossings that intersect_ls_where classes as
 					// eInt_Wegkomponente_kleiner_gleich_Null are accepted.
-					if (flag && pntSide == CLgtcTG.aldenorIntersectionPosition.eInt_Wegkomponente_kleiner_gleich_Null)
+					if (bIntersects && pntSide == CLgtcTG.aldenorIntersectionPosition.eInt_Wegkomponente_kleiner_gleich_Null)
 					{
 						result = true;
-						double num11 = pktX.Distance2D(clReferencePkt);
-						if (num11 < num)
+						double dDist = pktX.Distance2D(clReferencePkt);
+						if (dDist < dMinDist)
 						{
-							num = num11;
+							dMinDist = dDist;
 							clIntersection.Set(pktX);
-							InterpoliereHoehe(clIntersection, clPolyLine[i], clPolyLine[num6]);
+							InterpoliereHoehe(clIntersection, clPolyLine[i], clPolyLine[nNext]);
 						}
 					}
 				}
@@ -617,55 +617,55 @@ namespace obmeno.PaL.VDTools
 			LINE_2D clLin2 = new LINE_2D();
 			Point3D pktX = new Point3D();
 			bool result = false;
-			double num = double.MaxValue;
+			double dMinDist = double.MaxValue;
 			clIntersection = new Point3D();
 			for (int i = 0; i < clPolyLine1.Count; i++)
 			{
-				int num2 = i + 1;
+				int nNext1 = i + 1;
 				if (i == clPolyLine1.Count - 1)
 				{
 					if (!clPolyLine1.Closed)
 					{
 						break;
 					}
-					num2 = 0;
+					nNext1 = 0;
 				}
 				clLin.p1.Set(clPolyLine1[i]);
-				clLin.p2.Set(clPolyLine1[num2]);
-				double num3 = System.Math.Min(clPolyLine1[i].X, clPolyLine1[num2].X);
-				double num4 = System.Math.Max(clPolyLine1[i].X, clPolyLine1[num2].X);
-				double num5 = System.Math.Min(clPolyLine1[i].Y, clPolyLine1[num2].Y);
-				double num6 = System.Math.Max(clPolyLine1[i].Y, clPolyLine1[num2].Y);
+				clLin.p2.Set(clPolyLine1[nNext1]);
+				double dMinX1 = System.Math.Min(clPolyLine1[i].X, clPolyLine1[nNext1].X);
+				double dMaxX1 = System.Math.Max(clPolyLine1[i].X, clPolyLine1[nNext1].X);
+				double dMinY1 = System.Math.Min(clPolyLine1[i].Y, clPolyLine1[nNext1].Y);
+				double dMaxY1 = System.Math.Max(clPolyLine1[i].Y, clPolyLine1[nNext1].Y);
 				for (int j = 0; j < clPolyLine2.Count; j++)
 				{
-					int num7 = j + 1;
+					int nNext2 = j + 1;
 					if (j == clPolyLine2.Count - 1)
 					{
 						if (!clPolyLine2.Closed)
 						{
 							break;
 						}
-						num7 = 0;
+						nNext2 = 0;
 					}
-					double num8 = System.Math.Min(clPolyLine2[j].X, clPolyLine2[num7].X);
-					double num9 = System.Math.Max(clPolyLine2[j].X, clPolyLine2[num7].X);
-					double num10 = System.Math.Min(clPolyLine2[j].Y, clPolyLine2[num7].Y);
-					double num11 = System.Math.Max(clPolyLine2[j].Y, clPolyLine2[num7].Y);
-					if (!(num3 > num9) && !(num4 < num8) && !(num5 > num11) && !(num6 < num10))
+					double dMinX2 = System.Math.Min(clPolyLine2[j].X, clPolyLine2[nNext2].X);
+					double dMaxX2 = System.Math.Max(clPolyLine2[j].X, clPolyLine2[nNext2].X);
+					double dMinY2 = System.Math.Min(clPolyLine2[j].Y, clPolyLine2[nNext2].Y);
+					double dMaxY2 = System.Math.Max(clPolyLine2[j].Y, clPolyLine2[nNext2].Y);
+					if (!(dMinX1 > dMaxX2) && !(dMaxX1 < dMinX2) && !(dMinY1 > dMaxY2) && !(dMaxY1 < dMinY2))
 					{
 						clLin2.p1.Set(clPolyLine2[j]);
-						clLin2.p2.Set(clPolyLine2[num7]);
+						clLin2.p2.Set(clPolyLine2[nNext2]);
 						CLgtcTG.aldenorIntersectionPosition pntSide;
-						bool flag = CLgtcTG.intersect_ls_where(clLin, clLin2, pktX, out pntSide);
-						if (flag && pntSide == CLgtcTG.aldenorIntersectionPosition.eInt_Wegkomponente_kleiner_gleich_Null)
+						bool bIntersects = CLgtcTG.intersect_ls_where(clLin, clLin2, pktX, out pntSide);
+						if (bIntersects && pntSide == CLgtcTG.aldenorIntersectionPosition.eInt_Wegkomponente_kleiner_gleich_Null)
 						{
 							result = true;
-							double num12 = pktX.Distance2D(clReferencePkt);
-							if (num12 < num)
+							double dDist = pktX.Distance2D(clReferencePkt);
+							if (dDist < dMinDist)
 							{
-								num = num12;
+								dMinDist = dDist;
 								clIntersection.Set(pktX);
-								InterpoliereHoehe(clIntersection, clPolyLine2[j], clPolyLine2[num7]);
+								InterpoliereHoehe(clIntersection, clPolyLine2[j], clPolyLine2[nNext2]);
 							}
 						}
 					}
