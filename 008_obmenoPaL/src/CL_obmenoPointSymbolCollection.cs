@@ -114,19 +114,19 @@ namespace obmeno.PaL
 
       // All LFG variants share the code and layer "LFG", so a lookup by code finds only one of
       // them. The others are reachable by key or by symbol file name.
-      m_Items.Add("LFG_Standard", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFGMesspunkte.vdcl", 0.25, "LFG", this));    //IssueNr 6645: LFG-Abfrage Layer
-      m_Items.Add("LFG_Lightgreen", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFG_Lightgreen.vdcl", 0.25, "LFG", this));    //IssueNr 7587: LFG-Rand_Classifikation_visualize3D!
-      m_Items.Add("LFG_Magenta", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFG_Magenta.vdcl", 0.25, "LFG", this));    //IssueNr 7587: LFG-Rand_Classifikation_visualize3D!
-      m_Items.Add("LFG_Orange", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFG_Orange.vdcl", 0.25, "LFG", this));    //IssueNr 7587: LFG-Rand_Classifikation_visualize3D!
-      m_Items.Add("LFG_Red", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFG_Red.vdcl", 0.25, "LFG", this));    //IssueNr 7587: LFG-Rand_Classifikation_visualize3D!
-      m_Items.Add("LFG_Türkis", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFG_Türkis.vdcl", 0.25, "LFG", this));    //IssueNr 7587: LFG-Rand_Classifikation_visualize3D!
-      m_Items.Add("LFG_Yellow", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFG_Yellow.vdcl", 0.25, "LFG", this));    //IssueNr 7587: LFG-Rand_Classifikation_visualize3D!
-      m_Items.Add("LFG_Black", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFG_Black.vdcl", 0.25, "LFG", this));    //IssueNr 7587: LFG-Rand_Classifikation_visualize3D!
-      m_Items.Add("LFG_Blue", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFG_Blue.vdcl", 0.25, "LFG", this));    //IssueNr 7587: LFG-Rand_Classifikation_visualize3D!
-      m_Items.Add("LFG_Green", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFG_Green.vdcl", 0.25, "LFG", this));    //IssueNr 7587: LFG-Rand_Classifikation_visualize3D!
+      m_Items.Add("LFG_Standard", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFGMesspunkte.vdcl", 0.25, "LFG", this));    // LFG-Abfrage Layer
+      m_Items.Add("LFG_Lightgreen", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFG_Lightgreen.vdcl", 0.25, "LFG", this));    // LFG-Rand_Classifikation_visualize3D!
+      m_Items.Add("LFG_Magenta", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFG_Magenta.vdcl", 0.25, "LFG", this));    // LFG-Rand_Classifikation_visualize3D!
+      m_Items.Add("LFG_Orange", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFG_Orange.vdcl", 0.25, "LFG", this));    // LFG-Rand_Classifikation_visualize3D!
+      m_Items.Add("LFG_Red", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFG_Red.vdcl", 0.25, "LFG", this));    // LFG-Rand_Classifikation_visualize3D!
+      m_Items.Add("LFG_Türkis", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFG_Türkis.vdcl", 0.25, "LFG", this));    // LFG-Rand_Classifikation_visualize3D!
+      m_Items.Add("LFG_Yellow", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFG_Yellow.vdcl", 0.25, "LFG", this));    // LFG-Rand_Classifikation_visualize3D!
+      m_Items.Add("LFG_Black", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFG_Black.vdcl", 0.25, "LFG", this));    // LFG-Rand_Classifikation_visualize3D!
+      m_Items.Add("LFG_Blue", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFG_Blue.vdcl", 0.25, "LFG", this));    // LFG-Rand_Classifikation_visualize3D!
+      m_Items.Add("LFG_Green", new CL_obmenoPointSymbol("LFG", @"SystemDrawings\PS_LFG_Green.vdcl", 0.25, "LFG", this));    // LFG-Rand_Classifikation_visualize3D!
 
-      m_Items.Add("DgmCrossedMowerLeft", new CL_obmenoPointSymbol("DgmCrossedMowerLeft", "SystemDrawings\\PS_mower_left.vdcl"  , 0.25, "OBMENO_DgmCrossed", this)); //IssueNr 9611: DGM-Auswertung, Mähroboter überfahrene DGM-Messwerte kennzeichnen
-      m_Items.Add("DgmCrossedMowerRight", new CL_obmenoPointSymbol("DgmCrossedMowerRight", "SystemDrawings\\PS_mower_right.vdcl", 0.25, "OBMENO_DgmCrossed", this)); //IssueNr 9611: DGM-Auswertung, Mähroboter überfahrene DGM-Messwerte kennzeichnen
+      m_Items.Add("DgmCrossedMowerLeft", new CL_obmenoPointSymbol("DgmCrossedMowerLeft", "SystemDrawings\\PS_mower_left.vdcl"  , 0.25, "OBMENO_DgmCrossed", this)); // DGM-Auswertung, Mähroboter überfahrene DGM-Messwerte kennzeichnen
+      m_Items.Add("DgmCrossedMowerRight", new CL_obmenoPointSymbol("DgmCrossedMowerRight", "SystemDrawings\\PS_mower_right.vdcl", 0.25, "OBMENO_DgmCrossed", this)); // DGM-Auswertung, Mähroboter überfahrene DGM-Messwerte kennzeichnen
 
 
       /// erzeugt wenn symboltabelle gefüllt wird aus dem Programmverzeichnis.pal?.
