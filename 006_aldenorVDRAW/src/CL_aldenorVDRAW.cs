@@ -589,7 +589,12 @@ namespace aldenor.VDRAW
                 // Transformation auf das Hauptkoordinatensystem
                 VdArc.ECSMatrix.Transform(PolyVekGp);
 
-                for (int i = 0; i < PolyVekGp.Count; i++)
+                int nCount = PolyVekGp.Count;   // Begrenzungslinie nicht mitnehmen
+                if (PolyVekGp.IsClosed())
+                {
+                    nCount--;
+                }
+                for (int i = 0; i < nCount; i++)
                 {
                     gPoint PointGp = PolyVekGp[i];
                     Point3D PolyVekPoint = new Point3D(
