@@ -247,5 +247,21 @@ namespace aldenor.Tests
             Assert.Equal(10.0, clLine[0].m_dH, 9);
             Assert.Equal(0.0, clLine[1].m_dH, 9);
         }
+
+        [Fact]
+        public void GridCloneKeepsItsOwnHeights()
+        {
+            var clGrid = new aldenorGridNet();
+            Assert.True(clGrid.Init_ValueZ());
+            clGrid.ValueZ[1][2].Value = 12.0;
+            clGrid.ValueZ[1][2].Defined = true;
+
+            var clCopy = clGrid.Clone();
+            clCopy.ValueZ[1][2].Value = 7.0;
+            clCopy.Clear_ValueZ();
+            Assert.Equal(12.0, clGrid.ValueZ[1][2].Value, 9);
+            Assert.True(clGrid.ValueZ[1][2].Defined);
+            Assert.Equal(0.0, clCopy.ValueZ[1][2].Value, 9);
+        }
     }
 }

@@ -306,13 +306,13 @@ public class aldenorGridNet_ZItem
         LClone.m_bYReversed = m_bYReversed;
 
         LClone.m_bWith_Z_Extension = m_bWith_Z_Extension;
-        // Rows are copied shallowly: the clone gets its own row arrays, but each shares the same
-        // ZItem objects, so setting a node's Value on one grid changes it on the other.
+        // Each ZItem is copied as well, so a height set on one grid leaves the other unchanged.
         if( m_bWith_Z_Extension )
         {
           LClone.m_vdZ = new aldenorGridNet_ZItem[Count_RX][];
           for( int i = 0; i < Count_RX; i++ )
-            LClone.m_vdZ[i] = (aldenorGridNet_ZItem[])m_vdZ[i].Clone();
+            LClone.m_vdZ[i] = Array.ConvertAll( m_vdZ[i], clZ => clZ == null ? null :
+              new aldenorGridNet_ZItem { m_dWert = clZ.m_dWert, m_bDefined = clZ.m_bDefined, m_nFarbe = clZ.m_nFarbe } );
         }
 
         return( LClone );
