@@ -249,6 +249,22 @@ namespace aldenor.Tests
         }
 
         [Fact]
+        public void Grid3DCloneKeepsItsOwnData()
+        {
+            var clGrid = new aldenorGridNet3D();
+            Assert.True(clGrid.InitData());
+            clGrid.Data[1, 2, 0].Value = 12.0;
+            clGrid.Data[1, 2, 0].CountValues = 3;
+
+            var clCopy = clGrid.Clone();
+            clCopy.DataToMidVal();
+            Assert.Equal(4.0, clCopy.Data[1, 2, 0].Value, 9);
+            Assert.Equal(12.0, clGrid.Data[1, 2, 0].Value, 9);
+            clCopy.ClearData();
+            Assert.Equal(3, clGrid.Data[1, 2, 0].CountValues);
+        }
+
+        [Fact]
         public void GridCloneKeepsItsOwnHeights()
         {
             var clGrid = new aldenorGridNet();

@@ -439,10 +439,21 @@ namespace aldenor.GEO
             // for them (0 and empty).
             clResult.m_bYReversed = m_bYReversed;
 
-            // Array.Clone is a shallow copy, so both grids share the same aldenorGridNet_DataItem
-            // objects. Changing a cell through one grid shows up in the other.
+            // Each aldenorGridNet_DataItem is copied as well, so changing a cell through one grid
+            // leaves the other unchanged.
             if (m_daData is object)
+            {
                 clResult.m_daData = (aldenorGridNet_DataItem[,,])m_daData.Clone();
+                for (int r = 0; r < m_daData.GetLength(0); r++)
+                    for (int h = 0; h < m_daData.GetLength(1); h++)
+                        for (int z = 0; z < m_daData.GetLength(2); z++)
+                        {
+                            var clItem = m_daData[r, h, z];
+                            if (clItem is object)
+                                clResult.m_daData[r, h, z] = new aldenorGridNet_DataItem { m_dWert = clItem.m_dWert, m_nCountData = clItem.m_nCountData,
+                                    m_bDefined = clItem.m_bDefined, m_nFarbe = clItem.m_nFarbe, m_nFlag = clItem.m_nFlag };
+                        }
+            }
 
             return clResult;
         }
