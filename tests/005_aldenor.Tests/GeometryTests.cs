@@ -249,6 +249,21 @@ namespace aldenor.Tests
         }
 
         [Fact]
+        public void GridLineHitInOneCellAndInTheLastCells()
+        {
+            // Nodes 0..40 m in 10 m steps on the level 0. The first segment stays in one cell, the
+            // second runs from cell 2 into the last cell 3 and falls through the level there.
+            var clGrid = new aldenorGridNet { Count_RX = 5, Count_HY = 5, Step_RX = 10, Step_HY = 10 };
+            var clHit = new Point3D();
+            Assert.True(clGrid.IntLineGrid(new Point3D(2, 3, 5), new Point3D(4, 5, -5), clHit, false));
+            Assert.Equal(3.0, clHit.X, 9);
+            Assert.Equal(4.0, clHit.Y, 9);
+            Assert.True(clGrid.IntLineGrid(new Point3D(22, 22, 5), new Point3D(38, 38, -3), clHit, false));
+            Assert.Equal(32.0, clHit.X, 9);
+            Assert.Equal(32.0, clHit.Y, 9);
+        }
+
+        [Fact]
         public void Grid3DCloneKeepsItsOwnData()
         {
             var clGrid = new aldenorGridNet3D();

@@ -724,8 +724,8 @@ public class aldenorGridNet_ZItem
         nMaxH_Idx = Math.Max(nH_Idx, nBeginH_Idx);
 
         int nMinRasUR = Math.Max(nMinIdxUR, 0);
-        // Limits the upper bound to Count-2 because each cell also reads index+1. The loops stop
-        // before that bound, so the last row and column of cells are never tested.
+        // Limits the upper bound to Count-2 because each cell also reads index+1. The loops include
+        // that bound, so the cells of both end points and the last row and column are tested.
         nMaxR_Idx = Math.Min(nMaxR_Idx, m_lAnzR - 2);
         int nMinIdxHO = Math.Max(nMinH_Idx, 0);
         nMaxH_Idx = Math.Min(nMaxH_Idx, m_lAnzH - 2);
@@ -733,9 +733,9 @@ public class aldenorGridNet_ZItem
         int nR, nH;
 
         // over/along the rows
-        for(nR = nMinRasUR; nR < nMaxR_Idx; nR++)
+        for(nR = nMinRasUR; nR <= nMaxR_Idx; nR++)
         {
-          for(nH = nMinIdxHO; nH < nMaxH_Idx; nH++)
+          for(nH = nMinIdxHO; nH <= nMaxH_Idx; nH++)
           {
             Point3D DaHinksUnten, DiHinksOben, DoRechtsUnten, DrRechtsOben;
             DaHinksUnten = PunktKoordinaten(nR,nH);
