@@ -249,6 +249,26 @@ namespace aldenor.Tests
         }
 
         [Fact]
+        public void PlaneThroughThreePointsGivesDipAndStrikeInTheAskedUnit()
+        {
+            // Z = -X falls towards east (X+, 100 gon) by 50 gon; its strike is 200 gon.
+            var liPoints = new List<Point3D> { new Point3D(0, 0, 0), new Point3D(10, 0, -10), new Point3D(0, 10, 0) };
+            var clOrg = new Ebene();
+            clOrg.Calculate_3Points_Org(liPoints);
+            foreach (var clEbene in new[] { new Ebene(liPoints), clOrg })
+            {
+                Assert.Equal(50.0, clEbene.Einfallen(eAldenorUnitAngle.Grad), 9);
+                Assert.Equal(45.0, clEbene.Einfallen(eAldenorUnitAngle.Degree), 9);
+                Assert.Equal(Math.PI / 4, clEbene.Einfallen(eAldenorUnitAngle.Radian), 9);
+                Assert.Equal(100.0, clEbene.RichtungEinfallen(eAldenorUnitAngle.Grad), 9);
+                Assert.Equal(180.0, clEbene.Streichen(eAldenorUnitAngle.Degree), 9);
+            }
+            // A level plane has the strike of a new plane, 100 gon.
+            var clLevel = new Ebene(new Point3D(0, 0, 5), new Point3D(10, 0, 5), new Point3D(0, 10, 5));
+            Assert.Equal(100.0, clLevel.Streichen(eAldenorUnitAngle.Grad), 9);
+        }
+
+        [Fact]
         public void GridLineHitInOneCellAndInTheLastCells()
         {
             // Nodes 0..40 m in 10 m steps on the level 0. The first segment stays in one cell, the

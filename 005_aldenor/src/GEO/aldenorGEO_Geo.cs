@@ -359,15 +359,15 @@ namespace aldenor.GEO
 
       dTmp = clPoint1.Z;
       // When all three heights are equal, the cross product would have X and Y of zero and A, B
-      // would be 0. This branch sets a horizontal frame directly. Streichen is set to PI/2, which
-      // is already in radians, matching the conversion at the end of this method.
+      // would be 0. This branch sets a horizontal frame directly. Streichen is set to 100 gon, as
+      // after Clear.
       if ((clPoint2.Z == dTmp) && (clPoint3.Z == dTmp))
       {
         m_dA = 0.0;
         m_dB = 0.0;
         m_dC = dTmp;
         m_dEinfallen = 0.0;
-        m_dStreichen = Math.PI / 2.0;
+        m_dStreichen = 100.0;
         m_dRichtungEinfallen = 0.0;
 
         m_clR0.Set(0.0, 0.0, m_dC);
@@ -457,10 +457,8 @@ namespace aldenor.GEO
         dRichtungIF = CL_aldenorTools.fmod(dRichtung + aldenorGeo.dreiviertels_gon, aldenorGeo.vollgon);
       }
       else if (dDif0 == 0.0) { dRichtung = aldenorGeo.rechter_gon; dRichtungIF = 0.0; }
-      m_dStreichen = aldenorGeo.Gon2MathRad(dRichtung);
-      m_dRichtungEinfallen = aldenorGeo.Gon2MathRad(dRichtungIF);
-
-      m_dEinfallen = aldenorGeo.Gon2Rad(m_dEinfallen);
+      m_dStreichen = dRichtung;
+      m_dRichtungEinfallen = dRichtungIF;
     }///<method name="Calculate_3Points"></method>
 
     public void Calculate_3Points(List<Point3D> liPoints)
@@ -481,7 +479,7 @@ namespace aldenor.GEO
         m_dB = 0.0;
         m_dC = dTmp;
         m_dEinfallen = 0.0;
-        m_dStreichen = Math.PI / 2.0;
+        m_dStreichen = 100.0;
         m_dRichtungEinfallen = 0.0;
 
         m_clR0.Set(0.0, 0.0, m_dC);
@@ -552,10 +550,8 @@ namespace aldenor.GEO
         dRichtungIF = CL_aldenorTools.fmod(dRichtung + aldenorGeo.dreiviertels_gon, aldenorGeo.vollgon);
       }
       else if (dDif0 == 0.0) { dRichtung = aldenorGeo.rechter_gon; dRichtungIF = 0.0; }
-      m_dStreichen = aldenorGeo.Gon2MathRad(dRichtung);
-      m_dRichtungEinfallen = aldenorGeo.Gon2MathRad(dRichtungIF);
-
-      m_dEinfallen = aldenorGeo.Gon2Rad(m_dEinfallen);
+      m_dStreichen = dRichtung;
+      m_dRichtungEinfallen = dRichtungIF;
     }
 
     public bool EbeneAusgleichen(List<Point3D> liPoints)
@@ -638,9 +634,7 @@ namespace aldenor.GEO
           dRichtungIF = CL_aldenorTools.fmod(dRichtung + aldenorGeo.dreiviertels_gon, aldenorGeo.vollgon);
         }
         else if (dDif0 == 0.0) { dRichtung = aldenorGeo.rechter_gon; dRichtungIF = 0.0; }
-        // Unlike Calculate_3Points, these values stay in gon and are not converted to radians.
-        // Callers of Streichen and RichtungEinfallen get different units depending on which method
-        // built the plane.
+        // As in Calculate_3Points, these values stay in gon, the unit the getters convert from.
         m_dStreichen = dRichtung;
         m_dRichtungEinfallen = dRichtungIF;
 
