@@ -44,9 +44,9 @@ namespace aldenor.DGM
         /// </summary>
         public CL_melbeVik_EnvItem( CL_melbeVik_EnvItem clEnv )
         {
-           // This reads Path, not the field, so a missing folder is copied as the fallback folder.
+           // The stored path is copied, also when its folder is missing.
            m_csName  = clEnv.Name;
-           m_csPath  = clEnv.Path;
+           m_csPath  = clEnv.m_csPath;
            m_bAktuell= clEnv.IsActual;
         }
 
@@ -68,22 +68,32 @@ namespace aldenor.DGM
 		/// <summary>
 		///  Dateisystempfad (siehe auch Path.System ...)
 		/// </summary>
+	    [XmlIgnore]
 	    public string Path
 	    {
 		    get
             { 
-                // Reading Path replaces a missing folder with the local application data folder
-                // and stores that value. After one read the original path is gone, even if the
-                // folder is created later.
+                // For a missing folder the local application data folder is returned; the stored
+                // path is kept, so it is used again once the folder exists.
                 if( !PathExist )
                 {
-                   m_csPath = System.Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                   return System.Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
                 }
                 return m_csPath; 
             }
 		    set
             {   m_csPath = value; 
             }
+	    }
+
+	    /// <summary>
+	    ///  Der gespeicherte Pfad, wie er in die Datei geschrieben und aus ihr gelesen wird.
+	    /// </summary>
+	    [XmlElement("Path")]
+	    public string StoredPath
+	    {
+		    get { return m_csPath; }
+		    set { m_csPath = value; }
 	    }
 
 	    public bool IsActual
@@ -312,10 +322,10 @@ namespace aldenor.DGM
         {
             for ( int i = 0; i < m_alDefEnvs.Count; i++ )
             {
-                // Reading Path here can swap a missing folder for the fallback. Two items whose
-                // folders are both missing can then compare as equal.
+                // The stored paths are compared, so two items whose folders are both missing do
+                // not compare as equal through the fallback folder.
                 if (( this[i].Name.Equals(clEnv.Name))&&
-                    ( this[i].Path.Equals(clEnv.Path)))
+                    ( this[i].StoredPath.Equals(clEnv.StoredPath)))
                 {
                     return i;
                 }

@@ -262,6 +262,30 @@ namespace aldenorDGM.Tests
             Assert.False(new CL_melbeVik_UCS().Load(Datei("kurz.ucs", "1\n0\n")));
         }
 
+        // --- settings: environments ---
+
+        private CL_melbeVik_App StartMitUmgebung(params CL_melbeVik_EnvItem[] clItems)
+        {
+            CL_melbeVik_Enviroment clEnv = new CL_melbeVik_Enviroment();
+            foreach (CL_melbeVik_EnvItem clItem in clItems) clEnv.Add(clItem);
+            clEnv.Serialize(Path.Combine(m_csDir, "melbeVik.enx"));
+            return new CL_melbeVik_App(Path.Combine(m_csDir, "melbeVik.exe"), m_csDir);
+        }
+
+        [Fact]
+        public void Enviroment_DataFolderMissingAtStart_StaysConfiguredAndSaved()
+        {
+            string csDaten = Path.Combine(m_csDir, "daten");   // e.g. a drive not yet connected
+            CL_melbeVik_App clApp = StartMitUmgebung(new CL_melbeVik_EnvItem { Name = "Projekt", Path = csDaten, IsActual = true });
+            Assert.NotEqual(csDaten, clApp.DefaultDataPath);   // the fallback folder is used meanwhile
+
+            // saved again (environment dialog), then the folder is there at the next start
+            clApp.Enviroment.Clone().Serialize(Path.Combine(m_csDir, "melbeVik.enx"));
+            Directory.CreateDirectory(csDaten);
+            Assert.Equal(csDaten, clApp.Enviroment.ActEnviroment.Path);
+            Assert.Equal(csDaten, new CL_melbeVik_App(Path.Combine(m_csDir, "melbeVik.exe"), m_csDir).DefaultDataPath);
+        }
+
         [Fact]
         public void Berme_OfClosedRing_IsClosedRing()
         {
