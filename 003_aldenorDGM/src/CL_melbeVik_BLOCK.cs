@@ -1284,8 +1284,7 @@ namespace aldenor.DGM
 
 			// Header des Punktfeldes setzen
 			clIsoRaster.CountXR = this.m_nAnzBlk[0];
-			// Only the x count is set; the second line overwrites it with the y count.
-			clIsoRaster.CountXR = this.m_nAnzBlk[1];
+			clIsoRaster.CountYH = this.m_nAnzBlk[1];
 
 			for(int iy = 0; iy < this.m_nAnzBlk[1]; iy++)
 			{
