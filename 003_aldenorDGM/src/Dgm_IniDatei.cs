@@ -181,10 +181,10 @@ namespace aldenor.DGM
             CL_melbeVik_Enviroment clNew = new CL_melbeVik_Enviroment();
             for ( int i = 0; i < m_alDefEnvs.Count; i++ )
             {
-                // The clone holds the same item instances, so changing IsActual or Path on a
-                // cloned item changes the original too. Because Add removes duplicates, items with
-                // equal name and path collapse into one.
-                clNew.Add(this[i]);
+                // Each item is copied, so changing IsActual or Path on the clone leaves the
+                // original alone. Because Add removes duplicates, items with equal name and path
+                // collapse into one.
+                clNew.Add(new CL_melbeVik_EnvItem(this[i]));
             } 
             return clNew;
         }

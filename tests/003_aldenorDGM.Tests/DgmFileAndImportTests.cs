@@ -287,6 +287,23 @@ namespace aldenorDGM.Tests
         }
 
         [Fact]
+        public void Enviroment_ChangedOnTheDialogsCopy_OriginalUnchangedUntilSaved()
+        {
+            string csA = Directory.CreateDirectory(Path.Combine(m_csDir, "a")).FullName, csB = Directory.CreateDirectory(Path.Combine(m_csDir, "b")).FullName;
+            CL_melbeVik_App clApp = StartMitUmgebung(new CL_melbeVik_EnvItem { Name = "A", Path = csA, IsActual = true },
+                                                     new CL_melbeVik_EnvItem { Name = "B", Path = csB });
+
+            // the environment dialog edits a copy: B made current, A's path changed, then cancelled
+            CL_melbeVik_Enviroment clKopie = clApp.Enviroment.Clone();
+            Assert.Equal(1, clKopie.SetAktuell(1));
+            clKopie[0].Path = csB;
+
+            Assert.Equal("A", clApp.Enviroment.ActEnviroment.Name);
+            Assert.Equal(csA, clApp.Enviroment.ActEnviroment.Path);
+            Assert.False(clApp.Enviroment[1].IsActual);
+        }
+
+        [Fact]
         public void Berme_OfClosedRing_IsClosedRing()
         {
             PolyLine3D clRing = new PolyLine3D { new Point3D(0, 0, 100), new Point3D(20, 0, 100), new Point3D(20, 20, 100), new Point3D(0, 20, 100) };
