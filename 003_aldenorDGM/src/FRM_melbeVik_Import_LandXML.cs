@@ -101,7 +101,8 @@ namespace aldenor.DGM
             }
 
             // Einlesen LandXML und Interpolationen starten
-            if (this.m_clDgm.Load_LandXML(EingabeDgmLandXml, iRetLandXML))
+            bool bLoaded = this.m_clDgm.Load_LandXML(EingabeDgmLandXml, iRetLandXML);
+            if (bLoaded)
             {
                 if (this.m_bSaveToFile)
                 {
@@ -116,9 +117,9 @@ namespace aldenor.DGM
                 }
             }
 
-            // Reached whether or not Load_LandXML returned true, so OK here only tells the caller
-            // that an input file was named.
-            this.DialogResult = DialogResult.OK;
+            // OK only when Load_LandXML returned true; a surface that could not be loaded closes
+            // the dialog as aborted, so the caller does not take it as imported.
+            this.DialogResult = bLoaded ? DialogResult.OK : DialogResult.Abort;
             this.Close();
         }
 

@@ -91,7 +91,8 @@ namespace aldenor.DGM
             }
 
             // Einlesen REBs und Interpolationen starten
-            if (this.m_clDgm.Load_REBfile(EingabeDgmDA45, EingabeDgmDA49, EingabeDgmDA58))
+            bool bLoaded = this.m_clDgm.Load_REBfile(EingabeDgmDA45, EingabeDgmDA49, EingabeDgmDA58);
+            if (bLoaded)
             {
                 if (this.m_bSaveToFile)
                 {
@@ -106,9 +107,9 @@ namespace aldenor.DGM
                 }
             }
 
-            // Reached whether or not Load_REBfile returned true, so OK only means a DA45 file was
-            // named.
-            this.DialogResult = DialogResult.OK;
+            // OK only when Load_REBfile returned true; files that could not be loaded close the
+            // dialog as aborted, so the caller does not take them as imported.
+            this.DialogResult = bLoaded ? DialogResult.OK : DialogResult.Abort;
             this.Close();
         }
 

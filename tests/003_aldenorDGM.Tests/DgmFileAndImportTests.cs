@@ -161,6 +161,24 @@ namespace aldenorDGM.Tests
             Assert.False(clDgm.Load_LandXML(csXml, 2));
         }
 
+        [Theory]
+        [InlineData("leer.xml", "<LandXML><Surfaces><Surface name=\"Leer\"><Definition surfType=\"TIN\"><Pnts/></Definition></Surface></Surfaces></LandXML>", false)]
+        [InlineData("leer.reb", "00 Kopfzeile\n99\n", false)]
+        [InlineData("hang.reb", "45      1          0         0    100000\n45      2      10000         0    101000\n45      3      10000     10000    103000\n58 01 1 1 2 3\n99\n", true)]
+        public void ImportDialog_Ok_ReportsImportOnlyWhenTheModelWasLoaded(string csName, string csInhalt, bool bGeladen)
+        {
+            string csFile = Datei(csName, csInhalt);
+            CL_melbeVik clDgm = NeuesDgm(null);
+            using (System.Windows.Forms.Form clDlg = csName.EndsWith(".xml")
+                ? (System.Windows.Forms.Form)new FRM_melbeVik_Import_LandXML(clDgm, m_csDir, false) { LandXML_FileName = csFile }
+                : new FRM_melbeVik_Import_REB(clDgm, m_csDir, false) { REB_FileName = csFile })
+            {
+                clDlg.Show();
+                ((System.Windows.Forms.Button)clDlg.Controls.Find("BUT_Ok", true)[0]).PerformClick();
+                Assert.Equal(bGeladen, clDlg.DialogResult == System.Windows.Forms.DialogResult.OK);
+            }
+        }
+
         [Fact]
         public void DynDgmGrid_SavedAsDg4x_InterpolatesWorkedHeights()
         {
