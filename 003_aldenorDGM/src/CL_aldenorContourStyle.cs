@@ -1153,11 +1153,11 @@ namespace aldenor.DGM
             return (bruck);
         }
         //-----------------------------------------------------------------------
-        public void Serialize(string csFileName)
+        public bool Serialize(string csFileName)
         {
             if ((csFileName==null)||(csFileName.Length <= 0))
             {
-                return;
+                return false;
             }
             TextWriter textWriter = null;
             try
@@ -1169,15 +1169,17 @@ namespace aldenor.DGM
                 serializer.Serialize(textWriter, this);
                 // The file name is stored only after writing has succeeded.
                 m_csFileName = csFileName;
+                return true;
             }
             catch (Exception ex)
             {
-                // Errors are swallowed, so the caller cannot tell whether the file was written.
+                // A file that could not be written returns false.
                 string str = ex.Message;
                 if (ex.InnerException != null)
                 {
                     str += ex.InnerException.Message;
                 }
+                return false;
             }
             finally
             {

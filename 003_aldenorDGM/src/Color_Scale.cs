@@ -997,10 +997,13 @@ namespace aldenor.DGM
 
 
 
-        public void Serialize(string csFileName)
+        /// <summary>
+        /// False when nothing was written: no file name, or the file could not be written.
+        /// </summary>
+        public bool Serialize(string csFileName)
         {
             if (csFileName == null || csFileName.Length <= 0)
-                return;
+                return false;
 
             TextWriter clStreamWriter = null;
 
@@ -1017,6 +1020,7 @@ namespace aldenor.DGM
                 clSerializer.Serialize(clStreamWriter, this);
                 // FileName is only updated after the serializer finished without throwing.
                 m_csFileName = csFileName;
+                return true;
             }
             catch (Exception clExc)
             {
@@ -1026,6 +1030,7 @@ namespace aldenor.DGM
 
                 if (clExc.InnerException != null)
                     csMsg = clExc.InnerException.Message;
+                return false;
             }
             finally
             {

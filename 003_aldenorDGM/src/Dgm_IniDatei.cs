@@ -360,28 +360,29 @@ namespace aldenor.DGM
         /// <summary>
         ///  Serialisiert das Objekt in die angegebene Datei (update this)
         /// </summary>
-        public void Serialize(string csFileName)
+        public bool Serialize(string csFileName)
 		{
-            // A null or empty file name writes nothing and reports nothing.
+            // A null or empty file name writes nothing and returns false.
             if (csFileName ==null || csFileName.Length <= 0)
 			{
-				return;
+				return false;
 			}
 			System.IO.TextWriter xwrTagWriter = null;
             try
 			{
-                // An existing file is overwritten. Any failure while writing is caught, so the
-                // caller cannot tell whether the file was written.
+                // An existing file is overwritten. A failure while writing is caught and returns
+                // false.
                 xwrTagWriter = new System.IO.StreamWriter(csFileName);
                 XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(this.GetType());
                 serializer.Serialize(xwrTagWriter, this);
+                return true;
             }
             catch (Exception exp)
             {
                 string m = exp.Message;
                 if (exp.InnerException != null)
                     m = exp.InnerException.Message;
-                return;
+                return false;
             }
             finally
             {
@@ -782,13 +783,13 @@ namespace aldenor.DGM
 	    /// <summary>
 	    ///  Serialisiert das Objekt in die angegebene Datei (update this)
 	    /// </summary>
-        public void Serialize(string csFileName)
+        public bool Serialize(string csFileName)
 		{
-            // A null or empty file name writes nothing. Write failures are caught and not
-            // reported.
+            // A null or empty file name writes nothing. Write failures are caught and return
+            // false.
             if (csFileName == null || csFileName.Length <= 0)
 			{
-				return;
+				return false;
 			}
             System.IO.TextWriter xwrTagWriter = null;
             try
@@ -796,13 +797,14 @@ namespace aldenor.DGM
                 xwrTagWriter = new System.IO.StreamWriter(csFileName);
                 XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(this.GetType());
                 serializer.Serialize(xwrTagWriter, this);
+                return true;
             }
             catch (Exception exp)
             {
                 string m = exp.Message;
                 if (exp.InnerException != null)
                     m = exp.InnerException.Message;
-                return;
+                return false;
             }
             finally
             {

@@ -151,8 +151,8 @@ namespace aldenor.DGM
             clDefaults.LoadFromIniFile(csPathName);
 
             csPathName = clDgmApplication.FileNameAtUserIniPath(melbeVikRes.DGM_XINI);
-            // Serialize swallows every error, so a failed write leaves no XML file and the INI is
-            // read again on the next start.
+            // A failed write (Serialize returns false) leaves no XML file, so the INI is read again
+            // on the next start.
             clDefaults.Serialize(csPathName);
             return clDefaults;
         }
@@ -288,24 +288,24 @@ namespace aldenor.DGM
         /// Serialize Defaults mit letzten Einstellungen des Users 
         /// </summary>
         /// <param name="csFileName"></param>
-        public void Serialize(string csFileName)
+        public bool Serialize(string csFileName)
         {
             TextWriter writer = null;
-            // A null or empty name writes nothing and does not throw.
-            if (csFileName == null) return;
-            if (csFileName.Length <= 0 ) return;
+            // A null or empty name writes nothing and returns false.
+            if (csFileName == null) return false;
+            if (csFileName.Length <= 0 ) return false;
              try
             {
                     writer = new StreamWriter(csFileName);
                     XmlSerializer ser = new XmlSerializer(this.GetType());
                     ser.Serialize(writer, this);
-                    return;
+                    return true;
             }
             catch (Exception ex)
             {
                 string csErr = ex.Message;
                 if (ex.InnerException != null) csErr = ex.InnerException.Message;
-                return;
+                return false;
             }
             finally
             {

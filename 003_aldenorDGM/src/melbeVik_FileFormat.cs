@@ -1349,13 +1349,13 @@ namespace aldenor.DGM
         }
 
         /// <summary>
-        /// A null or empty file name writes nothing. Any exception during writing is caught here
-        /// and never reaches the caller.
+        /// A null or empty file name writes nothing. An exception during writing is caught here;
+        /// both return false.
         /// </summary>
-        public void Serialize(string csFileName)
+        public bool Serialize(string csFileName)
         {
             if (csFileName == null || csFileName.Length <= 0)
-                return;
+                return false;
 
             TextWriter clWriter = null;
             try
@@ -1363,7 +1363,7 @@ namespace aldenor.DGM
                 clWriter = new StreamWriter(csFileName);
                 XmlSerializer serializer = new XmlSerializer(GetType());
                 serializer.Serialize(clWriter, this);
-                return;
+                return true;
 
             }
             catch (Exception ex)
@@ -1373,7 +1373,7 @@ namespace aldenor.DGM
                 {
                     csMsg = ex.InnerException.Message;
                 }
-                return;
+                return false;
              }
             finally
             {

@@ -322,6 +322,23 @@ namespace aldenorDGM.Tests
         }
 
         [Fact]
+        public void SettingsFiles_SavedIntoMissingFolder_ReportFailure()
+        {
+            CL_melbeVik_App clApp = new CL_melbeVik_App();
+            Func<string, bool>[] clSpeichern =
+            {
+                f => clApp.ColorScales.Serialize(f), f => clApp.Contours.Serialize(f), f => clApp.Enviroment.Serialize(f),
+                f => new CL_melbeVik_PointSymbolContainer().Serialize(f), f => new CL_melbeVik_FileFormatList().Serialize(f),
+                f => CL_melbeVik_App.Defaults.Serialize(f),
+            };
+            foreach (Func<string, bool> fSpeichern in clSpeichern)
+            {
+                Assert.False(fSpeichern(Path.Combine(m_csDir, "fehlt", "melbeVik.xml")));
+                Assert.True(fSpeichern(Path.Combine(m_csDir, "melbeVik.xml")));
+            }
+        }
+
+        [Fact]
         public void Berme_OfClosedRing_IsClosedRing()
         {
             PolyLine3D clRing = new PolyLine3D { new Point3D(0, 0, 100), new Point3D(20, 0, 100), new Point3D(20, 20, 100), new Point3D(0, 20, 100) };
