@@ -1065,9 +1065,9 @@ namespace aldenor.DGM
                     if (clContainer.Count <= 0)
                         clContainer.Add(CL_melbeVik_ColorScale.CreateDefaultColorScale());
 
-                    // After loading, the first scale is always active: the active scale's position
-                    // read from the file (IndexOfLastUsed) is overridden here.
-                    if (clContainer.Count > 0)
+                    // The active scale is the one at the position read from the file
+                    // (IndexOfLastUsed); the first scale only when the file gave none.
+                    if (clContainer.Count > 0 && clContainer.m_clColorScaleToUse == null)
                         clContainer.m_clColorScaleToUse = clContainer[0];
 
                     return clContainer;

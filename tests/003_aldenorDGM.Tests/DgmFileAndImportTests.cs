@@ -339,6 +339,18 @@ namespace aldenorDGM.Tests
         }
 
         [Fact]
+        public void ColorScales_SavedWithSecondActive_LoadedWithSecondActive()
+        {
+            CL_melbeVik_ColorScaleContainer clSkalen = new CL_melbeVik_ColorScaleContainer();
+            clSkalen.CreateNew("Gelaende", false, 0, 100, 10, System.Drawing.Color.Green, System.Drawing.Color.Brown);
+            clSkalen.CreateNew("Wasser", true, 0, 10, 1, System.Drawing.Color.White, System.Drawing.Color.Blue);
+            Assert.True(clSkalen.Serialize(Path.Combine(m_csDir, "melbeVik.csx")));
+
+            CL_melbeVik_App clApp = new CL_melbeVik_App(Path.Combine(m_csDir, "melbeVik.exe"), m_csDir);
+            Assert.Equal("Wasser", clApp.ColorScales.ColorScaleToUse.Name);
+        }
+
+        [Fact]
         public void Berme_OfClosedRing_IsClosedRing()
         {
             PolyLine3D clRing = new PolyLine3D { new Point3D(0, 0, 100), new Point3D(20, 0, 100), new Point3D(20, 20, 100), new Point3D(0, 20, 100) };
