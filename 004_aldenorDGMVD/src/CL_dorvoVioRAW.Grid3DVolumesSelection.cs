@@ -112,9 +112,9 @@ namespace aldenor.DGM_VD
                     clDrPolyLine.HatchProperties = new vdHatchProperties();
                     clDrPolyLine.HatchProperties.FillMode = VdConstFill.VdFillModeSolid;
                     clDrPolyLine.HatchProperties.FillBkColor.FromSystemColor(clColor);
-                    clDrPolyLine.HatchProperties.FillBkColor.AlphaBlending = (byte) 100;
+                    clDrPolyLine.HatchProperties.FillBkColor.AlphaBlending = (byte) nSolidFillTransparency;
                     clDrPolyLine.HatchProperties.FillColor.FromSystemColor(clColor);
-                    clDrPolyLine.HatchProperties.FillColor.AlphaBlending = (byte) 100;
+                    clDrPolyLine.HatchProperties.FillColor.AlphaBlending = (byte) nSolidFillTransparency;
                     clDrPolyLine.HatchProperties.DrawBoundary = bShowBoundary;
                     CL_aldenorVDRAW.AddToActiveLayoutEntities(m_clVdDocument, clDrPolyLine);
 
