@@ -250,6 +250,24 @@ namespace aldenor.VDRAW.Tests
         }
 
         [Fact]
+        public void DateAxis_LabelsStepInTheirOwnUnit()
+        {
+            var doc = new vdDocument();
+            var clAchse = new aldenorAchse(eAchsTyp.Date, eAchsRichtung.Horizontal) { Layer = "ACH", Legende = "" };
+            clAchse.SetApplikation("APP", -1, -1, -1);
+            clAchse.MinDate = new DateTime(2007, 1, 1);
+            clAchse.MaxDate = new DateTime(2007, 4, 1);
+            clAchse.StepTicksDate = 10; clAchse.DoStepTicksDate = eTicksEvery.Day;
+            clAchse.StepTextDate = 1; clAchse.DoStepTextDate = eTicksEvery.Month;
+            clAchse.Draw(doc);
+
+            // one label on the first of each month, at its day from the start (scale 1)
+            var liTexte = doc.Model.Entities.OfType<vdText>().Where(t => !t.Deleted).ToList();
+            Assert.Equal(new[] { "01.01.2007", "01.02.2007", "01.03.2007", "01.04.2007" }, liTexte.Select(t => t.TextString));
+            Assert.Equal(new[] { 0.0, 31, 59, 90 }, liTexte.Select(t => t.InsertionPoint.x));
+        }
+
+        [Fact]
         public void View_SaveChangeRestore()
         {
             var doc = new vdDocument();

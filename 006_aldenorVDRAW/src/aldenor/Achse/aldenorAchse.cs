@@ -838,7 +838,7 @@ namespace aldenor.Achse
 			}
 
 			// Each pass labels dMinDate and then advances by m_nStepTxt in the unit chosen by
-			// m_eDoStep. m_nStepTxt must be positive for the loop to end. The last label may lie
+			// m_eDoStepTxt. m_nStepTxt must be positive for the loop to end. The last label may lie
 			// on m_dtMaxDate but never beyond it.
 			while(dMinDate <= m_dtMaxDate)
 			{
@@ -872,7 +872,7 @@ namespace aldenor.Achse
 				DrawDatumTickMarks(clVdDocument, dVorherDate, dMinDate, dHoehe);
 				dVorherDate = dMinDate;
 				dLastDate = dMinDate;
-				switch(m_eDoStep)
+				switch(m_eDoStepTxt)
 				{
 					case eTicksEvery.Day:
 					{
