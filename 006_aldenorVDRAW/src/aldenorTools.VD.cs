@@ -765,9 +765,10 @@ namespace aldenor.VDRAW
             }
             else
             {
-                // This path passes clPltPoly as the second out argument, which Poly3D_Offset_EX
-                // only sets to an empty polyline. clPolyOffset is not used further here.
+                // Poly3D_Offset_EX only sets its second out argument to an empty polyline; the
+                // offset is the first polyline of clPolyOffset, as in Poly3D_Versetzen (case 100).
                 bRet = Poly3D_Offset_EX(clVdDocument, clPoly, out clPolyOffset, out clPltPoly, clParameter.m_dHorizDist, clParameter.m_dVertDist, clParameter.m_bDoLinksVomPolygon);
+                if (clPolyOffset.Count > 0) clPltPoly = clPolyOffset[0];
             }
             if (bRet)
             {

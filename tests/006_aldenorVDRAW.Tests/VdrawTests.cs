@@ -250,6 +250,26 @@ namespace aldenor.VDRAW.Tests
         }
 
         [Fact]
+        public void OffsetEX_DrawsTheOffsetLine()
+        {
+            var doc = new vdDocument();
+            var clPoly = new PolyLine3D();
+            clPoly.Add(new Point3D(0, 0, 100));
+            clPoly.Add(new Point3D(10, 0, 100));
+            clPoly.Add(new Point3D(10, 10, 100));
+            var clPar = new CL_aldenorPolyOffsetParameter { m_clPoly = clPoly, m_dHorizDist = 2, m_dVertDist = 1, m_bDoLinksVomPolygon = false };
+
+            vdHandle h = CL_aldenorVDRAW.CreatePoly3D_Offset_EX(doc, clPar, out PolyLine3D clPlt);
+
+            // 2 m to the right of the line, 1 m higher: (0,-2) (12,-2) (12,10)
+            Assert.NotNull(h);
+            vdPolyline clVd = Fig<vdPolyline>(doc, h);
+            Assert.Equal(new[] { "0 -2 101", "12 -2 101", "12 10 101" },
+                Enumerable.Range(0, clVd.VertexList.Count).Select(i => $"{Math.Round(clVd.VertexList[i].x, 6)} {Math.Round(clVd.VertexList[i].y, 6)} {Math.Round(clVd.VertexList[i].z, 6)}"));
+            Assert.Equal(clVd.VertexList.Count, clPlt.Count);
+        }
+
+        [Fact]
         public void DateAxis_LabelsStepInTheirOwnUnit()
         {
             var doc = new vdDocument();
