@@ -235,13 +235,13 @@ namespace obmeno.PaL
 				}
 
 
-				// Decimal commas are assumed only when comma is not the separator and the line has
-				// at most 4 fields, counting empty ones since no RemoveEmptyEntries is used here.
-				// Example: "1;10,5;20,5;3,0" is read with German culture, "1 10.5 20.5 3.0" stays
-				// en-US.
-				if (line.Split(separatorDict[enuActSeparator]).Length <= 4 && enuActSeparator != eSeparatorChar.Komma)
+				// Decimal commas are assumed when comma is not the separator and a coordinate field
+				// (2nd to 4th) holds a comma, in every layout; commas in the later text fields do not
+				// count. Example: "1;10,5;20,5;3,0" and "1;10,5;20,5;3,0;Layer" are read with German
+				// culture, "1 10.5 20.5 3.0" and "1;10.5;20.5;3.0;L;C;Baum, alt" stay en-US.
+				if (enuActSeparator != eSeparatorChar.Komma)
 				{
-					if (obmeno.Util.CountChar.getCountofChar(line, ',') > 0)
+					if (line.Split(new[] { separatorDict[enuActSeparator] }, StringSplitOptions.RemoveEmptyEntries).Skip(1).Take(3).Any(f => f.Contains(',')))
 					{
 						aktKultur = new CultureInfo("DE-de");
 					}

@@ -1418,13 +1418,12 @@ namespace obmeno.PaL
                         }
                     }
                 }
-                // Here the split keeps empty entries. The German culture is chosen only when there
-                // are at most 4 fields, the separator is not a comma, and the line still contains
-                // commas, which must then be decimal commas. Example: "1;2,5;3,5;4,5" gives 4
-                // fields, a semicolon separator and 3 commas, so "DE-de" is used and "2,5" is read
-                // as 2.5.
-                if (csFirstLine.Split(separatorDict[eActSeparatorChar]).Length <= 4 && 
-                    (eActSeparatorChar != eSeparatorChar.Komma && CountChar.getCountofChar(csFirstLine, ',') > 0))  
+                // The German culture is chosen when the separator is not a comma and a coordinate
+                // field (2nd to 4th) holds a comma, which must then be a decimal comma, in every
+                // layout; commas in the later text fields do not count. Example: "1;2,5;3,5;4,5"
+                // or "1;2,5;3,5;4,5;Layer" uses "DE-de" and reads "2,5" as 2.5.
+                if (eActSeparatorChar != eSeparatorChar.Komma && 
+                    csFirstLine.Split(new char[] { separatorDict[eActSeparatorChar] }, StringSplitOptions.RemoveEmptyEntries).Skip(1).Take(3).Any(f => f.Contains(',')))
                 {
                     clCulture = new CultureInfo("DE-de");
                 }
@@ -1732,8 +1731,8 @@ namespace obmeno.PaL
                 }
                 // bei korrekter Trennung "Komma" Datenhandling mit "DE-de" möglich, bisher nicht realisiert
                 // letzte Prüfung!
-                if (csFirstLine.Split(separatorDict[eActSeparatorChar]).Length <= 4 && 
-                    (eActSeparatorChar != eSeparatorChar.Komma  && CountChar.getCountofChar(csFirstLine, ',') > 0)) 
+                if (eActSeparatorChar != eSeparatorChar.Komma && 
+                    csFirstLine.Split(new char[] { separatorDict[eActSeparatorChar] }, StringSplitOptions.RemoveEmptyEntries).Skip(1).Take(3).Any(f => f.Contains(',')))
                 {
                     clCulture = new CultureInfo("DE-de");
                 }
@@ -2137,8 +2136,8 @@ namespace obmeno.PaL
                 }
                 // bei korrekter Trennung "Komma" Datenhandling mit "DE-de" möglich, bisher nicht realisiert
                 // letzte Prüfung!
-                if (csFirstLine.Split(separatorDict[eActSeparatorChar]).Length <= 4 && 
-                    (eActSeparatorChar != eSeparatorChar.Komma && CountChar.getCountofChar(csFirstLine, ',') > 0))  
+                if (eActSeparatorChar != eSeparatorChar.Komma && 
+                    csFirstLine.Split(new char[] { separatorDict[eActSeparatorChar] }, StringSplitOptions.RemoveEmptyEntries).Skip(1).Take(3).Any(f => f.Contains(',')))
                 {
                     clCulture = new CultureInfo("DE-de");
                 }

@@ -252,6 +252,33 @@ namespace obmeno.PaL.Tests
             Assert.Equal("R1", clInsert.Attributes[0].ValueString);
         }
 
+        [Theory]
+        [InlineData("R1;4510,125;5800,5;101,25;Festpunkte")]              // long layout
+        [InlineData("R1;4510,125;5800,5;101,25;Festpunkte;FP;Grenzstein")]  // PaL layout
+        public void ReferencePoints_SemicolonCsvWithDecimalCommas_ReadInLongAndPaLLayout(string csLine)
+        {
+            var clFix = new CL_obmenoFixAndStakeOutPoints(m_csDir);
+            Assert.True(clFix.ReadCsv(WriteFile("fp.csv", csLine), eDateMode.New, eOBMENO_XDataID.ReferencePoint));
+            Assert.True(clFix.FixPoints.GetValue(1).obmenoPoint.IDENT_3D(new Point3D(4510.125, 5800.5, 101.25)));
+        }
+
+        [Fact]
+        public void CsvImport_LongLayoutWithDecimalCommas_PointsLineAndAutoReadGermanNumbers()
+        {
+            string csCsv = WriteFile("long.csv", "P1;10,5;20,25;3,125;Mauer", "P2;11,5;21,25;4,125;Mauer");
+            var clPoints = new CL_obmenoPointsAndLines();
+            Assert.True(clPoints.ReadCsv_Points(csCsv, eDateMode.New));
+            Assert.True(clPoints.Points.GetValue(1).obmenoPoint.IDENT_3D(new Point3D(10.5, 20.25, 3.125)));
+
+            var clAuto = new CL_obmenoPointsAndLines();
+            Assert.True(clAuto.ReadCsv_Auto(csCsv, eDateMode.New));
+            Assert.True(clAuto.Points.GetValue(1).obmenoPoint.IDENT_3D(new Point3D(10.5, 20.25, 3.125)));
+
+            var clLine = new CL_obmenoPointsAndLines();
+            Assert.True(clLine.ReadCsv_Line(csCsv, eDateMode.New));
+            Assert.True(clLine.Lines.GetValue(0).Polyline[1].IDENT_3D(new Point3D(11.5, 21.25, 4.125)));
+        }
+
         [Fact]
         public void PointSymbolTable_SavedAndLoadedAsUserTable()
         {
