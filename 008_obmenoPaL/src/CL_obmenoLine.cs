@@ -3,6 +3,7 @@ using aldenor.GEO;
 using aldenor.VDRAW;
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using VectorDraw.Professional.Constants;
 using VectorDraw.Professional.vdFigures;
 using VectorDraw.Professional.vdObjects;
@@ -432,20 +433,18 @@ namespace obmeno.PaL
             //First of all delete the stuff that was written at the end by earlier processings
             if (!string.IsNullOrEmpty(Attributes.Description))
             {
-                //Remove the last two words of the description
-                if (Attributes.Description.LastIndexOf(" ") >= 0)
+                //Remove the area and the length written at the end of the description
+                if (Regex.IsMatch(Attributes.Description, @" \d+[.,]\d\dm²$"))
                 {
-                    // Cuts at the last space, so a text with no space is kept whole; with the
-                    // second cut below it drops the two words a previous call appended (length, or
-                    // length and area when one of the two was already there). Example: "Fence
-                    // 12.50m" becomes "Fence", then stays "Fence".
+                    // Cuts at the last space only when the last word is an area as written below
+                    // ("8.00m²"), and the second cut only when it is then a length ("12.50m"), so
+                    // an area label and a plain line label both go whole and the user's own text
+                    // stays. Example: "Old fence 12.50m 8.00m²" and "Old fence 12.50m" become
+                    // "Old fence", and "Old fence" stays "Old fence".
                     Attributes.Description = Attributes.Description.Substring(0, Attributes.Description.LastIndexOf(" "));
                 }
 
-                // A second cut is needed because an area label ends in two words ("12.50m
-                // 8.00m²"); for a plain line label it also removes a word of the user's own text,
-                // e.g. "Old fence 12.50m" ends as "Old".
-                if (Attributes.Description.LastIndexOf(" ") >= 0)
+                if (Regex.IsMatch(Attributes.Description, @" \d+[.,]\d\dm$"))
                 {
                     Attributes.Description = Attributes.Description.Substring(0, Attributes.Description.LastIndexOf(" "));
                 }

@@ -280,6 +280,27 @@ namespace obmeno.PaL.Tests
         }
 
         [Fact]
+        public void Line_ClosedOpenedAndMadeAreaAgain_KeepsTheUsersDescription()
+        {
+            CL_obmenoPointsAndLines clPaL = NewSet(out CL_obmenoPointManager clManager);
+            CL_obmenoLine clLine = clPaL.Lines.GetValue(1);
+            clLine.AddPoint(clManager.GetNew_ControlPoint(new Point3D(5432110.0, 5801250.0, 100.0), m_Symbols.GetSymbolByButton("button_pkt01"), "", "", new WGS84Point()), 2);
+            var clDoc = new vdDocument();
+            clPaL.Lines.Draw(clDoc, "OBMENO-PAL", "PointsAndLines");
+            clLine.Attributes.Description = "Zaun am Weg";
+
+            clLine.LineClose(clDoc, true);
+            clLine.LineClose(clDoc, false);
+            Assert.Equal("Zaun am Weg " + clLine.Polyline.Length3D().ToString("F2") + "m", clLine.Attributes.Description);
+
+            clLine.ChangeToArea(clDoc);
+            Assert.StartsWith("Zaun am Weg " + clLine.Polyline.Length3D().ToString("F2") + "m ", clLine.Attributes.Description);
+            Assert.EndsWith("m²", clLine.Attributes.Description);
+            clLine.TurnOffArea(clDoc);
+            Assert.Equal("Zaun am Weg " + clLine.Polyline.Length3D().ToString("F2") + "m", clLine.Attributes.Description);
+        }
+
+        [Fact]
         public void PointSymbolTable_SavedAndLoadedAsUserTable()
         {
             string csTable = Path.Combine(m_csDir, "Symbole.csv");
