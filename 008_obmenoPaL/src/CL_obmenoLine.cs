@@ -485,13 +485,14 @@ namespace obmeno.PaL
             //First of all delete the stuff that was written at the end by earlier processings
             if (!string.IsNullOrEmpty(Attributes.Description))
             {
-                //Remove the last two words of the description
-                if (Attributes.Description.LastIndexOf(" ") >= 0)
+                //Remove the area and the length written at the end of the description, as in
+                //SetAttributesDescriptionLengthOrSurface
+                if (Regex.IsMatch(Attributes.Description, @" \d+[.,]\d\dm²$"))
                 {
                     Attributes.Description = Attributes.Description.Substring(0, Attributes.Description.LastIndexOf(" "));
                 }
 
-                if (Attributes.Description.LastIndexOf(" ") >= 0)
+                if (Regex.IsMatch(Attributes.Description, @" \d+[.,]\d\dm$"))
                 {
                     Attributes.Description = Attributes.Description.Substring(0, Attributes.Description.LastIndexOf(" "));
                 }

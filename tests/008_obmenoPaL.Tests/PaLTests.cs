@@ -301,6 +301,24 @@ namespace obmeno.PaL.Tests
         }
 
         [Fact]
+        public void Line_PointsRemoved_KeepsTheUsersDescription()
+        {
+            CL_obmenoPointsAndLines clPaL = NewSet(out CL_obmenoPointManager clManager);
+            CL_obmenoLine clLine = clPaL.Lines.GetValue(1);
+            CL_obmenoPointSymbol clSymbol = m_Symbols.GetSymbolByButton("button_pkt01");
+            clLine.AddPoint(clManager.GetNew_ControlPoint(new Point3D(5432110.0, 5801250.0, 100.0), clSymbol, "", "", new WGS84Point()), 2);
+            clLine.AddPoint(clManager.GetNew_ControlPoint(new Point3D(5432100.0, 5801250.0, 100.0), clSymbol, "", "", new WGS84Point()), 3);
+            var clDoc = new vdDocument();
+            clPaL.Lines.Draw(clDoc, "OBMENO-PAL", "PointsAndLines");
+            clLine.Attributes.Description = "Zaun am Weg";
+
+            clLine.RemovePoint(3, clDoc);
+            clLine.RemovePoint(2, clDoc);
+            Assert.Equal(2, clLine.Polyline.Count);
+            Assert.Equal("Zaun am Weg " + clLine.Polyline.Length3D().ToString("F2") + "m", clLine.Attributes.Description);
+        }
+
+        [Fact]
         public void PointSymbolTable_SavedAndLoadedAsUserTable()
         {
             string csTable = Path.Combine(m_csDir, "Symbole.csv");
