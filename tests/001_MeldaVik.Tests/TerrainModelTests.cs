@@ -4,6 +4,7 @@ using MeldaVik.Tests.Helpers;
 using MeldaVik.Utilities;
 using VectorDraw.Geometry;
 using VectorDraw.Professional.vdFigures;
+using VectorDraw.Professional.vdPrimaries;
 using Xunit;
 using aldenor.GEO;
 
@@ -77,6 +78,40 @@ namespace MeldaVik.Tests
             Picked(name).Offset(2.5);
             Assert.Equal(104.9, Height(Picked(name), 4, 4));
             Assert.Single(Figures.OfType<vdPolyface>());
+        }
+
+        /// <summary>The drawn polylines tagged with the id.</summary>
+        private List<vdPolyline> Tagged(int id) =>
+            Figures.OfType<vdPolyline>().Where(f => f.XProperties.Count > 1 && (int)f.XProperties[1].PropValue == id).ToList();
+
+        [Fact]
+        public void A_breakline_without_height_is_loaded_again_from_the_drawing_and_kept_when_the_model_is_redrawn()
+        {
+            // the 3 x 3 grid at 100 m gets the closed square (5,5)-(15,5)-(15,15)-(5,15) at 100 m: a closed line
+            // added to a model is a breakline without height; the model is saved as .dg1
+            var dgmInfo = new DgmInfo { Name = "innen", MeshColor = Vd.ActivePenColor };
+            Answer(InsertPoints(Grid((x, y) => 100)));
+            Assert.True(Vd.SelectEntities(out dgmInfo.Selection, dgmInfo.DgmInputObjects, "USER", "", ""));
+            var dgm = new DGMWrapper(Doc, Paths.TempDirPath);
+            dgm.CreateAndSaveDGM(dgmInfo, Paths.TempDirPath);
+            var square = Vd.DrawPolyline(new gPoints { new(5, 5, 100), new(15, 5, 100), new(15, 15, 100), new(5, 15, 100) }, "0", true, false);
+            Answer(new List<vdFigure> { square });
+            Assert.True(Vd.SelectEntities(out dgmInfo.Selection, dgmInfo.DgmInputObjects, "USER", "", ""));
+            dgm.ExtendDgm();
+            Assert.True(dgm.ExportToFile(File("innen.dg1"), ""));
+
+            // opened in a new drawing with its border edges shown: the square is drawn with tag 9016
+            Vd.NewDocument();
+            var import = new DGMWrapper(Doc, Paths.TempDirPath);
+            Assert.True(import.LoadFromFile(File("innen.dg1")));
+            import.CreateLoadedDgm(new DgmInfo { Name = "innen", MeshColor = Vd.ActivePenColor, ShowBorderEdge = true });
+            Assert.Single(Tagged(9016));
+
+            // OffsetDgmIcon loads the model from the drawing and draws it again 2.5 m up, the square with it
+            Picked("innen").Offset(2.5);
+            var line = Assert.Single(Tagged(9016));
+            Assert.Equal(4, line.VertexList.Count);
+            Assert.All(line.VertexList, v => Assert.Equal(102.5, v.z, 6));
         }
     }
 }

@@ -312,14 +312,15 @@ namespace MeldaVik.Utilities
                         MelbeVik.Application.m_bShowMitRnd = MelbeVik.Application.m_bDelLayerRnd;
                     }
 
-                    // add breaking line without height
+                    // add breaking line without height; it is drawn and removed with the border
+                    // (see DrawBreakingEdges), so its layer is the border layer
                     if (IsDGM(pKnotItem, 9016, name))
                     {
                         MelbeVik.ConvertToBrk(VdTools.GetPolyLine3DFromEntity(pKnotItem, true), out _, true);
-                        _dgmInfo.Layers.BreakingEdge = pKnotItem.Layer.Name;
-                        _dgmInfo.ShowBreakingEdge = !string.IsNullOrEmpty(_dgmInfo.Layers.BreakingEdge);
-                        MelbeVik.Application.m_bDelLayerBrk = !string.IsNullOrEmpty(_dgmInfo.Layers.BreakingEdge);
-                        MelbeVik.Application.m_bShowMitBrk = MelbeVik.Application.m_bDelLayerBrk;
+                        _dgmInfo.Layers.BorderEdge = pKnotItem.Layer.Name;
+                        _dgmInfo.ShowBorderEdge = !string.IsNullOrEmpty(_dgmInfo.Layers.BorderEdge);
+                        MelbeVik.Application.m_bDelLayerRnd = !string.IsNullOrEmpty(_dgmInfo.Layers.BorderEdge);
+                        MelbeVik.Application.m_bShowMitRnd = MelbeVik.Application.m_bDelLayerRnd;
                     }
 
                     // add breaking line
@@ -2741,9 +2742,8 @@ namespace MeldaVik.Utilities
                  !((string)xData[0].PropValue).Equals(csBaseName)))
                 return false;
             var nID = (int)xData[1].PropValue;
-            // 9016, 9021 and 9040 are outside this set, so SelectAllEntitiesInDrawing leaves them
-            // out.
-            return nID is >= 9010 and <= 9014 || nID == 9020;
+            // 9021 and 9040 are outside this set, so SelectAllEntitiesInDrawing leaves them out.
+            return nID is >= 9010 and <= 9014 || nID == 9016 || nID == 9020;
         }
 
         #endregion
