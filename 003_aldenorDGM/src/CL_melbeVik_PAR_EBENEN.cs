@@ -4,7 +4,7 @@ using System.Collections;
 namespace aldenor.DGM
 {
     /// <summary>
-    /// Holds a list of planes. The indexer casts each element to CL_melbeVik_PAR_EBENEN.
+    /// Holds a list of planes. The indexer returns each element as a plane (CL_melbeVik_PAR_EBENE).
     /// </summary>
     public class CL_melbeVik_PAR_EBENEN
     {
@@ -12,11 +12,11 @@ namespace aldenor.DGM
         public CL_melbeVik_PAR_EBENEN()
         {
         }
-        public CL_melbeVik_PAR_EBENEN this[int index]
+        public CL_melbeVik_PAR_EBENE this[int index]
         {
             get
             {
-                return (CL_melbeVik_PAR_EBENEN)(this.m_alEbenen[index]);
+                return (CL_melbeVik_PAR_EBENE)(this.m_alEbenen[index]);
             }
         }
 
