@@ -241,7 +241,7 @@ namespace obmeno.PaL
 				// culture, "1 10.5 20.5 3.0" and "1;10.5;20.5;3.0;L;C;Baum, alt" stay en-US.
 				if (enuActSeparator != eSeparatorChar.Komma)
 				{
-					if (line.Split(new[] { separatorDict[enuActSeparator] }, StringSplitOptions.RemoveEmptyEntries).Skip(1).Take(3).Any(f => f.Contains(',')))
+					if (CL_obmenoPointsAndLines.CoordinateHasComma(line, separatorDict[enuActSeparator]))
 					{
 						aktKultur = new CultureInfo("DE-de");
 					}

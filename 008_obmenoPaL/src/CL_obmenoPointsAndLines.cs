@@ -1330,6 +1330,14 @@ namespace obmeno.PaL
             {eSeparatorChar.Tabulator, '\t'}
         };
         /// <summary>
+        /// True when a coordinate field (2nd to 4th) of the line holds a comma, which must then be a
+        /// decimal comma; commas in the later text fields do not count.
+        /// </summary>
+        internal static bool CoordinateHasComma(string csLine, char cSeparator)
+        {
+            return csLine.Split(new char[] { cSeparator }, StringSplitOptions.RemoveEmptyEntries).Skip(1).Take(3).Any(f => f.Contains(','));
+        }
+        /// <summary>
         /// CSV-Datei einlesen, wenn nötig neu anlegen.
         /// Grundlage für die Punktdarstellung ist die gewählte Standardpunktdarstellung symbol_type,layer und scale werden im CSV verwendet
         /// Punktinformationen: id,Code,X,Y,Z werden eingelesen, in der angegebenen Reihenfolge!
@@ -1423,7 +1431,7 @@ namespace obmeno.PaL
                 // layout; commas in the later text fields do not count. Example: "1;2,5;3,5;4,5"
                 // or "1;2,5;3,5;4,5;Layer" uses "DE-de" and reads "2,5" as 2.5.
                 if (eActSeparatorChar != eSeparatorChar.Komma && 
-                    csFirstLine.Split(new char[] { separatorDict[eActSeparatorChar] }, StringSplitOptions.RemoveEmptyEntries).Skip(1).Take(3).Any(f => f.Contains(',')))
+                    CoordinateHasComma(csFirstLine, separatorDict[eActSeparatorChar]))
                 {
                     clCulture = new CultureInfo("DE-de");
                 }
@@ -1732,7 +1740,7 @@ namespace obmeno.PaL
                 // bei korrekter Trennung "Komma" Datenhandling mit "DE-de" möglich, bisher nicht realisiert
                 // letzte Prüfung!
                 if (eActSeparatorChar != eSeparatorChar.Komma && 
-                    csFirstLine.Split(new char[] { separatorDict[eActSeparatorChar] }, StringSplitOptions.RemoveEmptyEntries).Skip(1).Take(3).Any(f => f.Contains(',')))
+                    CoordinateHasComma(csFirstLine, separatorDict[eActSeparatorChar]))
                 {
                     clCulture = new CultureInfo("DE-de");
                 }
@@ -2137,7 +2145,7 @@ namespace obmeno.PaL
                 // bei korrekter Trennung "Komma" Datenhandling mit "DE-de" möglich, bisher nicht realisiert
                 // letzte Prüfung!
                 if (eActSeparatorChar != eSeparatorChar.Komma && 
-                    csFirstLine.Split(new char[] { separatorDict[eActSeparatorChar] }, StringSplitOptions.RemoveEmptyEntries).Skip(1).Take(3).Any(f => f.Contains(',')))
+                    CoordinateHasComma(csFirstLine, separatorDict[eActSeparatorChar]))
                 {
                     clCulture = new CultureInfo("DE-de");
                 }
