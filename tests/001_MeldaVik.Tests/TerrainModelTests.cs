@@ -85,6 +85,16 @@ namespace MeldaVik.Tests
             Figures.OfType<vdPolyline>().Where(f => f.XProperties.Count > 1 && (int)f.XProperties[1].PropValue == id).ToList();
 
         [Fact]
+        public void The_lines_of_a_border_within_the_model_run_from_corner_to_corner()
+        {
+            // the border lies inside the 3 x 3 grid; its last side, from (5,5.4) back to (5,5), is 0.4 m short
+            var dgm = Picked(BuildDgm(InsertPoints(Grid((x, y) => 100))));
+            var border = new vdPolyline(Doc, new Vertexes { new gPoint(5, 5), new gPoint(15, 5), new gPoint(15, 15), new gPoint(5, 15), new gPoint(5, 5.4) });
+            var lines = dgm.FindLinesWithinDGM(border, 10).Select(l => FormattableString.Invariant($"{l[0].x:F1},{l[0].y:F1}-{l[1].x:F1},{l[1].y:F1}"));
+            Assert.Equal(new[] { "5.0,5.0-15.0,5.0", "15.0,5.0-15.0,15.0", "15.0,15.0-5.0,15.0", "5.0,15.0-5.0,5.4", "5.0,5.4-5.0,5.0" }, lines);
+        }
+
+        [Fact]
         public void A_breakline_without_height_is_loaded_again_from_the_drawing_and_kept_when_the_model_is_redrawn()
         {
             // the 3 x 3 grid at 100 m gets the closed square (5,5)-(15,5)-(15,15)-(5,15) at 100 m: a closed line

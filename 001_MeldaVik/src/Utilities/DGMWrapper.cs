@@ -895,8 +895,8 @@ namespace MeldaVik.Utilities
             {
                 Vertex start = lineVertexes[i];
                 Vertex end = lineVertexes[i + 1];
-                Vector toEnd = new Vector(start, end) / step;
-                var steps = Convert.ToInt32(start.Distance3D(end)) * step;
+                var steps = Math.Max(1, Convert.ToInt32(start.Distance3D(end)) * step);
+                Vector toEnd = new Vector(start, end) / steps;
 
                 for (var j = 0; j < steps; j++)
                 {
