@@ -29,15 +29,16 @@ namespace MinoTra
 
             PointDouble point2d = new PointDouble { X = point.Latitude, Y = point.Longitude };
 
-            // A zone of -1 means the zone is derived from the point. Degree-minute input is
-            // converted to decimal first, because GetZone is given decimal degrees.
+            // Degree-minute input is converted to decimal first, because GetZone and the
+            // projection below are given decimal degrees.
+            if (format == eAngleFormat.degreeMinutes)
+            {
+                point2d = Global.DegMin2Decimal(point2d);
+            }
+
+            // A zone of -1 means the zone is derived from the point.
             if (zone == -1) // Determine zone based on your location
             {
-                if (format == eAngleFormat.degreeMinutes)
-                {
-                    point2d = Global.DegMin2Decimal(point2d);
-                }
-
                 iZone = Global.GetZone(new sWGS84 { Latitude = point2d.X, Longitude = point2d.Y, Altitude = point.Altitude });
             }
 

@@ -66,6 +66,11 @@ public class TransformationTests : IDisposable
         Near(P.Latitude, back.Latitude, 1e-7);
         Near(P.Longitude, back.Longitude, 1e-7);
         Assert.Equal(150, back.Altitude, 9);
+
+        // The same point given in degree-minutes with its zone gets the same scale.
+        string dmPath = Path.Combine(dir, "site-dm");
+        Assert.True(new Transformation().Initialize(eLocType.local, 32, 40, 0, new sWGS84 { Latitude = 5006.0, Longitude = 930.0, Altitude = 150 }, ref dmPath, eAngleFormat.degreeMinutes, eHeightMode.GNSS));
+        Near(scale, LocSerialize.DeSerializeFromXML(dmPath).MassstabProjektion, 1e-9);
     }
 
     [Fact]
