@@ -126,7 +126,7 @@ namespace aldenor.DGM
             double dDeterminante = 0;
             double dHilfe = 0;
             //Invertieren der Matrix
-            if (m_MatUcsToWcs.Pivot(m_MatWcsToUcs, dDeterminante, dHilfe) != 0)
+            if (m_MatUcsToWcs.Pivot(m_MatWcsToUcs, ref dDeterminante, ref dHilfe) != 0)
             {
                 Clear();
                 return false;

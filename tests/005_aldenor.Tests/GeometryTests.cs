@@ -116,6 +116,19 @@ namespace aldenor.Tests
         }
 
         [Fact]
+        public void PivotInvertsAndReportsResidualAndCondition()
+        {
+            // The inverse of [[2,1],[1,3]] is [[0.6,-0.2],[-0.2,0.4]]; the largest row sums 4 and 0.8 give 3.2.
+            var clMatrix = new CL_aldenorMatrix(2, 2) { [0, 0] = 2, [0, 1] = 1, [1, 0] = 1, [1, 1] = 3 };
+            var clInverse = new CL_aldenorMatrix(2, 2);
+            double s = double.NaN, cond = double.NaN;
+            Assert.Equal(0, clMatrix.Pivot(clInverse, ref s, ref cond));
+            Assert.Equal(-0.2, clInverse[0, 1], 9);
+            Assert.Equal(0.0, s, 9);
+            Assert.Equal(3.2, cond, 9);
+        }
+
+        [Fact]
         public void PolylineLevelPointsSideAndThinning()
         {
             // The last segment of an open line rises through 15 m: the point is inserted there.

@@ -915,7 +915,7 @@ namespace aldenor.Matrix
         /// <param name="s"></param>
         /// <param name="cond"></param>
         /// <returns></returns>
-        public int Pivot(CL_aldenorMatrix clMtrInv, double s, double cond)
+        public int Pivot(CL_aldenorMatrix clMtrInv, ref double s, ref double cond)
         {
             // lpRi[i] holds the pivot column chosen for row i, and lpSi[j] the pivot row chosen
             // for column j. -1 means not used yet.
