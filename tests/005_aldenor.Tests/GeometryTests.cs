@@ -297,6 +297,22 @@ namespace aldenor.Tests
         }
 
         [Fact]
+        public void GridDirectionFromTwoPointsTurnsTheNodes()
+        {
+            // A grid pointing east (100 gon) has its R axis running south.
+            var clGrid = new aldenorGridNet { Step_RX = 10, Step_HY = 10 };
+            clGrid.GetRichtung(new Point3D(0, 0, 0), new Point3D(5, 0, 0));
+            Point3D clNode = clGrid.PunktKoordinaten(1, 0);
+            Assert.Equal(0.0, clNode.X, 9);
+            Assert.Equal(-10.0, clNode.Y, 9);
+            var clGrid3D = new aldenorGridNet3D();
+            clGrid3D.GetRichtung(new Point3D(0, 0, 0), new Point3D(5, 0, 0));
+            clNode = clGrid3D.PunktKoordinaten(1, 0, 0);
+            Assert.Equal(0.0, clNode.X, 9);
+            Assert.Equal(-25.0, clNode.Y, 9);
+        }
+
+        [Fact]
         public void Grid3DCloneKeepsItsOwnData()
         {
             var clGrid = new aldenorGridNet3D();

@@ -482,6 +482,8 @@ public class aldenorGridNet_ZItem
         dX=PktTo.X-PktFrom.X;
         dY=PktTo.Y-PktFrom.Y;
         m_dRichtung=aldenorGeo.Richtungswinkel( dX, dY );
+        m_dSinus=Math.Sin( CLgtcTG.RADIANSG( m_dRichtung ) );
+        m_dCosinus=Math.Cos( CLgtcTG.RADIANSG( m_dRichtung ) );
       }
 
       /// <summary>

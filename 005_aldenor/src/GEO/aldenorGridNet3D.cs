@@ -905,12 +905,12 @@ namespace aldenor.GEO
         /// </summary>
         public void GetRichtung(Point3D PktFrom, Point3D PktTo)
         {
-            // Sets the bearing field directly without refreshing the cached sine and cosine; call
-            // ElementeErmitteln or set Rotation afterwards.
             double dDifW = PktTo.X - PktFrom.X;
             double dDifH = PktTo.Y - PktFrom.Y;
 
             m_dRichtung = aldenorGeo.Richtungswinkel(dDifW, dDifH);
+            m_dSinus = Math.Sin(TG.CLgtcTG.RADIANSG(m_dRichtung));
+            m_dCosinus = Math.Cos(TG.CLgtcTG.RADIANSG(m_dRichtung));
         }
 
         /// <summary>
