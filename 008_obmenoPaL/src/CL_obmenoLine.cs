@@ -378,18 +378,21 @@ namespace obmeno.PaL
             List<aldenorPointAttr> PointsList = new List<aldenorPointAttr>();
             List<string> LinkList = new List<string>();
             string csPointNr = string.Empty;
+            PolyLine3D clPolyline = Polyline;
 
             //Check if the direction of the polyline is calculated anti clockwise
             if (Polyline.Area > 0)
             {
-                //If anti clockwise the polyline is reversed to run clockwise
-                Polyline.Invers();
+                //If anti clockwise a reversed copy is used to run clockwise, so the line keeps
+                //the point order of its drawn polyline
+                clPolyline = new PolyLine3D(Polyline);
+                clPolyline.Invers();
 
             }
 
-            for (int i = 0; i < Polyline.Count; i++)
+            for (int i = 0; i < clPolyline.Count; i++)
             {
-                aldenorPointAttr csNewPointAttr = new aldenorPointAttr(Polyline[i]);
+                aldenorPointAttr csNewPointAttr = new aldenorPointAttr(clPolyline[i]);
                 // Point numbers are "#1".."#n" in polyline order; the link list uses the same
                 // strings to chain the points into the outline.
                 csPointNr = $"#{i + 1}";
@@ -453,8 +456,6 @@ namespace obmeno.PaL
             //Check whether additional informatio is written at the end of the descriptiont
             if (Attributes.IsArea == true)
             {
-                // Area3D may reverse Polyline in place, so the point order can change just by
-                // relabelling an area.
                 double dArea = Area3D(new CL_melbeVik_App());
 
                 // Length3D and the area are written with two decimals in the current culture, so

@@ -296,6 +296,9 @@ namespace obmeno.PaL.Tests
             clLine.ChangeToArea(clDoc);
             Assert.StartsWith("Zaun am Weg " + clLine.Polyline.Length3D().ToString("F2") + "m ", clLine.Attributes.Description);
             Assert.EndsWith("m²", clLine.Attributes.Description);
+            // the area runs anticlockwise; the line keeps the point order of its drawn polyline
+            var clDrawn = (vdPolyline)clDoc.FindFromHandle(clLine.Attributes.VdrawHandle, typeof(vdPolyline));
+            Assert.Equal(clDrawn.VertexList[0].x, clLine.Polyline[0].X);
             clLine.TurnOffArea(clDoc);
             Assert.Equal("Zaun am Weg " + clLine.Polyline.Length3D().ToString("F2") + "m", clLine.Attributes.Description);
         }
