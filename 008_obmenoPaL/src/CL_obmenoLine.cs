@@ -36,6 +36,11 @@ namespace obmeno.PaL
         /// </summary>
         public List<int> KeysOfDedicatedDgms { get; set; }
 
+        /// <summary>
+        /// Handle of the hatch that a draw for CAD creates beside the outline
+        /// </summary>
+        private vdHandle m_VdHandleHatch;
+
         #region Constructors and destructors
 
         /// <summary>
@@ -697,6 +702,11 @@ namespace obmeno.PaL
                 // never stack copies.
                 CL_aldenorVDRAW.DeleteEntitiy(VdDocument, Attributes.m_VdHandle);
             }
+            if (m_VdHandleHatch != null)
+            {
+                CL_aldenorVDRAW.DeleteEntitiy(VdDocument, m_VdHandleHatch);
+                m_VdHandleHatch = null;
+            }
 
             //Create the vdraw data
             Polyline.Closed = Attributes.Closed;
@@ -737,10 +747,9 @@ namespace obmeno.PaL
                     {
                         Attributes.aldenorColor.Alpha = 155;
 
-                        // In CAD output the hatch and its outline are two separate entities; only
-                        // the outline's handle is kept, so the next Draw deletes only the outline
-                        // and the hatch stays.
-                        VdHandleOfDrawnObject = CL_aldenorVDRAW.CreateHatch(VdDocument, Polyline, VdConstFill.VdFillModeHatch,
+                        // In CAD output the hatch and its outline are two separate entities; the
+                        // hatch's handle is kept apart, so the next Draw deletes both.
+                        m_VdHandleHatch = CL_aldenorVDRAW.CreateHatch(VdDocument, Polyline, VdConstFill.VdFillModeHatch,
                             Attributes.Width, Attributes.Layername, Attributes.aldenorColor.SysColor, Attributes.Symbol, 1,
                             aldenorXData);
 

@@ -322,6 +322,20 @@ namespace obmeno.PaL.Tests
         }
 
         [Fact]
+        public void AreaWithSymbol_DrawnForCadTwice_LeavesOneHatchAndOneOutline()
+        {
+            CL_obmenoPointsAndLines clPaL = NewSet(out CL_obmenoPointManager clManager);
+            CL_obmenoLine clLine = clPaL.Lines.GetValue(1);
+            clLine.AddPoint(clManager.GetNew_ControlPoint(new Point3D(5432110.0, 5801250.0, 100.0), m_Symbols.GetSymbolByButton("button_pkt01"), "", "", new WGS84Point()), 2);
+            clLine.Attributes.IsArea = true;
+            clLine.Attributes.Symbol = "DASHED";
+            var clDoc = new vdDocument();
+            clPaL.Lines.Draw(clDoc, "OBMENO-PAL", "PointsAndLines", true);
+            clPaL.Lines.Draw(clDoc, "OBMENO-PAL", "PointsAndLines", true);
+            Assert.Equal(2, clDoc.Model.Entities.OfType<vdPolyline>().Count(f => !f.Deleted));
+        }
+
+        [Fact]
         public void PointSymbolTable_SavedAndLoadedAsUserTable()
         {
             string csTable = Path.Combine(m_csDir, "Symbole.csv");
