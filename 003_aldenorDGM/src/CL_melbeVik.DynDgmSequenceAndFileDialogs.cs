@@ -547,10 +547,12 @@ namespace aldenor.DGM
 							break;
 						}
 					}
+					else
+						dgmResult = DGM_Result.EXEC;
 				}
 				catch
 				{
-					;
+					dgmResult = DGM_Result.EXEC;
 				}
 
 				// Punkte der DGM-Sequenz aus Arrays entfernen.

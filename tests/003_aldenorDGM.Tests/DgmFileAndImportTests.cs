@@ -209,6 +209,28 @@ namespace aldenorDGM.Tests
         }
 
         [Fact]
+        public void DynDgm_SequenceNotSaved_ReportsFailure()
+        {
+            // cross sections at x = 2, 4, 6 under the surface, at x = 8 above it: the 4th closes the sequence
+            string csOrdner = Directory.CreateDirectory(Path.Combine(m_csDir, "dyn")).FullName;
+            CL_melbeVik clDgm = NeuesDgm(Path.Combine(csOrdner, "dyn.koo"));
+            double[,] dEcken = { { 0, 0 }, { 10, 0 }, { 10, 10 }, { 0, 10 } };
+            for (int i = 0; i < 4; i++)
+                clDgm.Punkte.AddNewPunkt(new Point3D(dEcken[i, 0], dEcken[i, 1], Ebene(dEcken[i, 0], dEcken[i, 1])), "P" + i, out _);
+            clDgm.AddDreieck(0, 1, 2);
+            clDgm.AddDreieck(0, 2, 3);
+            Assert.Equal(DGM_Result.OK, clDgm.DynDGM_Init(false, false));
+            DGM_Result eResult = DGM_Result.OK;
+            foreach (double x in new[] { 2.0, 4.0, 6.0, 8.0 })
+            {
+                if (x == 8.0) Directory.Delete(csOrdner, true);   // e.g. a network folder that went away
+                double dZ = Ebene(x, 5) + (x == 8.0 ? 1.0 : -1.0);
+                eResult = clDgm.DynDGM_Add_Points(new Point3D(x, 3, dZ), new Point3D(x, 5, dZ), new Point3D(x, 7, dZ), false, false);
+            }
+            Assert.NotEqual(DGM_Result.OK, eResult);
+        }
+
+        [Fact]
         public void KooWithBreaklineFileEndingInBlankLine_Triangulates()
         {
             string csKoo = Datei("leer.koo", "P0 0 0 100\nP1 10 0 101\nP2 10 10 103\nP3 0 10 102\nP4 5 5 101.5\n");
