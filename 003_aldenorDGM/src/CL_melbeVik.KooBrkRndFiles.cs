@@ -1208,7 +1208,7 @@ namespace aldenor.DGM
         /// </summary>
         public void SavePunktCsv()
         {
-            CreateCsvDatei( FileName_Koo );
+            CreateCsvDatei( Path.ChangeExtension( m_csPktPathName, ".csv" ) );
         }
 
         public bool CreateGridNetFile( aldenorGridNet clGridNet, string csDateiname )

@@ -87,6 +87,19 @@ namespace aldenorDGM.Tests
         }
 
         [Fact]
+        public void PointCsvExport_LeavesThePointFileReadable()
+        {
+            string csKoo = Datei("gelaende.koo", "P0 0 0 100\nP1 10 0 101\nP2 10 10 103\n");
+            CL_melbeVik clDgm = NeuesDgm(csKoo);
+            Assert.True(clDgm.LoadAndPrepareData());
+            string csVorher = File.ReadAllText(csKoo);
+
+            clDgm.SavePunktCsv();
+            Assert.Equal(csVorher, File.ReadAllText(csKoo));
+            Assert.StartsWith("P2", File.ReadAllLines(Path.ChangeExtension(csKoo, ".csv"))[2]);
+        }
+
+        [Fact]
         public void RebDa45WithTriangles_LoadedAsTin()
         {
             // DA45: 45 | number (7) | blank | X, Y, Z (10 each, 1/1000); 58: horizon, number, three points
