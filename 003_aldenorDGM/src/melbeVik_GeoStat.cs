@@ -595,9 +595,8 @@ namespace aldenor.DGM
         {
             int nIndex;
 
-            // Only a list that is non-empty on entry is cleared and refilled. An empty one gives
-            // false.
-            if (clPunkte.Count == 0)
+            // With no target points there is nothing to export, and false is returned.
+            if (m_clGesPunkte.Count == 0)
             {
                 return (false);
             }
@@ -615,7 +614,7 @@ namespace aldenor.DGM
         {
             int nIndex;
 
-            if (clPunkte.Count == 0)
+            if (m_clGesPunkte.Count == 0)
             {
                 return (false);
             }

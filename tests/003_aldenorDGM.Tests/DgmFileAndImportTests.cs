@@ -118,7 +118,7 @@ namespace aldenorDGM.Tests
         }
 
         [Fact]
-        public void GeoStatTargetPoints_DecimalsReadAsWritten()
+        public void GeoStatTargetPoints_ReadAsWritten_ExportedIntoEmptyList()
         {
             CL_melbeVik_GeoStat clGeoStat = new CL_melbeVik_GeoStat(new CL_melbeVik_App());
             clGeoStat.FileName_GesPkt = Datei("soll.pkt", "S1 4510.125 5800.5 101.25\n");
@@ -126,6 +126,13 @@ namespace aldenorDGM.Tests
             Assert.True(clGeoStat.GesPunkteLesen());
             Assert.Equal(4510.125, clGeoStat.GesPunkte[0].Koordinaten.X, 6);
             Assert.Equal(101.25, clGeoStat.GesPunkte[0].Koordinaten.Z, 6);
+
+            // exported into fresh lists, the second one with the heights clamped to at most 100
+            CL_melbeVik_Punkte clExport = new CL_melbeVik_Punkte(), clBegrenzt = new CL_melbeVik_Punkte();
+            Assert.True(clGeoStat.ExportGesPkt(clExport));
+            Assert.True(clGeoStat.ExportGesPkt(clBegrenzt, false, true, 0.0, 100.0));
+            Assert.Equal(("S1", 101.25), (clExport[0].PunktNr, clExport[0].Koordinaten.Z));
+            Assert.Equal(100.0, clBegrenzt[0].Koordinaten.Z);
         }
 
         [Fact]
