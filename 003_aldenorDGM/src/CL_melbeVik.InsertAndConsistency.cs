@@ -507,7 +507,8 @@ namespace aldenor.DGM
       }
       // alle Punkte von clDgm2 einpassen
       vPktPolyNeu = clDgm2.m_clPunkte.ToArray();
-      InsertPunkteVektor(vPktPolyNeu, clDgm2.m_clPunkte.Count);
+      if (!InsertPunkteVektor(vPktPolyNeu, clDgm2.m_clPunkte.Count))
+        return false;
       // Punkte wieder verdrehen wenn nötig
       CheckSwapAkima(nMaxLoops);
       return true;

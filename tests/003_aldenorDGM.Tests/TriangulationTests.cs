@@ -294,11 +294,16 @@ namespace aldenorDGM.Tests
         public void Punkte_in_Dreiecke_einfuegen_und_Akima_Tausch_ergibt_Delaunay_Netz()
         {
             var rnd = new Random(5);
-            var b = Laden(QuadratDg1());
+            string csQuadrat = QuadratDg1();
+            var b = Laden(csQuadrat);
             var innen = new List<aldenorPointAttr>();
             for (int i = 0; i < 20; i++) innen.Add(Pa("I" + i, 30 + rnd.NextDouble() * 40, 30 + rnd.NextDouble() * 40));
             var dgm2 = new CL_melbeVik();
             Assert.True(dgm2.DoTriangulationVektor(innen, null, null, null, false));
+            // a model with a border fits only points along its border: inner points are not inserted, and it says so
+            var mitRand = Laden(csQuadrat);
+            Assert.True(mitRand.RandSetzen());
+            Assert.False(mitRand.InsertDgm2_OnlyPunkte(dgm2, 50));
             Assert.True(b.InsertDgm2_OnlyPunkte(dgm2, 50));
             var ecken = Ecken(b);
             Assert.All(innen, p => Assert.Contains((p.m_clPoint.X, p.m_clPoint.Y), ecken));
