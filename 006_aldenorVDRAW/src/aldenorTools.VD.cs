@@ -405,7 +405,7 @@ namespace aldenor.VDRAW
                                                 }
                                             }
                                         }
-                                        if (clPolyLineAttrTemp.Count > 1) clPolyLineAttrIgnore.Add(clPolyLineAttrTemp);
+                                        if (clPolyLineAttrTemp.Count > 1 && !clPolyLineAttrIgnore.Contains(clPolyLineAttrTemp)) clPolyLineAttrIgnore.Add(clPolyLineAttrTemp);
                                     }
                                 }
                             }

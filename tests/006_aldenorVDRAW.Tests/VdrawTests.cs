@@ -270,6 +270,17 @@ namespace aldenor.VDRAW.Tests
         }
 
         [Fact]
+        public void Poly3D_Offset_EX_PiecesCrossingTheSource()
+        {
+            // a narrow U, offset inwards wider than it is: each piece is given once, 1 m higher
+            var clU = new PolyLine3D { new Point3D(0, 0, 0), new Point3D(10, 0, 0), new Point3D(10, 1, 0), new Point3D(0, 1, 0) };
+            Assert.True(CL_aldenorVDRAW.Poly3D_Offset_EX(null, clU, out List<PolyLine3D> clRes, 2, 1, true));
+            var liLines = clRes.Select(r => string.Join(" ", r.Select(p => $"{p.X:0.###} {p.Y:0.###} {p.Z:0.###}"))).ToList();
+            Assert.Equal(liLines.Distinct(), liLines);
+            Assert.All(clRes.SelectMany(r => r), p => Assert.Equal(1.0, p.Z, 9));
+        }
+
+        [Fact]
         public void DateAxis_LabelsStepInTheirOwnUnit()
         {
             var doc = new vdDocument();
