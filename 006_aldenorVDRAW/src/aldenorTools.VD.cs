@@ -365,10 +365,13 @@ namespace aldenor.VDRAW
                                 {
                                     if (iSchnittTyp == 0)
                                     {
+                                        // A line of its own, so clVgl_L1 stays the piece segment that the
+                                        // remaining source segments are tested against.
+                                        LINE_2D clVgl_L3 = new LINE_2D();
                                         for (N_iii = 0; N_iii < clPolyLineAttrTemp.Count - 1; N_iii++)
                                         {
-                                            clVgl_L1.p1.Set(clPolyLineAttrTemp[N_iii].m_clPoint);
-                                            clVgl_L1.p2.Set(clPolyLineAttrTemp[N_iii + 1].m_clPoint);
+                                            clVgl_L3.p1.Set(clPolyLineAttrTemp[N_iii].m_clPoint);
+                                            clVgl_L3.p2.Set(clPolyLineAttrTemp[N_iii + 1].m_clPoint);
                                             CIRCLE_2D clVgl_C1 = new CIRCLE_2D();
                                             clVgl_C1.cp = clVgl_P1;
                                             // A circle with the offset radius around the crossing
@@ -379,7 +382,7 @@ namespace aldenor.VDRAW
                                             Point3D clVgl_PP1 = new Point3D();
                                             Point3D clVgl_PP2 = new Point3D();
                                             int iAnzSchnitt;
-                                            if (CLgtcTG.intcircleln_ls(clVgl_C1, clVgl_L1.p1, clVgl_L1.p2, clVgl_PP1, clVgl_PP2, out iAnzSchnitt))
+                                            if (CLgtcTG.intcircleln_ls(clVgl_C1, clVgl_L3.p1, clVgl_L3.p2, clVgl_PP1, clVgl_PP2, out iAnzSchnitt))
                                             {
                                                 PolyLineAttr clPolyLineAttrTemp2 = new PolyLineAttr();
                                                 // When the start of the piece is at least dHorizDist

@@ -278,6 +278,13 @@ namespace aldenor.VDRAW.Tests
             var liLines = clRes.Select(r => string.Join(" ", r.Select(p => $"{p.X:0.###} {p.Y:0.###} {p.Z:0.###}"))).ToList();
             Assert.Equal(liLines.Distinct(), liLines);
             Assert.All(clRes.SelectMany(r => r), p => Assert.Equal(1.0, p.Z, 9));
+
+            // a closed triangle offset inwards by more than fits: one piece segment crosses two
+            // sides, and both crossings cut it, so no stray line is left outside the triangle
+            var clTri = new PolyLine3D { new Point3D(0, 0, 0), new Point3D(10, 0, 0), new Point3D(0, 10, 0) };
+            clTri.Closed = true;
+            Assert.True(CL_aldenorVDRAW.Poly3D_Offset_EX(null, clTri, out clRes, 6, 0, true));
+            Assert.Empty(clRes);
         }
 
         [Fact]
