@@ -31,6 +31,17 @@ namespace aldenorDGM.Tests
         // z = 100 + 0.1 x + 0.2 y over the square (0,0)-(10,10), two triangles
         private static double Ebene(double x, double y) => 100.0 + 0.1 * x + 0.2 * y;
 
+        private static CL_melbeVik QuadratDgm(string csPktFile)
+        {
+            CL_melbeVik clDgm = NeuesDgm(csPktFile);
+            double[,] dEcken = { { 0, 0 }, { 10, 0 }, { 10, 10 }, { 0, 10 } };
+            for (int i = 0; i < 4; i++)
+                clDgm.Punkte.AddNewPunkt(new Point3D(dEcken[i, 0], dEcken[i, 1], Ebene(dEcken[i, 0], dEcken[i, 1])), "P" + i, out _);
+            clDgm.AddDreieck(0, 1, 2);
+            clDgm.AddDreieck(0, 2, 3);
+            return clDgm;
+        }
+
         private static double Hoehe(CL_melbeVik clDgm, double x, double y)
         {
             int nInd = -1;
@@ -71,12 +82,7 @@ namespace aldenorDGM.Tests
         [Fact]
         public void Dg1_SavedAndLoaded_InterpolatesHeight()
         {
-            CL_melbeVik clDgm = NeuesDgm(Path.Combine(m_csDir, "gelaende.koo"));
-            double[,] dEcken = { { 0, 0 }, { 10, 0 }, { 10, 10 }, { 0, 10 } };
-            for (int i = 0; i < 4; i++)
-                clDgm.Punkte.AddNewPunkt(new Point3D(dEcken[i, 0], dEcken[i, 1], Ebene(dEcken[i, 0], dEcken[i, 1])), "P" + i, out _);
-            clDgm.AddDreieck(0, 1, 2);
-            clDgm.AddDreieck(0, 2, 3);
+            CL_melbeVik clDgm = QuadratDgm(Path.Combine(m_csDir, "gelaende.koo"));
             Assert.Equal(DGM_Result.OK, clDgm.SaveDgmToFile());
 
             CL_melbeVik clGeladen = NeuesDgm(Path.Combine(m_csDir, "gelaende.koo"));
@@ -233,12 +239,7 @@ namespace aldenorDGM.Tests
         {
             // cross sections at x = 2, 4, 6 under the surface, at x = 8 above it: the 4th closes the sequence
             string csOrdner = Directory.CreateDirectory(Path.Combine(m_csDir, "dyn")).FullName;
-            CL_melbeVik clDgm = NeuesDgm(Path.Combine(csOrdner, "dyn.koo"));
-            double[,] dEcken = { { 0, 0 }, { 10, 0 }, { 10, 10 }, { 0, 10 } };
-            for (int i = 0; i < 4; i++)
-                clDgm.Punkte.AddNewPunkt(new Point3D(dEcken[i, 0], dEcken[i, 1], Ebene(dEcken[i, 0], dEcken[i, 1])), "P" + i, out _);
-            clDgm.AddDreieck(0, 1, 2);
-            clDgm.AddDreieck(0, 2, 3);
+            CL_melbeVik clDgm = QuadratDgm(Path.Combine(csOrdner, "dyn.koo"));
             Assert.Equal(DGM_Result.OK, clDgm.DynDGM_Init(false, false));
             DGM_Result eResult = DGM_Result.OK;
             foreach (double x in new[] { 2.0, 4.0, 6.0, 8.0 })
